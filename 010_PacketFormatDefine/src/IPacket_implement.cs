@@ -1,0 +1,8 @@
+namespace PacketFormat.Define
+{
+    public interface IPacket_implement
+    {
+        void Encode(byte[] data);
+        void Decode(byte[] packetdata, PacketBase packet);
+    }
+}

@@ -1,0 +1,284 @@
+using System;
+using Jalnotec.Stocks;
+
+namespace Jalnotec.Messages
+{
+	/// <summary>
+	/// WorldFutureData 的摘要描述。
+	/// </summary>
+	public class WorldFutureData
+	{
+		/// <summary>
+		/// Message 246 decodes into a QuotationBoard; the key, time, prices and quantities sit at
+		/// fixed little-endian offsets in the buffer.
+		/// </summary>
+		public const byte MsgID = 246;
+
+		public byte Hour;
+		public byte Minute;
+		public byte Second;
+		public float Price;//目前成交價
+		public int Quantity;//目前成交量
+		public int TotalQuantity;//累積成交量
+		public float Buy;//買價
+		public float Sell;//賣價
+		public int BuyQuantity;//買量
+		public int SellQuantity;//賣量
+        public byte TQFixPoint;//TotalQuantity fix point
+		//merge
+        public float DerivedBuyPrice;
+        public float DerivedBuyQuantity;
+		public float DerivedSellPrice;
+		public float DerivedSellQuantity;
+
+		public FutureKey fKey = new FutureKey();
+		public WorldFutureData()
+		{
+		}
+		
+		//長度53
+		public QuotationBoard DeCodeMessage(byte[] data)
+		{
+			QuotationBoard aQuotationBoard = new QuotationBoard();
+			byte[] bufferKey = new byte[22];
+			// Bytes 1 to 22 hold the 22-byte future key; byte 0 is the message id.
+			Array.Copy(data,1,bufferKey,0,bufferKey.Length);
+			aQuotationBoard.AddFutureKey(bufferKey);
+
+			aQuotationBoard.ProcessTime = DWORDtoTime(data[23],data[24],data[25]);
+			aQuotationBoard.FillPrice = DWORDtoFloat(data[26],data[27],data[28],data[29]);
+			aQuotationBoard.UnitQuantity = DWORDtoStr(data[30],data[31],data[32],data[33]);
+			// A zero unit quantity on a contract with a settlement year or month clears the fill
+			// price, so no trade price is shown.
+			if(aQuotationBoard.UnitQuantity == "0")
+			{
+                if (aQuotationBoard.fKey.bSettlementYear != 0 || aQuotationBoard.fKey.bSettlementMonth != 0)
+                    aQuotationBoard.FillPrice = 0;
+				
+			}
+			if(data.Length >= 55)
+				aQuotationBoard.TotalQuantity = DWORDtoStr(data[34],data[35],data[36],data[37],data[54]);
+			else
+				aQuotationBoard.TotalQuantity = DWORDtoStr(data[34],data[35],data[36],data[37]);
+
+			aQuotationBoard.BailBuyPrice = DWORDtoFloat(data[38],data[39],data[40],data[41]);
+			aQuotationBoard.BailSellPrice = DWORDtoFloat(data[42],data[43],data[44],data[45]);
+			aQuotationBoard.BailBuyQuantity = DWORDtoFloat(data[46],data[47],data[48],data[49]);
+			aQuotationBoard.BailSellQuantity = DWORDtoFloat(data[50],data[51],data[52],data[53]);
+            //80/03/18 newTotalQuantity fix point
+            if (data.Length >= 55)
+                aQuotationBoard.TQFixPoint = data[54];
+			// The check is for at least 56 bytes, but the block reads up to index 70, so a buffer
+			// of 56 to 70 bytes throws IndexOutOfRangeException.
+			if(data.Length >= 56)
+			{
+				aQuotationBoard.DerivedBuyPrice = DWORDtoFloat(data[55],data[56],data[57],data[58]);
+                aQuotationBoard.DerivedBuyQuantity = DWORDtoFloat(data[59], data[60], data[61], data[62]);
+				aQuotationBoard.DerivedSellPrice = DWORDtoFloat(data[63],data[64],data[65],data[66]);
+				aQuotationBoard.DerivedSellQuantity = DWORDtoFloat(data[67],data[68],data[69],data[70]);
+			}
+
+			// Merge the derived bid into the book. A higher derived bid, or any derived bid when
+			// the book bid is zero, replaces both price and quantity. An equal price adds the
+			// quantities, for example 5 + 3 = 8.
+			if( (aQuotationBoard.BailBuyPrice == 0 && aQuotationBoard.DerivedBuyPrice != 0) ||
+				((aQuotationBoard.BailBuyPrice != 0 && aQuotationBoard.DerivedBuyPrice != 0) && aQuotationBoard.BailBuyPrice < aQuotationBoard.DerivedBuyPrice) )
+			{
+				aQuotationBoard.BailBuyPrice = aQuotationBoard.DerivedBuyPrice;
+				aQuotationBoard.BailBuyQuantity = aQuotationBoard.DerivedBuyQuantity;
+			}
+			else if(aQuotationBoard.BailBuyPrice != 0 && aQuotationBoard.DerivedBuyPrice != 0 && 
+				aQuotationBoard.BailBuyPrice == aQuotationBoard.DerivedBuyPrice)
+			{
+				aQuotationBoard.BailBuyQuantity = aQuotationBoard.BailBuyQuantity+ aQuotationBoard.DerivedBuyQuantity;
+			}
+
+			// The ask mirrors the bid: a lower derived ask wins, and an equal price adds the
+			// quantities.
+			if( (aQuotationBoard.BailSellPrice == 0 && aQuotationBoard.DerivedSellPrice != 0) ||
+				((aQuotationBoard.BailSellPrice != 0 && aQuotationBoard.DerivedSellPrice != 0) &&  	aQuotationBoard.BailSellPrice > aQuotationBoard.DerivedSellPrice) )
+			{
+				aQuotationBoard.BailSellPrice = aQuotationBoard.DerivedSellPrice;
+				aQuotationBoard.BailSellQuantity = aQuotationBoard.DerivedSellQuantity;
+			}
+			else if(aQuotationBoard.BailSellPrice != 0 && aQuotationBoard.DerivedSellPrice != 0 && 
+				aQuotationBoard.BailSellPrice == aQuotationBoard.DerivedSellPrice)
+			{
+				aQuotationBoard.BailSellQuantity = aQuotationBoard.BailSellQuantity + aQuotationBoard.DerivedSellQuantity;
+			}
+			
+			return aQuotationBoard;
+		}
+
+		//累計成交 = totalQuantity1 + totalQuantity2 * 256 + totalQuantity3 * 65536 + totalQuantity4 * 16777216;
+		//func8 回補成交
+		string DWORDtoStr(byte d1,byte d2,byte d3,byte d4,byte f1)
+		{
+			long value1=0;
+			
+			value1 = d1+d2 * 256 + d3 * 65536 + d4 * 16777216;
+			
+			string retValue = value1.ToString();
+			return retValue;
+		}
+		string DWORDtoStr(byte d1,byte d2,byte d3,byte d4)
+		{			
+			int value1=0;
+			value1 = d1+d2 * 256 + d3 * 65536 + d4 * 16777216;			
+			return value1.ToString();
+		}
+		/// <summary>
+		/// The value goes through float, so integers above 2^24 lose precision.
+		/// </summary>
+		private float DWORDtoFloat(byte d1,byte d2,byte d3,byte d4)
+		{
+			float value1=0;
+			
+			value1 = d1+d2*256+d3*65536+d4*16777216;
+
+			return value1;
+
+		}
+
+		/// <summary>
+		/// Copies the static fields from the head board, scales the prices by 10^FixPoint, and
+		/// widens the head's limits and day high and low in place, so the head board changes too.
+		/// For example, a FillPrice of 12345 with FixPoint 2 becomes 123.45.
+		/// </summary>
+		public void RelationHead(QuotationBoard head, QuotationBoard data)
+		{
+			data.Name = head.Name;
+			data.DiffTime = head.DiffTime;
+			data.ReferPrice = head.ReferPrice;
+			data.LimitHighPrice = head.LimitHighPrice;
+			data.LimitLowPrice = head.LimitLowPrice;
+			data.OpeningPrice = head.OpeningPrice;
+			data.TodayMaxPrice = head.TodayMaxPrice;
+			data.TodayMinPrice = head.TodayMinPrice;
+			data.SettingDate = head.SettingDate;
+			data.MandateKind = head.MandateKind;
+            data.SettlementPrice = head.SettlementPrice;
+			// The strike in the key is stored times 10000, so 25000000 becomes 2500.
+			data.StrikePrice = (float)head.fKey.StrikePrice / 10000;
+			data.OpenInterest = head.OpenInterest;
+			data.DataDate = head.DataDate;
+            data.FixPoint = head.FixPoint;
+            data.Denominator = head.Denominator;
+
+            data.BailBuyPrice = (float)(data.BailBuyPrice / Math.Pow(10, head.FixPoint));
+            data.BailSellPrice = (float)(data.BailSellPrice / Math.Pow(10, head.FixPoint));
+            data.FillPrice = (float)(data.FillPrice / Math.Pow(10, head.FixPoint));
+
+			// A fill outside the limit band moves that limit on both boards, but only when the
+			// fill and the limit are positive.
+			if((data.FillPrice > data.LimitHighPrice)&&(data.FillPrice>0)&&(data.LimitHighPrice>0))
+			{
+				data.LimitHighPrice = data.FillPrice;
+				head.LimitHighPrice = data.FillPrice;
+			}
+			else if((data.FillPrice < data.LimitLowPrice)&&(data.FillPrice>0)&&(data.LimitLowPrice>0))
+			{
+				data.LimitLowPrice = data.FillPrice;
+				head.LimitLowPrice = data.FillPrice;
+			}
+
+			// RecallBuy is compared against the head's bid and ask, not this board's scaled
+			// values.
+			if(data.BailBuyPrice == 0 || data.BailSellPrice == 0 || data.FillPrice == 0)
+				data.RecallBuy = 0;
+			else if(data.FillPrice <= head.BailBuyPrice)
+				data.RecallBuy = 1;//可補多
+			else  if(data.FillPrice >= head.BailSellPrice)
+				data.RecallBuy = 2;//可補空
+			else
+				data.RecallBuy = 0;
+
+			// A zero fill still lowers TodayMinPrice when the head's minimum is above zero.
+			if(data.FillPrice>head.TodayMaxPrice)
+			{
+				data.TodayMaxPrice = data.FillPrice;
+				head.TodayMaxPrice = data.FillPrice;
+			}
+			else
+				data.TodayMaxPrice = head.TodayMaxPrice;
+			
+			if(data.FillPrice<head.TodayMinPrice)
+			{
+				data.TodayMinPrice = data.FillPrice;
+				head.TodayMinPrice = data.FillPrice;
+			}
+			else
+				data.TodayMinPrice = head.TodayMinPrice;
+
+			if(data.CommodityType != QuotationBoard.enumCommodityType.OtherType)
+			{
+				if(data.FillPrice == 0 || data.ReferPrice == 0)
+					data.UpDownPrice = 0;
+				else
+					data.UpDownPrice = (data.FillPrice - data.ReferPrice);
+
+				// When this test fails, UpDownRange keeps whatever value it had before.
+				if((data.ReferPrice != 0)&&(data.FillPrice>0))
+					data.UpDownRange = data.UpDownPrice/data.ReferPrice*100;
+			}
+			else
+			{
+				data.UpDownPrice = data.CommodityNullValue;
+				data.UpDownRange = data.CommodityNullValue;
+			}
+
+            data.DerivedBuyPrice = (float)(data.DerivedBuyPrice / Math.Pow(10, head.FixPoint));
+            data.DerivedSellPrice = (float)(data.DerivedSellPrice / Math.Pow(10, head.FixPoint));
+		}
+
+		/// <summary>
+		/// Inserts a decimal point fixPoint places from the right and then keeps fixLength
+		/// decimals. For example, "12345" with fixPoint 3 and fixLength 2 gives "12.34". A
+		/// fixLength larger than fixPoint gives Remove a negative count and throws.
+		/// </summary>
+		private string FormatStr(string str,byte fixPoint,int fixLength)
+		{
+			if(str == null) return str;
+			if(str == "") return str;
+			if(fixPoint <= 0) return str;
+			string strTmp = null;
+			if(str.Length > fixPoint)
+			{
+				strTmp = str.Insert(str.Length - fixPoint,"."); 
+			}
+			else if(str.Length == fixPoint)
+			{
+				strTmp = "0." + str;
+			}
+			else
+			{
+				char c = char.Parse("0");
+				strTmp = "0." + str.PadLeft(fixPoint,c);
+			}
+			strTmp = strTmp.Remove(strTmp.Length - (fixPoint-fixLength),(fixPoint-fixLength));
+			return strTmp;
+		}
+
+		private int DWORDtoInt(byte d1,byte d2,byte d3,byte d4)
+		{
+			int value1=0;
+			
+			value1 = d1+d2 * 256 + d3 * 65536 + d4 * 16777216;
+			
+			return value1;
+		}
+
+
+		/// <summary>
+		/// Formats three bytes as HH:mm:ss, zero-padded.
+		/// </summary>
+		string DWORDtoTime(byte d1,byte d2,byte d3)
+		{
+			string value1="";
+			char c='0';
+			value1 = d1.ToString().PadLeft(2,c)+":"+d2.ToString().PadLeft(2,c)+":"+d3.ToString().PadLeft(2,c);
+			return value1;
+		}
+		public static int Length = 53;
+	}
+}
