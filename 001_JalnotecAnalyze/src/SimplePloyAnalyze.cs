@@ -5,6 +5,7 @@ using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.Stocks;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 
 namespace Jalnotec.Analyze
 {
@@ -159,7 +160,7 @@ namespace Jalnotec.Analyze
 			{
 				// By now qbSpotPrice holds the last board ordered in the loop, or the spot board
 				// if no series matched. This primes the handler with that board.
-				mClient_DataArrivalEvent(InformationTableClient.DataTypes.Future,qbSpotPrice);
+				mClient_DataArrivalEvent(InformationTableClient.DataTypes.Data,qbSpotPrice);
 			}
 		}
 		private void Dispose()
@@ -3296,7 +3297,7 @@ namespace Jalnotec.Analyze
 			htInfoKeys.Add(key);
 			if(qbSpotPrice!=null)
 			{
-				mClient_DataArrivalEvent(InformationTableClient.DataTypes.Future,qbSpotPrice);
+				mClient_DataArrivalEvent(InformationTableClient.DataTypes.Data,qbSpotPrice);
 			}
 			mStrikePirceGap=Convert.ToSingle(rows[2]["StrikePrice"])-Convert.ToSingle(rows[1]["StrikePrice"]);
 			mNearYear=Convert.ToInt32(rows[0]["SettlementY"])+2000;
@@ -3387,7 +3388,7 @@ namespace Jalnotec.Analyze
 			htInfoKeys.Add(key);
 			if(qbSpotPrice!=null)
 			{
-				mClient_DataArrivalEvent(InformationTableClient.DataTypes.Future,qbSpotPrice);
+				mClient_DataArrivalEvent(InformationTableClient.DataTypes.Data,qbSpotPrice);
 			}
 			for(int i=0;i<rows.Length;i++)
 			{

@@ -8,66 +8,19 @@ using System.Text;
 using Jalnotec.Common;
 using Jalnotec.Stocks;
 using Jalnotec.Messages;
-using Jalnotec.Constants;
 using Jalnotec.UI; 
 using Jalnotec.Order;
-using TaifexOrder.lib;
 using System.Timers;
 using DevAge.Windows.Forms;
 using SourceGrid;
-using DALREBEX.UI.Lib;
 using DevAge.Drawing;
 using DevAge.ComponentModel;
 
 
 namespace DALREBEX.FUNCTION
 {
-	public class Flash : System.Windows.Forms.UserControl
+	public partial class Flash : System.Windows.Forms.UserControl
 	{
-        private DALREBEX.Quote.tickNow QuoteObject;
-        private System.Data.DataSet UserChooseList;
-        private System.Data.DataRow[] trddr;
-        private System.Data.DataRow[] orddr;
-        private System.DateTime OrdBoTime2;
-        private System.Data.DataTable GLprd;
-        private System.Windows.Forms.ComboBox comboBox9;
-        private System.Windows.Forms.Label label7;
-        private System.Windows.Forms.Label label6;
-        private System.Windows.Forms.ComboBox comboBox1;
-        private System.Windows.Forms.ComboBox comboBox3;
-        private SourceGrid.DataGrid dataGrid2;
-        private System.Windows.Forms.CheckBox checkBox4;
-        private clsFunctions sFunctions;
-        private System.Data.DataTable PrcDT;
-        private string comno;
-        private string comYM;
-        private string cp;
-        private string stkprice;
-        private QuotationBoard qb;
-        private System.Data.DataTable AllReport;
-        private System.Collections.Hashtable FlashHT;
-        private infoFrm infofrm;
-        private Boolean sizechk;
-        private Object apLock = new Object();
-        private Boolean tcflag;
-        private double TDeal_Buy;
-        private double TDeal_Sell;
-        private double TOrd_Buy;
-        private double TOrd_Sell;
-        private double totalavg;
-        private PlayAlarmMusic AlarmMusic1;
-        private PlayAlarmMusic AlarmMusic2;
-        private PlayAlarmMusic AlarmMusic3;
-        private double BTdealcnt;
-        private double BTdealadd;
-        private double STdealcnt;
-        private double STdealadd;
-        private FenrenoSwitch fenrenoSwitch;
-        private bool p4chg;
-        private bool RPEvent;
-        private string lastprod;
-        private int LDProd;
-        private FutureKey gdg;
         #region P4成交對作
         private void Cal_DealCnt()
         {

@@ -9,11 +9,8 @@ using DevAge.Drawing;
 using DevAge.Windows.Forms;
 using SourceGrid;
 using Timer = System.Windows.Forms.Timer; 
-using DALREBEX.ORDER;
 using System.Data;
 using Jalnotec.Common;
-using Order;
-using Quote;
 using PacketFormat;
 
 namespace DALREBEX.FUNCTION{
@@ -400,12 +397,12 @@ namespace DALREBEX.FUNCTION{
 			dataGrid2.Columns[7].DataCell.AddController(new LinkMouse(checkBox4));
 			dataGrid2.Columns[8].DataCell.AddController(new LinkMouse(checkBox4));
 			
-			dataGrid2.Columns[2].DataCell.AddController(new LinkClickBuy(sordFrm,numericUpDown1, checkBox2,this.n,this.qb,comboBox3,
+			dataGrid2.Columns[2].DataCell.AddController(new LinkClickBuy(sordFrm,numericUpDown1, checkBox2,this.FlashOrderEvent,this.qb,comboBox3,
 			checkBox1,apLock,comboBox2,comboBox4,comboBox7,comboBox9,AlarmMusic2));
-			dataGrid2.Columns[6].DataCell.AddController(new LinkClickSell(sordFrm,numericUpDown1,checkBox2,this.n,this.qb,comboBox3,
+			dataGrid2.Columns[6].DataCell.AddController(new LinkClickSell(sordFrm,numericUpDown1,checkBox2,this.FlashOrderEvent,this.qb,comboBox3,
 				checkBox1,apLock,comboBox5,comboBox6,comboBox8,comboBox9,AlarmMusic2));
-            dataGrid2.Columns[1].DataCell.AddController(new LinkOrderClickBuy(ttTip,DetalhHT, this.p,apLock, checkBox3, checkBox2,AlarmMusic3));
-			dataGrid2.Columns[7].DataCell.AddController(new LinkOrderClickSell(ttTip,DetalhHT, this.p,apLock,  checkBox3, checkBox2,AlarmMusic3));
+            dataGrid2.Columns[1].DataCell.AddController(new LinkOrderClickBuy(ttTip,DetalhHT, this.CancelListOrderEvent,apLock, checkBox3, checkBox2,AlarmMusic3));
+			dataGrid2.Columns[7].DataCell.AddController(new LinkOrderClickSell(ttTip,DetalhHT, this.CancelListOrderEvent,apLock,  checkBox3, checkBox2,AlarmMusic3));
 			dataGrid2.Columns[0].DataCell.AddController(new LinkDealClickBuy(ttTip,DetalhHT,apLock, this.qb, checkBox3, fenrenoSwitch));
 			dataGrid2.Columns[8].DataCell.AddController(new LinkDealClickSell(ttTip,DetalhHT,apLock,this.qb, checkBox3, fenrenoSwitch));
 		}

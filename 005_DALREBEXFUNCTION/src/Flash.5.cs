@@ -10,7 +10,6 @@ using System.Data;
 using System.IO;
 using Jalnotec.Stocks;
 using Jalnotec.Common;
-using FunWin;
 
 namespace DALREBEX.FUNCTION
 {
@@ -248,7 +247,7 @@ namespace DALREBEX.FUNCTION
                     button4.Enabled = true;
                     return;
                 }
-                if (this.p != null)
+                if (this.CancelListOrderEvent != null)
                 {
                    
                     // When confirmation is on, nothing is sent unless the user answers Yes; when
@@ -265,7 +264,7 @@ namespace DALREBEX.FUNCTION
                             button6.Enabled = false;
                             button7.Enabled = false;
                             button8.Enabled = false;
-                            this.p(PriceStr);//呼叫外部Deletelist程式
+                            this.CancelListOrderEvent(PriceStr);//呼叫外部Deletelist程式
                             EventLogs.WriteLine("[Flash]Delete Leave." + PriceStr);
                             //Invalidate
                             button4.Enabled = true;
@@ -280,7 +279,7 @@ namespace DALREBEX.FUNCTION
                         button6.Enabled = false;
                         button7.Enabled = false;
                         button8.Enabled = false;
-                        this.p(PriceStr);//呼叫外部Deletelist程式
+                        this.CancelListOrderEvent(PriceStr);//呼叫外部Deletelist程式
                         EventLogs.WriteLine("[Flash]Delete Leave." + PriceStr);
                         //Invalidate
                         button4.Enabled = true;
@@ -331,7 +330,7 @@ namespace DALREBEX.FUNCTION
                     button5.Enabled = true;
                     return;
                 }
-                if (this.p != null)
+                if (this.CancelListOrderEvent != null)
                 {
 					
                     // When confirmation is on, nothing is sent unless the user answers Yes; when
@@ -346,7 +345,7 @@ namespace DALREBEX.FUNCTION
                             button6.Enabled = false;
                             button7.Enabled = false;
                             button8.Enabled = false;
-                            this.p(PriceStr);//呼叫外部Deletelist程式
+                            this.CancelListOrderEvent(PriceStr);//呼叫外部Deletelist程式
                             EventLogs.WriteLine("[Flash]Delete Leave." + PriceStr);
                             //Invalidate
                             button5.Enabled = true;
@@ -361,7 +360,7 @@ namespace DALREBEX.FUNCTION
                         button6.Enabled = false;
                         button7.Enabled = false;
                         button8.Enabled = false;
-                        this.p(PriceStr);//呼叫外部Deletelist程式
+                        this.CancelListOrderEvent(PriceStr);//呼叫外部Deletelist程式
                         EventLogs.WriteLine("[Flash]Delete Leave." + PriceStr);
                         //Invalidate
                         button5.Enabled = true;
@@ -591,22 +590,22 @@ namespace DALREBEX.FUNCTION
                 result = sordFrm.ShowDialog();
                 if (result == DialogResult.OK)
                 {
-                    if (this.n != null)
+                    if (this.FlashOrderEvent != null)
                     {
                         // The price travels on qb rather than as an argument, so it must be set
                         // before the callback is invoked.
                         qb.OrderPrice = Price;
-                        n(this.qb, "B", Qty, ord_kind, traCond, ordver, comboBox9.Text);//呼叫外部order程式
+                        FlashOrderEvent(this.qb, "B", Qty, ord_kind, traCond, ordver, comboBox9.Text);//呼叫外部order程式
                         EventLogs.WriteLine("[Flash]Buy:B," + Qty + "," + ord_kind + "," + traCond + "," + ordver + "," + Price);
                     }
                 }
             }
             else
             {
-                if (this.n != null)
+                if (this.FlashOrderEvent != null)
                 {
                     qb.OrderPrice = Price;
-                    n(this.qb, "B", Qty, ord_kind, traCond, ordver , comboBox9.Text);//呼叫外部order程式
+                    FlashOrderEvent(this.qb, "B", Qty, ord_kind, traCond, ordver , comboBox9.Text);//呼叫外部order程式
                     EventLogs.WriteLine("[Flash]Buy:B," + Qty + "," + ord_kind + "," + traCond + "," + ordver + "," + Price);
                 }
             }
@@ -676,22 +675,22 @@ namespace DALREBEX.FUNCTION
                 result = sordFrm.ShowDialog();
                 if (result == DialogResult.OK)
                 {
-                    if (this.n != null)
+                    if (this.FlashOrderEvent != null)
                     {
                         // The price travels on qb rather than as an argument, so it must be set
                         // before the callback is invoked.
                         qb.OrderPrice= Price;
-                        n(this.qb, "S", Qty, ord_kind, traCond, ordver, comboBox9.Text);//呼叫外部order程式
+                        FlashOrderEvent(this.qb, "S", Qty, ord_kind, traCond, ordver, comboBox9.Text);//呼叫外部order程式
                         EventLogs.WriteLine("[Flash]Sell:S," + Qty + "," + ord_kind + "," + traCond + "," + ordver + "," + Price);
                     }
                 }
             }
             else
             {
-                if (this.n != null)
+                if (this.FlashOrderEvent != null)
                 {
                     qb.OrderPrice= Price;
-                    n(this.qb, "S", Qty, ord_kind, traCond, ordver, comboBox9.Text);//呼叫外部order程式
+                    FlashOrderEvent(this.qb, "S", Qty, ord_kind, traCond, ordver, comboBox9.Text);//呼叫外部order程式
                     EventLogs.WriteLine("[Flash]Sell:S," + Qty + "," + ord_kind + "," + traCond + "," + ordver + "," + Price);
                 }
             }

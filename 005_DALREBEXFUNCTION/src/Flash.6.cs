@@ -11,22 +11,15 @@ using SourceGrid;
 using SourceGrid.Extensions;
 using DevAge.Windows.Forms;
 
-using DALREBEX.SourceLibrary;
-using DALREBEX.CLIENT;
-using DALREBEX.UI;
 
 using Jalnotec.UI;
 using Jalnotec.Common;
-using Jalnotec.PacketFormat;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
 using Jalnotec.Order;
-using Jalnotec.Order.Commands;
-using Jalnotec.SolaceManager;
 using Jalnotec.Client;
 
 using Instant = Jalnotec.Stocks.QuotationBoard;
-using TimeSales = Jalnotec.Stocks.TimeSalesBoard;
 
 namespace DALREBEX.FUNCTION
 {

@@ -6,8 +6,6 @@ using System.Drawing;
 using System.Data;
 using Jalnotec.Stocks;
 using Jalnotec.Common;
-using GlobalVInfo.CV;
-using PacketFormat.Format.Small;
 using PacketFormat.Define.Request;
 using PacketFormat.Define.Response;
 using SourceGrid;

@@ -5,8 +5,6 @@ using System.Data;
 using SourceGrid; 
 using SourceGrid.Cells; 
 using SourceGrid.Cells.Controllers; 
-using ns_Instrument;
-using ns_OrderTool;
 using Jalnotec.Common;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
@@ -64,12 +62,12 @@ namespace DALREBEX.FUNCTION
 
                 if (sDialogResult == DialogResult.OK)
                 {
-                    if (n != null)
+                    if (FlashOrderEvent != null)
                     {
                         // The price is set on qb before Invoke so the order goes out at the market
                         // price.
                         qb.OrderPrice = OrdPrc;
-                        n.Invoke(qb, "B", QTYR, Xlin, XACK, NC, comboBox9.Text);
+                        FlashOrderEvent.Invoke(qb, "B", QTYR, Xlin, XACK, NC, comboBox9.Text);
                         // The log line records side, quantity, the comboBox7 and comboBox4 IDs,
                         // the chk_dayover result and the price, e.g. "[Flash]Buy:B,5,...,0".
                         Jalnotec.Common.EventLogs.WriteLine("[Flash]Buy:B," + QTYR + "," + Xlin + "," + XACK + "," + NC + "," + OrdPrc);
@@ -78,10 +76,10 @@ namespace DALREBEX.FUNCTION
             }
             else
             {
-                if (n != null)
+                if (FlashOrderEvent != null)
                 {
                     qb.OrderPrice = OrdPrc;
-                    n.Invoke(qb, "B", QTYR, Xlin, XACK, NC, comboBox9.Text);
+                    FlashOrderEvent.Invoke(qb, "B", QTYR, Xlin, XACK, NC, comboBox9.Text);
                     Jalnotec.Common.EventLogs.WriteLine("[Flash]Buy:B," + QTYR + "," + Xlin + "," + XACK + "," + NC + "," + OrdPrc);
                 }
             }
@@ -125,10 +123,10 @@ namespace DALREBEX.FUNCTION
 
                 if (sDialogResult == DialogResult.OK)
                 {
-                    if (n != null)
+                    if (FlashOrderEvent != null)
                     {
                         qb.OrderPrice = Price;
-                        n.Invoke(qb, "S", QTYR, Xlin, XACK, NC, comboBox9.Text);
+                        FlashOrderEvent.Invoke(qb, "S", QTYR, Xlin, XACK, NC, comboBox9.Text);
                         Jalnotec.Common.EventLogs.WriteLine("[Flash]Sell:S," + QTYR + "," + Xlin + "," + XACK + "," + NC + "," + Price);
                     }
 
@@ -136,10 +134,10 @@ namespace DALREBEX.FUNCTION
             }
             else
             {
-                if (n != null)
+                if (FlashOrderEvent != null)
                 {
                     qb.OrderPrice = Price;
-                    n.Invoke(qb, "S", QTYR, Xlin, XACK, NC, comboBox9.Text);
+                    FlashOrderEvent.Invoke(qb, "S", QTYR, Xlin, XACK, NC, comboBox9.Text);
                     Jalnotec.Common.EventLogs.WriteLine("[Flash]Sell:S," + QTYR + "," + Xlin + "," + XACK + "," + NC + "," + Price);
                 }
             }

@@ -4,14 +4,8 @@ using System.Windows.Forms;
 using System.Data;
 using System.Net;//For DirectReply
 using PacketFormat.Define;
-using Jalnotec.Protocols;
-using Jalnotec.Configurations;
-using Jalnotec.Communications;
 using Jalnotec.Common;
-using Jalnotec.Public.Packets;
-using Jalnotec.Public;
 using Jalnotec.Stocks;
-using Jalnotec.Definition;
 using Jalnotec.Client;
 using Jalnotec.Messages;
 

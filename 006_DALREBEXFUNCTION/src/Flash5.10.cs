@@ -10,7 +10,6 @@ using Jalnotec.Messages;
 using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.Stocks;
-using Jalnotec.Common.DataObject;
 using Jalnotec.UI;
 using PacketFormat;
 namespace DALREBEX.FUNCTION

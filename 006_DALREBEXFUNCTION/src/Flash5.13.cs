@@ -3,8 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using DALREBEX.TimeMngr;
-using DALREBEX.PrintInfo;
 using DALREBEX.Quote;
 using Jalnotec.Messages;
 using Jalnotec.Common;

@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using Jalnotec.Stocks;
 using Jalnotec.Common;
 using Jalnotec.Order;
-using Quote;
-using GlobalVInfo;
 using PacketFormat;
 using Jalnotec.Client;
-using Order;
 using TPriceReport;
 using C1.Win.C1FlexGrid;
 

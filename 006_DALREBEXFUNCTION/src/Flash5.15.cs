@@ -2,6 +2,7 @@ namespace DALREBEX.FUNCTION
 {
     using C1.Win.C1FlexGrid;
     using DALREBEX.GALDELOR;
+    using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
     using System;
     using System.Drawing;
     using System.Runtime.CompilerServices;

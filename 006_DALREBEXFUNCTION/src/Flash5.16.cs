@@ -4,11 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using Jalnotec.Common;
-using Jalnotec.Global;
-using Jalnotec.Quote;
 using Jalnotec.Order;
-using Jalnotec.PacketFormat;
-using Jalnotec.PriceReport;
 using Jalnotec.UI;
 using Jalnotec.Client;
 using Jalnotec.Messages;
@@ -596,7 +592,7 @@ namespace DALREBEX.FUNCTION
                     string qry_prcode = qs[3].ToString();//prcode
                     string qry_cc = qs[4].ToString();//cc
                     string qry_kind = qs[5].ToString();//7場內  9場外
-                    int i = sFunctions.getCP(cp);
+                    string i = sFunctions.getCP(cp);
                     string cmName = this.comboBox3.Text.ToString();
                     // These values are read but not used further here. Cal_Net recomputes the net
                     // position shown in panel17.

@@ -4,15 +4,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
 using Jalnotec.Stocks;
-using Just4;
 using C1.Win.C1FlexGrid;
 using Jalnotec.Messages;
 using Jalnotec.Client;
 using Jalnotec.UI;
 using Jalnotec.Common;
-using Jalnotec.ClientType;
-using DALREBEX.FUNCTION.Config;
-using STOCK.FUNCTION;
 
 #if ORDER
 using Jalnotec.Order;

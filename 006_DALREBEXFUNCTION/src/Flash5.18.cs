@@ -10,9 +10,7 @@ using Jalnotec.Messages;
 using Jalnotec.Client;
 using Jalnotec.UI;
 using Jalnotec.Common;
-using DALREBEX.Order;
 using DALREBEX.Quote;
-using DALREBEX.TPriceReport;
 
 
 namespace DALREBEX.FUNCTION

@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Market;
-using Capital;
-using DALREBEX.MANAGE;
 using ws = Jalnotec;
 
 namespace DALREBEX.FUNCTION

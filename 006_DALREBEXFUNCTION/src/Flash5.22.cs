@@ -8,15 +8,8 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using Jalnotec.Common;
 using Jalnotec.UI;
-using Jalnotec.Quote;
-using Jalnotec.Quote.Globals;
-using Jalnotec.Aspx.PacketFormat;
-using Jalnotec.GALDELOR;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
-using Jalnotec.ReportWeb;
-using Jalnotec.PriceReport;
-using Jalnotec.GlobalVInfo;
 using Jalnotec.Order;
 using Jalnotec.Client;
 

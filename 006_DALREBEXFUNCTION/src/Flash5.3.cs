@@ -8,13 +8,8 @@ using Jalnotec.Common;
 using Jalnotec.Messages;
 using Jalnotec.Order;
 using Jalnotec.UI;
-using DALREBEX.GALDELOR.BaseModules;
-using DALREBEX.GALDELOR.PacketFormat;
-using DALREBEX.GALDELOR.OrderRequest;
-using Jalnotec.Quote;
 using Jalnotec.Client;
 using Jalnotec.Stocks;
-using Jalnotec.TPriceReport;
 
 namespace DALREBEX.FUNCTION
 {
@@ -26,21 +21,18 @@ namespace DALREBEX.FUNCTION
         /// Custom add/remove accessors forward to private delegate fields, so raising code invokes
         /// those fields and must check them for null when nobody has subscribed.
         /// </summary>
-        public delegate void SetCenterHandler(DataTable FlashGridDT, DataTable boardDT, Hashtable boardHT, string Cntprod01, string Cntprod02);
         public event SetCenterHandler SetCenterEvent
         {
             add { CenterCallback += value; }
             remove { CenterCallback -= value; }
         }
 
-        public delegate void StopProgHandler();
         public event StopProgHandler StopProgEvent
         {
             add { progStopCallback += value; }
             remove { progStopCallback -= value; }
         }
 
-        public delegate void ClickChangeHandler_FITX_FIMTX_DQty(string Bqty, string Sqty);
         public event ClickChangeHandler_FITX_FIMTX_DQty FITX_FIMTX_DQty_Event
         {
             add { FitxFimtxHandler += value; }
@@ -56,21 +48,18 @@ namespace DALREBEX.FUNCTION
             remove { fitxToFimtxCenter -= value; }
         }
 
-        public delegate void FlashOrderHandler(Hashtable ht, string clickData);
         public event FlashOrderHandler FlashOrderEvent
         {
             add { flashOrderCallback += value; }
             remove { flashOrderCallback -= value; }
         }
 
-        public delegate void CancelAllOrderHandler(Hashtable oH, string BS);
         public event CancelAllOrderHandler CancelAllOrderEvent
         {
             add { CancelAllHandler += value; }
             remove { CancelAllHandler -= value; }
         }
 
-        public delegate void CancelListHandler(Hashtable oH, string BS);
         public event CancelListHandler CancelListOrderEvent
         {
             add { cancelListCallback += value; }

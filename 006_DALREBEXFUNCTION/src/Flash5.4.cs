@@ -5,11 +5,9 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using Jalnotec.API;
 using Jalnotec.Common;
 using DALREBEX.Quote;
 using Jalnotec.Stocks;
-using DALREBEX.Order;
 using Jalnotec.Client;
 
 
@@ -23,7 +21,7 @@ namespace DALREBEX.FUNCTION{
 				return;
 			}
 			try{
-				string srow = ((Jalnotec.UI.ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
+				string srow = ((ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
 				string[] logCon=srow.Split(new Char[]{','});
 				string fKey1=logCon[0].ToString();
 				string comno=logCon[1].ToString();
@@ -395,7 +393,7 @@ namespace DALREBEX.FUNCTION{
 		private void prodload(string prod){	
 			string[] sval1=prod.ToString().Split(new Char[]{','});
 			comboBox3.Text=sval1[6].ToString();
-			string srow = ((Jalnotec.UI.ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
+			string srow = ((ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
 			string[] logCon=srow.Split(new Char[]{','});
 			string fKey1=logCon[0].ToString();
 			string comno=logCon[1].ToString();
@@ -473,7 +471,7 @@ namespace DALREBEX.FUNCTION{
 						server_nm = sval[4];
 						price = sval[5];
 						PriceType = price;
-						string srowid = ((Jalnotec.UI.ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
+						string srowid = ((ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
 						string[] logCon=srowid.Split(new Char[]{','});
 						string comno1=logCon[1].ToString();
 						string ym11=logCon[3].ToString();

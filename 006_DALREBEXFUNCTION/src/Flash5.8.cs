@@ -8,21 +8,15 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Drawing;
 
-using WealthService;
 using PacketFormat;
 using PacketFormat.Define;
 using Jalnotec.Messages;
-using Jalnotec.Quote;
 using Jalnotec.Stocks;
 using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.Order;
-using Jalnotec.TPriceReport;
 using Jalnotec.UI;
-using Quote;
 using DALREBEX.Quote;
-using DALREBEX.Order;
-using GlobalVInfo;
 using System.Drawing.Drawing2D;
 
 namespace DALREBEX.FUNCTION

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Jalnotec.Client;
 using C1.Win.C1FlexGrid;
 using Jalnotec.Order;
-using Jalnotec.GlobalVInfo;
-using Quote;
 using Jalnotec.Stocks;
 using Jalnotec.UI;
 using Jalnotec.Common;
@@ -61,14 +59,14 @@ namespace DALREBEX.FUNCTION
 
 				sFunctions.getCP(edp);
 
-				ss1 = fenrenoSwitch.getCommodityID(qb).Trim();
+				ss1 = fenrenoSwitch.getCommodityID(Board).Trim();
 
 				// Only updates for the contract selected in comboBox3 are applied. The two-digit
 				// year gets a "20" prefix before it is compared with edrd.
 				if (ss1 != edby || edrd != ss2 + ss3 || edp != ss4 || eb != ss5)
 					return;					
 
-				sDeator = qb.Denominator;
+				sDeator = Board.Denominator;
 				// 分母為32分母, 分母為0
 				nTotalNoOfBit = Display.GetBaseDenominator((int)sDeator);
 				// When the denominator maps to a base, the decimal count comes from FixPoint
@@ -76,7 +74,7 @@ namespace DALREBEX.FUNCTION
 				if (nTotalNoOfBit != 0) 
 				{
 					bGetBaseDenominator = true;
-					sDeator = qb.FixPoint;
+					sDeator = Board.FixPoint;
 				}
 				else
 					bGetBaseDenominator = false;
@@ -87,7 +85,7 @@ namespace DALREBEX.FUNCTION
 
 					if (bGetBaseDenominator)
 					{
-						double aa = Display.FixStringToFloat_Flash10(dealprice, (int)qb.Denominator);
+						double aa = Display.FixStringToFloat_Flash10(dealprice, (int)Board.Denominator);
 						dealprice = aa.ToString();
 					};
 
@@ -228,7 +226,7 @@ namespace DALREBEX.FUNCTION
 				// "0".
 				if (BTdealcnt > 0)
 				{
-					var loc_exchange = System.Text.Encoding.ASCII.GetString(qb.fKey.ExchangeID).Trim();
+					var loc_exchange = System.Text.Encoding.ASCII.GetString(Board.fKey.ExchangeID).Trim();
 					var loc_psum = Convert.ToString("0");
 					if (loc_exchange != "TIM")
 					{
@@ -254,7 +252,7 @@ namespace DALREBEX.FUNCTION
 				}
 				if (STdealcnt > 0)
 				{
-					var loc_exchange = System.Text.Encoding.ASCII.GetString(qb.fKey.ExchangeID).Trim();
+					var loc_exchange = System.Text.Encoding.ASCII.GetString(Board.fKey.ExchangeID).Trim();
 					var loc_psum = Convert.ToString("0");
 					if (loc_exchange != "TIM")
 					{

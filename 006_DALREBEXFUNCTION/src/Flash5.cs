@@ -5,14 +5,9 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using Order;
 using PacketFormat.Define.Request;
 using PacketFormat.Define.Response;
-using DALREBEX.CSTYP;
-using DALREBEX.Order;
-using DALREBEX.Order.Src.Common;
 using DALREBEX.Quote;
-using DALREBEX.Quote.TickDataType;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
 

@@ -90,8 +90,7 @@ namespace DALREBEX.FUNCTION
         }
 
         /// <summary>
-        /// Both conversions only replace an empty string with "0" and otherwise return the price as
-        /// given; comno is not used.
+        /// Replaces an empty string with "0" and otherwise returns the price as given; comno is not used.
         /// </summary>
         public string Price2Rep(string comno, string utprice)
         {
@@ -101,11 +100,71 @@ namespace DALREBEX.FUNCTION
             return utprice;
         }
 
+        /// <summary>
+        /// Turns quoted prices into prices with a decimal point, for example CL "7512" / 100 =
+        /// "75.12" and HO "21534" / 10000 = "2.1534". An empty string becomes "0"; text that is not
+        /// a number throws FormatException. Conversion uses the current culture.
+        /// </summary>
         public string Rep2Price(string comno, string utprice)
         {
             if (utprice == "")
+            {
                 utprice = "0";
-
+            }
+            switch (comno)
+            {
+                case "ES":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 100);
+                    break;
+                case "NQ":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 100);
+                    break;
+                // These codes and unknown codes are returned unchanged.
+                case "ND":
+                case "SP":
+                case "AD":
+                case "BP":
+                case "CD":
+                case "URO":
+                case "JY":
+                case "SF":
+                    break;
+                case "CL":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 100);
+                    break;
+                case "HO":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 10000);
+                    break;
+                case "HU":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 10000);
+                    break;
+                case "NG":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 1000);
+                    break;
+                case "PA":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 100);
+                    break;
+                case "PL":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 10);
+                    break;
+                case "GC":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 10);
+                    break;
+                case "SI":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 1000);
+                    break;
+                case "HG":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 10000);
+                    break;
+                case "QM":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 1000);
+                    break;
+                case "RB":
+                    utprice = Convert.ToString(Convert.ToDouble(utprice) / 10000);
+                    break;
+                default:
+                    break;
+            }
             return utprice;
         }
 
@@ -394,6 +453,93 @@ namespace DALREBEX.FUNCTION
             return tick;
         }
 
+        //台指期最小成交量
+        public double getMiniAmt(String comno)
+        {
+            double mamt = 0;
+            switch (comno)
+            {
+                case "TXO":
+                    mamt = 50;
+                    break;
+                case "TEO":
+                    mamt = 1000;
+                    break;
+                case "TFO":
+                    mamt = 250;
+                    break;
+                case "XIO":
+                    mamt = 25;
+                    break;
+                case "GTO":
+                    mamt = 1000;
+                    break;
+                case "TGO":
+                    mamt = 50;
+                    break;
+                case "FITX":
+                    mamt = 200;
+                    break;
+                case "FIMTX":
+                    mamt = 50;
+                    break;
+                case "FITE":
+                    mamt = 4000;
+                    break;
+                case "FITF":
+                    mamt = 1000;
+                    break;
+                case "FIT5":
+                    mamt = 50;
+                    break;
+                case "FIXI":
+                    mamt = 100;
+                    break;
+                case "FIGT":
+                    mamt = 4000;
+                    break;
+                case "FIGB":
+                    mamt = 50000;
+                    break;
+                case "FICP":
+                    mamt = 8200;
+                    break;
+                case "FITG":
+                    mamt = 100;
+                    break;
+                default:
+                    mamt = 0;
+                    break;
+            }
+            return mamt;
+        }
+        /// <summary>
+        /// gtick is parsed only for codes not listed here, and a blank or non-numeric gtick throws.
+        /// </summary>
+        public double FITtick(string txtFUT, string gtick, double prc)
+        {
+            double cur_tick = 0;
+            if (txtFUT == "FITX")
+                cur_tick = 1;
+            else if (txtFUT == "FIMTX")
+                cur_tick = 1;
+            else if (txtFUT == "FITE")
+                cur_tick = 0.05;
+            else if (txtFUT == "FITF")
+                cur_tick = 0.2;
+            else if (txtFUT == "TXO")
+                cur_tick = calOPtick(prc);
+            else if (txtFUT == "TWN")
+                cur_tick = 0.1;
+            else if (txtFUT == "TWNPM")
+                cur_tick = 0.1;
+            else if (txtFUT == "OPTION")
+                cur_tick = calOPtick(prc);
+            else
+                cur_tick = Convert.ToDouble(gtick);
+
+            return cur_tick;
+        }
         public void WriteLogFile(string input)
         {
             try

@@ -42,6 +42,18 @@ namespace DALREBEX.GALDELOR.GlobalVInfo
             Spec001_Reverse,
             Spec002_StopLimit,
             Spec003_ToUCMandate,
+            // Names the other parts use for these kinds.
+            Normal = Spec000_NULL,
+            Regular = Spec000_NULL,
+            MKT = Spec000_NULL,
+            AskPrice = Spec001_Reverse,
+            ContractPrice = Spec001_Reverse,
+            SPREAD = Spec001_Reverse,
+            ProfitOrder_Heavy = Spec001_Reverse,
+            Stop = Spec002_StopLimit,
+            Triggered = Spec002_StopLimit,
+            RensarenFutureStopLimit = Spec002_StopLimit,
+            Spec003_OrderBox = Spec003_ToUCMandate,
         }
         public enum SpecStatusEnum
         {
@@ -216,37 +228,37 @@ namespace DALREBEX.GALDELOR.GlobalVInfo
             try
             {
                 // 證券行情、成交、RSN
-                StockServer_DOMAIN = AppConfig.GetConfigString("StockServerURI", "");
+                StockServer_DOMAIN = AppSets.GetConfigString("StockServerURI", "");
                 StockServer_IP = StockServer_DOMAIN;
                 // Missing keys leave the domain empty and the port 0. The IP fields just copy the
                 // configured URI string.
-                StockServer_PORT = AppConfig.GetConfigInt("StockServerPort", 0);
+                StockServer_PORT = AppSets.GetConfigInt("StockServerPort", 0);
 
                 // 台股期貨/選擇權行情
-                TaiwanFutureServer_DOMAIN = AppConfig.GetConfigString("FutureServerURI", "");
+                TaiwanFutureServer_DOMAIN = AppSets.GetConfigString("FutureServerURI", "");
                 TaiwanFutureServer_IP = TaiwanFutureServer_DOMAIN;
-                TaiwanFutureServer_PORT = AppConfig.GetConfigInt("FutureServerPort", 0);
+                TaiwanFutureServer_PORT = AppSets.GetConfigInt("FutureServerPort", 0);
 
                 // 國際商品行情
-                WorldFutureServer_DOMAIN = AppConfig.GetConfigString("WorldServerURI", "");
+                WorldFutureServer_DOMAIN = AppSets.GetConfigString("WorldServerURI", "");
                 WorldFutureServer_IP = WorldFutureServer_DOMAIN;
-                WorldFutureServer_PORT = AppConfig.GetConfigInt("WorldServerPort", 0);
+                WorldFutureServer_PORT = AppSets.GetConfigInt("WorldServerPort", 0);
 
                 // 國際期貨選擇權
-                WorldOptionServer_DOMAIN = AppConfig.GetConfigString("WorldOptionserverURI", "");
+                WorldOptionServer_DOMAIN = AppSets.GetConfigString("WorldOptionserverURI", "");
                 WorldOptionServer_IP = WorldOptionServer_DOMAIN;
-                WorldOptionServer_PORT = AppConfig.GetConfigInt("WorldOptionServerPort", 0);
+                WorldOptionServer_PORT = AppSets.GetConfigInt("WorldOptionServerPort", 0);
 
                 // 下單
-                OrderServer_DOMAIN = AppConfig.GetConfigString("OrderSendURL", "");
+                OrderServer_DOMAIN = AppSets.GetConfigString("OrderSendURL", "");
                 OrderServer_IP = OrderServer_DOMAIN;
 
                 //成交回報
-                ReportServer_DOMAIN = AppConfig.GetConfigString("ReportServerURI", "");
+                ReportServer_DOMAIN = AppSets.GetConfigString("ReportServerURI", "");
                 ReportServer_IP = ReportServer_DOMAIN;
       
                 // set default
-                ReportServer_PORT_LIST = AppConfig.GetConfigString("ReportServerPort", "");
+                ReportServer_PORT_LIST = AppSets.GetConfigString("ReportServerPort", "");
                 // The port is fixed at 80; the configured ReportServerPort is kept only as the raw
                 // list string.
                 ReportServer_PORT = 80;
@@ -323,7 +335,7 @@ namespace DALREBEX.GALDELOR.GlobalVInfo
         /// <summary> 商品 版本流水號 </summary>
         private int Rank;
 
-        public enum OrderListChangeActionEnum { New = 1, Update = 2, Delete = 3 };
+        public enum OrderListChangeActionEnum { New = 1, Update = 2, Delete = 3, DELETE = Delete };
         public delegate void OrderListChangedHandler(OrderListChangeActionEnum action, string oldKey, string newKey, SpecOrderInfo specOrderinfo);
         public event OrderListChangedHandler OrderListChangedEvent;
 

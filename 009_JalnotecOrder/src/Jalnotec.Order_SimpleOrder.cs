@@ -307,6 +307,10 @@ namespace Jalnotec.Order
 
         public event ClickChangeHandler2 SendOrderEvent;
 
+        public event ClickChangeHandler2 OrderSend;
+
+        public event ClickChangeHandler CallGLOverReportWindow;
+
         public static event ProcessOrder_CA_Check ProcessOrder_CA_Check_Event;
 
         public static event ProcessOrder_Del_Order ProcessOrder_Del_Order_Event;

@@ -13,7 +13,6 @@ using Jalnotec.Client;
 using Microsoft.VisualBasic;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
-using Multimedia;
 
 namespace Jalnotec.Order
 {
@@ -43,7 +42,6 @@ namespace Jalnotec.Order
     private System.Timers.Timer timer2;
     private System.Timers.Timer timer3;
 
-    private Multimedia.Timer mmTimer;
 
     private ErrCode ErrObj = new ErrCode();
 

@@ -87,7 +87,6 @@ namespace Jalnotec.Order
         public static DataTable mTempDtReports;
         public static DataTable E4_MON395;
         public event Redraw Flash10Redraw_Event;
-        private Multimedia.Timer mmTimer;
         private static string WriteLogFile_NewStr = "";
         private static string WriteReplyLogFileStr = "";
         private static string WriteMON395LogFileStr = "";

@@ -20,7 +20,7 @@ namespace Jalnotec.Order
 		{
             // Only the API channel with note "OMS" takes this path. It returns at the end and
             // never reaches the thread and timer below, so CXLKey and CXLOrdno are left unchanged.
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.API && note == "OMS")
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.API && note == "OMS")
             {
                 // Key 0 is a cancel. The call passes "0" as its third argument, and nothing is
                 // sent unless the order number is present in mDtReports.
@@ -32,7 +32,7 @@ namespace Jalnotec.Order
                     rows = mDtReports.Select("ordno = '" + ordno.ToString() + "'", "ordtime desc,ordno desc");
                     if (rows.Length > 0)
                     {
-                        if (x != null) x.BeginInvoke(Key.ToString(), ordno, "0", null, null);
+                        if (SendCancelOrderSingle_API_Event != null) SendCancelOrderSingle_API_Event.BeginInvoke(Key.ToString(), ordno, "0", null, null);
                     }
                 }
                 else if (Key == 1)
@@ -55,7 +55,7 @@ namespace Jalnotec.Order
                         {
                             // For mode "0", the new quantity is padded with empty fields. For
                             // example, "0|3" becomes "3|||".
-                            if (x != null) x.BeginInvoke(Key.ToString(), ordno, sDelorMdy[1] + "|||", null, null);
+                            if (SendCancelOrderSingle_API_Event != null) SendCancelOrderSingle_API_Event.BeginInvoke(Key.ToString(), ordno, sDelorMdy[1] + "|||", null, null);
                             return;
                         }
                         else if (sDelorMdy[0] == "1")
@@ -63,7 +63,7 @@ namespace Jalnotec.Order
                             // Mode "1" fields are rebuilt in reverse order behind a leading "0".
                             // For example, "1|LMT|0|105" becomes "0|105|0|LMT".
                             string PriceChg = "0|" + sDelorMdy[3] + "|" + sDelorMdy[2] + "|" + sDelorMdy[1];
-                            if (x != null) x.BeginInvoke(Key.ToString(), ordno, PriceChg, null, null);
+                            if (SendCancelOrderSingle_API_Event != null) SendCancelOrderSingle_API_Event.BeginInvoke(Key.ToString(), ordno, PriceChg, null, null);
                         }
                     }
                 }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SourceGrid2;
 using SourceGrid2.Cells.Views;
 using C1.Win.C1FlexGrid;
-using fsControl;
 using Jalnotec.Client;
 using System.Net;
 using System.Xml;

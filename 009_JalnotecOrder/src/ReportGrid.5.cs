@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using fsLibrary;
 using Jalnotec.UI;
 
 namespace Jalnotec.Order

@@ -105,14 +105,14 @@ namespace Jalnotec.Order
                 }
             }
 
-            // On the API channel, cancel-all is left to the delegate w, invoked asynchronously
-            // with no callback. If w is null, nothing happens and no message is shown.
+            // On the API channel, cancel-all is left to the delegate SendCancelOrderALL_API_Event, invoked asynchronously
+            // with no callback. If SendCancelOrderALL_API_Event is null, nothing happens and no message is shown.
             if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.API)
             {
 
-                if (w != null)
+                if (SendCancelOrderALL_API_Event != null)
                 {
-                    w.BeginInvoke(null, null);
+                    SendCancelOrderALL_API_Event.BeginInvoke(null, null);
                 }
             }
             else

@@ -9,13 +9,9 @@ namespace Jalnotec.Order
 	public partial class ReportGrid: System.Windows.Forms.UserControl
 	{
 		#region 顯示顏色欄位
-		public class DataGridColorColumn : System.Windows.Forms.DataGridTextBoxColumn
+		public partial class DataGridColorColumn : System.Windows.Forms.DataGridTextBoxColumn
 		{
-			private System.Drawing.Brush mBrushOddRowFore;
-			private System.Drawing.Brush mBrushOddRowBack;
 
-			private System.Drawing.Brush mBrushEvenRowFore;
-			private System.Drawing.Brush mBrushEvenRowBack;
 
 			/// <summary>
 			/// Reads and writes the edit TextBox's color, so it affects editing only and never the

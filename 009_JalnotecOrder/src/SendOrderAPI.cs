@@ -11,12 +11,9 @@ using System.Net.Sockets;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using C1.Win.C1FlexGrid;
-using RM;
-using Common;
 using System.ComponentModel;
 using Microsoft.VisualBasic;
 using Jalnotec.Client;
-using JalnotecMsgType;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
 using System.Xml.Xsl;
@@ -809,7 +806,7 @@ namespace Jalnotec.Order
                 WriteLogFile("CA檢核失敗,無法下單!");
                 return;
             }
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
             {
                 OMS_CancelOrderAll();
             }
@@ -835,7 +832,7 @@ namespace Jalnotec.Order
                 WriteLogFile("CA檢核失敗,無法下單!");
                 return false;
             }
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
             {
                 OMS_CancelOrderAll();
             }
@@ -1062,7 +1059,7 @@ namespace Jalnotec.Order
 
 
             //正式臺灣期貨
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
             {
                 return;
             }
@@ -1358,7 +1355,7 @@ namespace Jalnotec.Order
             POrdnoList = OrdnoList;
             string[] OrdnoArr = POrdnoList.Split(',');
             
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
             {
                 OMS_CancelOrderByOrdno(POrdnoList);
             }
@@ -1566,7 +1563,7 @@ namespace Jalnotec.Order
 
 
             //正式臺灣期貨
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
             {
                 return;
             }
@@ -2342,7 +2339,7 @@ namespace Jalnotec.Order
 
         private void sendOrderTIM()
         {
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS && OrderCHK.GetOrderValuesByKey(comno)!="")//如果轉成OMS
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS && OrderCHK.GetOrderValuesByKey(comno)!="")//如果轉成OMS
             {
                 WriteLogFile("開始台期走OMS下單");
                 string OrderInfo = "";
@@ -2642,7 +2639,7 @@ namespace Jalnotec.Order
 
         private void sendOrderOPT()
         {
-            if (GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)//如果轉成OMS
+            if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)//如果轉成OMS
             {
                 WriteLogFile("開始台期走OMS下單");
                 string OrderInfo = "";

@@ -8,7 +8,6 @@ using Jalnotec.Messages;
 using Jalnotec.UI;
 using Jalnotec.Common;
 using FSCAPIATLLib;
-using Jalnotec.Order.Message;
 using System.Text;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
@@ -121,9 +120,9 @@ namespace Jalnotec.Order
                     }
                     // The callback runs after the buttons are set, whether or not the check
                     // succeeded, and only when one is attached.
-                    if (o != null)
+                    if (ProcessOrder_CA_Check_Event != null)
                     {
-                        o();
+                        ProcessOrder_CA_Check_Event();
                     }
                 }
                 catch (System.Exception ex)

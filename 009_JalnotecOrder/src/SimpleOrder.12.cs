@@ -6,7 +6,6 @@ using Jalnotec.Messages;
 using C1.Win.C1FlexGrid;
 using System.IO;
 using System.Data;
-using RM;
 using Microsoft.VisualBasic;
 using Jalnotec.Client ;
 using Jalnotec.Order;

@@ -6,7 +6,7 @@ using C1.Win.C1FlexGrid;
 
 namespace Jalnotec.Order
 {
-	public class SimpleOrder : System.Windows.Forms.UserControl
+	public partial class SimpleOrder : System.Windows.Forms.UserControl
 	{
         /// <summary>
         /// Shared by every SimpleOrder instance, so setting it on one screen changes it for all of

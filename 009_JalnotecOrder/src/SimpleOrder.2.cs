@@ -10,15 +10,11 @@ using Jalnotec.Common;
 using Jalnotec.UI;
 using Jalnotec.Client;
 using Jalnotec.Messages;
-using Jalnotec.Favorite;
-using Jalnotec.XMLConfigSetting;
 
 using Jalnotec.Stocks;
-using RM;
 using C1.Win.C1FlexGrid;
 using Microsoft.VisualBasic;
 
-using Jalnotec.Client.WGSClient;
 namespace Jalnotec.Order
 {
     public partial class SimpleOrder : System.Windows.Forms.UserControl

@@ -7,7 +7,7 @@ namespace Jalnotec.Order
 	using System.Threading;
 	using fsButton;
 	using Jalnotec.Client;
-	using Jalnotec.Client.ClientLogin;
+	using static Jalnotec.Client.ClientLogin;
 	using Jalnotec.Messages;
 
 
@@ -277,7 +277,7 @@ namespace Jalnotec.Order
 				if(send.rtn == "1")
 				{
 					// Rows are added only when the user's right for 單筆下單限IP is not WatchOnly. With
-					// WatchOnly, an accepted order adds no row and n is not called.
+					// WatchOnly, an accepted order adds no row and SendOrderEvent is not raised.
 					if (RealClientLogin.SpecFunctionRight(Jalnotec.Client.ClientLogin.SpecFunctionNo.單筆下單限IP) != SpecFuncRightLevel.WatchOnly)
 					{
 
@@ -293,7 +293,7 @@ namespace Jalnotec.Order
 						{
 							rows = this.dtReports.Select("ordno = '" + send.ordno + " 組' and status = '委託成功'");
 						}
-						// The return skips the n() call below, but the finally-style reset at the
+						// The return skips the SendOrderEvent() call below, but the finally-style reset at the
 						// end of the method is also skipped. The buttons therefore stay disabled
 						// on this path.
 						if( rows.Length > 0 )
@@ -583,11 +583,11 @@ namespace Jalnotec.Order
 					// the far leg.
 					OrderStatus = newRow["status"].ToString();
 				}
-                // n is called only for users who are not WatchOnly, and only when it has been
+                // SendOrderEvent is raised only for users who are not WatchOnly, and only when it has been
                 // assigned. A failed send still reaches this call.
-                if (RealClientLogin.SpecFunctionRight(Jalnotec.Client.ClientLogin.SpecFunctionNo.單筆下單限IP) != SpecFuncRightLevel.WatchOnly && n!=null)
+                if (RealClientLogin.SpecFunctionRight(Jalnotec.Client.ClientLogin.SpecFunctionNo.單筆下單限IP) != SpecFuncRightLevel.WatchOnly && SendOrderEvent!=null)
 				{
-					n();
+					SendOrderEvent();
 				}
 
 			}

@@ -5,11 +5,8 @@ using Jalnotec.Messages;
 using Jalnotec.Client;
 using C1.Win.C1FlexGrid;
 using System.Drawing.Imaging;
-using Stocks;
-using CrsControl;
 using SourceLibrary;
 using Jalnotec.UI;
-using global::Common;
 
 namespace Jalnotec.Order
 {

@@ -136,7 +136,7 @@ namespace Jalnotec.Order
             }
             if (AppSets.Company == AppSets.Companys.GlobalView)
             {
-                string s = this.FuturecomymChk.EvnevelGLComnoOrdtyp(this.comboBoxWorldFutureName.Text).Trim();
+                string s = this.FuturecomymChk.RefcoGLComnoOrdtyp(this.comboBoxWorldFutureName.Text).Trim();
                 this.radioPriceLMT.Visible = true;
                 this.radioPriceMKT.Visible = true;
                 this.radioPriceSTP.Visible = true;
@@ -151,7 +151,7 @@ namespace Jalnotec.Order
                 this.radioPriceSWL.Enabled = false;
                 this.radioDayTradeY.Enabled = false;
                 this.radioDayTradeN.Enabled = false;
-                // EvnevelGLComnoOrdtyp returns five comma-separated flags in the order limit,
+                // RefcoGLComnoOrdtyp returns five comma-separated flags in the order limit,
                 // market, SWL, stop, day trade. Fewer than five fields throws
                 // IndexOutOfRangeException. "1,0,0,1,1" enables limit, stop and the day-trade
                 // pair.

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using Jalnotec.Stocks.FSClientLib;
 using Jalnotec.Messages;
 using Jalnotec.Common;
 using Jalnotec.UI;

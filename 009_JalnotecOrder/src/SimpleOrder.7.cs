@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using Multimedia;
 using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.Stocks;

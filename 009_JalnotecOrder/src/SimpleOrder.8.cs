@@ -6,16 +6,9 @@ using FSCAPIATLLib;
 using Jalnotec;
 using Jalnotec.Common;
 using Jalnotec.Stocks;
-using Jalnotec.Options;
 using Jalnotec.UI;
-using Jalnotec.Gateway;
-using Jalnotec.MultiMedia;
 using Jalnotec.Client;
-using Jalnotec.Exchange;
-using Jalnotec.Market;
-using Jalnotec.NetWork;
 
-using Jalnotec.ReportGenerater;
 using SourceLibrary;
 namespace Jalnotec.Order
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Threading;
 
 using Jalnotec.UI;
-using GlobalVInfo;
 using Jalnotec.Client;
 using System.Data;
 
@@ -12,7 +11,6 @@ using Jalnotec.Common;
 using System.Timers;
 using System.Text;
 
-using CommandType = Jalnotec.Common.CommandType;
 
 
 namespace Jalnotec.Order
@@ -263,8 +261,8 @@ namespace Jalnotec.Order
                  FutureMutiOrder();
                  // The callback fires only after the order routine returns, and only when a
                  // listener is attached.
-                 if (l != null)
-                     l("GL");
+                 if (MutiOrderSend != null)
+                     MutiOrderSend("GL");
            
         }
         /// <summary>
@@ -384,8 +382,8 @@ namespace Jalnotec.Order
                 else
                 {
                     OptFutureMutiOrder();
-                    if (l != null)
-                        l("GL");
+                    if (MutiOrderSend != null)
+                        MutiOrderSend("GL");
                 }
             }
             else
@@ -403,8 +401,8 @@ namespace Jalnotec.Order
                 else
                 {
                     OptFutureMutiOrder();
-                    if (l != null)
-                        l("GL");
+                    if (MutiOrderSend != null)
+                        MutiOrderSend("GL");
                 }
             }
         }
@@ -564,8 +562,8 @@ namespace Jalnotec.Order
                 textTriggerPrice2.Text = "0";
 
             GLFutureMutiOrder();
-            if (l != null)
-                l("GL");
+            if (MutiOrderSend != null)
+                MutiOrderSend("GL");
 
         }
 

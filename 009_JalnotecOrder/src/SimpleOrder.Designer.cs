@@ -13,80 +13,11 @@ namespace Jalnotec.Order
 	/// </summary>
 	public partial class SimpleOrder : System.Windows.Forms.UserControl
 	{
-		private System.Windows.Forms.CheckBox checkBox4;
-		private System.Windows.Forms.CheckBox FCHK_Enter;
-		private System.Windows.Forms.Label label44;
-		private System.Windows.Forms.Label label43;
-		private System.Windows.Forms.Label label42;
-		private System.Windows.Forms.CheckBox checkBox2;
-		private System.Windows.Forms.Panel panel9;
-		private System.Windows.Forms.RadioButton TIMDtY;
-		private System.Windows.Forms.RadioButton TIMDtN;
-		private System.Windows.Forms.Label label41;
-		private System.Windows.Forms.Label label40;
-		private fsButton.fsButton fsButton3;
-		private fsButton.fsButton fsButton5;
-		private fsButton.fsButton fsButton4;
-		private System.Windows.Forms.Label comList;
-		private System.Windows.Forms.CheckBox FCHK;
-		private System.Windows.Forms.Label comList2;
-		private System.Windows.Forms.Label labelQuantity;
-		private fsButton.fsButton fsButton2;
-		private fsButton.fsButton fsButton1;
-		private System.Windows.Forms.Label label19;
-		private System.Windows.Forms.ImageList imageList2;
-		private System.Windows.Forms.Label label18;
-		private System.Windows.Forms.ImageList imageList1;
-		private System.Windows.Forms.Label label22;
-		private System.Windows.Forms.Label labComShow;
-		private System.Windows.Forms.CheckBox checkBoxTaiwanFutureMarketPrice;
-		private System.Windows.Forms.Label labelPrice;
-		private System.Windows.Forms.Label labelTaiwanFutureMonth;
-		private System.Windows.Forms.Label labTaiwanFutureName;
-		private System.Windows.Forms.RadioButton radioButtonBuy;
-		private System.Windows.Forms.Label TIMBack;
-		private System.Windows.Forms.RadioButton radioButtonSell;
-		private fsButton.fsButton fsButton8;
-		private System.Windows.Forms.CheckBox checkBoxOptionMarketPrice;
-		private System.Windows.Forms.TextBox textBoxOptionPrice;
-		private System.Windows.Forms.Button buttonOptionOrder;
-		private System.Windows.Forms.CheckBox GLCHK;
-		private fsButton.fsButton fsButton13;
-		private System.Windows.Forms.TextBox textBoxWorldFutureQuantity;
-		private System.Windows.Forms.TextBox textBoxWorldFuturePrice2;
-		private System.Windows.Forms.Label lblBoxWorldFutureName;
-		private System.Windows.Forms.Button buttonWorldFutureOrder;
-		private System.Windows.Forms.TextBox textTriggerPrice;
-		private System.Windows.Forms.TextBox textTriggerPrice2;
-		private System.Windows.Forms.RadioButton radioDayTradeY;
-		private System.Windows.Forms.TextBox textBoxWorldFuturePrice;
-		private System.Windows.Forms.ComboBox comboBoxWorldFutureMonth;
-		private System.Windows.Forms.ComboBox comboBoxWorldFutureName;
-		private System.Windows.Forms.RadioButton radioPriceMKT;
-		private System.Windows.Forms.RadioButton radioPriceSWL;
-		private System.Windows.Forms.RadioButton radioPriceSTP;
-		private System.Windows.Forms.RadioButton radioPriceLMT;
-		private System.Windows.Forms.RadioButton radioButtonBuyWorld;
-		private System.Windows.Forms.ImageList imageList4;
-		private System.Windows.Forms.ImageList imageList3;
-        private System.Timers.Timer OrderTimer;
-        private Label label15;
 		#region code
 
-        public string PRF_CA_SUBJECT;
-        public string PRF_CA_CN;
 
-		private string mUK;
-		private string mUserName;
-		private string mCompany;
-		private string mACTNO;
-        private ClickChangeHandler2 n;
 
-        private string msendURL;
-        private System.Threading.Thread thdTemp;
-        private DateTime gDT;
 
-        clsFuturecomymChk FuturecomymChk;
 
 
 		private void buttonOptionOrder_Click(object sender, EventArgs e) {

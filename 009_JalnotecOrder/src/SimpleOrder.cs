@@ -18,14 +18,9 @@ using SourceLibrary.Drawing;
 using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.UI;
-using Jalnotec.Indices;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
-using Jalnotec.ExceptionHandling;
-using Jalnotec.LogFile;
-using Jalnotec.Clipboard;
 using FSCAPIATLLib;
-using Multimedia;
 using fsButton;
 
 namespace Jalnotec.Order 

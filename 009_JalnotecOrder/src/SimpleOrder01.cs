@@ -6,27 +6,13 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Threading;
 using C1.Win.C1FlexGrid;
-using QuoteTool.CommandStruct;
 
 using Jalnotec.Order;
 using Jalnotec.Stocks;
 using Jalnotec.Messages;
-using Jalnotec.Client.ClientLogin;
+using static Jalnotec.Client.ClientLogin;
 using SourceLibrary;
-using RMClient.Lib.Client.Interface;
-using RMClient.Lib.Message.Request;
-using RMClient.Lib.Modal;
 using System.Windows.Threading;
-using RMLib.Services.Margin;
-using RMClient.Lib.Message.Entities;
-using RMLib.Modal;
-using RMLib.Modal.Market;
-using RMClient.Lib.Helper;
-using Jalnotec.Order.DelayOrder;
-using RMClient.Lib.Message.Entities.Orders;
-using RMClient.Lib.Extensions;
-using RMLib.Modal.Location;
-using RMLib.Utilities;
 
 namespace Jalnotec.Order {
     public partial class SimpleOrder : System.Windows.Forms.UserControl {

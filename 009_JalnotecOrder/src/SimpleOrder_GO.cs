@@ -4,7 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 
-using Jalnotec.Client.ClientLogin;
+using static Jalnotec.Client.ClientLogin;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
 using System.Threading;
@@ -566,13 +566,13 @@ namespace Jalnotec.Order
 					// Only failed submissions set OrderStatus; accepted orders leave it unchanged.
 					OrderStatus=dr["status"].ToString();
 				}
-				// The n callback runs for both outcomes, but only under the same view-others right
+				// The SendOrderEvent callback runs for both outcomes, but only under the same view-others right
 				// that gates the success row.
 				if (RealClientLogin.SpecFunctionRight(SpecFunctionNo.Order_GOpt_查詢他人委託單)!=SpecFuncRightLevel.FORBIDDEN)
 				{
-					if(n!=null)
+					if(SendOrderEvent!=null)
 					{
-						n();
+						SendOrderEvent();
 					}
 				}
 			}

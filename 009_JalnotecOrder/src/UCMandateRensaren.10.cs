@@ -9,7 +9,6 @@ using Jalnotec.UI;
 using SourceGrid2;
 using SourceGrid2.Cells.Real;
 
-using RM;
 
 namespace Jalnotec.Order
 {
@@ -668,13 +667,13 @@ namespace Jalnotec.Order
                 textBoxWorldFuturePrice.Focus();
                 return;
             }
-            // The order is queued first, and only then are af subscribers told with "GL". Any
+            // The order is queued first, and only then are MutiOrderSend subscribers told with "GL". Any
             // listener therefore sees the new row.
             GLFutureMutiOrder();
 
-            if (af != null)
+            if (MutiOrderSend != null)
             {
-                af("GL");
+                MutiOrderSend("GL");
             }
         }
 
@@ -856,9 +855,9 @@ namespace Jalnotec.Order
             {
                 OptFutureMutiOrder();
 
-                if (af != null)
+                if (MutiOrderSend != null)
                 {
-                    af("GL");
+                    MutiOrderSend("GL");
                 }
             }
         }

@@ -14,7 +14,6 @@ using Jalnotec.Common;
 using C1.Win.C1FlexGrid;
 using fsButton;
 
-using Stocks = Jalnotec.Stocks.Stocks;
 
 namespace Jalnotec.Order
 {
@@ -583,11 +582,11 @@ namespace Jalnotec.Order
 				return;
 			}
 
-			// af is notified with "GL" only after the row is added. It is skipped when no listener
+			// MutiOrderSend is notified with "GL" only after the row is added. It is skipped when no listener
 			// is attached.
 			FutureMutiOrder();
-			if (af != null)
-				af("GL");
+			if (MutiOrderSend != null)
+				MutiOrderSend("GL");
 		}
 
 		/// <summary>
@@ -728,8 +727,8 @@ namespace Jalnotec.Order
 			}
 
 			OptFutureMutiOrder();
-			if (af != null)
-				af("GL");
+			if (MutiOrderSend != null)
+				MutiOrderSend("GL");
 
 		}
 
@@ -873,8 +872,8 @@ namespace Jalnotec.Order
 			}
 			
 			GLFutureMutiOrder();
-			if (af != null)
-				af("GL");
+			if (MutiOrderSend != null)
+				MutiOrderSend("GL");
 
 		}
 		#endregion

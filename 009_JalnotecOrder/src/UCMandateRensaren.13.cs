@@ -422,10 +422,10 @@ namespace Jalnotec.Order
 
                     }
 
-                    // The ah callback runs after both success and failure, and it runs after the
+                    // The ProcessOrder_CA_Check_Event callback runs after both success and failure, and it runs after the
                     // buttons are updated.
-                    if (ah != null)
-                        ah();
+                    if (ProcessOrder_CA_Check_Event != null)
+                        ProcessOrder_CA_Check_Event();
                 }
                 catch (Exception ex)
                 {
@@ -755,12 +755,12 @@ namespace Jalnotec.Order
                     return;
             }
 
-            // On the API channel, cancelling is handed to ak and runs asynchronously, then the
-            // method returns. No local order list is built, and nothing happens if ak is null.
+            // On the API channel, cancelling is handed to SendCancelOrderALL_API_Event and runs asynchronously, then the
+            // method returns. No local order list is built, and nothing happens if SendCancelOrderALL_API_Event is null.
             if (DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.API)
             {
-                if (ak != null)
-                    ak.BeginInvoke(null, null);
+                if (SendCancelOrderALL_API_Event != null)
+                    SendCancelOrderALL_API_Event.BeginInvoke(null, null);
 
                 return;
             }

@@ -9,11 +9,8 @@ using SourceGrid2.VisualModels;
 
 using System.Xml;
 using System.Data;
-using Common.Enum;
-using Common.Log;
 using SourceLibrary;
 
-using Common.Util;
 
 namespace Jalnotec.Order
 {

@@ -16,33 +16,11 @@ namespace Jalnotec.Order
   public partial class UCMandateRensaren : System.Windows.Forms.UserControl
   {
     
-    private System.Windows.Forms.TextBox textBoxTaiwanFutureQuantity;
 
-    private System.Windows.Forms.ComboBox comboBoxTaiwanFutureMonth;
-    private System.Windows.Forms.ComboBox comboBoxTaiwanFutureName;
 
-    private System.Windows.Forms.ComboBox comboBoxStrikePrice1;
-    private System.Windows.Forms.TextBox textBoxOptionQuantity;
 
-    private System.Windows.Forms.TextBox textBoxWorldFutureQuantity;
-    private System.Windows.Forms.ComboBox comboBoxWorldFutureMonth;
-    private System.Windows.Forms.ComboBox comboBoxWorldFutureName;
-    private System.Windows.Forms.RadioButton OptPut;
-    private System.Windows.Forms.Label label24;
-    private System.Windows.Forms.ComboBox comboBoxStrikePrice2;
-    private System.Windows.Forms.ComboBox comboNewOrder;
-    private System.Windows.Forms.RadioButton TIMDtN;
-    private System.Windows.Forms.RadioButton TIMDtY;
-    private System.Windows.Forms.CheckBox checkBox4;
-    private System.Windows.Forms.RadioButton radioButton6;
-    private System.Windows.Forms.RadioButton radioButton7;
-    private System.Windows.Forms.RadioButton OptCall;
-    private System.Windows.Forms.ComboBox comboBoxOptionMonth1;
-     private System.Windows.Forms.ComboBox comboBoxOptionName;
-    private System.Windows.Forms.ComboBox comboBoxOptionMonth2;
     public  static bool IsAsia = false;//20150610更改登入區分亞洲端或外部大陸
 
-    public bool ProcessKeyEventArgsTemp;
 
     public delegate void ClickChangeHandler(string TabKey);
     public delegate void ClickChangeHandler2();
@@ -51,12 +29,6 @@ namespace Jalnotec.Order
     public delegate void SendCancelOrderALL_API();
     public delegate void SendOrder_API(string Orderinfo);
 
-    private clsOptcomymChk OptcomymChk;
-    private XmlDocument XmlFbmcob;
-    private string DComno;
-    private string DComym;
-    private string DStkprice;
-    private string DQTY;
 
     #region For Multi-Thread UpdateHKProduct
     private delegate void UpdateControlCallback(Control c, XmlNodeList str, string F_or_G);

@@ -5,16 +5,10 @@ namespace Jalnotec.Order
 	using System.Windows.Forms;
 	using Jalnotec.UI;
 	using Jalnotec.Stocks;	
-	using Jalnotec.Message;
 	using System.Text;
 	using System.Security.Cryptography;
-	using Jalnotec.VersionInfo;
 	using Jalnotec.Client;
-	using GlobalVInfo;
-	using TransationSvc;
 	using Jalnotec.Common;
-	using Utility;
-	using Interop.FSCAPIATLLib;
 	
 	public partial class UCMandateRensaren : System.Windows.Forms.UserControl
 	{

@@ -317,11 +317,11 @@ namespace Jalnotec.Order
 				
 				ordertext = ordertext + "   N" + "|$";
 				
-				// The record is sent only when aj is set, and asynchronously, so the buttons come
+				// The record is sent only when SendOrder_API_Event is set, and asynchronously, so the buttons come
 				// back before any result and failures are not reported here.
-				if (aj != null)
+				if (SendOrder_API_Event != null)
 			    {
-			        aj.BeginInvoke(ordertext,null,null);
+			        SendOrder_API_Event.BeginInvoke(ordertext,null,null);
 			    }
 				
 	            this.btnOrder.Text = "直接送出";

@@ -512,11 +512,11 @@ namespace Jalnotec.Order
                         }												
 
 						sSendMessage = sSendMessage + "   N|$";
-						// The message is handed to aj asynchronously, so no result is checked.
-						// When aj is null nothing is sent and no message is shown.
-						if (aj != null)
+						// The message is handed to SendOrder_API_Event asynchronously, so no result is checked.
+						// When SendOrder_API_Event is null nothing is sent and no message is shown.
+						if (SendOrder_API_Event != null)
 						{
-							aj.BeginInvoke(sSendMessage, null, null);
+							SendOrder_API_Event.BeginInvoke(sSendMessage, null, null);
 						}
 						buttonOptionOrder.Text = "直接送出";
 						buttonOptionOrder.Enabled = true;

@@ -10,7 +10,6 @@ using SourceGrid2.Cells.Real;
 
 using System.Timers;
 
-using GlobalVInfo;
 
 using Jalnotec.UI;
 

@@ -4,19 +4,9 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Data;
 
-using fs.Protocol.Futures;
-using fs.Protocol.Ftr;
-using fs.Protocol.OptNew;
-using Common;
-using Common.Utility;
 
-using GlobalVInfo;
-using GlobalData;
 using SourceLibrary;
 using Jalnotec.Common;
-using Jalnotec.Encrypt;
-using Jalnotec.FutureDLL;
-using Jalnotec.Rensaren.Client;
 using Jalnotec.Stocks;
 using Jalnotec.UI;
 
@@ -42,7 +32,7 @@ namespace Jalnotec.Order
             // The exchange-side name is split on spaces below and its second token is read
             // unconditionally. ComExhname must therefore return at least two space-separated
             // parts, or the index at the "TCE" check throws.
-            exbk=fs.FutureDLL.FuturecomymChk.ComExhname(comboBoxWorldFutureName.Text);
+            exbk=FuturecomymChk.ComExhname(comboBoxWorldFutureName.Text);
 
 
             // 分割商品(期交所)
@@ -84,7 +74,7 @@ namespace Jalnotec.Order
 
                     string minprc;
                     minprc="";
-                    minprc=fs.FutureDLL.FuturecomymChk.Getminprc2(comboBoxWorldFutureName.Text);
+                    minprc=FuturecomymChk.Getminprc2(comboBoxWorldFutureName.Text);
                     // When Getminprc2 returns "1", no fraction field is shown and only the
                     // whole-number trigger box is used. Any other value turns on the second box
                     // with a "/n" denominator label.
@@ -157,7 +147,7 @@ namespace Jalnotec.Order
         {
 
             string exbk;
-            exbk=fs.FutureDLL.FuturecomymChk.ComExhname(comboBoxWorldFutureName.Text);
+            exbk=FuturecomymChk.ComExhname(comboBoxWorldFutureName.Text);
 
 
             // 分割商品(期交所)
@@ -185,7 +175,7 @@ namespace Jalnotec.Order
                 {
                     string minprc;
                     minprc="";
-                    minprc=fs.FutureDLL.FuturecomymChk.Getminprc2(comboBoxWorldFutureName.Text);
+                    minprc=FuturecomymChk.Getminprc2(comboBoxWorldFutureName.Text);
                     // This uses the same rule as the trigger fraction: "1" hides
                     // textBoxWorldFuturePrice2 and label14, and any other value shows them with
                     // "/n", or "/32" for TY and FV.
@@ -219,7 +209,7 @@ namespace Jalnotec.Order
         private void radioPriceMKT_CheckedChanged( object sender, System.EventArgs e)
         {
             string exbk;
-            exbk=fs.FutureDLL.FuturecomymChk.ComExhname(comboBoxWorldFutureName.Text);
+            exbk=FuturecomymChk.ComExhname(comboBoxWorldFutureName.Text);
 
 
             // 分割商品(期交所)
@@ -249,7 +239,7 @@ namespace Jalnotec.Order
                 {
                     string minprc;
                     minprc="";
-                    minprc=fs.FutureDLL.FuturecomymChk.Getminprc2(comboBoxWorldFutureName.Text);
+                    minprc=FuturecomymChk.Getminprc2(comboBoxWorldFutureName.Text);
                     if(minprc!="1")
                     {
                         textBoxWorldFuturePrice2.Visible=true;
@@ -301,7 +291,7 @@ namespace Jalnotec.Order
 
 
 
-                    ymStr=fs.FutureDLL.FuturecomymChk.ComYmList(comboBoxWorldFutureName.Text);
+                    ymStr=FuturecomymChk.ComYmList(comboBoxWorldFutureName.Text);
                                        
                                      
                     // 分割依交割月/年
@@ -684,7 +674,7 @@ namespace Jalnotec.Order
                     optcp="P";
 
 
-                stkbk=fs.FutureDLL.OptcomymChk.StkprcChk(comboBoxOptionMonth1.Text, optcp, comboBoxStrikePrice1.Text);
+                stkbk=OptcomymChk.StkprcChk(comboBoxOptionMonth1.Text, optcp, comboBoxStrikePrice1.Text);
 
 
                 // An empty result from StkprcChk means the strike does not exist. Focus moves on

@@ -10,7 +10,6 @@ using System.Xml;
 using FSCAPIATLLib;
 using SourceGrid2;
 using SourceGrid2.Cells.Real;
-using RM;
 using System.Net;
 using System.IO.Compression;
 using System.Xml.Xsl;
@@ -496,17 +495,9 @@ namespace Jalnotec.Order
         }
 
         #region 觸發事件
-        /// <summary>
-        /// MutiOrderSend passes an order number and a quantity, both as strings.
-        /// </summary>
-        public delegate void ClickChangeHandler(string strOrdno, string qty);
         public event ClickChangeHandler MutiOrderSend;
-        /// <summary>
-        /// SendOrderEvent passes all six order values as strings. Callers must keep the parameter
-        /// order.
-        /// </summary>
-        public delegate void ClickChangeHandler2(string strPS, string strComno, string strComym, string strTrdpcrt, string strLOT, string strTrmprice);
         public event ClickChangeHandler2 SendOrderEvent;
+        public event ClickChangeHandler2 DC_MP;
         #endregion
 
         #region 憑證
@@ -517,21 +508,9 @@ namespace Jalnotec.Order
         public static event ProcessOrder_CA_Check ProcessOrder_CA_Check_Event;
         public static event ProcessOrder_Del_Order ProcessOrder_Del_Order_Event;
 
-        /// <summary>
-        /// Both delegates return string. With more than one handler attached, the caller receives
-        /// only the last handler's return value.
-        /// </summary>
-        public delegate string ProcessOrder_CA_Check(string UK, string[] orderinfo, string XMLStr);
-        public delegate string ProcessOrder_Del_Order(string UK, string del_K, string del_Ordno, string del_DK, string SessionId);
 
         public event SendOrder_API SendOrder_API_Event;
         public event SendCancelOrderALL_API SendCancelOrderALL_API_Event;
-        /// <summary>
-        /// Like the static delegates, these instance events return only the last attached handler's
-        /// string.
-        /// </summary>
-        public delegate string SendOrder_API(string strInput);
-        public delegate string SendCancelOrderALL_API(string UK, string ALLCancel_DK, string SessionId);
 
         HttpWebRequest request;
         HttpWebRequest request2;

@@ -98,7 +98,6 @@ namespace Jalnotec.Order
             }
         }
 
-        private delegate void UpdateControlCallback3(Control c, XmlNodeList nodeList, string F_or_G);
 
         /// <summary>
         /// Builds grid2 from foi068 nodes. A single node can yield two rows, a buy row and a sell

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Jalnotec.UI;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
-using Jalnotec.Client.OrderV9;
 using System.Data;
 using Jalnotec.Common;
 

@@ -8,7 +8,6 @@ using Jalnotec.Messages;
 using Jalnotec.Stocks;
 using Jalnotec.UI;
 using System.Linq;
-using GlobalVInfo;
 using FSCAPIATLLib;
 using Microsoft.VisualBasic;
 
@@ -152,8 +151,8 @@ namespace Jalnotec.Order
 
             // The "GL" callback fires only after GLFutureMutiOrder returns, and only if a handler
             // is attached.
-            if (b != null)
-                b("GL");
+            if (MutiOrderSend != null)
+                MutiOrderSend("GL");
         }
 
         private void textBoxWorldFuturePrice2_KeyPress(object sender, KeyPressEventArgs e)

@@ -357,13 +357,13 @@ namespace Jalnotec.Order
                     // OrderStatus is updated only on the non-success path.
                     OrderStatus = dr["status"].ToString();
                 }
-                // The d callback runs after either outcome, but only for users with the click
+                // The SendOrderEvent callback runs after either outcome, but only for users with the click
                 // right.
                 if (ClientLogin.RealClientLogin.SpecFunctionRight(ClientLogin.SpecFunctionNo.GLFutureOrderIsClick) != ClientLogin.SpecFuncRightLevel.NoRight)
                 {
-                    if (d != null)
+                    if (SendOrderEvent != null)
                     {
-                        d();
+                        SendOrderEvent();
                     }
                 }
             }
@@ -733,11 +733,11 @@ namespace Jalnotec.Order
                         fsButton3.Enabled = true;
                         fsButton5.Enabled = true;
                     }
-                    // The f callback runs after both success and failure, but not when an
+                    // The ProcessOrder_CA_Check_Event callback runs after both success and failure, but not when an
                     // exception is caught.
-                    if (f != null)
+                    if (ProcessOrder_CA_Check_Event != null)
                     {
-                        f();
+                        ProcessOrder_CA_Check_Event();
                     }
                 }
                 catch (Exception ex)

@@ -7,12 +7,11 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Timers;
 using Jalnotec.Client;
-using fsLibrary;
 
 using Jalnotec.Stocks;
 using DALREBEX.GALDELOR.GlobalVInfo;
 using Jalnotec.Messages;
-using Jalnotec.Client.ClientLogin;
+using static Jalnotec.Client.ClientLogin;
 using C1.Win.C1FlexGrid;
 
 #endregion
@@ -359,13 +358,13 @@ namespace Jalnotec.Order
                     return;
                 }
             }
-            // On the API channel the cancel is handed to j asynchronously and the report table is
-            // never read; if j is null, nothing happens and no message is shown.
+            // On the API channel the cancel is handed to SendCancelOrderALL_API_Event asynchronously and the report table is
+            // never read; if SendCancelOrderALL_API_Event is null, nothing happens and no message is shown.
             if (MainApplication.TaiFexOrderChannel == MainApplication.enumTaiFexOrderChannel.API)
             {
-                if (this.j != null)
+                if (this.SendCancelOrderALL_API_Event != null)
                 {
-                    this.j.BeginInvoke(null, null);
+                    this.SendCancelOrderALL_API_Event.BeginInvoke(null, null);
                 }
                 return;
             }

@@ -12,26 +12,8 @@ using Jalnotec.Stocks;
 using Jalnotec.UI;
 namespace Jalnotec.Order
 {
-	public class UCMandateRensaren_Small : UserControl
+	public partial class UCMandateRensaren_Small : UserControl
 	{
-		public static bool IsAsia = false;
-		private fsButton.fsButton fsButton5;
-		private Label label22;
-		private TextBox FutureStopPrice;
-		private RadioButton radioButton1;
-		private ComboBox comboBoxOptionMonth1;
-		private ComboBox comboBoxOptionName;
-		private CheckBox checkBoxTaiwanFutureMarketPrice;
-		private ComboBox comboBoxStrikePrice1;
-		private RadioButton OptPut;
-		private Label label24;
-		private ComboBox comboBoxStrikePrice2;
-		private ComboBox comboNewOrder;
-		private CheckBox checkBox2;
-		private RadioButton OptCall;
-		private clsOptcomymChk OptcomymChk;
-		private string DComno;
-		private string DComym;
 		public delegate void ClickChangeHandler(string TabKey);
 		public delegate void ClickChangeHandler2();
 		public delegate void ProcessOrder_CA_Check();

@@ -8,11 +8,8 @@ using System.ComponentModel;
 #region User NameSpace
 using Jalnotec.Client;
 using Jalnotec.Messages;
-using GlobalVInfo.Skcom;
-using Transit = GlobalVInfo.Transli.Convert;
 using fsButton;
 using Jalnotec.Stocks;
-using Common;
 #endregion
 namespace Jalnotec.Order{
     public partial class UCMandateRensaren_Small : System.Windows.Forms.UserControl{

@@ -12,8 +12,6 @@ namespace Jalnotec.Order
     using Jalnotec.UI;
     using Jalnotec.Stocks;
     using Jalnotec.Messages;
-    using FinTraderH5;
-    using Jalnotec.Order.Fix;
     using System.Timers;
     using System;
     using System.Security;

@@ -16,38 +16,8 @@ namespace Jalnotec.Order
 	/// </summary>
 	public partial class UCMandateRensaren_Small : System.Windows.Forms.UserControl
 	{
-		private System.Windows.Forms.Label labComShow;
-		private fsButton.fsButton fsButton3;
-		private System.Windows.Forms.TextBox FutureStopPrice;
-		private System.Windows.Forms.RadioButton radioButton1;
-		private System.Windows.Forms.RadioButton radioButton4;
-		private string mUK="";
-		private string mUserName;
-		private string mCompany;
-		private string mACTNO;
-		private System.Windows.Forms.CheckBox checkBoxTaiwanFutureMarketPrice;
-		private System.Windows.Forms.TextBox textBoxTaiwanFuturePrice;
-		private System.Windows.Forms.TextBox textBoxTaiwanFutureQuantity;
-		private System.Windows.Forms.RadioButton radioButtonBuy;
-		private System.Windows.Forms.ComboBox comboBoxTaiwanFutureMonth;
-		private System.Windows.Forms.ComboBox comboBoxTaiwanFutureName;
-		private System.Windows.Forms.Button btnOrder;
-		private string msendURL="";
-		private Thread thdTemp;
-		private System.Windows.Forms.CheckBox FCHK;
-		private System.Windows.Forms.RadioButton TIMDtN;
-		private System.Windows.Forms.RadioButton TIMDtY;
-		private System.Windows.Forms.CheckBox checkBox2;
-		private System.Windows.Forms.ComboBox comboBoxTaiwanFutureMonth2;
-		private System.Windows.Forms.ComboBox TIMOrderMode;
-		private System.Timers.Timer OrderTimer;
-		private UCMandateRensaren_Small.SendOrder_API i;
-		private UCMandateRensaren_Small.SpecOrderEventHandler k;
 		private DateTime gDT = System.DateTime.Now;
 
-		public string PRF_CA_SUBJECT = "";
-		public string PRF_CA_CN = "";
-		private SpeedyOrder OrderCHK=new SpeedyOrder();
 
 
 
@@ -302,8 +272,8 @@ namespace Jalnotec.Order
 			#endregion 結束RM驗證
 
 			#region ------設定Socket-------
-			// Stop orders go only to the handler in k and return here, so they never pass the
-			// direct-channel or web-service paths below; if k is null the order is silently not
+			// Stop orders go only to the handler in SpecOrderEvent and return here, so they never pass the
+			// direct-channel or web-service paths below; if SpecOrderEvent is null the order is silently not
 			// sent, though the buttons are still re-enabled.
 			if(radioButton1.Checked) //1. 停損：改送 stop quote
 			{
@@ -349,12 +319,12 @@ namespace Jalnotec.Order
 				if(TIMDtY.Checked==true) rolled="Y";
 				if(TIMDtN.Checked==true) rolled="N";
 
-				GlobalVInfo.SpecOrderInfo.Condition_Spec002_StopLimit _condition_spec = new GlobalVInfo.SpecOrderInfo.Condition_Spec002_StopLimit();
+				DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo.Condition_Spec002_StopLimit _condition_spec = new DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo.Condition_Spec002_StopLimit();
 				_condition_spec.orderPrice = Convert.ToDouble(textBoxTaiwanFuturePrice.Text);
 				_condition_spec.triggerPrice = Convert.ToDouble(FutureStopPrice.Text);
 
-				if (k != null)
-					k.BeginInvoke(code, bs, textBoxTaiwanFutureQuantity.Text, ordertype, "Y", rolled, mACTNO, mCompany, GlobalVInfo.SpecOrderInfo.SpecOrderTypeEnum.RensarenFutureStopLimit, _condition_spec, null, null);
+				if (SpecOrderEvent != null)
+					SpecOrderEvent.BeginInvoke(code, bs, textBoxTaiwanFutureQuantity.Text, ordertype, "Y", rolled, mACTNO, mCompany, DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo.SpecOrderTypeEnum.RensarenFutureStopLimit, _condition_spec, null, null);
 
 				btnOrder.Text = "下單";
 				btnOrder.Enabled=true;
@@ -368,7 +338,7 @@ namespace Jalnotec.Order
 			#region 台期期貨證券直連委託--2010/01/06
 			// The direct channel is used only for non-spread orders whose product has an entry in
 			// OrderCHK; everything else falls through to the web order service.
-			if(GlobalVInfo.MainApplication.TaiFexOrderChannel == GlobalVInfo.MainApplication.enumTaiFexOrderChannel.ChanelForDealSocket  && checkBox2.Checked==false && OrderCHK.GetOrderValuesByKey(comboBoxTaiwanFutureName.Text)!="")//2. 範例5.11.1期貨下單
+			if(DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.ChanelForDealSocket  && checkBox2.Checked==false && OrderCHK.GetOrderValuesByKey(comboBoxTaiwanFutureName.Text)!="")//2. 範例5.11.1期貨下單
 			{
 				string Msg="";  
 				string Comp = Jalnotec.Client.ClientLogin.CurrentClientLogin.OMS_Login; //營業員帳號
@@ -427,8 +397,8 @@ namespace Jalnotec.Order
 				// The padding before N is part of the fixed field content.
 				Msg +="   N|$";
 				
-				if (i != null)
-					i.BeginInvoke(Msg, null, null);
+				if (SendOrder_API_Event != null)
+					SendOrder_API_Event.BeginInvoke(Msg, null, null);
 				btnOrder.Text = "下單";
 				btnOrder.Enabled = true;
 				fsButton3.Text = "下單";

@@ -3,17 +3,11 @@ using System.Windows.Forms;
 using Jalnotec.UI;
 using C1.Win.C1FlexGrid;
 using Jalnotec.Client;
-using Jalnotec.Message;
 using System.Drawing.Drawing2D;
 using System.Threading;
 using DALREBEX.GALDELOR;
-using Jalnotec.ControlPanel;
 using Jalnotec.Messages;
-using DALREBEX.GALDELOR.DataAccess;
-using DALREBEX.GALDELOR.DAO;
-using Common;
 using DALREBEX.GALDELOR.RM;
-using DALREBEX.GALDELOR.Encrygram;
 using Microsoft.VisualBasic;
 using System.Net.NetworkInformation;
 using fsButton;
@@ -534,10 +528,10 @@ namespace Jalnotec.Order
 
                         P07_message = P07_message + "   N|$";
 
-                        // When i is null, nothing goes out on this channel, yet the method still
+                        // When SendOrder_API_Event is null, nothing goes out on this channel, yet the method still
                         // returns here, so TO.SendMessage is never reached either.
-                        if (i != null)
-                            i.BeginInvoke(P07_message, null, null);
+                        if (SendOrder_API_Event != null)
+                            SendOrder_API_Event.BeginInvoke(P07_message, null, null);
                         this.buttonOptionOrder.Text = "下單";
                         this.buttonOptionOrder.Enabled = true;
                         this.fsButton8.Text = "下單";

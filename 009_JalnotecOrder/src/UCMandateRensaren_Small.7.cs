@@ -6,11 +6,9 @@ using Jalnotec.Common;
 using Jalnotec.UI;
 using Jalnotec.Messages;
 using fsButton;
-using GlobalVInfo;
 using SourceLibrary;
 using Jalnotec.Stocks;
 using System.Threading;
-using Common;
 using C1.Win.C1FlexGrid;
 namespace Jalnotec.Order
 {

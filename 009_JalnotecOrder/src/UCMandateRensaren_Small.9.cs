@@ -483,7 +483,7 @@ namespace Jalnotec.Order
             {
                 string[] arrDayTrade;
                 string Ordtyp;
-                Ordtyp = FuturecomymChk.EvnevelGLComnoOrdtyp(comboBoxWorldFutureName.Text).Trim();
+                Ordtyp = FuturecomymChk.RefcoGLComnoOrdtyp(comboBoxWorldFutureName.Text).Trim();
 
                 radioPriceLMT.Visible = true;
                 radioPriceMKT.Visible = true;

@@ -7,7 +7,7 @@ using System.Collections;
 using FSCAPIATLLib;
 using Jalnotec.UI;
 using Jalnotec.Client;
-using Jalnotec.Client.ClientLogin;
+using static Jalnotec.Client.ClientLogin;
 using Jalnotec.Stocks;
 using System.Xml;
 using System.Xml.Xsl;
@@ -54,6 +54,8 @@ namespace Jalnotec.Order
         public event SendOrder_API SendOrder_API_Event;
         public event SendCancelOrderALL_API SendCancelOrderALL_API_Event;
         public event SpecOrderEventHandler SpecOrderEvent;
+        public event ClickChangeHandler OrderInsert;
+        public event LockInfornationPanelHandler LockInformationPanelHandler;
         /// <summary>
         /// These flag values are each a single separate bit (0x1, 0x2, 0x4, 0x10, 0x200, 0x4000).
         /// They can be combined with | and tested with &amp;; for example, SELCERT_AUTO |
@@ -265,7 +267,6 @@ namespace Jalnotec.Order
         public SourceGrid2.VisualModels.Header modelColHeader;
         public SourceGrid2.VisualModels.Common l_TitleModel;
         private System.Windows.Forms.RadioButton OptCall;
-        private System.DateTime gDT;
         private System.Windows.Forms.CheckBox checkBox4;
 
         /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using Jalnotec.Common;
-using Jalnotec.Common.Misc;
+// using Jalnotec.Common.Misc;  (no such namespace; nothing in this file needs it)
 using Response = PacketFormat.Define.Response;
 using Request = PacketFormat.Define.Request;
 

@@ -3,12 +3,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Resources;
-using Common;
-using GlobalVInfo;
 
 namespace QuoteWave
 {
-    public partial class QuoteWave : System.Windows.Forms.UserControl
+    public partial class QuoteWave : WaveControl.WaveChartBase
     {
         /// <summary>
         /// Draws the labelled summary column (last, change, rate, previous close, open, high, low,

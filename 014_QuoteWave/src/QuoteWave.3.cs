@@ -2,8 +2,6 @@ namespace QuoteWave
 {
     using C1.Win.C1FlexGrid;
     using Jalnotec.Common;
-    using CalriVo_Tpricereport;
-    using STOCKQUERYLib;
     using System;
     using System.Collections;
     using System.Drawing;
@@ -11,7 +9,7 @@ namespace QuoteWave
     using System.Drawing.Text;
     using System.Windows.Forms;
 
-    public partial class QuoteWave : UserControl
+    public partial class QuoteWave : WaveControl.WaveChartBase
     {
         /// <summary>
         /// Draws one series onto the mirror graphics: a price polyline coloured against the
@@ -608,11 +606,25 @@ namespace QuoteWave
             return flag;
         }
 
+    }
+}
+
+namespace WaveControl
+{
+    using System;
+    using System.Collections;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using Jalnotec.Common;
+
+    // The time/volume frame and the price step above, shared by QuoteWave and WaveControl.
+    public partial class WaveChartBase
+    {
         /// <summary>
         /// Draws vertical time grid lines, thick break separators, the close line, hour labels
         /// along the bottom, and volume-scale rules with their labels.
         /// </summary>
-        private void DrawTimeVolumeFrame()
+        internal void DrawTimeVolumeFrame()
         {
             int nBoxLeft = this.nBoxLeft;
             int num2 = this.nBoxLeft;
@@ -719,7 +731,7 @@ namespace QuoteWave
                 if (this.nCloseMinute != 0)
                 {
                     // The close marker sits EXTRA_MINUTES before the right edge.
-                    nBoxLeft = this.nBoxLeft + ((this.nBoxWidth * (this.nTotalMinutes - this.EXTRA_MINUTES)) / this.nTotalMinutes);
+                    nBoxLeft = this.nBoxLeft + ((this.nBoxWidth * (this.nTotalMinutes - EXTRA_MINUTES)) / this.nTotalMinutes);
                     this.gMirror.DrawLine(new Pen(this.colorFrame), nBoxLeft, this.nBoxTop, nBoxLeft, this.nBoxTop + this.nPriceHeight);
                     this.gMirror.DrawLine(new Pen(this.colorFrame), nBoxLeft, ((this.nBoxTop + this.nBoxHeight) - this.nVolumeHeight) + 2, nBoxLeft, this.nBoxTop + this.nBoxHeight);
                 }
@@ -811,7 +823,7 @@ namespace QuoteWave
                         {
                             text1 = this.nCloseHour + ":" + (this.nCloseMinute / 10) + (this.nCloseMinute % 10);
                         }
-                        this.gMirror.DrawString(text1, this.fontSmall_1, new SolidBrush(this.colorLabel2), (float) (this.nBoxLeft + ((this.nBoxWidth * (this.nTotalMinutes - this.EXTRA_MINUTES)) / this.nTotalMinutes)), (float) ((this.nBoxTop + this.nBoxHeight) + 6));
+                        this.gMirror.DrawString(text1, this.fontSmall_1, new SolidBrush(this.colorLabel2), (float) (this.nBoxLeft + ((this.nBoxWidth * (this.nTotalMinutes - EXTRA_MINUTES)) / this.nTotalMinutes)), (float) ((this.nBoxTop + this.nBoxHeight) + 6));
                     }
                 }
                 // Volume rules are drawn only when they would show against both backgrounds.
@@ -870,7 +882,7 @@ namespace QuoteWave
         /// Returns one price tick above nPrice. A configured jump price wins; otherwise the step
         /// grows with the price band, for example 5000 gives 5010.
         /// </summary>
-        private int GetUpperPrice(int nPrice)
+        internal int GetUpperPrice(int nPrice)
         {
             if (this.nJumpPrice > 0)
             {

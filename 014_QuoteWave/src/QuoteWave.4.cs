@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using Wealth.GlobalVInfo;
 using Jalnotec.Client;
-using Jalnotec.SocketClient;
 
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
@@ -14,7 +12,7 @@ using C1.Win.C1FlexGrid;
 
 namespace QuoteWave
 {
-	public partial class QuoteWave : System.Windows.Forms.UserControl
+	public partial class QuoteWave : WaveControl.WaveChartBase
 	{
 		private void GotKLine( byte [] bMessageFrame )
 		{

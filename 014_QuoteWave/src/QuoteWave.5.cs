@@ -9,14 +9,13 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 using System.Net.Sockets;
-using GlobalVInfo;
 
 namespace QuoteWave
 {
     /// <summary>
     /// 期货类型控件  
     /// </summary>
-    public partial class QuoteWave : UserControl
+    public partial class QuoteWave : WaveControl.WaveChartBase
     {
         #region GotWaveHead
         //处理旧款五档行情，收到WaveHead时的动作

@@ -1,10 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using Common;
 
 using C1.Win.C1FlexGrid;
-using Wealth.Stocks.TPriceReport;
 
 using Jalnotec.Client;
 using Jalnotec.Stocks;
@@ -13,7 +11,7 @@ using Jalnotec.UI;
 
 namespace QuoteWave
 {
-	public partial class QuoteWave : System.Windows.Forms.UserControl
+	public partial class QuoteWave : WaveControl.WaveChartBase
 	{
 		/// <summary>
 		/// Each style is looked up before it is added, so calling this again (for example after the

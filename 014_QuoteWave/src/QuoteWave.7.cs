@@ -13,10 +13,9 @@ namespace QuoteWave
 	/// <summary>
 	/// 描述 WaveControl 的摘要。
 	/// </summary>
-	public partial class QuoteWave : System.Windows.Forms.UserControl
+	public partial class QuoteWave : WaveControl.WaveChartBase
     {
         static int EXTRA_MINUTES = 10;
-        private enum needDrawMirror {NotNeedDraw = 0, NeedDraw = 1, ForceDraw = 2}
 
         public static string StockServer_IP = "";
         public static int StockServer_PORT = 0;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Jalnotec.Stocks;
 using Jalnotec.Client;
 using TPriceReport;
-using Common;
 using Jalnotec.Messages;
 using Jalnotec.UI;
 
@@ -16,7 +15,7 @@ namespace QuoteWave
     ///
     /// Stock quotation board
     /// </summary>
-    public partial class QuoteWave : UserControl
+    public partial class QuoteWave : WaveControl.WaveChartBase
     {
         protected void DrawStock()
         {

@@ -6,7 +6,7 @@ namespace TechLine
     [Serializable()]
     class LPoint
     {
-        public enum LineTypes { None = 0, FreeLine, PricedLine, Horizontal, Rail, Rail2, GoldenSection, GoldenWave, GoldenArc }
+        public enum LineTypes { None = 0, FreeLine, PricedLine, Horizontal, Rail, Rail2, GoldenSection, GoldenWave, GoldenArc, Select }
         LineTypes m_Type = LineTypes.None;
         public LineTypes Type { get { return this.m_Type; } }
         DateTime m_StartDateTime = DateTime.MinValue;

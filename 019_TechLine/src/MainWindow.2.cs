@@ -2,8 +2,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Timers;
 using System.Windows.Forms;
-using Common;
-using GlobalVInfo;
 using Jalnotec.Client;
 using Jalnotec.Stocks;
 

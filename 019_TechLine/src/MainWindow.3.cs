@@ -1,15 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Melderia.Software.Util.Instruction;
-using Melderia.Software.Client.InstructDef;
-using WealthLib.BasicClass;
-using Melderia.Software.Client.BasicClass;
-using Melderia.Software.Client.Data.BasicClass;
-using Melderia.Software.Util.Data;
-using Melderia.Software.Client.Function;
-using Melderia.Software.Client;
-using Melderia.Software.Util.Data.Stock;
 namespace TechLine
 {
     public partial class MainWindow

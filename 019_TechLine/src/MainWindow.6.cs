@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using GlobalVInfo;
 using Color=System.Drawing.Color;
 using SolidBrush=System.Drawing.SolidBrush;
 using Brushes=System.Drawing.Brushes;
@@ -11,43 +10,9 @@ using Rectangle=System.Drawing.Rectangle;
 
 namespace TechLine
 {
-	public class MainWindow
+	public partial class MainWindow
 	{
 
-		//Window locations
-		Rectangle m_rectMain;		//Whole Main  Container
-		Rectangle m_rectWave;		//Main Wave Window (kline)
-		int m_iRightSpace;
-
-		#region 持有外部物件
-
-		internal PowClass PowPoint;
-		#endregion
-		
-		public int Height
-		{
-			get { return m_rectMain.Height; }
-		}
-		public int Width
-		{
-			get { return m_rectMain.Width; }
-		}
-		TechLineControl m_Parent;
-
-		public bool AvgLineDraw;
-		public  bool IchimokuKinkoHyoDraw;
-		public bool BollingerBandsDraw;
-
-		float[][] data;		
-		float[][] IchimokuKinkoData;
-		internal float[][] BollingerBandsData;
-
-		Rectangle m_rectAveLineRefTypeInfo;
-		/// <summary>
-		/// The default 4 selects the close label in the switch below. Any value other than 1, 2 or
-		/// 3 also shows close.
-		/// </summary>
-		int AveLineRefType = 4;
 
 
 		/// <summary>
@@ -137,11 +102,11 @@ namespace TechLine
                             // 10 or more is used as it is.
                             if (PowPoint.Head.bDenominator < 10)
                             {
-                                szString = GlobalVInfo.UserDefine.FloatSeatToString(data[i][index], (PowPoint.Head.bDenominator + 2) < 10 ? (PowPoint.Head.bDenominator + 2) : 9);
+                                szString = UserDefine.FloatSeatToString(data[i][index], (PowPoint.Head.bDenominator + 2) < 10 ? (PowPoint.Head.bDenominator + 2) : 9);
                             }
                             else
                             {
-                                szString = GlobalVInfo.UserDefine.FloatSeatToString(data[i][index], PowPoint.Head.bDenominator);
+                                szString = UserDefine.FloatSeatToString(data[i][index], PowPoint.Head.bDenominator);
                             }
                       
                             drawColor = ColorSettings.ColorPriceEqual;
@@ -238,11 +203,11 @@ namespace TechLine
 					
 						if (PowPoint.Head.bDenominator < 10)
 						{
-							szString = GlobalVInfo.UserDefine.FloatSeatToString(IchimokuKinkoData[i][position], (PowPoint.Head.bDenominator + 2) < 10 ? (PowPoint.Head.bDenominator + 2) : 9);
+							szString = UserDefine.FloatSeatToString(IchimokuKinkoData[i][position], (PowPoint.Head.bDenominator + 2) < 10 ? (PowPoint.Head.bDenominator + 2) : 9);
 						}
 						else
 						{
-							szString = GlobalVInfo.UserDefine.FloatSeatToString(IchimokuKinkoData[i][position], PowPoint.Head.bDenominator);
+							szString = UserDefine.FloatSeatToString(IchimokuKinkoData[i][position], PowPoint.Head.bDenominator);
 						}
 						drawColor = ColorSettings.ColorPriceEqual;
 						// The colour compares against the previous value only when one exists.
@@ -320,12 +285,12 @@ namespace TechLine
 
 						if (PowPoint.Head.bDenominator < 10)
 						{
-                            szString = GlobalVInfo.UserDefine.FloatSeatToString(BollingerBandsData[i][position], (PowPoint.Head.bDenominator + 2) < 10 ? (PowPoint.Head.bDenominator + 2) : 9);
+                            szString = UserDefine.FloatSeatToString(BollingerBandsData[i][position], (PowPoint.Head.bDenominator + 2) < 10 ? (PowPoint.Head.bDenominator + 2) : 9);
 
 						}
 						else
 						{
-							szString = GlobalVInfo.UserDefine.FloatSeatToString(BollingerBandsData[i][position], PowPoint.Head.bDenominator);
+							szString = UserDefine.FloatSeatToString(BollingerBandsData[i][position], PowPoint.Head.bDenominator);
 						}
 						drawColor = ColorSettings.ColorTechLine[i];
 					
@@ -517,7 +482,7 @@ namespace TechLine
             // to the name.
             if (PowPoint.Key.ExchangeID.CompareTo("") == 0)
             {
-                if (Language.Type == TechLine.Language.LanguageType.TranditionalChinese)
+                if (Language.Type == LanguageTypes.Chinese)
                 {
                     g.DrawString(PowPoint.DefaultStockName+"("+PowPoint.Key.CommodityID+")", TechLineControl.TextFont, new SolidBrush(ColorSettings.ColorTitleText), xValue, yValue - TechLineControl.TextFont.GetHeight());
                 }
@@ -534,7 +499,7 @@ namespace TechLine
 			if (PowPoint.RecoverPrice)
 			{
 				yValue += (int)TechLineControl.TextFont.GetHeight();
-				g.DrawString(GlobalVInfo.Language.Translate("【還原權值圖】"), TechLineControl.TextFont, new SolidBrush(ColorSettings.ColorTitleText), xValue, yValue - TechLineControl.TextFont.GetHeight());
+				g.DrawString(Language.Translate("【還原權值圖】"), TechLineControl.TextFont, new SolidBrush(ColorSettings.ColorTitleText), xValue, yValue - TechLineControl.TextFont.GetHeight());
 			}
 
 			yValue += (int)TechLineControl.TextFont.GetHeight() + 1;
@@ -558,7 +523,7 @@ namespace TechLine
 			int tempXValue = xValue;
 			xValue = tempXValue + (int)g.MeasureString(szString, TechLineControl.TextFont).Width;
 			drawColor = ColorSettings.ColorPriceEqual;
-			szString = GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.close, PowPoint.Head.bDenominator);
+			szString = UserDefine.FloatSeatToString(tmpSt.close, PowPoint.Head.bDenominator);
 			// Close and change are measured against ref_open, not the bar's own open.
 			if (tmpSt.close > tmpSt.ref_open)
 			{
@@ -583,17 +548,17 @@ namespace TechLine
 
 				drawColor = ColorSettings.ColorPriceEqual;
 				// With no change, a zero with the price's decimals is shown in the neutral colour.
-				szString = " " + GlobalVInfo.UserDefine.FloatSeatToString(0, PowPoint.Head.bDenominator);
+				szString = " " + UserDefine.FloatSeatToString(0, PowPoint.Head.bDenominator);
 
 				if (tmpSt.close > tmpSt.ref_open)
 				{
 					drawColor = ColorSettings.ColorPriceUp;
-					szString = "▲" + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.close - tmpSt.ref_open, PowPoint.Head.bDenominator);
+					szString = "▲" + UserDefine.FloatSeatToString(tmpSt.close - tmpSt.ref_open, PowPoint.Head.bDenominator);
 				}
 				else if (tmpSt.close < tmpSt.ref_open)
 				{
 					drawColor = ColorSettings.ColorPriceDown;
-					szString = "▼" + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.ref_open - tmpSt.close, PowPoint.Head.bDenominator);
+					szString = "▼" + UserDefine.FloatSeatToString(tmpSt.ref_open - tmpSt.close, PowPoint.Head.bDenominator);
 				}
 
 				g.DrawString(szString, TechLineControl.TextFont, new SolidBrush(drawColor), xValue, yValue - TechLineControl.TextFont.GetHeight());
@@ -606,7 +571,7 @@ namespace TechLine
                     {
                         // deal_money is divided by 100 and shown with 2 decimals. For example,
                         // 12345 is shown as 123.45.
-                        szString = Language.Translate("成交:") + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.deal_money / 100f, 2) + Language.Translate("億");
+                        szString = Language.Translate("成交:") + UserDefine.FloatSeatToString(tmpSt.deal_money / 100f, 2) + Language.Translate("億");
                     }
                     else
                     {
@@ -638,16 +603,16 @@ namespace TechLine
 				xValue = m_rectWave.X + m_rectWave.Width + 3;
 				drawColor = ColorSettings.ColorPriceEqual;
 				yValue += (int)TechLineControl.TextFont.GetHeight();
-				szString = " " + GlobalVInfo.UserDefine.FloatSeatToString(0, PowPoint.Head.bDenominator);
+				szString = " " + UserDefine.FloatSeatToString(0, PowPoint.Head.bDenominator);
 				if (tmpSt.close > tmpSt.ref_open)
 				{
 					drawColor = ColorSettings.ColorPriceUp;
-					szString = "+" + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.close - tmpSt.ref_open, PowPoint.Head.bDenominator);
+					szString = "+" + UserDefine.FloatSeatToString(tmpSt.close - tmpSt.ref_open, PowPoint.Head.bDenominator);
 				}
 				else if (tmpSt.close < tmpSt.ref_open)
 				{
 					drawColor = ColorSettings.ColorPriceDown;
-					szString = "-" + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.ref_open - tmpSt.close, PowPoint.Head.bDenominator);
+					szString = "-" + UserDefine.FloatSeatToString(tmpSt.ref_open - tmpSt.close, PowPoint.Head.bDenominator);
 				}
 
 				g.DrawString(szString, TechLineControl.TextFont, new SolidBrush(drawColor), xValue, yValue - TechLineControl.TextFont.GetHeight());
@@ -684,15 +649,15 @@ namespace TechLine
 
 			xValue = m_rectWave.X + m_rectWave.Width + 3;
 			yValue += (int)TechLineControl.TextFont.GetHeight();
-			szString = Language.Translate("開盤:") + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.open, PowPoint.Head.bDenominator);
+			szString = Language.Translate("開盤:") + UserDefine.FloatSeatToString(tmpSt.open, PowPoint.Head.bDenominator);
 			g.DrawString(szString, TechLineControl.TextFont, new SolidBrush(ColorSettings.ColorInfoText), xValue, yValue - TechLineControl.TextFont.GetHeight());
 
 			yValue += (int)TechLineControl.TextFont.GetHeight();
-			szString = Language.Translate("最高:") + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.high, PowPoint.Head.bDenominator);
+			szString = Language.Translate("最高:") + UserDefine.FloatSeatToString(tmpSt.high, PowPoint.Head.bDenominator);
 			g.DrawString(szString, TechLineControl.TextFont, new SolidBrush(ColorSettings.ColorInfoText), xValue, yValue - TechLineControl.TextFont.GetHeight());
 			
 			yValue += (int)TechLineControl.TextFont.GetHeight();
-			szString = Language.Translate("最低:") + GlobalVInfo.UserDefine.FloatSeatToString(tmpSt.low, PowPoint.Head.bDenominator);			
+			szString = Language.Translate("最低:") + UserDefine.FloatSeatToString(tmpSt.low, PowPoint.Head.bDenominator);			
 			g.DrawString(szString, TechLineControl.TextFont, new SolidBrush(ColorSettings.ColorInfoText), xValue, yValue - TechLineControl.TextFont.GetHeight());
 			
 			// Minute bars already show their time in the range line, so the clock row is added

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using SelneTia;
 
 #region  namespace TAKING_CARE_OF
 namespace TechLine
@@ -88,7 +87,6 @@ namespace TechLine
 
 		#region Event LogoClick
 
-		public delegate void LogoClicked();
 
 		#endregion Event LogoClick
 

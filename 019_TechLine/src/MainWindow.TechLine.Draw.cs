@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Jalnotec.Client;
-using Jalnotec.Trade;
 
 using System.Runtime.InteropServices;
 
@@ -619,7 +618,7 @@ namespace TechLine
 					{
 						// The line chart joins each close to the previous bar's close, so index 0,
 						// which has no predecessor, ends the loop.
-						if ((int)m_Parent.m_TechLineBar == (int)BarTypes.OriginalType) //時価線
+						if ((int)m_Parent.m_TechLineBar == (int)BarTypes.Sine) //時価線
 						{
 							if ((m_nDataShowIndex-i)<=0)
 								break;

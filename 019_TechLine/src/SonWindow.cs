@@ -315,7 +315,7 @@ namespace TechLine
 			int Last = -1;
 			bool bDateTimeLine = false;
 			int DateTimeHead =-1;
-			if(PowPoint.TimeType == PowClass.TimeTypes.Year)
+			if(PowPoint.TimeType == PowClass.TimeTypes.Month)
 			{
 				// The boundary unit is chosen by time frame: years for yearly bars, months for
 				// weekly and daily bars, hours otherwise.
@@ -336,7 +336,7 @@ namespace TechLine
 			for(int j=0;j<ShowDataRecord && this.ShowDataIndex-j>=0;j++)
 			{
 				Last = this.ShowDataIndex-j;
-				if(PowPoint.TimeType == PowClass.TimeTypes.Year)
+				if(PowPoint.TimeType == PowClass.TimeTypes.Month)
 				{
 					if(DateTimeHead!=PowPoint[Last].Year)
 					{
@@ -601,7 +601,7 @@ namespace TechLine
 					{
 						// Year and week volumes above ten thousand are labelled in thousands so
 						// the labels fit in the left margin.
-						if((PowPoint.TimeType==PowClass.TimeTypes.Year
+						if((PowPoint.TimeType==PowClass.TimeTypes.Month
 							||PowPoint.TimeType==PowClass.TimeTypes.Week)&&maxv>10000)
 						{
 							long lPrice = (long)(HeadPrice*j/1000);
@@ -696,7 +696,7 @@ namespace TechLine
 					}
 					else
 					{
-						if((PowPoint.TimeType==PowClass.TimeTypes.Year
+						if((PowPoint.TimeType==PowClass.TimeTypes.Month
 							||PowPoint.TimeType==PowClass.TimeTypes.Week)&&maxv>10000)
 						{
 							long lPrice = (long)(HeadPrice*j/1000);
@@ -784,7 +784,7 @@ namespace TechLine
 					Price = (HeadPrice*j/100).ToString()+Language.Translate("億");
 				else
 				{
- 					if((PowPoint.TimeType==PowClass.TimeTypes.Year
+ 					if((PowPoint.TimeType==PowClass.TimeTypes.Month
 						||PowPoint.TimeType==PowClass.TimeTypes.Week)&&maxv>10000)
 					{
 						long lPrice = (long)(HeadPrice*j/1000);
@@ -3808,7 +3808,7 @@ namespace TechLine
 					MainWin.nCurrentDataIndex = ShowDataIndex - DataIndex;
 				}
 				// A hand cursor shows when a drawing tool is active.
-				if(MainWin.TechMode != StudyTypes.None)
+				if(MainWin.TechMode != LPoint.LineTypes.None)
 				{
 					m_Parent.Cursor = Cursors.Hand;
 				}

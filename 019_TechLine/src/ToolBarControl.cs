@@ -4,7 +4,6 @@ namespace TechLine
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using GlobalVInfo;
 
 	/// <summary>
 	/// Toolbar that acts on its TechLineControl parent for every click and check change, so it

@@ -1,4 +1,3 @@
-using GlobalVInfo;
 
 namespace TechLine
 {

@@ -5,7 +5,7 @@ using System.IO;
 using System.Text;
 using System.Data;
 using System.Data.OleDb;
-using GlobalVInfo;
+// using GlobalVInfo;  (no such namespace; nothing in this file needs it)
 
 namespace TPriceReport
 {

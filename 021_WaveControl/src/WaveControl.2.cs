@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace WaveControl
 {
-	public partial class WaveControl : System.Windows.Forms.UserControl
+	public partial class WaveControl : WaveChartBase
 	{
 		#region 與看盤系統相關
 

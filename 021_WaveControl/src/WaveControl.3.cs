@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace WaveControl
 {
-	public partial class WaveControl : UserControl
+	public partial class WaveControl : WaveChartBase
 	{
 		//=====================================
 		#region Equip Code

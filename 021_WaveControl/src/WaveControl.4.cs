@@ -9,7 +9,7 @@ using Jalnotec.Client;
 
 namespace WaveControl
 {
-	public partial class WaveControl : System.Windows.Forms.UserControl
+	public partial class WaveControl : WaveChartBase
 	{
 		/// <summary>
 		/// Draws one series (deals, index or K-line list) into gMirror: the price line or per-deal

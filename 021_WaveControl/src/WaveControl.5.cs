@@ -11,7 +11,7 @@ using Jalnotec.UI;
 
 namespace	WaveControl
 {
-    public partial class WaveControl : UserControl
+    public partial class WaveControl : WaveChartBase
     {
         #region -- GotKLine --
         //商品成交

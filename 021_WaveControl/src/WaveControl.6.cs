@@ -6,10 +6,9 @@ using Jalnotec.UI;
 using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.Messages;
-using GlobalVInfo;
 namespace WaveControl
 {
-	public partial class WaveControl : System.Windows.Forms.UserControl
+	public partial class WaveControl : WaveChartBase
 	{
 		//此為大盤走勢圖經由封包傳回直 轉為顯示用資料
         private void GotMarketStatistic(byte[] bMessageFrame)
@@ -241,7 +240,16 @@ namespace WaveControl
             }
         }
 
-        private void GotUdefWaveAddition(byte[] bMessageFrame)
+	}
+
+	/// <summary>
+	/// The part of the intraday wave chart that WaveControl and QuoteWave.QuoteWave share: the
+	/// parsers, the commodity change and the number formatting below, the fields and the drawing
+	/// helpers of WaveChartBase.cs.
+	/// </summary>
+	public partial class WaveChartBase : System.Windows.Forms.UserControl
+	{
+        internal void GotUdefWaveAddition(byte[] bMessageFrame)
         {
             try
             {
@@ -309,7 +317,7 @@ namespace WaveControl
             }
         }
 
-        private void GotUdefWaveSmall(byte[] bMessageFrame)
+        internal void GotUdefWaveSmall(byte[] bMessageFrame)
         {
             try
             {
@@ -359,7 +367,7 @@ namespace WaveControl
 		//紀錄內外盤總量與總成交量
 		//內外盤總量
 		//總成交量
-		private void CountTotalSellBuy()
+		internal void CountTotalSellBuy()
 		{
 			int		i;
 			int		nRefPart;
@@ -409,7 +417,7 @@ namespace WaveControl
 
         
 		//算出沒有交易時間的坐標
-		private int SubRestTime(int nPointSeconds)
+		internal int SubRestTime(int nPointSeconds)
 		{
 			int		nAdjustedSeconds;
 
@@ -440,7 +448,7 @@ namespace WaveControl
 		}
 
 
-        private void SuggestedChangeCode(byte[] bMessageFrame)
+        internal void SuggestedChangeCode(byte[] bMessageFrame)
         {
             if (bMessageFrame.Length < 13)
                 return;
@@ -480,7 +488,7 @@ namespace WaveControl
             ChangeStock(strUserId, "");
         }
 
-		private void GotMsgString(byte[] bMessageFrame) 
+		internal void GotMsgString(byte[] bMessageFrame) 
 		{
 			//Build a StringBuilder with some text.
 			string szMsgString;
@@ -530,7 +538,7 @@ namespace WaveControl
 			}
 		}
 
-		private void GotMsgDisconnect(byte[] bMessageFrame)
+		internal void GotMsgDisconnect(byte[] bMessageFrame)
         {
             // ==================================================
             //                    主機要求斷線
@@ -597,7 +605,7 @@ namespace WaveControl
 			//為了傳送及換碼
 			this.szExchangeID = qbMain.fKey.StringExchangeID;
 			this.szCommodityID = qbMain.fKey.StringCommodityID;
-			this.boption = qbMain.fKey.bOption;
+			this.bOption = qbMain.fKey.bOption;
 			this.nSettlementYear = Int32.Parse(qbMain.fKey.bSettlementYear.ToString());
 			this.nSettlementMonth= Int32.Parse(qbMain.fKey.bSettlementMonth.ToString());
 			this.nStrikePrice = qbMain.fKey.StrikePrice;
@@ -675,7 +683,7 @@ namespace WaveControl
 			bChangingFuture = true;
 		}
 
-		private void GotRepUser(Byte[] bMessageFrame) 
+		internal void GotRepUser(Byte[] bMessageFrame) 
 		{
             // Reads a 20-char software name from bytes 41..60 and a "USERIP=" value from byte 85
             // onward, ending at ';' or the frame end.
@@ -707,7 +715,7 @@ namespace WaveControl
 		}
 
 		//啟動HTTP連線
-		private void StartHTTPConnection()
+		internal void StartHTTPConnection()
 		{
 		}
 
@@ -717,7 +725,7 @@ namespace WaveControl
         //2.關閉連線,s--close connection
         //4.重置資料,s--reset data
         //3.重啟線程,s--re-start sub thread
-        private void ClearData()
+        internal void ClearData()
         {
             // 台灣指數專用的 Clean 呼叫方式
             try
@@ -841,7 +849,7 @@ namespace WaveControl
             }
         }
  
-		private string FixPointToString(int nFixValue)
+		internal string FixPointToString(int nFixValue)
 		{
 			int	i;
 			int nRemainder;

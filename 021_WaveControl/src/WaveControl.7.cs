@@ -14,7 +14,7 @@ namespace WaveControl
     using Jalnotec.Stocks;
     using Jalnotec.UI;
 
-    public partial class WaveControl : System.Windows.Forms.UserControl
+    public partial class WaveControl : WaveChartBase
     {
         public delegate void ChangeFormTitle(string title, object tag);
         public delegate void BestFiveOrderHandler(object qb, string Name, int index);
@@ -22,12 +22,6 @@ namespace WaveControl
 
         static int EXTRA_MINUTES = 10;
         static byte mLeadingCode = 28;
-        private enum needDrawMirror
-        {
-            NotNeedDraw = 0,
-            NeedDraw,
-            ForceDraw,
-        }
 
         private class CapitalAccount
         {
@@ -831,164 +825,3 @@ namespace WaveControl
     }
 }
 
-class PRICE_NODE
-{
-    public int nPrice;
-    public int nVolume;
-}
-
-public class DEAL_NODE
-{
-    public int nTime;
-
-    public int nPrice;
-    public int nQuantity;
-
-    public int nBuyPrice;
-    public int nBuyQuantity;
-
-    public int nSellPrice;
-    public int nSellQuantity;
-
-    public byte bSerial;
-
-    public int nOpenPrice;
-    public int nHighPrice;
-    public int nLowPrice;
-}
-
-public class T_UDEF_WAVE_INDEX
-{
-    public int nTime;
-    public int nDealSum;
-    public int nDealQuantity;
-    public int nDealCount;
-
-    /// <summary>
-    /// 自營商未含避險交易委買量
-    /// </summary>
-    public int nNoFinance;
-
-    /// <summary>
-    /// 自營商未含避險交易委賣量
-    /// </summary>
-    public int nNoFinanceRef;
-
-    /// <summary>
-    /// 期貨自行營業(電子)部未含避險交易委買量
-    /// </summary>
-    public int nNoElectric;
-
-    /// <summary>
-    /// 期貨自行營業(電子)部未含避險交易委賣量
-    /// </summary>
-    public int nNoElectricRef;
-
-    public int nTrustBuyCount;
-    public int nTrustSellCount;
-    public int nTrustBuyQuantity;
-    public int nTrustSellQuantity;
-    public int nFundTrustBuyCount;
-    public int nFundTrustSellCount;
-    public int nFundTrustBuyQuantity;
-    public int nFundTrustSellQuantity;
-
-    public int nUpTrustBuyQuantity;
-    public int nUpTrustSellQuantity;
-    public int nDownTrustBuyQuantity;
-    public int nDownTrustSellQuantity;
-    public int nFixDealSum;
-
-    public int nFixBuyCount;
-    public int nFixSellCount;
-    public int nFixBuyQuantity;
-    public int nFixSellQuantity;
-
-    public int nPrevVolume;
-
-    /// <summary>
-    /// Resets every counter to zero so the object can be reused for the next time slot.
-    /// </summary>
-    public void ClearData()
-    {
-        nTime = 0;
-        nDealSum = 0;
-        nDealQuantity = 0;
-        nDealCount = 0;
-
-        nNoFinance = 0;
-        nNoFinanceRef = 0;
-        nNoElectric = 0;
-        nNoElectricRef = 0;
-
-        nTrustBuyCount = 0;
-        nTrustSellCount = 0; ;
-        nTrustBuyQuantity = 0;
-        nTrustSellQuantity = 0;
-        nFundTrustBuyCount = 0;
-        nFundTrustSellCount = 0;
-        nFundTrustBuyQuantity = 0;
-        nFundTrustSellQuantity = 0;
-
-        nUpTrustBuyQuantity = 0;
-        nUpTrustSellQuantity = 0;
-        nDownTrustBuyQuantity = 0;
-        nDownTrustSellQuantity = 0;
-        nFixDealSum = 0;
-
-        nFixBuyCount = 0;
-        nFixSellCount = 0;
-        nFixBuyQuantity = 0;
-        nFixSellQuantity = 0;
-        nPrevVolume = 0;
-    }
-}
-
-class T_UDEF_WAVE_ADDITION
-{
-    public int nTime;
-    public int nPrevVolume;
-    public int nFixDeal;
-    public int nFixDealVolume;
-    public int nFixBuyVolume;
-    public int nFixSellVolume;
-
-    public bool fWarning;
-    public bool fTake;
-    public bool fTakeAgain;
-    public bool fTakeFlexible; //彈性處置
-    public byte bHoldTrend;
-    /// <summary>
-    /// These are instance fields, not constants, and they are compared against bHoldTrend: 0 means
-    /// none, 2 means a fall hold and 4 means a rise hold.
-    /// </summary>
-    public byte HOLD_TREND_FALL = 2;
-    public byte HOLD_TREND_NONE = 0;
-    public byte HOLD_TREND_RISE = 4;
-
-    public int nRemnantDeal;
-    public int nRemnantDealShare;
-    public int nRemnantBuy;
-    public int nRemnantSell;
-
-    public void ClearData()
-    {
-        nTime = 0;
-        nPrevVolume = 0;
-        nFixDeal = 0;  // 定盤成交量
-        nFixDealVolume = 0;
-        nFixBuyVolume = 0;
-        nFixSellVolume = 0;
-
-        fWarning = false;
-        fTake = false;
-        fTakeAgain = false;
-        fTakeFlexible = false;
-        bHoldTrend = 0;
-
-        nRemnantDeal = 0;
-        nRemnantDealShare = 0;
-        nRemnantBuy = 0;
-        nRemnantSell = 0;
-    }
-}

@@ -1,7 +1,7 @@
 using System;
 namespace WaveControl
 {
-	public partial class WaveControl : System.Windows.Forms.UserControl
+	public partial class WaveControl : WaveChartBase
     {
         private void GotKLine2(Byte[] bMessageFrame)
         {

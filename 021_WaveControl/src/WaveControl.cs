@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace WaveControl
 {
-    public partial class WaveControl : UserControl
+    public partial class WaveControl : WaveChartBase
     {
 	    /// <summary>
 	    /// This draws the whole futures/options quote panel into gMirror and sets the hit-test

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using FSCAPIATLLib;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 
 
 namespace Jalnotec.Messages

@@ -5,6 +5,7 @@ using System.Xml;
 
 using Jalnotec.Stocks;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 
 namespace Jalnotec.Messages
 {

@@ -584,7 +584,32 @@ namespace Jalnotec.Stocks
 			Stock,
 			Future,
 			Option,
-			Spread
+			Spread,
+			// Kinds setCommodityType never gives; the names below are the ones other parts use.
+			Index,
+			USEquity,
+			ctGroupID,
+			NULL,
+			國際期貨,
+			STOCK = Stock,
+			fSTOCK = Stock,
+			TWEquity = Stock,
+			StockIndex = Stock,
+			ctCommodity = Stock,
+			OPT = Option,
+			enuOption = Option,
+			CT_Option = Option,
+			TWFutureOption = Option,
+			SpreadYM = Spread,
+			CommoditySpread = Spread,
+			OtherType = Spread,
+			INDEX = Index,
+			enuIndex = Index,
+			IndexTaiex = Index,
+			StockClassification = Index,
+			Unknown = Index,
+			Commodity = Index,
+			Note = NULL
 		}
 
 		[Serializable]

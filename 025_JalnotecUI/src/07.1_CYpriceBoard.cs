@@ -6,7 +6,6 @@ using System.Media;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
 using Jalnotec.Client;
-using Jalnotec.UI.Analyze;
 
 using Jalnotec.Common;
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Timers;
 
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 using Jalnotec.Stocks;
 using Jalnotec.Client;
 using Jalnotec.Common;

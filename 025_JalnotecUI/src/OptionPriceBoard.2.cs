@@ -8,7 +8,6 @@ using Jalnotec.Client;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
 using Jalnotec.UI;
-using AnalyzeServer.Model;
 using System.Drawing;
 
 #endregion

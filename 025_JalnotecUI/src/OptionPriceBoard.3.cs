@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using System.Timers;
 
 using Jalnotec.Common;
-using GlobalVInfo;
 using Jalnotec.Stocks;
 using Jalnotec.Client;
-using Analyze;
 
 using System.Drawing.Text; 
 using System.Data;
@@ -22,7 +20,7 @@ namespace Jalnotec.UI
 	/// </summary>
 	public partial class OptionPriceBoard : System.Windows.Forms.UserControl, IGrid
 	{
-		private Label[,]					labAmount;
+		private Label[,]					labAmount = new Label[3,7];
 
 		// 建立狀態草稿
 		private Panel CreateStatePanel()

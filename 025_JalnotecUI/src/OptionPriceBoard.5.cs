@@ -6,13 +6,8 @@ using System.Windows.Forms;
 
 using Jalnotec.Client;
 using Jalnotec.Stocks;
-using Jalnotec.Lib.ProtocolProvider;
-using Jalnotec.MMAP.Protocol;
-using Jalnotec.MMAP.Models;
-using Jalnotec.Lib.ConnectionProtocol;
 using Jalnotec.Messages;
 using Jalnotec.Common;
-using GlobalSetting;
 
 namespace Jalnotec.UI
 {

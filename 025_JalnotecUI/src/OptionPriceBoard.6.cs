@@ -308,9 +308,9 @@ namespace Jalnotec.UI
             }
 
             QuotationBoard orderedQb;
-            if (v != null)
+            if (orderKeyEvent != null)
             {
-                orderedQb = this.v(qb);
+                orderedQb = this.orderKeyEvent(qb);
             }
             else if (qb.ID != "" && qb.ID != null)
             {
@@ -491,7 +491,7 @@ namespace Jalnotec.UI
                 year = myArgs.Year;
                 month = myArgs.Month;
 
-                OpenInterest objOpenInterest = new OpenInterest(commodityID, year, month);
+                Jalnotec.Analyze.OpenInterest objOpenInterest = new Jalnotec.Analyze.OpenInterest(commodityID, year, month);
                 this.labAmount[1, 4].Text = objOpenInterest.BuyTotalOI.ToString();
                 this.labAmount[1, 5].Text = objOpenInterest.SellTotalOI.ToString();
                 this.labAmount[1, 6].Text = objOpenInterest.PCRatro.ToString("F4");
@@ -664,8 +664,8 @@ namespace Jalnotec.UI
 
             if (sBS == "B" && lcq.qb.BailSellPrice == lcq.qb.CommodityNullValue) return;
             if (sBS == "S" && lcq.qb.BailBuyPrice == lcq.qb.CommodityNullValue) return;
-            if (this.t != null)
-                t(qb, sBS);
+            if (this.LabelChooseEvent != null)
+                LabelChooseEvent(qb, sBS);
 
         }
 
@@ -688,7 +688,7 @@ namespace Jalnotec.UI
                 newQB.Denominator = qb.Denominator;
                 qb = newQB;
 
-                if (u != null) u(qb);
+                if (ChangeGraphEvent != null) ChangeGraphEvent(qb);
             }
             catch (Exception ex)
             {

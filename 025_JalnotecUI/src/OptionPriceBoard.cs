@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Text;
 using Jalnotec.Common;
 using Jalnotec.Analyze;
-using Jalnotec.Net;
-using Jalnotec.StockInfo;
-using Jalnotec.BackDataService;
 using Jalnotec.Messages;
 
 

@@ -31,13 +31,6 @@ namespace Jalnotec.UI
 			WorldData,
 		}
 
-		struct struct_QuotationBoard
-		{
-			public QuotationBoard info;
-			public DateTime dataTime;
-			public DateTime displayTime;
-		}
-
 		public delegate void MaxFormHandler( QuotationBoardControl qbc );
 		public delegate void UpdateAlarmHandler( QuotationBoard qb );
 		public delegate void LabelChooseHandler( object sender, string Name);
@@ -356,12 +349,12 @@ namespace Jalnotec.UI
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			SetupAlarmControl ctrl = (SetupAlarmControl)AlarmForm.Tag;
-			// The alarm is saved before subscribers to aa are notified, so they see the saved
+			// The alarm is saved before subscribers to UpdateAlarmEvent are notified, so they see the saved
 			// settings.
 			ctrl.SaveAlarn(ctrl.QuotationData);
-			if (aa != null)
+			if (UpdateAlarmEvent != null)
 			{
-				aa(ctrl.QuotationData);
+				UpdateAlarmEvent(ctrl.QuotationData);
 			}
 			AlarmForm.Close();
 		}
@@ -378,9 +371,9 @@ namespace Jalnotec.UI
 
 			LoadFont( Size );
 
-			if (ac != null)
+			if (ChangeFontEvent != null)
 			{
-				ac(Size);
+				ChangeFontEvent(Size);
 			}
 			
 		}
@@ -468,9 +461,9 @@ namespace Jalnotec.UI
 				contentFont = new Font("Arial", mFontSize - 1, FontStyle.Regular, GraphicsUnit.Point, ((byte)(136)));
 				numberFont = new Font("Arial", mFontSize, FontStyle.Regular, GraphicsUnit.Point, ((byte)(136)));
 				
-				if ( ac!=null )
+				if ( ChangeFontEvent!=null )
 				{
-					ac(mFontSize);
+					ChangeFontEvent(mFontSize);
 				}
 			}
 		}

@@ -6,10 +6,8 @@ namespace Jalnotec.UI
     using System.Windows.Forms;
     using Jalnotec.Client;
     using Jalnotec.Common;
-    using Jalnotec.Common_GlobalV;
     using Jalnotec.Messages;
     using Jalnotec.Stocks;
-    using Jalnotec.UI.Properties;
 
     public partial class QuotationBoardControl : UserControl, IGrid
     {

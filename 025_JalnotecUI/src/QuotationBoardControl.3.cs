@@ -10,14 +10,6 @@ namespace Jalnotec.UI
 {
 	public partial class QuotationBoardControl :System.Windows.Forms.UserControl , IGrid
 	{
-        #region 自定的結構
-        private struct struct_QuotationBoard
-        {
-            public QuotationBoard info;
-            public DateTime dataTime;
-            public DateTime displayTime;
-        }
-        #endregion
         #region 國際期貨
         #region 設定索引用的HEAD
         //設定國際選擇權的HEAD

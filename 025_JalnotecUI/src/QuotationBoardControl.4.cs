@@ -14,9 +14,6 @@ namespace Jalnotec.UI
     /// </summary>
     public partial class QuotationBoardControl : UserControl, IGrid
     {
-        delegate void changeLableValue_TYPE(Label source, string labelValue);
-        delegate void changePictureBoxValue_TYPE(PictureBox source, Point Value);
-
         /// <summary>
         /// Held by value in the array mQuotationList, so writes such as mQuotationList[i].info
         /// change the array slot in place; copying an element to a local and editing it would not

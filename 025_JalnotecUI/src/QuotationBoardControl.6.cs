@@ -2,12 +2,9 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using Jalnotec.Utility;
 using Jalnotec.Common;
-using Jalnotec.Data;
 using Jalnotec.Client;
 using Jalnotec.UI;
-using Jalnotec.DA;
 using Jalnotec.Stocks;
 
 namespace Jalnotec.UI

@@ -5,7 +5,6 @@ using System.Drawing;
 using Jalnotec.Client;
 using Jalnotec.Stocks;
 using Jalnotec.Common;
-using GlobalVInfo;
 using Jalnotec.Messages;
 using UserDefine;
 
@@ -327,9 +326,9 @@ namespace Jalnotec.UI
 
 			// Raised only after LoadCompleted is set, so handlers can already call Clear and other
 			// members that need it.
-			if ( this.resetToolsShow != null ) 
+			if ( this.LoadCompleteEvent != null ) 
 			{
-				this.resetToolsShow(this);
+				this.LoadCompleteEvent(this);
 			}
 
 			if (!displayTimer.Enabled)
@@ -371,13 +370,13 @@ namespace Jalnotec.UI
 				switch(tempmenu.Text)
 				{
 					case "市場清單":
-						this.type = UserDefine.QuotationBoardControl_memory.IndexbyType.IndexbyMarket;
+						this.type = UserDefine.QuotationBoardControl_memory.IndexbyType.MarketList;
 						this.item_market.Checked = true;
 						this.item_commodity.Checked = false;
 						break;
 
 					case "自選清單":
-						this.type = UserDefine.QuotationBoardControl_memory.IndexbyType.IndexbySelfDefine;
+						this.type = UserDefine.QuotationBoardControl_memory.IndexbyType.FavoriteList;
 						this.item_commodity.Checked = true;
 						this.item_market.Checked = false;
 						break;
@@ -403,7 +402,7 @@ namespace Jalnotec.UI
 			// A copy is saved so later layout changes do not change the stored table.
 			DataTable temp_panel = mDtPanelLayout.Copy();
 
-			componentmanager.SaveBoardtoComponentManager(temp_panel,titleFont,contentFont,numberFont,type,index,showEffect);
+			componentmanager.SaveBoardtoComponentManager(temp_panel,titleFont,contentFont,numberFont,type,index,(UserDefine.QuotationBoardControl_memory.EffectStyle)showEffect);
 		}
 
 		//清除存檔。
@@ -860,15 +859,15 @@ namespace Jalnotec.UI
 					}
 
 					//傳送eQuotationLabelClick事件
-					if (eQuotationLabelClick!=null && strTradeType !=null)
+					if (OrderBoxEvent!=null && strTradeType !=null)
 					{
-						eQuotationLabelClick( qbClone,strTradeType);
+						OrderBoxEvent( qbClone,strTradeType);
 					}
 				}
 				//傳送telnetQuotationLabelClick事件
-				else if (telnetQuotationLabelClick!=null && mUpdateAnalyzePoint)//若mUpdateAnalyzePoint=false則不修改
+				else if (LabelChooseEvent!=null && mUpdateAnalyzePoint)//若mUpdateAnalyzePoint=false則不修改
 				{
-					telnetQuotationLabelClick( qbClone,mLabel.Name);
+					LabelChooseEvent( qbClone,mLabel.Name);
 				}
 				else
 				{

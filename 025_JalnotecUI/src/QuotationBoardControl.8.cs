@@ -41,7 +41,7 @@ namespace Jalnotec.UI
             {
                 // The header is captured as a bitmap: picboxDragLocal follows the mouse, while
                 // picboxSource stays over the original slot while dragging.
-                bitmapDrag = ScreenImage.GetScreenshot(this.Handle, panelTitle.Location, panelTitle.Size);
+                bitmapDrag = (Bitmap)ScreenImage.GetScreenshot(this.Handle, panelTitle.Location, panelTitle.Size);
                 picboxDragLocal.Size = bitmapDrag.Size;
                 picboxDragLocal.Location = panelTitle.Location;
                 picboxDragLocal.Image = bitmapDrag;
@@ -153,7 +153,7 @@ namespace Jalnotec.UI
                                         // changes (overlay Left differs), not on every mouse move.
                                         if (this.picboxOver.Left != this.Controls[i].Left)
                                         {
-                                            Bitmap bitmap = ScreenImage.GetScreenshot(this.Handle, this.Controls[i].Location, this.Controls[i].Size);
+                                            Bitmap bitmap = (Bitmap)ScreenImage.GetScreenshot(this.Handle, this.Controls[i].Location, this.Controls[i].Size);
                                             picboxOver.Image = bitmap;
                                             movedColumn = i;
                                         }
@@ -179,7 +179,7 @@ namespace Jalnotec.UI
                                     {
                                         if (this.picboxOver.Left != this.Controls[i].Left)
                                         {
-                                            Bitmap bitmap = ScreenImage.GetScreenshot(this.Handle, this.Controls[i].Location, this.Controls[i].Size);
+                                            Bitmap bitmap = (Bitmap)ScreenImage.GetScreenshot(this.Handle, this.Controls[i].Location, this.Controls[i].Size);
                                             picboxOver.Image = bitmap;
                                             movedColumn = i;
                                         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
-using Analyze;
 using Jalnotec.Client;
 
 namespace Jalnotec.UI

@@ -14,15 +14,12 @@ namespace Jalnotec.UI
     using Jalnotec.Common;
     using Jalnotec.Messages;    
     using Jalnotec.Stocks; 
-    using Jalnotec.Utility;     
 
     using System.Runtime.InteropServices;
 
-    using GlobalVInfo;
 
     using Analyze;
 
-    using Tool;
 
     public partial class QuotationBoardControl : System.Windows.Forms.UserControl, IGrid
     {
@@ -202,9 +199,9 @@ namespace Jalnotec.UI
         private void inital_mDtPanelLayout_Memory()
         {
             DefineDataTablePanelLayout();
-            this.componentmanager = Jalnotec.UI.UserDefine.ComponentManager.obtainComponentManager();
+            this.componentmanager = UserDefine.ComponentManager.obtainComponentManager();
             this.componentmanager.ReadMemorySetting();
-            Jalnotec.UI.UserDefine.QuotationBoardControl_memory memory = this.componentmanager.GetBoardSettig();
+            UserDefine.QuotationBoardControl_memory memory = this.componentmanager.GetBoardSettig();
             if (memory != null)
             {
                 if (memory.datatable != null)
@@ -224,7 +221,7 @@ namespace Jalnotec.UI
                 // switch sees the saved effect.
                 type = memory.DefaultType;
                 index = memory.index;
-                showEffect = memory.showEffect;
+                showEffect = (EffectStyle)memory.showEffect;
             }
             // For these two user IDs the effect is forced to NoEffect, and the change is also
             // written back into the shared settings object.
@@ -234,8 +231,8 @@ namespace Jalnotec.UI
                 Jalnotec.Client.ClientLogin.CurrentClientLogin.xmlUserID == "adm000001")
                 )
             {
-                memory.showEffect = Jalnotec.UI.UserDefine.QuotationBoardControl_memory.EffectStyle.NoEffect;
-                this.showEffect = memory.showEffect;
+                memory.showEffect = UserDefine.QuotationBoardControl_memory.EffectStyle.NoEffect;
+                this.showEffect = (EffectStyle)memory.showEffect;
             }
         }        
         /// <summary>

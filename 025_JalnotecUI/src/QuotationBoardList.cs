@@ -291,7 +291,7 @@ namespace Jalnotec.UI
 				((Panel)sObj.Parent).Controls[0].Text = sObj.Text;
 				// The board is told the selection came from the watchlist, and index is the picker
 				// index, where 0 is the fixed entry.
-				qbc.type = UserDefine.QuotationBoardControl_memory.IndexbyType.ByChoose;
+				qbc.type = UserDefine.QuotationBoardControl_memory.IndexbyType.FavoriteList;
 				qbc.index = sObj.SelectedIndex;
 				if (StockList_SelectedValueChangedEvent != null) 
 				{
@@ -387,7 +387,7 @@ namespace Jalnotec.UI
 
 			}
 			((Panel)sObj.Parent).Controls[0].Text = sObj.Text;
-			qbc.type = UserDefine.QuotationBoardControl_memory.IndexbyType.ByMarket;
+			qbc.type = UserDefine.QuotationBoardControl_memory.IndexbyType.MarketList;
 			qbc.index = sObj.SelectedIndex;
 			qbc.Hot = mItem.Hot;
 			if (MarketList_SelectedValueChangedEvent != null)

@@ -50,7 +50,7 @@ namespace Jalnotec.UI
         }
 
         //傳入字串陣列，再將其輸出成一個圖片(最多兩行)
-        public Bitmap getPicture(ref Size sSize, string[] messageString) {
+        public Bitmap getPicture(ref Size sSize, params string[] messageString) {
             Bitmap b;
             Graphics g;
             float fT1Height = 0;

@@ -23,7 +23,7 @@ namespace Jalnotec.Analyze.HistoryPrice
         private bool useDefaultCredentialsSetExplicitly;
         
         public HistoryPrice() {
-            this.Url = "http://quote-service.example/TradeList/HistoryPrice.asmx";
+            this.Url = global::Jalnotec.Analyze.Properties.Settings.Default.Analyze_HistoryPrice_HistoryPriceService;
             if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
                 this.UseDefaultCredentials = true;
                 this.useDefaultCredentialsSetExplicitly = false;

@@ -20,7 +20,7 @@ namespace Jalnotec.Analyze.OptionPoints
         private bool useDefaultCredentialsSetExplicitly;
         
         public OptionPoints() {
-            this.Url = "http://update.example/TradeList/OptionPoints.asmx";
+            this.Url = global::Jalnotec.Analyze.Properties.Settings.Default.Analyze_OptionPoints_OptionPointsService;
             if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
                 this.UseDefaultCredentials = true;
                 this.useDefaultCredentialsSetExplicitly = false;

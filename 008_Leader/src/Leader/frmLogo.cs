@@ -1057,9 +1057,9 @@ namespace Leader
 		/// </summary>
 		private static bool IsInsideFolder( string baseFolder , string target )
 		{
-			string basePath = System.IO.Path.GetFullPath( baseFolder ).TrimEnd( '\\' , '/' ) + "\\" ;
+			string basePath = System.IO.Path.GetFullPath( baseFolder ).TrimEnd( '\\' , '/' ) + System.IO.Path.DirectorySeparatorChar ;
 			string fullPath = System.IO.Path.GetFullPath( target ) ;
-			if( !fullPath.EndsWith( "\\" ) && string.Equals( fullPath + "\\" , basePath , StringComparison.OrdinalIgnoreCase ) )
+			if( !fullPath.EndsWith( System.IO.Path.DirectorySeparatorChar.ToString() ) && string.Equals( fullPath + System.IO.Path.DirectorySeparatorChar , basePath , StringComparison.OrdinalIgnoreCase ) )
 				return true ;
 			return fullPath.StartsWith( basePath , StringComparison.OrdinalIgnoreCase ) ;
 		}

@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using Normal.Logs.EventLogs;
+using static Normal.Logs.EventLogs;
 
 namespace Trace
 {

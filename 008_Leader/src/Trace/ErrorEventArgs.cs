@@ -1,5 +1,5 @@
 using System;
-using Normal.Logs.EventLogs;
+using static Normal.Logs.EventLogs;
 
 namespace Trace
 {

@@ -9,7 +9,9 @@ namespace PacketFormat.Define.Request
         public enum Flag
         {
             complete,
-            speed
+            speed,
+            KLine = complete,   // 013 Ticknow: every tick (complete data)
+            TickData = speed
         }
 
         private byte btranscode = 0xfa;

@@ -12,20 +12,13 @@ namespace Robot
     using System.Threading;
     using System.Windows.Forms;
     using UserDefine;
-    using UserDefine.QuotationBoardControl_memory;
-    using Jalnotec.Analysis;
+    using static UserDefine.QuotationBoardControl_memory;
     using Jalnotec.Client;
     using Jalnotec.Common;
     using Jalnotec.Messages;
     using Jalnotec.Order;
-    using Jalnotec.Order5;
-    using Jalnotec.Price;
-    using Jalnotec.SpecialPrice;
     using Jalnotec.Stocks;
-    using Jalnotec.SumRealPrice;
-    using Jalnotec.TechLine;
     using Jalnotec.UI;
-    using Jalnotec.waveControl;
 
     public partial class RobotForm : System.Windows.Forms.Form
     {
@@ -398,7 +391,7 @@ namespace Robot
         /// <summary>
         /// 開啟快取下來的行情表視窗
         /// </summary>
-        private void OpenQuotationBoardForm(FormLayout fl, DataTable dt)
+        private void OpenQuotationBoardForm(Robot.FormLayout fl, DataTable dt)
         {
             OpenQuotationBoardForm(fl, fl.Width, fl.Height, fl.Left, fl.Top, fl.UserChooseList, dt);
         }
@@ -406,7 +399,7 @@ namespace Robot
         /// <summary>
         /// 開啟快取下來的行情表視窗
         /// </summary>
-        private void OpenQuotationBoardForm(FormLayout fl, int width, int height, int left, int top, int chooseList, DataTable dt)
+        private void OpenQuotationBoardForm(Robot.FormLayout fl, int width, int height, int left, int top, int chooseList, DataTable dt)
         {
             // The control size is the window size minus 8 px wide and 20 px high. For example, an
             // 800x600 layout gives 792x580. Dock Fill then resizes it to the client area anyway.

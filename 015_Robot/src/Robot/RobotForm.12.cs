@@ -4,14 +4,10 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Jalnotec.Client;
-using Jalnotec.Config;
 using Jalnotec.Messages;
 using Jalnotec.UI;
-using Jalnotec.TechChart;
-using Jalnotec.TechChart.Control;
 using Jalnotec.Common;
 using Jalnotec.Stocks;
-using SpecOrderMonitor;
 
 namespace Robot
 {
@@ -547,7 +543,7 @@ namespace Robot
             }
             catch (Exception ex)
             {
-                Rensaren.Browser.QuotationBoardlist qbl = new Robot.Rensaren.Browser.QuotationBoardlist();
+                Rensaren.Browser.QuotationBoardlist qbl = new Rensaren.Browser.QuotationBoardlist();
                 qbl.Location = new System.Drawing.Point(0, 0);
 
                 qbl.MarketList_SelectedValueChangedEvent += new QuotationBoardList.MarketList_SelectedValueChangedHandler(ChangeMarketList);
@@ -651,7 +647,7 @@ namespace Robot
             {
                 // The fallback builds an 800 by 600 list with no table and keeps only the saved
                 // list type, not the saved user-list index.
-                Rensaren.Browser.QuotationBoardlist qbl = new Robot.Rensaren.Browser.QuotationBoardlist(null, new Size(800, 600), dsUserChooseGood);
+                Rensaren.Browser.QuotationBoardlist qbl = new Rensaren.Browser.QuotationBoardlist(null, new Size(800, 600), dsUserChooseGood);
                 qbl.qbc.type = fl.quotationlisttype;
                 qbl.MarketList_SelectedValueChangedEvent += new Jalnotec.UI.QuotationBoardList.MarketList_SelectedValueChangedHandler(ChangeMarketList);
                 qbl.StockList_SelectedValueChangedEvent += new Jalnotec.UI.QuotationBoardList.StockList_SelectedValueChangedHandler(ChangeUserChooseList);

@@ -8,21 +8,13 @@ using System.Threading;  //多線程
 using System.Windows.Forms;
 using System.Security.Cryptography;
 
-using Jalnotec.Order.GroupOrder;
+using static Jalnotec.Order.GroupOrder;
 
-using AxDGNWav2.WSChan1; //走勢圖連基華控制項
 
-using AxQUOTEWAVEBrowser;  //新走勢圖連基華控制項
-using QUOTEWAVEBrowser;    //新走勢圖連基華控制項
 
 using Jalnotec.Common;
-using Jalnotec.Report;
-using Order;
 
-using Jalnotec.Security;
-using Jalnotec.Setting;
-using Jalnotec.News;
-using BestFive.FlashOrderUI2;
+using static BestFive.FlashOrderUI2;
 using System.Web.Services.Protocols;
 using Jalnotec.Stocks;
 
@@ -476,12 +468,6 @@ namespace Robot
             }
 
         }
-        /// <summary>
-        /// Which order and chart style a layout uses.
-        /// </summary>
-        enum LayoutStyle
-        { NormalOrderStyle, FlashOrderStyle, NormalWaveStyle, QueryStyle};
-
         /// <summary>
         /// The style argument is ignored. Every call runs SetupLayout3.
         /// </summary>

@@ -128,11 +128,11 @@ namespace Robot
 			// other company or type leaves panelOrder empty next to the report window.
 			if (Jalnotec.Client.CompanyInfo.CompanyName.ToLower() == "rensaren" && Jalnotec.Client.ClientLogin.RealClientLogin.UserType == "F")
 			{
-				panelOrder.Controls.Add(this.SetupOrder(panelOrder.Size));
+				panelOrder.Controls.Add((Control)this.SetupOrder(panelOrder.Size));
 			}
 			else if (Jalnotec.Client.CompanyInfo.CompanyName.ToLower() == "rensaren" && Jalnotec.Client.ClientLogin.RealClientLogin.UserType == "G")
 			{
-				panelOrder.Controls.Add(this.SetupOrder(panelOrder.Size));
+				panelOrder.Controls.Add((Control)this.SetupOrder(panelOrder.Size));
 			}
 			panelReport.Controls.Add(this.SetupReportWindow());
 			this.ResumeLayout();
@@ -412,13 +412,13 @@ namespace Robot
 			// If the user type is neither "F" nor "G", the panel stays empty and keeps no name.
 			if (Jalnotec.Client.ClientLogin.RealClientLogin.UserType == "F")
 			{
-				panelOrder.Controls.Add(this.SetupOrder(panelOrder.Size));
+				panelOrder.Controls.Add((Control)this.SetupOrder(panelOrder.Size));
 				// 記錄畫面
 				panelOrder.Name = "panelOrder";
 			}
 			else if (Jalnotec.Client.ClientLogin.RealClientLogin.UserType == "G")
 			{
-				panelOrder.Controls.Add(this.SetupOrder(panelOrder.Size));
+				panelOrder.Controls.Add((Control)this.SetupOrder(panelOrder.Size));
 				panelOrder.Name = "panelGroupOrderBox";
 			}
 

@@ -3,20 +3,16 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Resources;
 using System.Windows.Forms;
-using DataObj;
 using Rensaren.Browser;
 using Rensaren.Order;
 using Rensaren.Query;
-using Robot.UserDefine;
 using Jalnotec.UI;
 using Jalnotec.Client;
 using Jalnotec.Common;
-using Jalnotec.Config;
 using Jalnotec.Messages;
-using Jalnotec.Quote;
 using Jalnotec.Stocks;
 using Rensaren.News;
-using News;
+using UserDefine;
 
 namespace Robot
 {
@@ -40,7 +36,7 @@ namespace Robot
                 // The stored height is Height plus the caption height, so the loader must subtract
                 // the caption height again or the window grows on every save and load cycle. Child
                 // forms are stored the same way further down.
-                LayoutState ls = new LayoutState(this.Width, this.Height + SystemInformation.CaptionHeight, this.Left, this.Top);
+                Robot.LayoutState ls = new Robot.LayoutState(this.Width, this.Height + SystemInformation.CaptionHeight, this.Left, this.Top);
                 // The scan goes exactly three panel levels deep: panelCenter's panels, their
                 // sub-panels, and the sub-panels of those. Panels nested any deeper are not saved
                 // as frames.
@@ -54,7 +50,7 @@ namespace Robot
                         // A top-level frame gets "" as its parent name. Nested frames get the Name
                         // of the frame they sit in, so the loader can rebuild the tree from names
                         // alone. Sibling panels with the same Name would be indistinguishable.
-                        FrameLayout fl = new FrameLayout(this.panelCenter.Controls[i].Name, this.panelCenter.Controls[i].Width, this.panelCenter.Controls[i].Height, this.panelCenter.Controls[i].Left, this.panelCenter.Controls[i].Top, "");
+                        Robot.FrameLayout fl = new Robot.FrameLayout(this.panelCenter.Controls[i].Name, this.panelCenter.Controls[i].Width, this.panelCenter.Controls[i].Height, this.panelCenter.Controls[i].Left, this.panelCenter.Controls[i].Top, "");
                         fl.dock = this.panelCenter.Controls[i].Dock;
                         for (int j = 0; j < this.panelCenter.Controls[i].Controls.Count; j++)
                         {
@@ -148,7 +144,7 @@ namespace Robot
                                 // The parent name is fl.Name, which is the enclosing panel's Name.
                                 // A rename at either level breaks the parent-child link in files
                                 // saved earlier.
-                                FrameLayout fl1 = new FrameLayout(this.panelCenter.Controls[i].Controls[j].Name, this.panelCenter.Controls[i].Controls[j].Width, this.panelCenter.Controls[i].Controls[j].Height, this.panelCenter.Controls[i].Controls[j].Left, this.panelCenter.Controls[i].Controls[j].Top, fl.Name);
+                                Robot.FrameLayout fl1 = new Robot.FrameLayout(this.panelCenter.Controls[i].Controls[j].Name, this.panelCenter.Controls[i].Controls[j].Width, this.panelCenter.Controls[i].Controls[j].Height, this.panelCenter.Controls[i].Controls[j].Left, this.panelCenter.Controls[i].Controls[j].Top, fl.Name);
                                 fl1.dock = this.panelCenter.Controls[i].Controls[j].Dock;
                                 for (int k = 0; k < this.panelCenter.Controls[i].Controls[j].Controls.Count; k++)
                                 {
@@ -227,7 +223,7 @@ namespace Robot
                                         // This is the deepest level scanned. Panels inside this
                                         // one are read for their controls, but they are not added
                                         // as frames.
-                                        FrameLayout fl2 = new FrameLayout(this.panelCenter.Controls[i].Controls[j].Controls[k].Name, this.panelCenter.Controls[i].Controls[j].Controls[k].Width, this.panelCenter.Controls[i].Controls[j].Controls[k].Height, this.panelCenter.Controls[i].Controls[j].Controls[k].Left, this.panelCenter.Controls[i].Controls[j].Controls[k].Top, fl1.Name);
+                                        Robot.FrameLayout fl2 = new Robot.FrameLayout(this.panelCenter.Controls[i].Controls[j].Controls[k].Name, this.panelCenter.Controls[i].Controls[j].Controls[k].Width, this.panelCenter.Controls[i].Controls[j].Controls[k].Height, this.panelCenter.Controls[i].Controls[j].Controls[k].Left, this.panelCenter.Controls[i].Controls[j].Controls[k].Top, fl1.Name);
                                         fl2.dock = this.panelCenter.Controls[i].Controls[j].Controls[k].Dock;
                                         for (int l = 0; l < this.panelCenter.Controls[i].Controls[j].Controls[k].Controls.Count; l++)
                                         {
@@ -319,7 +315,7 @@ namespace Robot
                             {
                                 childform.WindowState = FormWindowState.Normal;
                             }
-                            FormLayout fl = null;
+                            Robot.FormLayout fl = null;
                             try
                             {
                                 // Bounds are only corrected when there are two screens or fewer.
@@ -374,7 +370,7 @@ namespace Robot
                             // The initial bounds come from the child form itself. The branches
                             // below may replace them with the bounds of an inner control or of its
                             // Mainform.
-                            fl = new FormLayout(childform.Name, childform.Width, childform.Height + SystemInformation.CaptionHeight
+                            fl = new Robot.FormLayout(childform.Name, childform.Width, childform.Height + SystemInformation.CaptionHeight
                                           , childform.Left, childform.Top);
                             // Every child control is visited. When several match, the later ones
                             // overwrite the bounds, key and flags set by the earlier ones.

@@ -8,40 +8,20 @@ using System.Data;
 using Jalnotec.UI;
 using Jalnotec.Client;
 using Jalnotec.Common;
-using WealthLib;
 using System.IO;
 using System.Web;
-using CNet;
 using DALREBEX.Win32;
 using Microsoft.DirectX.DirectSound;
-using AP.Report;
-using AP.Report.ReportSubmit;
 
 using WFA01 = Jalnotec.Client.Message.WFA01;
-using Jalnotec.Client.Message;
 
 using Rensaren.Common;
 using Rensaren.Browser;
 using Rensaren.Order;
 using Rensaren.Query;
 using Rensaren.News;
-using Rensaren.SpecOrder;
 using TPriceReport;
-using Rensaren.Analyze;
-using Rensaren.PloyEastWest;
-using Rensaren.OptionAnalyze;
-using Rensaren.Options;
-using Rensaren.Ploy;
-using Rensaren.ManageAccount;
-using RM;
-using Rensaren.ETF;
-using Rensaren.HKMARGIN;
-using Rensaren.AfterHour;
-using Rensaren.TechLine;
-using Rensaren.TrialRunOptions;
 using System.Configuration;
-using Rensaren.Security;
-using Rensaren.LoginExtension;
 
 namespace Robot
 {
@@ -149,7 +129,7 @@ namespace Robot
         /// the chart setup below it. Names that are not listed get no control. The list of handled
         /// names has to match isPanelLayout.
         /// </summary>
-        private void AddPanelLayout(Panel panel, FrameLayout fl, DataTable dt)
+        private void AddPanelLayout(Panel panel, Robot.FrameLayout fl, DataTable dt)
         {
             switch (panel.Name)
             {
@@ -181,10 +161,10 @@ namespace Robot
                     return;
                 case "panelOrder":
                 case "panelGroupOrderBox":
-                    panel.Controls.Add(SetupOrder(panel.Size));
+                    panel.Controls.Add((Control)SetupOrder(panel.Size));
                     return;
                 case "panelMultiOrderGrid":
-                    panel.Controls.Add(SetupMultiOrder());
+                    panel.Controls.Add((Control)SetupMultiOrder());
                     return;
                 case "panelReport":
                     panel.Controls.Add(SetupReportWindow());

@@ -12,7 +12,6 @@ namespace Robot
 	using Jalnotec.Client;
 	using System.Net;
 	using Rensaren.Browser;
-	using Rensaren.Charts;
 	using Rensaren.Common;
 	using WaveControl ;
     using TechLine;
@@ -250,7 +249,7 @@ namespace Robot
 		/// defaults. These are sub-window count 0 to 3, day, week or month time type, and 1 to 60
 		/// minute intervals.
 		/// </summary>
-		private void OpenTechlineControlForm(int width,int heigh,int left,int top,FormLayout fl) 
+		private void OpenTechlineControlForm(int width,int heigh,int left,int top,Robot.FormLayout fl) 
 		// 增加自動套用客製化技術線圖Layout之功能
 		{
 			try
@@ -445,7 +444,7 @@ namespace Robot
 			}
 			else
 			{
-				this.CloseProgram();
+				CloseProgram();
 			}
 		}
 

@@ -12,7 +12,6 @@ using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.Stocks;
 using Jalnotec.Messages;
-using SpecOrderMonitor;
 using DALREBEX.Win32;
 namespace Robot
 {

@@ -18,12 +18,9 @@ using Jalnotec.Common;
 using Jalnotec.UI;
 using Jalnotec.Stocks;
 using Rensaren.Common;
-using Rensaren.Intro ;
 using Rensaren.News;
 using DALREBEX.GALDELOR.GlobalVInfo;
-using DALREBEX.MSGROUTER;
 
-using DALREBEX.GALDELOR.FUNCTION ;
 using DALREBEX.FUNCTION ;
 
 namespace Robot
@@ -455,7 +452,7 @@ namespace Robot
                         try
                         {
                             msgReport = new MsgReport();
-                            msgReport.ID = XRConst.ReportFlagType.LoginID;  // SendRCache 用來當做 client要求資料所用  241 要求登入回應
+                            msgReport.ID = MsgReport.loginID;  // SendRCache 用來當做 client要求資料所用  241 要求登入回應
                             SendReportMessage(msgReport);
                         }
                         catch (Exception ex) { EventLogs.WriteLine("SendReportMessage() MsgReport.loginID Exception : " + ex.ToString()); }

@@ -14,16 +14,10 @@ using Jalnotec.Client;
 using Jalnotec.Common;
 using Jalnotec.UI;
 using Jalnotec.Order;
-using Price;
-using DALREBEX.GALDELOR.API;
 using DALREBEX.GALDELOR.GlobalVInfo;
 using DALREBEX.FUNCTION;
-using DALREBEX.Filehelper;
-using DALREBEX.DB;
 using Rensaren.Common;
-using RM;
 
-using OrderFP;
 using TechLine;
 using BestFive;
 using DALREBEX.GALDELOR.RM;
@@ -91,7 +85,7 @@ namespace Robot {
 
 
 			string mainReportServerDomain = DALREBEX.GALDELOR.GlobalVInfo.Network.ReportServer_DOMAIN;
-			int ArrayList_index = DALREBEX.GALDELOR.GlobalVInfo.Network.ReportServer_PORT_LIST;
+			string ArrayList_index = DALREBEX.GALDELOR.GlobalVInfo.Network.ReportServer_PORT_LIST;
 			
 
 			foreach (DataRow dr in dt.Rows)
@@ -549,7 +543,7 @@ namespace Robot {
 					InitializeSendOrderAPI();
 				}
 
-				if ( !SendOrderAPI_ready( out errortext ) )
+				if ( !SendOrderAPI_ready( ref errortext ) )
 				{
 					Jalnotec.Common.EventLogs.WriteLine("觸價停損下單送出下單資訊失敗 : " + errortext + " : \t" + qb.fKey.GetID() + "\t" + qb.Name +"\t" + Name  + "\t價格:"+ qb.OrderPrice + "\t口數:" + Qty + "\tOpens:" + Opens + "\tNewOrder:" + NewOrder + "\tDayTrade:" + DayTrade );
 					return;

@@ -7,13 +7,10 @@ using System.Net.Sockets;
 using System.Xml.Serialization;
 using System.Security;
 using DALREBEX.FUNCTION;
-using DALREBEX.MessageDispatcher;
 using DALREBEX.Win32;
-using DALREBEX.GALDELORI.MessageDispatcher;
 using Rensaren.Common;
 using Jalnotec.UI;
 using Jalnotec.Client;
-using Jalnotec.Client.Main;
 namespace Robot
 {
     public partial class RobotForm : Form
@@ -72,7 +69,6 @@ namespace Robot
         private enum LayoutStyle { UserDefine = 0, One, Two, Three, Four };
 
         private delegate void PlaySoundHandler(PlayAlarmMusic pm);
-        public delegate void ReloginHandler();
         private delegate void changeStatusBarValue_TYPE(StatusBarPanel Target, Icon Value);
         private delegate void delegateOpenBoard();
         public delegate void focus_func(object sender);

@@ -11,14 +11,8 @@ using System.Timers;
 using Jalnotec.UI;
 using Jalnotec.Messages;
 using Jalnotec.Client;
-using Analyze;
 using TPriceReport;
-using TechLineControl;
-using FlashOrder;
-using Common;
 using Timer=System.Timers.Timer;
-using StopOrder;
-using CNet;
 
 namespace Robot
 {

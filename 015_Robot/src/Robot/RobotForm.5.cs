@@ -10,24 +10,13 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Runtime.Serialization.Formatters.Binary;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 using Microsoft.DirectX.DirectSound;
-using Jalnotec.Client.Cnet;
-using Jalnotec.Client.ClientLogin;
+using static Jalnotec.Client.ClientLogin;
 using Jalnotec.Common;
 using Jalnotec.Client;
-using Jalnotec.Client.StockServer;
-using Jalnotec.Client.TaiwanFutureServer;
-using Jalnotec.Client.WorldFutureServer;
-using Jalnotec.Client.ReportServer;
 using Jalnotec.Messages;
-using Jalnotec.Client.Communications;
-using Jalnotec.Client.AccountMgmt;
-using Jalnotec.Client.CryptLib;
-using Jalnotec.Client.Broaocastq;
-using Jalnotec.Hotstock.SpinLib;
-using Jalnotec.Hotstock.DotSpin;
 using Jalnotec.UI;
-using Jalnotec.Client.RM;
 
 
 namespace Robot

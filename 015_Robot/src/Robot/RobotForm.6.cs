@@ -16,13 +16,9 @@ using DALREBEX.GALDELOR.GlobalVInfo;
 
 using Jalnotec.Common;
 using Jalnotec.Messages;
-using Jalnotec.ReferenceData;
 using Jalnotec.Stocks;
-using Jalnotec.Taiex;
-using Jalnotec.TcpIp;
 using Jalnotec.UI;
 
-using Window.TechLineControl;
 
 namespace Robot
 {
@@ -210,7 +206,7 @@ namespace Robot
 		public void DownloadDataSet(bool reGenerate)
 		{
 
-			StockList tList;
+			Robot.TradeList.StockList tList;
 			String serverURL;
 			
 			serverURL = ConfigurationSettings.AppSettings["Robot.TradeList"];
@@ -230,7 +226,7 @@ namespace Robot
 				
 				EventLogs.WriteLine("背景更新商品清單開始");
 
-				tList = new StockList();
+				tList = new Robot.TradeList.StockList();
 				// The timeout is in milliseconds: 180000 ms is 3 minutes for each web-service
 				// call.
 				tList.Timeout = 180000;
@@ -371,7 +367,7 @@ namespace Robot
 		/// changed. If the service returns null, the local file is used. A returned list is given a
 		/// rank column and saved over the local file.
 		/// </summary>
-		private System.Data.DataSet downloadCommodity(StockList tList,Market mkt,string ListFileName,bool reGenerate)
+		private System.Data.DataSet downloadCommodity(Robot.TradeList.StockList tList,Market mkt,string ListFileName,bool reGenerate)
 		{
 			System.Data.DataSet ds_cms = new DataSet();
 			byte[] hash = null;
@@ -482,7 +478,7 @@ namespace Robot
 		/// copied over the working files, through CheckTOUpdateStocklist. If the download gives
 		/// nothing, the working file is read directly.
 		/// </summary>
-		private System.Data.DataSet downloadCommodity_TradeList(StockList tList,Market mkt,string ListFileName)
+		private System.Data.DataSet downloadCommodity_TradeList(Robot.TradeList.StockList tList,Market mkt,string ListFileName)
 		{
 			System.Data.DataSet ds_cms = new DataSet();
 

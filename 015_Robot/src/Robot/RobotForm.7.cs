@@ -341,7 +341,7 @@ namespace Robot
             }
         }
 
-        private void OpenQueryTradeForm(string text, FormLayout fl)
+        private void OpenQueryTradeForm(string text, Robot.FormLayout fl)
         {
             try
             {

@@ -8,15 +8,9 @@ using Rensaren.Browser;
 using Rensaren.Order;
 using Rensaren.Query;
 using Jalnotec.UI;
-using Rensaren.Stocks;
-using Rensaren.Order.Group;
-using Rensaren.Order.F;
-using Jalnotec.Client.ClientLogin;
-using Rensaren.MOD;
-using Rensaren.ApNews;
+using static Jalnotec.Client.ClientLogin;
 
 
-using DALREBEX.Win32.Plugin;
 using Microsoft.Win32;
 using System.Configuration;
 using DALREBEX.ETCLibrary;
@@ -28,7 +22,6 @@ using System.ComponentModel;
 using Jalnotec.Stocks;
 using Jalnotec.Common;
 using Jalnotec.Order;
-using Rensaren.Order.SW.Ctrl;
 using Jalnotec.Client;
 
 namespace Robot
@@ -843,7 +836,7 @@ namespace Robot
             }
         }
 
-        private void OpenWaveControlForm(int width, int height, int left, int top, FormLayout fl)
+        private void OpenWaveControlForm(int width, int height, int left, int top, Robot.FormLayout fl)
         {
             try
             {
@@ -911,7 +904,7 @@ namespace Robot
 
         }
 
-        private void OpenQuoteWaveForm(int width, int height, int left, int top, FormLayout fl
+        private void OpenQuoteWaveForm(int width, int height, int left, int top, Robot.FormLayout fl
         )
         {
 

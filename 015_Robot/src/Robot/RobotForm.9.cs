@@ -14,21 +14,10 @@ using Microsoft.Win32;
 using Jalnotec.Common;
 using Jalnotec.Messages;
 
-using Rensaren.Message;
 using Rensaren.News;
 using Rensaren.Browser;
 using Rensaren.Order;
 using Rensaren.Query;
-using Rensaren.Security;
-using Rensaren.Web;
-using Rensaren.Setting;
-using Rensaren.MandateService;
-using Rensaren.ConnTest;
-using Rensaren.Quotation;
-using Rensaren.Profit;
-using Rensaren.Stocks;
-using Rensaren.TechLineChart;
-using Rensaren.TechLineDataFormPanel;
 using DALREBEX.GALDELOR.GlobalVInfo;
 using Rensaren.Common;
 

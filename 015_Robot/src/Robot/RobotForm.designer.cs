@@ -13,14 +13,7 @@ using Jalnotec.Client;
 using Rensaren.Common;
 
 using DALREBEX.ETCLibrary;
-using DALREBEX.DLL;
 
-using RobotWin.Object;
-using Broker.Forms;
-using Broker.Model;
-using Broker.Action;
-using GlobalStr;
-using GlobalStr.FilePath;
 
 
 namespace Robot {
@@ -600,7 +593,7 @@ namespace Robot {
                     {
                         Rensaren.Common.CommonUIRule CU = (Rensaren.Common.CommonUIRule)control.Controls[0];
                         CU.Close();
-                        control.Controls.Remove(CU);
+                        control.Controls.Remove((Control)CU);
                     }
                     else if (control.Controls[0] is Panel)
                     {

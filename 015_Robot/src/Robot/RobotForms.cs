@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Jalnotec.UI;
-using Jalnotec.Order.Windows;
 using Rensaren.Browser;
 
 namespace Robot
@@ -171,11 +170,11 @@ namespace Robot
                                                 ap4.Name = "panelWave";
                                                 break;
                                             case "labelOrder":
-                                                ap4.Controls.Add(SetupOrder(ap4.Size));
+                                                ap4.Controls.Add((Control)SetupOrder(ap4.Size));
                                                 ap4.Name = "panelOrder";
                                                 break;
                                             case "labelMultiOrderGrid":
-                                                ap4.Controls.Add(SetupMultiOrder());
+                                                ap4.Controls.Add((Control)SetupMultiOrder());
                                                 ap4.Name = "panelMultiOrderGrid";
                                                 break;
                                             case "labelReport":
@@ -208,7 +207,7 @@ namespace Robot
                                                 ap4.Name = "panelQueryTrade";
                                                 break;
                                             case "labelGroupOrderBox":
-                                                ap4.Controls.Add(SetupOrder(ap4.Size));
+                                                ap4.Controls.Add((Control)SetupOrder(ap4.Size));
                                                 ap4.Name = "panelGroupOrderBox";
                                                 break;
                                         }
@@ -256,11 +255,11 @@ namespace Robot
                                                 pl3[k].Name = "panelWave";
                                                 break;
                                             case "labelOrder":
-                                                pl3[k].Controls.Add(SetupOrder(pl3[k].Size));
+                                                pl3[k].Controls.Add((Control)SetupOrder(pl3[k].Size));
                                                 pl3[k].Name = "panelOrder";
                                                 break;
                                             case "labelMultiOrderGrid":
-                                                pl3[k].Controls.Add(SetupMultiOrder());
+                                                pl3[k].Controls.Add((Control)SetupMultiOrder());
                                                 pl3[k].Name = "panelMultiOrderGrid";
                                                 break;
                                             case "labelReport":
@@ -293,7 +292,7 @@ namespace Robot
                                                 pl3[k].Name = "panelQueryTrade";
                                                 break;
                                             case "labelGroupOrderBox":
-                                                pl3[k].Controls.Add(SetupOrder(pl3[k].Size));
+                                                pl3[k].Controls.Add((Control)SetupOrder(pl3[k].Size));
                                                 pl3[k].Name = "panelGroupOrderBox";
                                                 break;
 
@@ -321,11 +320,11 @@ namespace Robot
                                         ap3.Name = "panelWave";
                                         break;
                                     case "labelOrder":
-                                        ap3.Controls.Add(SetupOrder(ap3.Size));
+                                        ap3.Controls.Add((Control)SetupOrder(ap3.Size));
                                         ap3.Name = "panelOrder";
                                         break;
                                     case "labelMultiOrderGrid":
-                                        ap3.Controls.Add(SetupMultiOrder());
+                                        ap3.Controls.Add((Control)SetupMultiOrder());
                                         ap3.Name = "panelMultiOrderGrid";
                                         break;
                                     case "labelReport":
@@ -358,7 +357,7 @@ namespace Robot
                                         ap3.Name = "panelQueryTrade";
                                         break;
                                     case "labelGroupOrderBox":
-                                        ap3.Controls.Add(SetupOrder(ap3.Size));
+                                        ap3.Controls.Add((Control)SetupOrder(ap3.Size));
                                         ap3.Name = "panelGroupOrderBox";
                                         break;
                                 }
@@ -395,11 +394,11 @@ namespace Robot
                                         pl2[j].Name = "panelWave";
                                         break;
                                     case "labelOrder":
-                                        pl2[j].Controls.Add(SetupOrder(pl2[j].Size));
+                                        pl2[j].Controls.Add((Control)SetupOrder(pl2[j].Size));
                                         pl2[j].Name = "panelOrder";
                                         break;
                                     case "labelMultiOrderGrid":
-                                        pl2[j].Controls.Add(SetupMultiOrder());
+                                        pl2[j].Controls.Add((Control)SetupMultiOrder());
                                         pl2[j].Name = "panelMultiOrderGrid";
                                         break;
                                     case "labelReport":
@@ -432,7 +431,7 @@ namespace Robot
                                         pl2[j].Name = "panelQueryTrade";
                                         break;
                                     case "labelGroupOrderBox":
-                                        pl2[j].Controls.Add(SetupOrder(pl2[j].Size));
+                                        pl2[j].Controls.Add((Control)SetupOrder(pl2[j].Size));
                                         pl2[j].Name = "panelGroupOrderBox";
                                         break;
                                 }
@@ -458,11 +457,11 @@ namespace Robot
                                 p2.Name = "panelWave";
                                 break;
                             case "labelOrder":
-                                p2.Controls.Add(SetupOrder(p2.Size));
+                                p2.Controls.Add((Control)SetupOrder(p2.Size));
                                 p2.Name = "panelOrder";
                                 break;
                             case "labelMultiOrderGrid":
-                                p2.Controls.Add(SetupMultiOrder());
+                                p2.Controls.Add((Control)SetupMultiOrder());
                                 p2.Name = "panelMultiOrderGrid";
                                 break;
                             case "labelReport":
@@ -495,7 +494,7 @@ namespace Robot
                                 p2.Name = "panelQueryTrade";
                                 break;
                             case "labelGroupOrderBox":
-                                p2.Controls.Add(SetupOrder(p2.Size));
+                                p2.Controls.Add((Control)SetupOrder(p2.Size));
                                 p2.Name = "panelGroupOrderBox";
                                 break;
                         }
@@ -532,11 +531,11 @@ namespace Robot
                                 pl[i].Name = "panelWave";
                                 break;
                             case "labelOrder":
-                                pl[i].Controls.Add(SetupOrder(pl[i].Size));
+                                pl[i].Controls.Add((Control)SetupOrder(pl[i].Size));
                                 pl[i].Name = "panelOrder";
                                 break;
                             case "labelMultiOrderGrid":
-                                pl[i].Controls.Add(SetupMultiOrder());
+                                pl[i].Controls.Add((Control)SetupMultiOrder());
                                 pl[i].Name = "panelMultiOrderGrid";
                                 break;
                             case "labelReport":
@@ -569,7 +568,7 @@ namespace Robot
                                 pl[i].Name = "panelQueryTrade";
                                 break;
                             case "labelGroupOrderBox":
-                                pl[i].Controls.Add(SetupOrder(pl[i].Size));
+                                pl[i].Controls.Add((Control)SetupOrder(pl[i].Size));
                                 pl[i].Name = "panelGroupOrderBox";
                                 break;
                         }

@@ -9,6 +9,7 @@ using Robot.TradeList;
 using Jalnotec.Common;
 using Jalnotec.Stocks;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 using DALREBEX.GALDELOR.GlobalVInfo;
 namespace Robot
 {
@@ -593,7 +594,7 @@ namespace Robot
 			// remaining datasets null.
 			try
 			{
-				StockList stockListWebService = new StockList();
+				Robot.TradeList.StockList stockListWebService = new Robot.TradeList.StockList();
 				// 60000 * 3 ms is a three-minute timeout for the list downloads.
 				stockListWebService.Timeout = 60000 * 3;
 				if (strStockListUrl != null && strStockListUrl != "")

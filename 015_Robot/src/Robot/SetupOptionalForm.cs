@@ -11,6 +11,7 @@ using Jalnotec.Common;
 using Jalnotec.UI;
 using Jalnotec.Messages;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 
 namespace Robot
 {

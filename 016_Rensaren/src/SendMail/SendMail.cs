@@ -86,7 +86,7 @@ namespace SendMail {
 			smtp.StartSendMailEvent+=new SendMailHandler(smtp_StartSendMailEvent);
  
 			// Port is not set here because the connection is always opened on port 25.
-			smtp.SmtpServer="msa.hinet.net";
+			smtp.SmtpServer=System.Configuration.ConfigurationSettings.AppSettings["smtp"];
 			smtp.Receiver="receiver@mail.example";
 			smtp.Sender="sender@mail.example";
 			// Subject and Content are encoded as Big5 on the wire, so they must hold characters

@@ -250,7 +250,12 @@ namespace UserDefine
 		}
 
 		public int index;
-		public enum IndexbyType{FavoriteList = 0, MarketList = 1};//自選 加權...輔助判斷
+		public enum IndexbyType{FavoriteList = 0, MarketList = 1,//自選 加權...輔助判斷
+			// Names the other parts use for the same two lists.
+			自選 = FavoriteList, ByChoose = FavoriteList, byControl = FavoriteList, IndexbySelfDefine = FavoriteList,
+			userChoose = FavoriteList, UserDefine = FavoriteList,
+			Normal = MarketList, ByMarket = MarketList, byIndex = MarketList, IndexbyMarket = MarketList,
+			Bystock = MarketList, outright = MarketList};
 		/// <summary>
 		/// Defaults to MarketList when no type is stored.
 		/// </summary>

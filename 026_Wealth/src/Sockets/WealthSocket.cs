@@ -42,7 +42,7 @@ namespace Wealth.Sockets
 
         } //New
 
-        void WealthSocket_SocketReceivedEvent(MySocket so, byte[] ReceiveBuffer)
+        internal void WealthSocket_SocketReceivedEvent(MySocket so, byte[] ReceiveBuffer)
         {
             // 將收到訊息搬到 MyBuffer
             if (m_ReceBuffer == null || m_ReceBuffer.Length == 0)

@@ -16,6 +16,27 @@ namespace Jalnotec.Common
 		public enum Companys
 		{
 			Rensaren,
+			// The other companies the parts test for; Company is always Rensaren (AppSets.cs, loginForm).
+			Obbera,
+			Gemini,
+			Taiwan,
+			TSS,
+			豐銳,
+			HF,
+			凱基,
+			talsalix,
+			JALNOTEC,
+			GlobalView,
+			HOTT,
+			Head,
+			CP168C,
+			Capital,
+			HK,
+			Nornera,
+			TFN,
+			TW,
+			WG,
+			WealthEVTAVIK
 		};
 
 		/// <summary>

@@ -9,8 +9,6 @@ using Rensaren.Order;
 using Jalnotec.Client;
 using System.Drawing;
 using Jalnotec.Stocks;
-using Rensaren.DataAccess.Algorithm;
-using Rensaren.DataAccess;
 using Robot;
 
 namespace Rensaren.Browser

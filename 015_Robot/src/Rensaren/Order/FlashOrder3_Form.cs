@@ -7,20 +7,17 @@ using DALREBEX.FUNCTION;
 using Rensaren.Browser;
 using Rensaren.Order;
 using Jalnotec.Stocks;
-using DALREBEX.GALDELORI;
-using DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo;
+using static DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo;
 using Jalnotec.Common;
 using Jalnotec.UI;
 using Jalnotec.Client;
-using Jalnotec.Client.Main;
-using Jalnotec.Client.Chart.Experience;
 using Robot;
 namespace Rensaren.Order
 {
 	/// <summary>
 	/// 委託閃電下單 + 委託回報
 	/// </summary>
-	public class FlashOrder3_Form:Flash,CommonRule,FlashOrderRule ,CancelAllOrderRule,CancelListOrderRule,IFlashReport
+	public class FlashOrder3_Form:Flash,CommonRule,FlashOrderRule ,CancelAllOrderRule,CancelListOrderRule,IFlashReport, Rensaren.Common.CommonUIRule
 	{
 		public CheckBox CheckBox_Link
 		{

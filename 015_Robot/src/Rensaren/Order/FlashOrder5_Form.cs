@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Collections;
 
-using Jalnotec.Types;
 
 using DALREBEX.GALDELOR.GlobalVInfo;
 using Jalnotec.Stocks;

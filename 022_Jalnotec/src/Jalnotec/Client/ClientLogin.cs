@@ -5,6 +5,7 @@ using System.Collections;
 using System.Windows;
 using System.Net;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 using Jalnotec.Common;
 using Jalnotec.Messages;
 
@@ -221,7 +222,54 @@ namespace Jalnotec.Client
             VIPfunction_0001 = 3001,
             VIPfunction_0002 = 3002,
             VIPfunction_0003 = 3003,
-            NewFunction = 9901
+            NewFunction = 9901,
+            //============ 其他部分使用的名稱 (names the other parts use) ==============
+            TMP_1005 = VIPHotKey,
+            MultiAccountLogin = MultilAccount,
+            MultiLogin = MultilAccount,
+            StopLossOrder = StopOrder,
+            SpeedyOrder = SpeedyVIP,
+            SF_SpeedyOrder = SpeedyVIP,
+            FinTradingClient_SpecOrderSpeedyConnect = SpeedyVIP,
+            OmsOrder = API_OMS,
+            OMS_Trade = API_OMS,
+            TandemSend = API_TANDEM,
+            TEST = 1101,
+            海期段刪 = 1102,
+            Order_SpecRight = 1103,
+            FFuncCancelOrder = 1104,
+            筆數階梯修改之委託單 = 1105,
+            CoverageBoard = 1106,
+            單筆下單限IP = 1107,
+            Order_GOpt_查詢他人委託單 = 1108,
+            NewInventory = 1109,
+            Monitoring = 1110,
+            GLFutureOrderIsClick = 1111,
+            FpAutoPatch = 1112,
+            Financial = 1113,
+            Certificate = 1114,
+            開放鍵盤報價特殊權限 = 1115,
+            擴大反白區塊下單設定特殊權限 = 1116,
+            戰情室特殊權限 = 1117,
+            多元條件折線圖 = 1118,
+            strategy = 1119,
+            futurePunching = 1120,
+            futureLongEntrance = 1121,
+            WaveGraphicV2 = 1122,
+            WNO_SPEEDY_TIME_OPTIONORDER = 1123,
+            TradingKeyboard = 1124,
+            SendOrderAPI = 1125,
+            ReMoveOmsLog = 1126,
+            OverSeaLongEntrance = 1127,
+            OptionMinOrder = 1128,
+            OptionFastHand10 = 1129,
+            OPTIONS_BEST_FIVE_INIT = 1130,
+            MARKET_PRICE = 1131,
+            FutureAndMeganet = 1132,
+            FinTradingClient_RM_Check = 1133,
+            CloseAndOpen = 1134,
+            ChangeExchangeOrder = 1135,
+            CanNotice = 1136
         };
         public enum SpecFuncRightLevel
         {
@@ -234,7 +282,31 @@ namespace Jalnotec.Client
             LEVEL6 = 6,
             LEVEL7 = 7,
             LEVEL8 = 8,
-            LEVEL9 = 9
+            LEVEL9 = 9,
+            //============ 其他部分使用的名稱: 0 = 無權限, 1 = 允許, 2 = 限制 ==============
+            NoRight = LEVEL_NULL,
+            None = LEVEL_NULL,
+            none = LEVEL_NULL,
+            NoPrivilege = LEVEL_NULL,
+            NoAssign = LEVEL_NULL,
+            禁止 = LEVEL_NULL,
+            FORBIDDEN = LEVEL_NULL,
+            Forbid = LEVEL_NULL,
+            Disable = LEVEL_NULL,
+            Denied = LEVEL_NULL,
+            操作允許 = LEVEL1,
+            Show_Allow = LEVEL1,
+            CanUse = LEVEL1,
+            Full = LEVEL1,
+            READ_WRITE = LEVEL1,
+            OptCancel_AccUnderCtrl = LEVEL1,
+            x = LEVEL1,
+            Hide = LEVEL2,
+            RightOff = LEVEL2,
+            ReportOnly = LEVEL2,
+            WatchOnly = LEVEL2,
+            NothigeChange = LEVEL2,
+            Level9 = LEVEL9
         };
         public string mktFlag
         {

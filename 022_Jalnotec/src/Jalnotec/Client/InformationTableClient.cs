@@ -78,6 +78,11 @@ namespace Jalnotec.Client
             /// 行情資料。
             /// </summary>
             Data = 1,
+            // Names the other parts use: a world-option head or full quote, a futures quote, a big-board quote.
+            WorldOption = Head,
+            WorldOptionFull = Data,
+            Future = Data,
+            BigBoard = Data,
         }
 
         private TcpipClient clientStock;

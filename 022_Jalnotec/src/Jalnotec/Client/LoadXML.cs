@@ -4,6 +4,7 @@ using System.Net;
 using System.Xml;
 using System.Windows.Forms;
 using DALREBEX.GALDELOR;
+using GlobalVInfo = DALREBEX.GALDELOR.GlobalVInfo;
 using Jalnotec.Common;
 namespace Jalnotec.Client
 {

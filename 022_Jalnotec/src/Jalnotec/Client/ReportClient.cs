@@ -77,7 +77,14 @@ namespace Jalnotec.Client
 			Connected,
 			Disconnected,
 			Message,
-			OMS_Message
+			OMS_Message,
+			Facility,
+			SyncTime,
+			// Names the other parts use: begin/end of a batch, one order/fill record, a lost link.
+			SendAction = SendReportMessage,
+			ReportRead = SendReportMessage_Alarm,
+			Report = SendReportMessage_Alarm,
+			Disconnect = Disconnected
 		}
 
         private class dataQueue
