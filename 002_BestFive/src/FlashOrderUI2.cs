@@ -50,6 +50,11 @@ namespace BestFive
 		{
 			NORMAL = 0,
 			VIP = 1,
+			// The kinds Robot opens the panel as (docked panel, 閃電下單5檔 window, layout restore);
+			// none of them is VIP, so they show the normal panel.
+			EachTime = 2,
+			Order_Flash2 = 3,
+			Flash = 4,
 		}
 		
 		private FlashOrderType Type;

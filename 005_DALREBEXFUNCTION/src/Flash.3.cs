@@ -352,9 +352,10 @@ namespace DALREBEX.FUNCTION
             // Packets for any commodity other than the selected one are ignored, since the feed
             // can still deliver the previous one.
             if (cp != senderQB.fKey.StringCommodityID) return;
-            // Example: cmds[2] = "12" gives '2' + "012" = "2012", and with mm "03" this is
-            // compared to SettingDate "201203".
-            string yy = '2' + cmds[2].ToString().PadLeft(3, '0');
+            // The year digit goes through FutureKey.SettlementADYear as the board's SettingDate
+            // does: cmds[2] = "07" gives "2027" (in the 2020s), and with mm "03" this is compared
+            // to SettingDate "202703".
+            string yy = Jalnotec.Stocks.FutureKey.SettlementADYear(cmds[2]).ToString("0000");
             string mm = cmds[3].ToString().PadLeft(2, '0');
             if (yy + mm != senderQB.SettingDate)
             {

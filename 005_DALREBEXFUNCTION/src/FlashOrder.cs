@@ -459,10 +459,10 @@ namespace DALREBEX.FUNCTION
                 return;
             }
             string m_SecuritiesID = senderQB.fKey.StringCommodityID;
-            // The year is padded to 3 digits and prefixed with "2", then the month is padded to 2:
-            // "15" and "3" give "2015" + "03" = "201503". This must match senderQB.SettingDate
-            // exactly.
-            string LYear = "2" + Option[2].ToString().PadLeft(3, '0');
+            // The year goes through FutureKey.SettlementADYear as the board's SettingDate does,
+            // then the month is padded to 2: "7" and "3" give "2027" + "03" = "202703". This must
+            // match senderQB.SettingDate exactly.
+            string LYear = Jalnotec.Stocks.FutureKey.SettlementADYear(Option[2]).ToString("0000");
             string LMon = Option[3].ToString().PadLeft(2, '0');
 
             if (LYear + LMon != senderQB.SettingDate)
@@ -524,7 +524,7 @@ namespace DALREBEX.FUNCTION
             }
 
             string m_SecuritiesID = senderQB.fKey.StringCommodityID;
-            string LYear = "2" + Option[2].ToString().PadLeft(3, '0');
+            string LYear = Jalnotec.Stocks.FutureKey.SettlementADYear(Option[2]).ToString("0000");
             string LMon = Option[3].ToString().PadLeft(2, '0');
 
             if (LYear + LMon != senderQB.SettingDate)

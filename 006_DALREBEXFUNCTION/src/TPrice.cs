@@ -103,6 +103,14 @@ namespace TPriceReport
             }
         }
 
+        /// <summary>
+        /// Which caller opened the dialog (QuoteWave passes "2"); shown in the title.
+        /// </summary>
+        public void SetID(string id)
+        {
+            this.Text = "商品選擇" + (string.IsNullOrEmpty(id) ? "" : " - " + id);
+        }
+
         private void button1_Click(object sender, EventArgs e)
         {
             if (listBox1.SelectedIndex < 0)

@@ -77,7 +77,7 @@ namespace Jalnotec.Order
 		private System.Threading.Thread thdTemp;
         private SourceGrid2.Grid grid1;
         private string msendURL;
-        public VisualModels.Common
+        public SourceGrid2.VisualModels.Common
             l_TitleModel;
         private CheckBox checkBox2;
         public SourceGrid2.VisualModels.Header modelColHeader;
@@ -88,7 +88,7 @@ namespace Jalnotec.Order
         private ToolBarButton toolBarButton2;
         private ImageList imageList1;
         private System.ComponentModel.IContainer components;
-        public VisualModels.Header Header;
+        public SourceGrid2.VisualModels.Header Header;
         private Timer OrderTimer;
         private Button button7;
         private Button button6;
@@ -130,7 +130,7 @@ namespace Jalnotec.Order
 
 			string stTpath = Jalnotec.Common.AppSets.ExecuteDirectory + @"\Data\fbmcobkind_AP.xsl";
 			stTpath = stTpath.Replace(@"\","/");
-			XslGLWeb.Load("file:///" + stTpath.ToString(),new XmlUrlResolver());
+			XslGLWeb.Load(stTpath.ToString(),new XmlUrlResolver());
 
 			FuturecomymChk.InitLoadXml(XmlGLWeb,XmlGLWeb2,XslGLWeb);
 			TimcomymChk.InitLoadXml(XmlFbmcob);
@@ -270,7 +270,7 @@ namespace Jalnotec.Order
                 
                 foreach (DataRow dr in DrTemp)
                 {
-                    l_TitleModel = new VisualModels.Common(false);
+                    l_TitleModel = new SourceGrid2.VisualModels.Common(false);
                     l_TitleModel.TextAlignment = SourceLibrary.Drawing.ContentAlignment.MiddleLeft;
                     l_TitleModel.Font = new System.Drawing.Font("Arial", 8,FontStyle.Bold);
                     // Parity follows the grid row number, so the first data row (row 2) gets the
@@ -609,7 +609,7 @@ namespace Jalnotec.Order
             // Two rows: the title (row 0) and the column headers (row 1).
             grid1.Redim(2,13);
 
-            Header = new VisualModels.Header(false);
+            Header = new SourceGrid2.VisualModels.Header(false);
             Header.TextAlignment = SourceLibrary.Drawing.ContentAlignment.MiddleCenter;
             Header.Border = RectangleBorder.NoBorder;
             Header.BackColor = Colors.ReplyNewButtonBackColor;
@@ -628,9 +628,9 @@ namespace Jalnotec.Order
             grid1.BorderStyle = BorderStyle.FixedSingle;
             if (AppSets.Company == AppSets.Companys.Obbera) {
                 grid1[0, 0] = new SourceGrid2.Cells.Real.Header(LocalString.GetString("MOTitle"), Header, null);
+                // The title spans all 13 columns.
+                grid1[0, 0].ColumnSpan = 13;
             }
-            // The title spans all 13 columns.
-            grid1[0, 0].ColumnSpan = 13;
             // Insert(1) pushes a fresh row in as the header row; the Redim in SetDataToGrid then
             // trims the grid to the data count plus 2.
             grid1.Rows.Insert(1);

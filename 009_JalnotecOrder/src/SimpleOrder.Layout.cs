@@ -12,6 +12,8 @@ namespace Jalnotec.Order
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SimpleOrder));
             this.tabOrder = new System.Windows.Forms.TabControl();
             this.tabPageTaiwanFuture = new System.Windows.Forms.TabPage();
             this.comboBoxTaiwanFutureMonth = new System.Windows.Forms.ComboBox();
@@ -49,7 +51,9 @@ namespace Jalnotec.Order
             this.label45 = new System.Windows.Forms.Label();
             this.radioButtonBuy = new System.Windows.Forms.RadioButton();
             this.label18 = new System.Windows.Forms.Label();
+            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.label19 = new System.Windows.Forms.Label();
+            this.imageList2 = new System.Windows.Forms.ImageList(this.components);
             this.tabPageTaiwanOption = new System.Windows.Forms.TabPage();
             this.fsButton9 = new fsButton.fsButton();
             this.OCHK = new System.Windows.Forms.CheckBox();
@@ -184,6 +188,10 @@ namespace Jalnotec.Order
             this.labelAccount = new System.Windows.Forms.Label();
             this.comboBoxAccount = new System.Windows.Forms.ComboBox();
             this.CertMsg = new System.Windows.Forms.Label();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.CXLOrder = new System.Windows.Forms.Timer(this.components);
+            this.imageList3 = new System.Windows.Forms.ImageList(this.components);
+            this.imageList4 = new System.Windows.Forms.ImageList(this.components);
             this.ShowOrder = new System.Windows.Forms.Label();
             this.NoLink = new System.Windows.Forms.CheckBox();
             this.timer2 = new System.Timers.Timer();
@@ -773,6 +781,7 @@ namespace Jalnotec.Order
             // 
             // imageList1
             // 
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "");
             this.imageList1.Images.SetKeyName(1, "");
@@ -793,6 +802,7 @@ namespace Jalnotec.Order
             // 
             // imageList2
             // 
+            this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
             this.imageList2.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList2.Images.SetKeyName(0, "");
             this.imageList2.Images.SetKeyName(1, "");
@@ -2609,6 +2619,7 @@ namespace Jalnotec.Order
             // 
             // imageList3
             // 
+            this.imageList3.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList3.ImageStream")));
             this.imageList3.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList3.Images.SetKeyName(0, "");
             this.imageList3.Images.SetKeyName(1, "");
@@ -2617,6 +2628,7 @@ namespace Jalnotec.Order
             // 
             // imageList4
             // 
+            this.imageList4.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList4.ImageStream")));
             this.imageList4.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList4.Images.SetKeyName(0, "");
             this.imageList4.Images.SetKeyName(1, "");

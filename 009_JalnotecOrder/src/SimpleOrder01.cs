@@ -12,7 +12,6 @@ using Jalnotec.Stocks;
 using Jalnotec.Messages;
 using static Jalnotec.Client.ClientLogin;
 using SourceLibrary;
-using System.Windows.Threading;
 
 namespace Jalnotec.Order {
     public partial class SimpleOrder : System.Windows.Forms.UserControl {

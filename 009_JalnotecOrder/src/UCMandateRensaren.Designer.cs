@@ -13,6 +13,7 @@ namespace Jalnotec.Order
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UCMandateRensaren));
             this.tabOrder = new System.Windows.Forms.TabControl();
             this.tabPageTaiwanFuture = new System.Windows.Forms.TabPage();
             this.comboBoxTaiwanFutureMonth = new System.Windows.Forms.ComboBox();
@@ -230,6 +231,7 @@ namespace Jalnotec.Order
             this.button3 = new System.Windows.Forms.Button();
             this.btnReset = new System.Windows.Forms.Button();
             this.secTimerOpt = new System.Windows.Forms.Timer(this.components);
+            this.comboBoxOptionMonth2 = new System.Windows.Forms.ComboBox();
             this.tabOrder.SuspendLayout();
             this.tabPageTaiwanFuture.SuspendLayout();
             this.panel9.SuspendLayout();
@@ -268,6 +270,7 @@ namespace Jalnotec.Order
             this.tabOrder.ShowToolTips = true;
             this.tabOrder.Size = new System.Drawing.Size(326, 181);
             this.tabOrder.TabIndex = 20;
+            this.tabOrder.SelectedIndexChanged += new System.EventHandler(this.tabOrder_SelectedIndexChanged);
             // 
             // tabPageTaiwanFuture
             // 
@@ -324,6 +327,10 @@ namespace Jalnotec.Order
             this.comboBoxTaiwanFutureMonth.Name = "comboBoxTaiwanFutureMonth";
             this.comboBoxTaiwanFutureMonth.Size = new System.Drawing.Size(64, 23);
             this.comboBoxTaiwanFutureMonth.TabIndex = 1;
+            this.comboBoxTaiwanFutureMonth.SelectedValueChanged += new System.EventHandler(this.comboBoxTaiwanFutureMonth_SelectedValueChanged);
+            this.comboBoxTaiwanFutureMonth.TextChanged += new System.EventHandler(this.comboBoxTaiwanFutureMonth_TextChanged);
+            this.comboBoxTaiwanFutureMonth.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxTaiwanFutureMonth_KeyPress);
+            this.comboBoxTaiwanFutureMonth.Leave += new System.EventHandler(this.comboBoxTaiwanFutureMonth_Leave);
             // 
             // textBoxTaiwanFutureQuantity
             // 
@@ -333,6 +340,9 @@ namespace Jalnotec.Order
             this.textBoxTaiwanFutureQuantity.Name = "textBoxTaiwanFutureQuantity";
             this.textBoxTaiwanFutureQuantity.Size = new System.Drawing.Size(45, 21);
             this.textBoxTaiwanFutureQuantity.TabIndex = 7;
+            this.textBoxTaiwanFutureQuantity.TextChanged += new System.EventHandler(this.textBoxTaiwanFutureQuantity_TextChanged);
+            this.textBoxTaiwanFutureQuantity.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxTaiwanFutureQuantity_KeyPress);
+            this.textBoxTaiwanFutureQuantity.Leave += new System.EventHandler(this.textBoxTaiwanFutureQuantity_Leave);
             // 
             // labelQuantity
             // 
@@ -370,6 +380,9 @@ namespace Jalnotec.Order
             this.comboBoxTaiwanFutureName.Name = "comboBoxTaiwanFutureName";
             this.comboBoxTaiwanFutureName.Size = new System.Drawing.Size(104, 23);
             this.comboBoxTaiwanFutureName.TabIndex = 0;
+            this.comboBoxTaiwanFutureName.SelectedValueChanged += new System.EventHandler(this.comboBoxTaiwanFutureName_SelectedValueChanged);
+            this.comboBoxTaiwanFutureName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxTaiwanFutureName_KeyPress);
+            this.comboBoxTaiwanFutureName.Leave += new System.EventHandler(this.comboBoxTaiwanFutureName_Leave);
             // 
             // comboBoxTaiwanFutureMonth2
             // 
@@ -381,6 +394,8 @@ namespace Jalnotec.Order
             this.comboBoxTaiwanFutureMonth2.Size = new System.Drawing.Size(64, 23);
             this.comboBoxTaiwanFutureMonth2.TabIndex = 2;
             this.comboBoxTaiwanFutureMonth2.Visible = false;
+            this.comboBoxTaiwanFutureMonth2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxTaiwanFutureMonth2_KeyPress);
+            this.comboBoxTaiwanFutureMonth2.Leave += new System.EventHandler(this.comboBoxTaiwanFutureMonth2_Leave);
             // 
             // label22
             // 
@@ -408,6 +423,7 @@ namespace Jalnotec.Order
             this.fsButton5.TabIndex = 9;
             this.fsButton5.Text = "送至下單匣";
             this.fsButton5.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton5.Click += new System.EventHandler(this.fsButton5_Click);
             // 
             // FCHK
             // 
@@ -423,6 +439,7 @@ namespace Jalnotec.Order
             this.FCHK.TabIndex = 11;
             this.FCHK.Text = "確認視窗";
             this.FCHK.UseVisualStyleBackColor = false;
+            this.FCHK.CheckedChanged += new System.EventHandler(this.FCHK_CheckedChanged);
             // 
             // FCHK_Enter
             // 
@@ -449,6 +466,7 @@ namespace Jalnotec.Order
             this.checkBox4.TabIndex = 126;
             this.checkBox4.Text = "預設當沖";
             this.checkBox4.UseVisualStyleBackColor = false;
+            this.checkBox4.CheckedChanged += new System.EventHandler(this.checkBox4_CheckedChanged);
             // 
             // panel9
             // 
@@ -494,6 +512,7 @@ namespace Jalnotec.Order
             this.btnOrder.TabIndex = 8;
             this.btnOrder.Text = "直接送出";
             this.btnOrder.Visible = false;
+            this.btnOrder.Click += new System.EventHandler(this.btnOrder_Click);
             // 
             // TIMOrderMode
             // 
@@ -519,6 +538,9 @@ namespace Jalnotec.Order
             this.textBoxTaiwanFuturePrice.Name = "textBoxTaiwanFuturePrice";
             this.textBoxTaiwanFuturePrice.Size = new System.Drawing.Size(64, 21);
             this.textBoxTaiwanFuturePrice.TabIndex = 3;
+            this.textBoxTaiwanFuturePrice.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxTaiwanFuturePrice_KeyPress);
+            this.textBoxTaiwanFuturePrice.Leave += new System.EventHandler(this.textBoxTaiwanFuturePrice_Leave);
+            this.textBoxTaiwanFuturePrice.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textBoxTaiwanFuturePrice_MouseDown);
             // 
             // fsButton2
             // 
@@ -533,6 +555,7 @@ namespace Jalnotec.Order
             this.fsButton2.TabIndex = 128;
             this.fsButton2.Text = "賣(S)";
             this.fsButton2.ThemeColor = System.Drawing.Color.GreenYellow;
+            this.fsButton2.Click += new System.EventHandler(this.fsButton2_Click);
             // 
             // fsButton1
             // 
@@ -547,6 +570,7 @@ namespace Jalnotec.Order
             this.fsButton1.TabIndex = 127;
             this.fsButton1.Text = "買(B)";
             this.fsButton1.ThemeColor = System.Drawing.Color.IndianRed;
+            this.fsButton1.Click += new System.EventHandler(this.fsButton1_Click);
             // 
             // label40
             // 
@@ -573,6 +597,7 @@ namespace Jalnotec.Order
             this.fsButton3.TabIndex = 8;
             this.fsButton3.Text = "下單";
             this.fsButton3.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton3.Click += new System.EventHandler(this.fsButton3_Click);
             // 
             // fsButton4
             // 
@@ -586,6 +611,7 @@ namespace Jalnotec.Order
             this.fsButton4.TabIndex = 8;
             this.fsButton4.Text = "清除";
             this.fsButton4.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton4.Click += new System.EventHandler(this.fsButton4_Click);
             // 
             // label41
             // 
@@ -664,6 +690,7 @@ namespace Jalnotec.Order
             this.checkBox2.TabIndex = 116;
             this.checkBox2.Text = "價差單";
             this.checkBox2.UseVisualStyleBackColor = false;
+            this.checkBox2.CheckedChanged += new System.EventHandler(this.checkBox2_CheckedChanged);
             // 
             // labComShow
             // 
@@ -689,6 +716,7 @@ namespace Jalnotec.Order
             this.checkBoxTaiwanFutureMarketPrice.Text = "市價";
             this.checkBoxTaiwanFutureMarketPrice.UseVisualStyleBackColor = false;
             this.checkBoxTaiwanFutureMarketPrice.Visible = false;
+            this.checkBoxTaiwanFutureMarketPrice.CheckedChanged += new System.EventHandler(this.checkBoxTaiwanFutureMarketPrice_CheckedChanged_1);
             // 
             // TIMBack
             // 
@@ -710,6 +738,8 @@ namespace Jalnotec.Order
             this.radioButtonSell.TabIndex = 2;
             this.radioButtonSell.Text = "賣";
             this.radioButtonSell.Visible = false;
+            this.radioButtonSell.CheckedChanged += new System.EventHandler(this.radioButtonSell_CheckedChanged);
+            this.radioButtonSell.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonSell_KeyPress);
             // 
             // label45
             // 
@@ -733,6 +763,8 @@ namespace Jalnotec.Order
             this.radioButtonBuy.TabIndex = 1;
             this.radioButtonBuy.Text = "買";
             this.radioButtonBuy.Visible = false;
+            this.radioButtonBuy.CheckedChanged += new System.EventHandler(this.radioButtonBuy_CheckedChanged);
+            this.radioButtonBuy.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonBuy_KeyPress);
             // 
             // label18
             // 
@@ -744,9 +776,11 @@ namespace Jalnotec.Order
             this.label18.Size = new System.Drawing.Size(19, 17);
             this.label18.TabIndex = 90;
             this.label18.Visible = false;
+            this.label18.Click += new System.EventHandler(this.label18_Click);
             // 
             // imageList1
             // 
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "");
             this.imageList1.Images.SetKeyName(1, "");
@@ -763,9 +797,11 @@ namespace Jalnotec.Order
             this.label19.Size = new System.Drawing.Size(24, 10);
             this.label19.TabIndex = 91;
             this.label19.Visible = false;
+            this.label19.Click += new System.EventHandler(this.label19_Click);
             // 
             // imageList2
             // 
+            this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
             this.imageList2.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList2.Images.SetKeyName(0, "");
             this.imageList2.Images.SetKeyName(1, "");
@@ -835,6 +871,9 @@ namespace Jalnotec.Order
             this.comboBoxOptionName.Name = "comboBoxOptionName";
             this.comboBoxOptionName.Size = new System.Drawing.Size(57, 23);
             this.comboBoxOptionName.TabIndex = 128;
+            this.comboBoxOptionName.SelectedValueChanged += new System.EventHandler(this.comboBoxOptionName_SelectedValueChanged);
+            this.comboBoxOptionName.TextChanged += new System.EventHandler(this.comboBoxOptionName_TextChanged);
+            this.comboBoxOptionName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxOptionName_KeyPress);
             // 
             // comboBoxOptionMonth1
             // 
@@ -845,6 +884,9 @@ namespace Jalnotec.Order
             this.comboBoxOptionMonth1.Name = "comboBoxOptionMonth1";
             this.comboBoxOptionMonth1.Size = new System.Drawing.Size(71, 23);
             this.comboBoxOptionMonth1.TabIndex = 127;
+            this.comboBoxOptionMonth1.SelectedValueChanged += new System.EventHandler(this.comboBoxOptionMonth1_SelectedValueChanged);
+            this.comboBoxOptionMonth1.TextChanged += new System.EventHandler(this.comboBoxOptionMonth1_TextChanged);
+            this.comboBoxOptionMonth1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxOptionMonth1_KeyPress);
             // 
             // fsButton9
             // 
@@ -858,6 +900,7 @@ namespace Jalnotec.Order
             this.fsButton9.TabIndex = 25;
             this.fsButton9.Text = "送至下單匣";
             this.fsButton9.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton9.Click += new System.EventHandler(this.fsButton9_Click);
             // 
             // OCHK
             // 
@@ -873,6 +916,7 @@ namespace Jalnotec.Order
             this.OCHK.TabIndex = 26;
             this.OCHK.Text = "確認視窗";
             this.OCHK.UseVisualStyleBackColor = false;
+            this.OCHK.CheckedChanged += new System.EventHandler(this.OCHK_CheckedChanged);
             // 
             // OCHK_Enter
             // 
@@ -896,6 +940,9 @@ namespace Jalnotec.Order
             this.comboBoxStrikePrice1.Name = "comboBoxStrikePrice1";
             this.comboBoxStrikePrice1.Size = new System.Drawing.Size(64, 23);
             this.comboBoxStrikePrice1.TabIndex = 2;
+            this.comboBoxStrikePrice1.SelectedValueChanged += new System.EventHandler(this.comboBoxStrikePrice1_SelectedValueChanged);
+            this.comboBoxStrikePrice1.TextChanged += new System.EventHandler(this.comboBoxStrikePrice1_TextChanged);
+            this.comboBoxStrikePrice1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxStrikePrice1_KeyPress);
             // 
             // textBoxOptionQuantity
             // 
@@ -906,6 +953,9 @@ namespace Jalnotec.Order
             this.textBoxOptionQuantity.Name = "textBoxOptionQuantity";
             this.textBoxOptionQuantity.Size = new System.Drawing.Size(32, 21);
             this.textBoxOptionQuantity.TabIndex = 4;
+            this.textBoxOptionQuantity.TextChanged += new System.EventHandler(this.textBoxOptionQuantity_TextChanged);
+            this.textBoxOptionQuantity.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxOptionQuantity_KeyPress);
+            this.textBoxOptionQuantity.Leave += new System.EventHandler(this.textBoxOptionQuantity_Leave);
             // 
             // label2
             // 
@@ -952,6 +1002,10 @@ namespace Jalnotec.Order
             this.OptPut.Size = new System.Drawing.Size(42, 24);
             this.OptPut.TabIndex = 15;
             this.OptPut.Text = "Put";
+            this.OptPut.CheckedChanged += new System.EventHandler(this.OptPut_CheckedChanged);
+            this.OptPut.Click += new System.EventHandler(this.OptPut_Click);
+            this.OptPut.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OptPut_KeyPress);
+            this.OptPut.Leave += new System.EventHandler(this.OptPut_Leave);
             // 
             // comboNewOrder
             // 
@@ -967,6 +1021,7 @@ namespace Jalnotec.Order
             this.comboNewOrder.Size = new System.Drawing.Size(58, 23);
             this.comboNewOrder.TabIndex = 101;
             this.comboNewOrder.Text = "新倉";
+            this.comboNewOrder.DropDown += new System.EventHandler(this.comboNewOrder_DropDown);
             // 
             // fsButton8
             // 
@@ -980,6 +1035,7 @@ namespace Jalnotec.Order
             this.fsButton8.TabIndex = 5;
             this.fsButton8.Text = "下單";
             this.fsButton8.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton8.Click += new System.EventHandler(this.fsButton8_Click);
             // 
             // fsButton10
             // 
@@ -993,6 +1049,7 @@ namespace Jalnotec.Order
             this.fsButton10.TabIndex = 24;
             this.fsButton10.Text = "清除";
             this.fsButton10.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton10.Click += new System.EventHandler(this.fsButton10_Click);
             // 
             // fsButton7
             // 
@@ -1007,6 +1064,9 @@ namespace Jalnotec.Order
             this.fsButton7.TabIndex = 13;
             this.fsButton7.Text = "賣(S)";
             this.fsButton7.ThemeColor = System.Drawing.Color.GreenYellow;
+            this.fsButton7.Click += new System.EventHandler(this.fsButton7_Click);
+            this.fsButton7.DragDrop += new System.Windows.Forms.DragEventHandler(this.fsButton7_DragDrop);
+            this.fsButton7.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton7_DragEnter);
             // 
             // fsButton6
             // 
@@ -1021,6 +1081,9 @@ namespace Jalnotec.Order
             this.fsButton6.TabIndex = 12;
             this.fsButton6.Text = "買(B)";
             this.fsButton6.ThemeColor = System.Drawing.Color.IndianRed;
+            this.fsButton6.Click += new System.EventHandler(this.fsButton6_Click);
+            this.fsButton6.DragDrop += new System.Windows.Forms.DragEventHandler(this.fsButton6_DragDrop);
+            this.fsButton6.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton6_DragEnter);
             // 
             // button5
             // 
@@ -1032,6 +1095,7 @@ namespace Jalnotec.Order
             this.button5.TabIndex = 83;
             this.button5.Text = "送至下單匣";
             this.button5.Visible = false;
+            this.button5.Click += new System.EventHandler(this.button5_Click);
             // 
             // button2
             // 
@@ -1042,6 +1106,7 @@ namespace Jalnotec.Order
             this.button2.TabIndex = 82;
             this.button2.Text = "清除";
             this.button2.Visible = false;
+            this.button2.Click += new System.EventHandler(this.button2_Click);
             // 
             // label5
             // 
@@ -1109,6 +1174,8 @@ namespace Jalnotec.Order
             this.checkBoxOptionMarketPrice.TabIndex = 21;
             this.checkBoxOptionMarketPrice.Text = "市價";
             this.checkBoxOptionMarketPrice.UseVisualStyleBackColor = false;
+            this.checkBoxOptionMarketPrice.CheckedChanged += new System.EventHandler(this.checkBoxOptionMarketPrice_CheckedChanged_1);
+            this.checkBoxOptionMarketPrice.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.checkBoxOptionMarketPrice_KeyPress);
             // 
             // textBoxOptionPrice
             // 
@@ -1118,6 +1185,9 @@ namespace Jalnotec.Order
             this.textBoxOptionPrice.Name = "textBoxOptionPrice";
             this.textBoxOptionPrice.Size = new System.Drawing.Size(61, 21);
             this.textBoxOptionPrice.TabIndex = 3;
+            this.textBoxOptionPrice.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxOptionPrice_KeyPress);
+            this.textBoxOptionPrice.Leave += new System.EventHandler(this.textBoxOptionPrice_Leave);
+            this.textBoxOptionPrice.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textBoxOptionPrice_MouseDown);
             // 
             // label1
             // 
@@ -1154,6 +1224,7 @@ namespace Jalnotec.Order
             this.buttonOptionOrder.TabIndex = 72;
             this.buttonOptionOrder.Text = "直接送出";
             this.buttonOptionOrder.Visible = false;
+            this.buttonOptionOrder.Click += new System.EventHandler(this.buttonOptionOrder_Click);
             // 
             // OPTBack
             // 
@@ -1188,6 +1259,10 @@ namespace Jalnotec.Order
             this.radioButtonBuyOpt.TabIndex = 61;
             this.radioButtonBuyOpt.Text = "買進";
             this.radioButtonBuyOpt.Visible = false;
+            this.radioButtonBuyOpt.CheckedChanged += new System.EventHandler(this.radioButtonBuyOpt_CheckedChanged);
+            this.radioButtonBuyOpt.Click += new System.EventHandler(this.radioButtonBuyOpt_Click);
+            this.radioButtonBuyOpt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonBuyOpt_KeyPress);
+            this.radioButtonBuyOpt.Leave += new System.EventHandler(this.radioButtonBuyOpt_Leave);
             // 
             // radioButtonSellOpt
             // 
@@ -1200,6 +1275,10 @@ namespace Jalnotec.Order
             this.radioButtonSellOpt.TabIndex = 62;
             this.radioButtonSellOpt.Text = "賣出";
             this.radioButtonSellOpt.Visible = false;
+            this.radioButtonSellOpt.CheckedChanged += new System.EventHandler(this.radioButtonSellOpt_CheckedChanged);
+            this.radioButtonSellOpt.Click += new System.EventHandler(this.radioButtonSellOpt_Click);
+            this.radioButtonSellOpt.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonSellOpt_KeyPress);
+            this.radioButtonSellOpt.Leave += new System.EventHandler(this.radioButtonSellOpt_Leave);
             // 
             // panel4
             // 
@@ -1221,6 +1300,10 @@ namespace Jalnotec.Order
             this.radioButtonBuyOpt2.Size = new System.Drawing.Size(56, 24);
             this.radioButtonBuyOpt2.TabIndex = 63;
             this.radioButtonBuyOpt2.Text = "買進";
+            this.radioButtonBuyOpt2.CheckedChanged += new System.EventHandler(this.radioButtonBuyOpt2_CheckedChanged);
+            this.radioButtonBuyOpt2.Click += new System.EventHandler(this.radioButtonBuyOpt2_Click);
+            this.radioButtonBuyOpt2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonBuyOpt2_KeyPress);
+            this.radioButtonBuyOpt2.Leave += new System.EventHandler(this.radioButtonBuyOpt2_Leave);
             // 
             // radioButtonSellOpt2
             // 
@@ -1232,6 +1315,10 @@ namespace Jalnotec.Order
             this.radioButtonSellOpt2.Size = new System.Drawing.Size(56, 24);
             this.radioButtonSellOpt2.TabIndex = 64;
             this.radioButtonSellOpt2.Text = "賣出";
+            this.radioButtonSellOpt2.CheckedChanged += new System.EventHandler(this.radioButtonSellOpt2_CheckedChanged);
+            this.radioButtonSellOpt2.Click += new System.EventHandler(this.radioButtonSellOpt2_Click);
+            this.radioButtonSellOpt2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonSellOpt2_KeyPress);
+            this.radioButtonSellOpt2.Leave += new System.EventHandler(this.radioButtonSellOpt2_Leave);
             // 
             // panel5
             // 
@@ -1253,6 +1340,10 @@ namespace Jalnotec.Order
             this.OptCall2.Size = new System.Drawing.Size(44, 24);
             this.OptCall2.TabIndex = 63;
             this.OptCall2.Text = "Call";
+            this.OptCall2.CheckedChanged += new System.EventHandler(this.OptCall2_CheckedChanged);
+            this.OptCall2.Click += new System.EventHandler(this.OptCall2_Click);
+            this.OptCall2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OptCall2_KeyPress);
+            this.OptCall2.Leave += new System.EventHandler(this.OptCall2_Leave);
             // 
             // OptPut2
             // 
@@ -1264,6 +1355,10 @@ namespace Jalnotec.Order
             this.OptPut2.Size = new System.Drawing.Size(44, 24);
             this.OptPut2.TabIndex = 64;
             this.OptPut2.Text = "Put";
+            this.OptPut2.CheckedChanged += new System.EventHandler(this.OptPut2_CheckedChanged);
+            this.OptPut2.Click += new System.EventHandler(this.OptPut2_Click);
+            this.OptPut2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OptPut2_KeyPress);
+            this.OptPut2.Leave += new System.EventHandler(this.OptPut2_Leave);
             // 
             // comboBoxSpreadType
             // 
@@ -1279,6 +1374,7 @@ namespace Jalnotec.Order
             this.comboBoxSpreadType.Size = new System.Drawing.Size(101, 23);
             this.comboBoxSpreadType.TabIndex = 28;
             this.comboBoxSpreadType.Visible = false;
+            this.comboBoxSpreadType.SelectedValueChanged += new System.EventHandler(this.comboBoxSpreadType_SelectedValueChanged);
             // 
             // label25
             // 
@@ -1306,6 +1402,7 @@ namespace Jalnotec.Order
             this.checkBoxOptionMin.Text = "複式單";
             this.checkBoxOptionMin.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
             this.checkBoxOptionMin.UseVisualStyleBackColor = false;
+            this.checkBoxOptionMin.CheckedChanged += new System.EventHandler(this.checkBoxOptionMin_CheckedChanged);
             // 
             // comboBoxStrikePrice2
             // 
@@ -1353,6 +1450,7 @@ namespace Jalnotec.Order
             this.label29.Size = new System.Drawing.Size(48, 48);
             this.label29.TabIndex = 95;
             this.label29.Visible = false;
+            this.label29.Click += new System.EventHandler(this.label29_Click);
             // 
             // label28
             // 
@@ -1363,6 +1461,7 @@ namespace Jalnotec.Order
             this.label28.Size = new System.Drawing.Size(58, 58);
             this.label28.TabIndex = 94;
             this.label28.Visible = false;
+            this.label28.Click += new System.EventHandler(this.label28_Click);
             // 
             // label24
             // 
@@ -1436,6 +1535,9 @@ namespace Jalnotec.Order
             this.comboBoxWorldFutureMonth.Name = "comboBoxWorldFutureMonth";
             this.comboBoxWorldFutureMonth.Size = new System.Drawing.Size(64, 23);
             this.comboBoxWorldFutureMonth.TabIndex = 1;
+            this.comboBoxWorldFutureMonth.SelectedValueChanged += new System.EventHandler(this.comboBoxWorldFutureMonth_SelectedValueChanged);
+            this.comboBoxWorldFutureMonth.TextChanged += new System.EventHandler(this.comboBoxWorldFutureMonth_TextChanged);
+            this.comboBoxWorldFutureMonth.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxWorldFutureMonth_KeyPress);
             // 
             // label13
             // 
@@ -1476,6 +1578,7 @@ namespace Jalnotec.Order
             this.fsButton14.Text = "送至下單匣";
             this.fsButton14.ThemeColor = System.Drawing.SystemColors.Control;
             this.fsButton14.Visible = false;
+            this.fsButton14.Click += new System.EventHandler(this.fsButton14_Click);
             // 
             // radioDayTradeY
             // 
@@ -1498,6 +1601,8 @@ namespace Jalnotec.Order
             this.textTriggerPrice.Name = "textTriggerPrice";
             this.textTriggerPrice.Size = new System.Drawing.Size(55, 21);
             this.textTriggerPrice.TabIndex = 51;
+            this.textTriggerPrice.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textTriggerPrice_KeyPress);
+            this.textTriggerPrice.Leave += new System.EventHandler(this.textTriggerPrice_Leave);
             // 
             // textTriggerPrice2
             // 
@@ -1507,6 +1612,7 @@ namespace Jalnotec.Order
             this.textTriggerPrice2.Name = "textTriggerPrice2";
             this.textTriggerPrice2.Size = new System.Drawing.Size(32, 21);
             this.textTriggerPrice2.TabIndex = 63;
+            this.textTriggerPrice2.Leave += new System.EventHandler(this.textTriggerPrice2_Leave);
             // 
             // comboBoxWorldFutureName
             // 
@@ -1516,6 +1622,9 @@ namespace Jalnotec.Order
             this.comboBoxWorldFutureName.Name = "comboBoxWorldFutureName";
             this.comboBoxWorldFutureName.Size = new System.Drawing.Size(92, 23);
             this.comboBoxWorldFutureName.TabIndex = 0;
+            this.comboBoxWorldFutureName.SelectedValueChanged += new System.EventHandler(this.comboBoxWorldFutureName_SelectedValueChanged);
+            this.comboBoxWorldFutureName.TextChanged += new System.EventHandler(this.comboBoxWorldFutureName_TextChanged);
+            this.comboBoxWorldFutureName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxWorldFutureName_KeyPress);
             // 
             // GLCHK
             // 
@@ -1531,6 +1640,7 @@ namespace Jalnotec.Order
             this.GLCHK.TabIndex = 85;
             this.GLCHK.Text = "確認視窗";
             this.GLCHK.UseVisualStyleBackColor = false;
+            this.GLCHK.CheckedChanged += new System.EventHandler(this.GLCHK_CheckedChanged);
             // 
             // GLCHK_Enter
             // 
@@ -1557,6 +1667,7 @@ namespace Jalnotec.Order
             this.checkBox3.TabIndex = 125;
             this.checkBox3.Text = "預設當沖";
             this.checkBox3.UseVisualStyleBackColor = false;
+            this.checkBox3.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
             // 
             // fsButton15
             // 
@@ -1570,6 +1681,7 @@ namespace Jalnotec.Order
             this.fsButton15.TabIndex = 98;
             this.fsButton15.Text = "清除";
             this.fsButton15.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton15.Click += new System.EventHandler(this.fsButton15_Click);
             // 
             // fsButton13
             // 
@@ -1583,6 +1695,7 @@ namespace Jalnotec.Order
             this.fsButton13.TabIndex = 4;
             this.fsButton13.Text = "下單";
             this.fsButton13.ThemeColor = System.Drawing.SystemColors.Control;
+            this.fsButton13.Click += new System.EventHandler(this.fsButton13_Click);
             // 
             // fsButton12
             // 
@@ -1597,6 +1710,9 @@ namespace Jalnotec.Order
             this.fsButton12.TabIndex = 96;
             this.fsButton12.Text = "賣(S)";
             this.fsButton12.ThemeColor = System.Drawing.Color.GreenYellow;
+            this.fsButton12.Click += new System.EventHandler(this.fsButton12_Click);
+            this.fsButton12.DragDrop += new System.Windows.Forms.DragEventHandler(this.fsButton12_DragDrop);
+            this.fsButton12.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton12_DragEnter);
             // 
             // fsButton11
             // 
@@ -1611,6 +1727,9 @@ namespace Jalnotec.Order
             this.fsButton11.TabIndex = 95;
             this.fsButton11.Text = "買(B)";
             this.fsButton11.ThemeColor = System.Drawing.Color.IndianRed;
+            this.fsButton11.Click += new System.EventHandler(this.fsButton11_Click);
+            this.fsButton11.DragDrop += new System.Windows.Forms.DragEventHandler(this.fsButton11_DragDrop);
+            this.fsButton11.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton11_DragEnter);
             // 
             // textBoxWorldFutureQuantity
             // 
@@ -1620,6 +1739,9 @@ namespace Jalnotec.Order
             this.textBoxWorldFutureQuantity.Name = "textBoxWorldFutureQuantity";
             this.textBoxWorldFutureQuantity.Size = new System.Drawing.Size(60, 21);
             this.textBoxWorldFutureQuantity.TabIndex = 3;
+            this.textBoxWorldFutureQuantity.TextChanged += new System.EventHandler(this.textBoxWorldFutureQuantity_TextChanged);
+            this.textBoxWorldFutureQuantity.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxWorldFutureQuantity_KeyPress);
+            this.textBoxWorldFutureQuantity.Leave += new System.EventHandler(this.textBoxWorldFutureQuantity_Leave);
             // 
             // label14
             // 
@@ -1641,6 +1763,8 @@ namespace Jalnotec.Order
             this.textBoxWorldFuturePrice2.Name = "textBoxWorldFuturePrice2";
             this.textBoxWorldFuturePrice2.Size = new System.Drawing.Size(42, 21);
             this.textBoxWorldFuturePrice2.TabIndex = 44;
+            this.textBoxWorldFuturePrice2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxWorldFuturePrice2_KeyPress);
+            this.textBoxWorldFuturePrice2.Leave += new System.EventHandler(this.textBoxWorldFuturePrice2_Leave);
             // 
             // label12
             // 
@@ -1666,6 +1790,7 @@ namespace Jalnotec.Order
             this.button4.TabIndex = 67;
             this.button4.Text = "送至下單匣";
             this.button4.Visible = false;
+            this.button4.Click += new System.EventHandler(this.button4_Click);
             // 
             // label15
             // 
@@ -1726,6 +1851,9 @@ namespace Jalnotec.Order
             this.textBoxWorldFuturePrice.Name = "textBoxWorldFuturePrice";
             this.textBoxWorldFuturePrice.Size = new System.Drawing.Size(55, 21);
             this.textBoxWorldFuturePrice.TabIndex = 2;
+            this.textBoxWorldFuturePrice.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxWorldFuturePrice_KeyPress);
+            this.textBoxWorldFuturePrice.Leave += new System.EventHandler(this.textBoxWorldFuturePrice_Leave);
+            this.textBoxWorldFuturePrice.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textBoxWorldFuturePrice_MouseDown);
             // 
             // label7
             // 
@@ -1789,6 +1917,7 @@ namespace Jalnotec.Order
             this.radioPriceSWL.TabIndex = 48;
             this.radioPriceSWL.Text = "SWL";
             this.radioPriceSWL.Visible = false;
+            this.radioPriceSWL.CheckedChanged += new System.EventHandler(this.radioPriceSWL_CheckedChanged);
             // 
             // radioPriceMKT
             // 
@@ -1801,6 +1930,8 @@ namespace Jalnotec.Order
             this.radioPriceMKT.Size = new System.Drawing.Size(39, 20);
             this.radioPriceMKT.TabIndex = 46;
             this.radioPriceMKT.Text = "市";
+            this.radioPriceMKT.CheckedChanged += new System.EventHandler(this.radioPriceMKT_CheckedChanged);
+            this.radioPriceMKT.Click += new System.EventHandler(this.radioPriceMKT_Click);
             // 
             // radioPriceLMT
             // 
@@ -1813,6 +1944,7 @@ namespace Jalnotec.Order
             this.radioPriceLMT.Size = new System.Drawing.Size(39, 20);
             this.radioPriceLMT.TabIndex = 45;
             this.radioPriceLMT.Text = "限";
+            this.radioPriceLMT.CheckedChanged += new System.EventHandler(this.radioPriceLMT_CheckedChanged);
             // 
             // radioPriceSTP
             // 
@@ -1825,6 +1957,7 @@ namespace Jalnotec.Order
             this.radioPriceSTP.TabIndex = 47;
             this.radioPriceSTP.Text = "STP";
             this.radioPriceSTP.Visible = false;
+            this.radioPriceSTP.CheckedChanged += new System.EventHandler(this.radioPriceSTP_CheckedChanged);
             // 
             // GLBack
             // 
@@ -1854,6 +1987,8 @@ namespace Jalnotec.Order
             this.radioButtonSellWorld.TabIndex = 39;
             this.radioButtonSellWorld.Text = "賣";
             this.radioButtonSellWorld.Visible = false;
+            this.radioButtonSellWorld.CheckedChanged += new System.EventHandler(this.radioButtonSellWorld_CheckedChanged);
+            this.radioButtonSellWorld.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonSellWorld_KeyPress);
             // 
             // radioButtonBuyWorld
             // 
@@ -1865,6 +2000,8 @@ namespace Jalnotec.Order
             this.radioButtonBuyWorld.TabIndex = 38;
             this.radioButtonBuyWorld.Text = "買";
             this.radioButtonBuyWorld.Visible = false;
+            this.radioButtonBuyWorld.CheckedChanged += new System.EventHandler(this.radioButtonBuyWorld_CheckedChanged);
+            this.radioButtonBuyWorld.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.radioButtonBuyWorld_KeyPress);
             // 
             // label26
             // 
@@ -1875,6 +2012,7 @@ namespace Jalnotec.Order
             this.label26.Size = new System.Drawing.Size(45, 45);
             this.label26.TabIndex = 93;
             this.label26.Visible = false;
+            this.label26.Click += new System.EventHandler(this.label26_Click);
             // 
             // label27
             // 
@@ -1885,6 +2023,7 @@ namespace Jalnotec.Order
             this.label27.Size = new System.Drawing.Size(58, 58);
             this.label27.TabIndex = 92;
             this.label27.Visible = false;
+            this.label27.Click += new System.EventHandler(this.label27_Click);
             // 
             // buttonWorldFutureOrder
             // 
@@ -1896,6 +2035,7 @@ namespace Jalnotec.Order
             this.buttonWorldFutureOrder.TabIndex = 52;
             this.buttonWorldFutureOrder.Text = "直接送出";
             this.buttonWorldFutureOrder.Visible = false;
+            this.buttonWorldFutureOrder.Click += new System.EventHandler(this.buttonWorldFutureOrder_Click);
             // 
             // button1
             // 
@@ -1906,6 +2046,7 @@ namespace Jalnotec.Order
             this.button1.TabIndex = 66;
             this.button1.Text = "清除";
             this.button1.Visible = false;
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // checkBox1
             // 
@@ -1919,6 +2060,7 @@ namespace Jalnotec.Order
             this.checkBox1.Text = "只顯示近月資料";
             this.checkBox1.UseVisualStyleBackColor = false;
             this.checkBox1.Visible = false;
+            this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
             // 
             // label39
             // 
@@ -2020,6 +2162,7 @@ namespace Jalnotec.Order
             this.GLOptButton2.TabIndex = 119;
             this.GLOptButton2.Text = "清除";
             this.GLOptButton2.ThemeColor = System.Drawing.SystemColors.Control;
+            this.GLOptButton2.Click += new System.EventHandler(this.GLOptButton2_Click);
             // 
             // GLOptSendChk
             // 
@@ -2060,6 +2203,7 @@ namespace Jalnotec.Order
             this.GLOptButton1.TabIndex = 118;
             this.GLOptButton1.Text = "直接送出";
             this.GLOptButton1.ThemeColor = System.Drawing.SystemColors.Control;
+            this.GLOptButton1.Click += new System.EventHandler(this.GLOptButton1_Click);
             // 
             // GLOptNearMonth
             // 
@@ -2073,6 +2217,7 @@ namespace Jalnotec.Order
             this.GLOptNearMonth.TabIndex = 115;
             this.GLOptNearMonth.Text = "只顯示近月資料";
             this.GLOptNearMonth.UseVisualStyleBackColor = false;
+            this.GLOptNearMonth.CheckedChanged += new System.EventHandler(this.GLOptNearMonth_CheckedChanged);
             // 
             // GLOptName1
             // 
@@ -2192,6 +2337,7 @@ namespace Jalnotec.Order
             this.GLOptMkt.Size = new System.Drawing.Size(52, 20);
             this.GLOptMkt.TabIndex = 46;
             this.GLOptMkt.Text = "市";
+            this.GLOptMkt.Click += new System.EventHandler(this.GLOptMkt_Click);
             // 
             // GLOptSwl
             // 
@@ -2204,6 +2350,7 @@ namespace Jalnotec.Order
             this.GLOptSwl.TabIndex = 48;
             this.GLOptSwl.Text = "停損(限)";
             this.GLOptSwl.Visible = false;
+            this.GLOptSwl.Click += new System.EventHandler(this.GLOptSwl_Click);
             // 
             // GLOptStp
             // 
@@ -2216,6 +2363,7 @@ namespace Jalnotec.Order
             this.GLOptStp.TabIndex = 47;
             this.GLOptStp.Text = "停損(市)";
             this.GLOptStp.Visible = false;
+            this.GLOptStp.Click += new System.EventHandler(this.GLOptStp_Click);
             // 
             // GLOptLmt
             // 
@@ -2229,6 +2377,7 @@ namespace Jalnotec.Order
             this.GLOptLmt.TabIndex = 45;
             this.GLOptLmt.TabStop = true;
             this.GLOptLmt.Text = "限";
+            this.GLOptLmt.Click += new System.EventHandler(this.GLOptLmt_Click);
             // 
             // GLOptUtprice
             // 
@@ -2236,6 +2385,7 @@ namespace Jalnotec.Order
             this.GLOptUtprice.Name = "GLOptUtprice";
             this.GLOptUtprice.Size = new System.Drawing.Size(55, 21);
             this.GLOptUtprice.TabIndex = 113;
+            this.GLOptUtprice.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.GLOptUtprice_KeyPress);
             // 
             // panel6
             // 
@@ -2275,6 +2425,7 @@ namespace Jalnotec.Order
             this.GLOptStkprice.Name = "GLOptStkprice";
             this.GLOptStkprice.Size = new System.Drawing.Size(64, 23);
             this.GLOptStkprice.TabIndex = 110;
+            this.GLOptStkprice.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.GLOptStkprice_KeyPress);
             // 
             // GLOptComym
             // 
@@ -2282,6 +2433,7 @@ namespace Jalnotec.Order
             this.GLOptComym.Name = "GLOptComym";
             this.GLOptComym.Size = new System.Drawing.Size(64, 23);
             this.GLOptComym.TabIndex = 109;
+            this.GLOptComym.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.GLOptComym_KeyPress);
             // 
             // GLOptComno
             // 
@@ -2289,6 +2441,8 @@ namespace Jalnotec.Order
             this.GLOptComno.Name = "GLOptComno";
             this.GLOptComno.Size = new System.Drawing.Size(92, 23);
             this.GLOptComno.TabIndex = 108;
+            this.GLOptComno.SelectedValueChanged += new System.EventHandler(this.GLOptComno_SelectedValueChanged);
+            this.GLOptComno.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.GLOptComno_KeyPress);
             // 
             // GLOptQty
             // 
@@ -2296,6 +2450,8 @@ namespace Jalnotec.Order
             this.GLOptQty.Name = "GLOptQty";
             this.GLOptQty.Size = new System.Drawing.Size(32, 21);
             this.GLOptQty.TabIndex = 107;
+            this.GLOptQty.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.GLOptQty_KeyPress);
+            this.GLOptQty.Leave += new System.EventHandler(this.GLOptQty_Leave);
             // 
             // label34
             // 
@@ -2379,6 +2535,9 @@ namespace Jalnotec.Order
             this.GLOptSell.TabIndex = 98;
             this.GLOptSell.Text = "賣   出";
             this.GLOptSell.ThemeColor = System.Drawing.Color.DarkGray;
+            this.GLOptSell.Click += new System.EventHandler(this.GLOptSell_Click);
+            this.GLOptSell.DragDrop += new System.Windows.Forms.DragEventHandler(this.GLOptSell_DragDrop);
+            this.GLOptSell.DragEnter += new System.Windows.Forms.DragEventHandler(this.GLOptSell_DragEnter);
             // 
             // GLOptBuy
             // 
@@ -2392,6 +2551,9 @@ namespace Jalnotec.Order
             this.GLOptBuy.TabIndex = 97;
             this.GLOptBuy.Text = "買      進";
             this.GLOptBuy.ThemeColor = System.Drawing.Color.IndianRed;
+            this.GLOptBuy.Click += new System.EventHandler(this.GLOptBuy_Click);
+            this.GLOptBuy.DragDrop += new System.Windows.Forms.DragEventHandler(this.GLOptBuy_DragDrop);
+            this.GLOptBuy.DragEnter += new System.Windows.Forms.DragEventHandler(this.GLOptBuy_DragEnter);
             // 
             // GLOptBack
             // 
@@ -2455,6 +2617,7 @@ namespace Jalnotec.Order
             this.comboBoxAccount.Name = "comboBoxAccount";
             this.comboBoxAccount.Size = new System.Drawing.Size(95, 22);
             this.comboBoxAccount.TabIndex = 0;
+            this.comboBoxAccount.SelectedIndexChanged += new System.EventHandler(this.comboBoxAccount_SelectedIndexChanged);
             // 
             // CertMsg
             // 
@@ -2476,6 +2639,7 @@ namespace Jalnotec.Order
             // 
             // imageList3
             // 
+            this.imageList3.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList3.ImageStream")));
             this.imageList3.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList3.Images.SetKeyName(0, "");
             this.imageList3.Images.SetKeyName(1, "");
@@ -2484,6 +2648,7 @@ namespace Jalnotec.Order
             // 
             // imageList4
             // 
+            this.imageList4.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList4.ImageStream")));
             this.imageList4.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList4.Images.SetKeyName(0, "");
             this.imageList4.Images.SetKeyName(1, "");
@@ -2518,12 +2683,14 @@ namespace Jalnotec.Order
             this.timer2.Enabled = true;
             this.timer2.Interval = 1000D;
             this.timer2.SynchronizingObject = this;
+            this.timer2.Elapsed += new System.Timers.ElapsedEventHandler(this.timer2_Elapsed);
             // 
             // OrderTimer
             // 
             this.OrderTimer.Enabled = true;
             this.OrderTimer.Interval = 10000D;
             this.OrderTimer.SynchronizingObject = this;
+            this.OrderTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.timer3_Elapsed);
             // 
             // tabPageMargin
             // 
@@ -2798,9 +2965,35 @@ namespace Jalnotec.Order
             this.btnReset.Name = "btnReset";
             this.btnReset.Size = new System.Drawing.Size(32, 20);
             this.btnReset.Text = "清除";
-            this.radioButton1.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
-            this.radioButton2.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged);
-            this.radioButton4.CheckedChanged += new System.EventHandler(this.radioButton4_CheckedChanged);
+            // 
+            // comboBoxOptionMonth2
+            // 
+            this.tabPageTaiwanOption.Controls.Add(this.comboBoxOptionMonth2);
+            this.comboBoxOptionMonth2.Location = new System.Drawing.Point(180, 112);
+            this.comboBoxOptionMonth2.Name = "comboBoxOptionMonth2";
+            this.comboBoxOptionMonth2.Size = new System.Drawing.Size(72, 21);
+            this.comboBoxOptionMonth2.Visible = false;
+            this.OptCall.CheckedChanged += new System.EventHandler(this.OptCall_CheckedChanged);
+            this.OptCall.Click += new System.EventHandler(this.OptCall_Click);
+            this.OptCall.KeyPress += new KeyPressEventHandler(this.OptCall_KeyPress);
+            this.OptCall.Leave += new System.EventHandler(this.OptCall_Leave);
+            this.btnReset.Click += new System.EventHandler(this.btnReset_Click);
+            this.button10.Click += new System.EventHandler(this.button10_Click);
+            this.button11.Click += new System.EventHandler(this.button11_Click);
+            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.button9.Click += new System.EventHandler(this.button9_Click);
+            this.comboBox1.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.comboBoxOptionMonth2.KeyPress += new KeyPressEventHandler(this.comboBoxOptionMonth2_KeyPress);
+            this.comboBoxOptionMonth2.SelectedValueChanged += new System.EventHandler(this.comboBoxOptionMonth2_SelectedValueChanged);
+            this.comboBoxTaiwanFutureName.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBoxTaiwanFutureName_KeyDown);
+            this.comboBoxTaiwanFutureName.SelectedIndexChanged += new System.EventHandler(this.comboBoxTaiwanFutureName_SelectedIndexChanged);
+            this.fsButton1.DragDrop += new System.Windows.Forms.DragEventHandler(this.fsButton1_DragDrop);
+            this.fsButton1.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton1_DragEnter);
+            this.fsButton2.DragDrop += new System.Windows.Forms.DragEventHandler(this.fsButton2_DragDrop);
+            this.fsButton2.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton2_DragEnter);
+            this.radioButton5.CheckedChanged += new System.EventHandler(this.radioButton5_CheckedChanged);
+            this.radioButton6.CheckedChanged += new System.EventHandler(this.radioButton6_CheckedChanged);
+            this.radioButton7.CheckedChanged += new System.EventHandler(this.radioButton7_CheckedChanged);
             // 
             // UCMandateRensaren
             // 

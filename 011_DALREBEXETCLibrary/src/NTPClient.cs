@@ -151,7 +151,7 @@ namespace DALREBEX.ETCLibrary
         }
 
         /// <summary>
-        /// Resolves host and asks it once; true when a valid server answer came back.
+        /// Resolves host to the endpoint that RequestTime asks (UDP: nothing is sent yet).
         /// </summary>
         public bool Connect(string host)
         {
@@ -168,10 +168,7 @@ namespace DALREBEX.ETCLibrary
                 if (ip == null) return false;
             }
             mEndPoint = new IPEndPoint(ip, Port);
-            double ms;
-            if (RequestTime(out ms)) return true;
-            mEndPoint = null;
-            return false;
+            return true;
         }
 
         /// <summary>

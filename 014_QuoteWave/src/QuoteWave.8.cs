@@ -14,18 +14,6 @@ namespace QuoteWave
 	/// </summary>
 	public partial class QuoteWave : WaveControl.WaveChartBase
 	{
-		// wave server message codes (byte 0 of a frame)
-		internal const byte MSG_USER_DEFINE = 0xF0;
-		internal const byte MSG_MARKET_STATISTIC = 0xF6;
-		internal const byte MSG_K_LINE = 0xF9;
-		internal const byte MSG_WAVE_HEAD = 0xFB;
-		internal const byte MSG_WAVE_NOW = 0xFC;
-		internal const byte MSG_K_LINE2 = 0xFD;
-		internal const byte MSG_REP_USER = 0x60;
-		internal const byte MSG_STRING = 0x42;
-		internal const byte MSG_DISCONNECT = 0x1A;
-		internal const byte MSG_CHANGE_CODE = 0x43;
-
 		private System.ComponentModel.IContainer components = null;
 		private needDrawMirror fNeedDrawMirror = needDrawMirror.ForceDraw;
 		private C1FlexGrid _flex;
@@ -51,8 +39,9 @@ namespace QuoteWave
 			nBest5BidRow = 8;
 			InitializeComponent();
 			qbMain.AddFutureKey("TIM", "FITX", "N", "0", "0", "0");
-			SetupColor();
-			ReloadColor = false;
+			// The theme colours, once Robot has read them (Colors.ReadInformations).
+			if (Jalnotec.UI.Colors.wave_colorBackground != Color.Empty)
+				SetupColor();
 		}
 
 		public QuoteWave(QuotationBoard qb) : this()
@@ -116,8 +105,9 @@ namespace QuoteWave
 			this.panel1.Controls.Add(this._flex);
 			this.panel1.Dock = System.Windows.Forms.DockStyle.Right;
 			this.panel1.Name = "panel1";
-			this.panel1.Width = 230;
+			this.panel1.Width = 300;
 			this.panel1.MouseEnter += new System.EventHandler(this.panelRight_MouseEnter);
+			this.panel1.Resize += new System.EventHandler(this.panel1_Resize);
 			// _flex: limits, high/low, volume and reference
 			this._flex.Name = "_flex";
 			this._flex.Dock = System.Windows.Forms.DockStyle.Top;
@@ -201,6 +191,8 @@ namespace QuoteWave
 					components.Dispose();
 				if (timerHeart != null)
 					timerHeart.Dispose();
+				if (sktClient != null)
+					sktClient.Dispose();
 				if (prod != null)
 					prod.Dispose();
 				if (gMirror != null)
@@ -232,14 +224,6 @@ namespace QuoteWave
 					if (TaiwanFutureServer_IP != "") { PARAM_Server_IP = TaiwanFutureServer_IP; PARAM_Port = TaiwanFutureServer_PORT; }
 					break;
 			}
-			if (sktClient == null)
-			{
-				sktClient = new SocketClient();
-				sktClient.ConnectedSuccessEvent += new SocketClient.ConnectedSuccessHandler(this.sktClient_ConnectedSuccessEvent);
-				sktClient.LoseConnectionEvent += new SocketClient.LoseConnectionHandler(this.sktClient_LoseConnectionEvent);
-				sktClient.DataArrivalEvent += new SocketClient.DataArrivalHandler(this.sktClient_DataArrivalEvent);
-				sktClient.keepAlive = true;
-			}
 		}
 
 		internal override void ForceDrawMirror()
@@ -254,20 +238,20 @@ namespace QuoteWave
 			return ClientSize.Width;
 		}
 
-		private void sktClient_DataArrivalEvent(byte[] ByteData, int ArrivalBytes)
-		{
-			if (sktClient != null)
-				sktClient.Lasttime_Heartbeat_server = DateTime.Now;
-			DispatchFrame(ByteData);
-		}
-
 		/// <summary>
 		/// One de-framed packet from the wave server (byte 0 is its code) to its parser.
 		/// </summary>
-		public void DispatchFrame(byte[] bMessageFrame)
+		public override void DispatchFrame(byte[] bMessageFrame)
 		{
 			if (bMessageFrame == null || bMessageFrame.Length < 2)
 				return;
+			switch (bMessageFrame[0])
+			{
+				case MSG_REP_USER: GotRepUser(bMessageFrame); return;
+				case MSG_STRING: GotMsgString(bMessageFrame); return;
+				case MSG_DISCONNECT: GotMsgDisconnect(bMessageFrame); return;
+				case MSG_CHANGE_CODE: SuggestedChangeCode(bMessageFrame); return;
+			}
 			lock (alDealList)
 			{
 				switch (bMessageFrame[0])
@@ -278,10 +262,6 @@ namespace QuoteWave
 					case MSG_K_LINE2: GotKLine2(bMessageFrame); break;
 					case MSG_MARKET_STATISTIC: GotMarketStatistic(bMessageFrame); break;
 					case MSG_USER_DEFINE: GotUserDefine(bMessageFrame); break;
-					case MSG_REP_USER: GotRepUser(bMessageFrame); break;
-					case MSG_STRING: GotMsgString(bMessageFrame); break;
-					case MSG_DISCONNECT: GotMsgDisconnect(bMessageFrame); break;
-					case MSG_CHANGE_CODE: SuggestedChangeCode(bMessageFrame); break;
 					default: return;
 				}
 			}
@@ -323,6 +303,7 @@ namespace QuoteWave
 				fDrawingMirror = false;
 			}
 			fNeedDrawMirror = needDrawMirror.NotNeedDraw;
+			ReloadColor = false;
 		}
 
 		/// <summary>
@@ -389,21 +370,25 @@ namespace QuoteWave
 			foreach (C1FlexGrid grid in grids)
 			{
 				grid.Rows.DefaultSize = nRowHeight;
-				int nWidth = (panel1.ClientSize.Width - 2) / Math.Max(grid.Cols.Count, 1);
+				grid.ScrollBars = grid == _flex2 ? ScrollBars.Vertical : ScrollBars.None;
+				int nWidth = (panel1.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 2) / Math.Max(grid.Cols.Count, 1);
 				for (int i = 0; i < grid.Cols.Count; i++)
 					grid.Cols[i].Width = nWidth;
 			}
+			// the deal list: narrow time and volume, wide prices
+			int nUnit = (panel1.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 2) / 15;
+			_flex2.Cols[0].Width = nUnit * 3;
+			_flex2.Cols[1].Width = _flex2.Cols[2].Width = nUnit * 3;
+			_flex2.Cols[3].Width = nUnit * 4;
+			_flex2.Cols[4].Width = nUnit * 2;
 			_flex.Height = nRowHeight * _flex.Rows.Count + 2;
 			_flex1.Height = nRowHeight * _flex1.Rows.Count + 2;
 			_flex3.Height = nRowHeight * _flex3.Rows.Count + 2;
 		}
 
-		private void WaveControl_Resize(object sender, System.EventArgs e)
+		private void panel1_Resize(object sender, System.EventArgs e)
 		{
-			fControlResized = true;
-			fResizeEvent = true;
-			if (panel1 != null && _flex != null)
-				AdjustRightInfoSize();
+			AdjustRightInfoSize();
 		}
 	}
 }

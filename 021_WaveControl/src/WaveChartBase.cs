@@ -19,7 +19,19 @@ namespace WaveControl
 		static int EXTRA_MINUTES = 10;
 		internal const int SECOND_TO_RETRY = 20;
 		internal const int displaySpanMS = 150;
-		internal const int displayGraphicSpanMS = 200;
+		internal int displayGraphicSpanMS = 200;
+
+		// wave server message codes (byte 0 of a frame)
+		internal const byte MSG_USER_DEFINE = 0xF0;
+		internal const byte MSG_MARKET_STATISTIC = 0xF6;
+		internal const byte MSG_K_LINE = 0xF9;
+		internal const byte MSG_WAVE_HEAD = 0xFB;
+		internal const byte MSG_WAVE_NOW = 0xFC;
+		internal const byte MSG_K_LINE2 = 0xFD;
+		internal const byte MSG_REP_USER = 0x60;
+		internal const byte MSG_STRING = 0x42;
+		internal const byte MSG_DISCONNECT = 0x1A;
+		internal const byte MSG_CHANGE_CODE = 0x43;
 
 		internal enum needDrawMirror {NotNeedDraw = 0, NeedDraw = 1, ForceDraw = 2}
 		internal enum CULTURE_ID {CHINESE_TW = 0, ENGLISH_US = 1}
@@ -258,6 +270,30 @@ namespace WaveControl
 					PARAM_Port = DALREBEX.GALDELOR.GlobalVInfo.Network.TaiwanFutureServer_PORT;
 					break;
 			}
+			if (sktClient == null)
+			{
+				sktClient = new SocketClient();
+				sktClient.ConnectedSuccessEvent += new SocketClient.ConnectedSuccessHandler(this.sktClient_ConnectedSuccessEvent);
+				sktClient.LoseConnectionEvent += new SocketClient.LoseConnectionHandler(this.sktClient_LoseConnectionEvent);
+				sktClient.DataArrivalEvent += new SocketClient.DataArrivalHandler(this.sktClient_DataArrivalEvent);
+				sktClient.keepAlive = true;
+				if (DALREBEX.GALDELOR.GlobalVInfo.Network.proxy != null)
+					sktClient.mWproxy = DALREBEX.GALDELOR.GlobalVInfo.Network.proxy;
+			}
+		}
+
+		/// <summary>
+		/// One de-framed packet from the wave server (byte 0 is its code) to its parser; each
+		/// build dispatches to its own parsers.
+		/// </summary>
+		public virtual void DispatchFrame(byte[] bMessageFrame)
+		{
+		}
+
+		internal void sktClient_DataArrivalEvent(byte[] ByteData, int ArrivalBytes)
+		{
+			sktClient.Lasttime_Heartbeat_server = DateTime.Now;
+			DispatchFrame(ByteData);
 		}
 
 		internal void setCommodityNullValue()
@@ -364,7 +400,7 @@ namespace WaveControl
 		{
 			fResizeEvent = false;
 			int nTop = (panelTop != null && panelTop.Visible) ? panelTop.Height : 0;
-			int nWidth = Math.Max(ClientSize.Width, 1);
+			int nWidth = Math.Max(ChartWidth(), 1);
 			int nHeight = Math.Max(ClientSize.Height - nTop, 1);
 			if (fControlResized || bmMirror == null || nWidth != nAppletWidth || nHeight != nAppletHeight)
 			{
@@ -388,8 +424,8 @@ namespace WaveControl
 			fControlResized = false;
 
 			nSummaryLeft = nPlainSize * 3 + nBoldSize / 2 + 2;
-			nBoxLeft = nSummaryLeft + nSmallSize + nBoldSize * 5 + nSmallSize * 5;
-			int nRight = fWidthRightSide ? nSmallSize * 7 / 2 + 8 + nPlainSize * 9 : nSmallSize * 4;
+			nBoxLeft = nSummaryLeft + nSmallSize + nBoldSize * 6 + nSmallSize * 5;
+			int nRight = fWidthRightSide ? nSmallSize * 7 / 2 + 8 + nPlainSize * 11 : nSmallSize * 4;
 			if (fPrice5Mode)
 				nRight = nSmallSize * 4;
 			nBoxWidth = nAppletWidth - nBoxLeft - nRight;
@@ -406,6 +442,12 @@ namespace WaveControl
 			nStockNameBoxTop = 1;
 			nStockNameBoxHeight = nBoldSize + 4;
 			ForceDrawMirror();
+		}
+
+		/// <summary>Width of the chart area.</summary>
+		internal virtual int ChartWidth()
+		{
+			return ClientSize.Width;
 		}
 
 		/// <summary>

@@ -747,13 +747,18 @@ namespace WaveControl
 			return;
 		}
 
+	}
+
+	// IsOuterDeal is shared: WaveChartBase.CountTotalSellBuy calls it for both builds.
+	public partial class WaveChartBase
+	{
         /// <summary>
         /// Returns true when a deal counts as outer, meaning buyer-initiated. A price equal to the
         /// bid means inner, unless the ask is empty and the bid quantity has not shrunk since the
         /// previous deal. A price equal to the ask means outer, with the mirror rule. Any other
         /// price is compared with nLastDeal, and a tie counts as outer.
         /// </summary>
-        private bool IsOuterDeal(ArrayList aList, int iNode, int nLastDeal)
+        internal bool IsOuterDeal(ArrayList aList, int iNode, int nLastDeal)
         {
 			bool fOuter = true;
 

@@ -33,6 +33,11 @@ namespace Jalnotec.Messages
 			mKeys.Add(fk);
 		}
 
+		public void Add(string eID, string cID, string option, string sYear, string sMonth, string sPrice)
+		{
+			mKeys.Add(new FutureKey(eID, cID, option, sYear, sMonth, sPrice));
+		}
+
 		public void Add(string stockID)
 		{
 			mKeys.Add(new FutureKey("", stockID, "", "0", "0", "0"));

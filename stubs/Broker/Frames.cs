@@ -107,7 +107,6 @@ namespace Broker
         /// <summary>0xF3 list head, 82 bytes (010 User_List_Head).</summary>
         public static byte[] ListHead(Instrument i, DateTime date)
         {
-            if (i.IsStock) return StockList(0xF3, i);
             byte[] p = new byte[82];
             p[0] = 0xF3;
             Array.Copy(i.Key(), 0, p, 1, 22);
@@ -130,7 +129,6 @@ namespace Broker
         /// <summary>0xF6 list data, 55 bytes (010 User_List_Data, 023 TaiwanFutureData.DeCodeMessage).</summary>
         public static byte[] ListData(Instrument i, DateTime time)
         {
-            if (i.IsStock) return StockList(0xF6, i);
             byte[] p = new byte[55];
             p[0] = 0xF6;
             Array.Copy(i.Key(), 0, p, 1, 22);
@@ -143,6 +141,25 @@ namespace Broker
             PutInt(p, 46, i.BidQty);
             PutInt(p, 50, i.AskQty);
             p[54] = 0;
+            return p;
+        }
+
+        /// <summary>
+        /// Stock quote on the stock link for 22-byte key lists (023 TaiwanStockData), 113 bytes: the 82-byte head with the
+        /// stock id as commodity, then h m s, price, volume, total volume, bid, ask, bid volume, ask volume (i32 LE).
+        /// </summary>
+        public static byte[] StockQuote(Instrument i, DateTime date, DateTime time)
+        {
+            byte[] p = new byte[113];
+            Array.Copy(ListHead(i, date), p, 82);
+            p[82] = (byte)time.Hour; p[83] = (byte)time.Minute; p[84] = (byte)time.Second;
+            PutInt(p, 85, i.Last);
+            PutInt(p, 89, i.LastQty);
+            PutInt(p, 93, i.TotalQty);
+            PutInt(p, 97, i.Bid);
+            PutInt(p, 101, i.Ask);
+            PutInt(p, 105, i.BidQty);
+            PutInt(p, 109, i.AskQty);
             return p;
         }
 

@@ -19,6 +19,8 @@ namespace Broker
         public string Peer;
         public string Software = "";
         public readonly List<Instrument> List = new List<Instrument>();
+        /// <summary>True when the list came as 6-byte stock codes (019 TechLine): stocks then use the 83-byte list layout.</summary>
+        public bool CodeList;
         public readonly Dictionary<Instrument, byte> KLine = new Dictionary<Instrument, byte>();
         public readonly Dictionary<Instrument, byte> Wave = new Dictionary<Instrument, byte>();
         private readonly object sendLock = new object();
@@ -63,6 +65,7 @@ namespace Broker
             while (true)
             {
                 TcpClient tcp = listener.AcceptTcpClient();
+                tcp.SendTimeout = 5000;
                 QuoteClient c = new QuoteClient { Tcp = tcp, Stream = tcp.GetStream(), Peer = tcp.Client.RemoteEndPoint.ToString() };
                 lock (clients) clients.Add(c);
                 Log.Write(name, "connect " + c.Peer);
@@ -118,13 +121,13 @@ namespace Broker
                     else
                         foreach (string id in Encoding.ASCII.GetString(p, 1, n).Split(new char[] { ',', ';', ' ', '\0' }, StringSplitOptions.RemoveEmptyEntries))
                             Add(list, market.FindStock(id), id);
-                    lock (c.List) { c.List.Clear(); c.List.AddRange(list); }
+                    lock (c.List) { c.List.Clear(); c.List.AddRange(list); c.CodeList = n % 22 != 0; }
                     Log.Write(name, c.Peer + " list of " + list.Count);
                     lock (market.Sync)
                         foreach (Instrument i in list)
                         {
-                            c.Send(Frames.ListHead(i, market.TradeDate));
-                            c.Send(Frames.ListData(i, now));
+                            c.Send(Head(c, i, now));
+                            c.Send(Data(c, i, now));
                         }
                     break;
                 case 0xF7: // K-line request: key(22) + check byte
@@ -158,6 +161,20 @@ namespace Broker
             }
         }
 
+        /// <summary>List head: futures 0xF3 (82 bytes); stocks 0xF3 in the 83-byte layout for code lists, else the 113-byte stock quote.</summary>
+        private byte[] Head(QuoteClient c, Instrument i, DateTime now)
+        {
+            if (!i.IsStock) return Frames.ListHead(i, market.TradeDate);
+            return c.CodeList ? Frames.StockList(0xF3, i) : Frames.StockQuote(i, market.TradeDate, now);
+        }
+
+        /// <summary>List data: futures 0xF6 (55 bytes); stocks 0xF6 in the 83-byte layout for code lists, else again the 0xF3 stock quote.</summary>
+        private byte[] Data(QuoteClient c, Instrument i, DateTime now)
+        {
+            if (!i.IsStock) return Frames.ListData(i, now);
+            return c.CodeList ? Frames.StockList(0xF6, i) : Frames.StockQuote(i, market.TradeDate, now);
+        }
+
         private void Add(List<Instrument> list, Instrument i, string asked)
         {
             if (i == null) Log.Write(name, "unknown key " + asked);
@@ -179,7 +196,7 @@ namespace Broker
                         byte id;
                         bool listed;
                         lock (c.List) listed = c.List.Contains(i);
-                        if (listed) ok &= c.Send(Frames.ListData(i, now));
+                        if (listed) ok &= c.Send(Data(c, i, now));
                         lock (c.KLine) if (t != null && c.KLine.TryGetValue(i, out id)) ok &= c.Send(Frames.KLine(id, t));
                         lock (c.Wave)
                             if (c.Wave.TryGetValue(i, out id))

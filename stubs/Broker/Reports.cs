@@ -87,6 +87,7 @@ namespace Broker
             while (true)
             {
                 TcpClient tcp = l.AcceptTcpClient();
+                tcp.SendTimeout = 5000;
                 ReportLink r = new ReportLink { Tcp = tcp, Stream = tcp.GetStream(), Peer = tcp.Client.RemoteEndPoint.ToString() };
                 lock (links) links.Add(r);
                 Log.Write("report", "connect " + r.Peer);
@@ -310,6 +311,7 @@ namespace Broker
             double.TryParse(Get(f, "utprice"), NumberStyles.Float, CultureInfo.InvariantCulture, out price);
             o.Qty = qty; o.Price = price;
             o.Inst = FindInstrument(o);
+            if (o.Inst != null && Get(f, "exh") == "") o.Exh = o.Inst.Exchange;
             string refuse = null;
             if (qty <= 0) refuse = "委託口數錯誤";
             else if (o.PS != "B" && o.PS != "S") refuse = "買賣別錯誤";

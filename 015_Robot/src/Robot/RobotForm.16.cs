@@ -519,7 +519,7 @@ namespace Robot
                                             // pubfkey, so the saved key for this form carries that
                                             // single future key and nothing else.
                                             QuotationBoard qb = new QuotationBoard();
-                                            qb.AddFutureKey(c.pubfkey);
+                                            qb.AddFutureKey(c.PublicFutureKey);
                                             fl.key = qb;
 
                                             fl.Params = c.UserParamDT_Save();

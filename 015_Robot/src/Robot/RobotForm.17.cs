@@ -13,7 +13,6 @@ using System.Web;
 using DALREBEX.Win32;
 using Microsoft.DirectX.DirectSound;
 
-using WFA01 = Jalnotec.Client.Message.WFA01;
 
 using Rensaren.Common;
 using Rensaren.Browser;

@@ -499,7 +499,7 @@ namespace Robot {
 							v_OrderSide_IN,
 							v_Option_Right_IN,
 							v_Call_Put_Side_IN ,
-							out rmCheckError);
+							ref rmCheckError);
 
 
 						// The risk-check round trip in milliseconds is appended to the log line,

@@ -14,6 +14,7 @@ using System.Windows.Forms;
 namespace C1.Win.C1FlexGrid
 {
     public enum DrawModeEnum { Normal, OwnerDraw }
+    public enum DisplayEnum { Normal, TextOnly, ImageOnly, Overlay, Stack, None }
     public enum TextAlignEnum { LeftTop, LeftCenter, LeftBottom, CenterTop, CenterCenter, CenterBottom, RightTop, RightCenter, RightBottom, GeneralTop, GeneralCenter, GeneralBottom }
     public enum AllowResizingEnum { None, Columns, Rows, Both, ColumnsUniform, RowsUniform, BothUniform }
     public enum AllowDraggingEnum { None, Columns, Rows, Both }
@@ -22,6 +23,7 @@ namespace C1.Win.C1FlexGrid
     public enum HighLightEnum { Never, Always, WithFocus }
     public enum KeyActionEnum { None, MoveDown, MoveAcross, MoveAcrossOut }
     public enum SelectionModeEnum { Default, Cell, CellRange, Row, RowRange, Column, ColumnRange, ListBox }
+    public enum AggregateEnum { None, Clear, Sum, Percent, Count, Average, Max, Min, Std, Var, StdPop, VarPop }
     public enum HitTestTypeEnum { None, Cell, ColumnHeader, RowHeader, ColumnResize, RowResize }
 
     public delegate void OwnerDrawCellEventHandler(object sender, OwnerDrawCellEventArgs e);
@@ -70,6 +72,8 @@ namespace C1.Win.C1FlexGrid
         }
         public TextAlignEnum TextAlign { get { return _textAlign; } set { _textAlign = value; Changed(); } }
         public bool WordWrap { get { return _wordWrap; } set { _wordWrap = value; Changed(); } }
+        private DisplayEnum _display = DisplayEnum.Normal;
+        public DisplayEnum Display { get { return _display; } set { _display = value; Changed(); } }
         public CellBorder Border { get { return _border; } }
 
         private void Changed() { if (_grid != null) _grid.Invalidate(); }
@@ -328,15 +332,25 @@ namespace C1.Win.C1FlexGrid
         public object this[int row] { get { return _grid[row, Index]; } set { _grid[row, Index] = value; } }
     }
 
+    /// <summary>What rows and columns have in common: count, fixed and frozen parts, default size.</summary>
+    public abstract class RowColCollection : IEnumerable
+    {
+        public abstract int Count { get; set; }
+        public abstract int Fixed { get; set; }
+        public abstract int Frozen { get; set; }
+        public abstract int DefaultSize { get; set; }
+        public abstract IEnumerator GetEnumerator();
+    }
+
     /// <summary>The rows of the grid. Fixed rows are at the top; Frozen rows follow and do not scroll.</summary>
-    public class RowCollection : IEnumerable
+    public class RowCollection : RowColCollection
     {
         private readonly C1FlexGridBase _grid;
         internal readonly List<Row> _list = new List<Row>();
         private int _fixed = 1, _frozen, _defaultSize = 17;
         internal RowCollection(C1FlexGridBase grid) { _grid = grid; }
 
-        public int Count
+        public override int Count
         {
             get { return _list.Count; }
             set
@@ -347,9 +361,9 @@ namespace C1.Win.C1FlexGrid
                 _grid.LayoutChanged();
             }
         }
-        public int Fixed { get { return _fixed; } set { _fixed = Math.Max(0, value); if (Count < _fixed) Count = _fixed; _grid.LayoutChanged(); } }
-        public int Frozen { get { return _frozen; } set { _frozen = Math.Max(0, value); _grid.LayoutChanged(); } }
-        public int DefaultSize { get { return _defaultSize; } set { _defaultSize = value; _grid.LayoutChanged(); } }
+        public override int Fixed { get { return _fixed; } set { _fixed = Math.Max(0, value); if (Count < _fixed) Count = _fixed; _grid.LayoutChanged(); } }
+        public override int Frozen { get { return _frozen; } set { _frozen = Math.Max(0, value); _grid.LayoutChanged(); } }
+        public override int DefaultSize { get { return _defaultSize; } set { _defaultSize = value; _grid.LayoutChanged(); } }
         public Row this[int index] { get { return _list[index]; } }
         public int IndexOf(Row r) { return _list.IndexOf(r); }
 
@@ -358,7 +372,7 @@ namespace C1.Win.C1FlexGrid
         public void Remove(int index) { RemoveAtCore(index); _grid.LayoutChanged(); }
         public void Remove(Row row) { Remove(_list.IndexOf(row)); }
         public void RemoveRange(int index, int count) { for (int i = 0; i < count; i++) RemoveAtCore(index); _grid.LayoutChanged(); }
-        public IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
+        public override IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
 
         private Row InsertCore(int index)
         {
@@ -376,14 +390,16 @@ namespace C1.Win.C1FlexGrid
     }
 
     /// <summary>The columns of the grid. Fixed columns are at the left.</summary>
-    public class ColumnCollection : IEnumerable
+    public class ColumnCollection : RowColCollection
     {
         private readonly C1FlexGridBase _grid;
         internal readonly List<Column> _list = new List<Column>();
-        private int _fixed = 1, _frozen, _defaultSize = 64;
+        // no fixed column unless asked: every caller addresses data from column 0 (ReportGrid binds
+        // its table and reads Cols[0] as "刪"; Flash5 and QuoteWave ask for 0 fixed columns)
+        private int _fixed = 0, _frozen, _defaultSize = 64;
         internal ColumnCollection(C1FlexGridBase grid) { _grid = grid; }
 
-        public int Count
+        public override int Count
         {
             get { return _list.Count; }
             set
@@ -394,9 +410,9 @@ namespace C1.Win.C1FlexGrid
                 _grid.LayoutChanged();
             }
         }
-        public int Fixed { get { return _fixed; } set { _fixed = Math.Max(0, value); if (Count < _fixed) Count = _fixed; _grid.LayoutChanged(); } }
-        public int Frozen { get { return _frozen; } set { _frozen = Math.Max(0, value); _grid.LayoutChanged(); } }
-        public int DefaultSize { get { return _defaultSize; } set { _defaultSize = value; _grid.LayoutChanged(); } }
+        public override int Fixed { get { return _fixed; } set { _fixed = Math.Max(0, value); if (Count < _fixed) Count = _fixed; _grid.LayoutChanged(); } }
+        public override int Frozen { get { return _frozen; } set { _frozen = Math.Max(0, value); _grid.LayoutChanged(); } }
+        public override int DefaultSize { get { return _defaultSize; } set { _defaultSize = value; _grid.LayoutChanged(); } }
         public Column this[int index] { get { return _list[index]; } }
         /// <summary>The column of that name; null when no column has it.</summary>
         public Column this[string name] { get { int i = IndexOf(name); return i < 0 ? null : _list[i]; } }
@@ -410,7 +426,7 @@ namespace C1.Win.C1FlexGrid
         public Column Add() { Column c = new Column(_grid); _list.Add(c); _grid.CellsColInserted(_list.Count - 1); _grid.LayoutChanged(); return c; }
         public Column Insert(int index) { Column c = new Column(_grid); _list.Insert(index, c); _grid.CellsColInserted(index); _grid.LayoutChanged(); return c; }
         public void Remove(int index) { _list.RemoveAt(index); _grid.CellsColRemoved(index); _grid.LayoutChanged(); }
-        public IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
+        public override IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
     }
 
     /// <summary>A block of cells; Data and UserData read and write its top-left cell.</summary>
@@ -500,8 +516,15 @@ namespace C1.Win.C1FlexGrid
     }
 
     /// <summary>The grid control.</summary>
-    public class C1FlexGridBase : Control
+    public class C1FlexGridBase : Control, ISupportInitialize
     {
+        private bool _redrawBeforeInit = true;
+
+        /// <summary>Designer code: no painting while the settings are being made.</summary>
+        public void BeginInit() { _redrawBeforeInit = _redraw; _redraw = false; }
+
+        public void EndInit() { Redraw = _redrawBeforeInit; }
+
         // cells[row][col]
         private readonly List<List<object>> _cells = new List<List<object>>();
         private readonly List<List<object>> _userData = new List<List<object>>();
@@ -588,8 +611,8 @@ namespace C1.Win.C1FlexGrid
             set { _styles.Parse(value); Invalidate(); }
         }
 
-        /// <summary>Column layout as text. Before "Columns:" a comma list whose last number, when
-        /// above zero, is the default column width; after it, "n{Name:x;Caption:y;Width:w;Visible:False;}"
+        /// <summary>Column layout as text. Before "Columns:" a comma list: fixed columns, fixed rows,
+        /// ..., and last the default column width (when above zero); after it, "n{Name:x;Caption:y;Width:w;Visible:False;}"
         /// entries, one per column.</summary>
         public string ColumnInfo
         {
@@ -608,7 +631,9 @@ namespace C1.Win.C1FlexGrid
                 string head = k < 0 ? value : value.Substring(0, k);
                 string[] nums = head.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 int w;
-                if (nums.Length > 0 && int.TryParse(nums[nums.Length - 1], out w) && w > 0) _cols.DefaultSize = w;
+                if (nums.Length > 0 && int.TryParse(nums[0], out w) && w >= 0) _cols.Fixed = w;
+                if (nums.Length > 1 && int.TryParse(nums[1], out w) && w >= 0) _rows.Fixed = w;
+                if (nums.Length > 2 && int.TryParse(nums[nums.Length - 1], out w) && w > 0) _cols.DefaultSize = w;
                 if (k < 0) return;
                 string body = value.Substring(k + 8);
                 int pos = 0;
@@ -733,29 +758,62 @@ namespace C1.Win.C1FlexGrid
             return -1;
         }
 
+        /// <summary>Sum, count, average ... of the numbers in a block of cells (text that is not a
+        /// number is left out).</summary>
+        public double Aggregate(AggregateEnum function, int row1, int col1, int row2, int col2)
+        {
+            List<double> v = new List<double>();
+            for (int r = Math.Min(row1, row2); r <= Math.Max(row1, row2); r++)
+                for (int c = Math.Min(col1, col2); c <= Math.Max(col1, col2); c++)
+                {
+                    object o = _cells[r][c];
+                    double d;
+                    if (o == null || o is DBNull) continue;
+                    if (o is IConvertible && !(o is string) && !(o is bool) && !(o is DateTime)) { v.Add(Convert.ToDouble(o, CultureInfo.InvariantCulture)); continue; }
+                    if (double.TryParse(o.ToString(), NumberStyles.Any, CultureInfo.CurrentCulture, out d)) v.Add(d);
+                }
+            double sum = 0, min = double.MaxValue, max = double.MinValue;
+            foreach (double d in v) { sum += d; min = Math.Min(min, d); max = Math.Max(max, d); }
+            int n = v.Count;
+            double mean = n == 0 ? 0 : sum / n, ss = 0;
+            foreach (double d in v) ss += (d - mean) * (d - mean);
+            switch (function)
+            {
+                case AggregateEnum.Sum: return sum;
+                case AggregateEnum.Count: return n;
+                case AggregateEnum.Average: return mean;
+                case AggregateEnum.Max: return n == 0 ? 0 : max;
+                case AggregateEnum.Min: return n == 0 ? 0 : min;
+                case AggregateEnum.Var: return n < 2 ? 0 : ss / (n - 1);
+                case AggregateEnum.Std: return n < 2 ? 0 : Math.Sqrt(ss / (n - 1));
+                case AggregateEnum.VarPop: return n == 0 ? 0 : ss / n;
+                case AggregateEnum.StdPop: return n == 0 ? 0 : Math.Sqrt(ss / n);
+                case AggregateEnum.Percent: return 100.0;
+                default: return 0;
+            }
+        }
+
         // ---- cursor and selection ----
         public int Row { get { return _row; } set { Select(value, _col); } }
         public int Col { get { return _col; } set { Select(_row, value); } }
-        public int RowSel { get { return _rowSel; } set { _rowSel = value; Invalidate(); OnSelChange(EventArgs.Empty); } }
-        public int ColSel { get { return _colSel; } set { _colSel = value; Invalidate(); OnSelChange(EventArgs.Empty); } }
+        public int RowSel { get { return _rowSel; } set { if (_rowSel == value) return; _rowSel = value; Invalidate(); OnSelChange(EventArgs.Empty); } }
+        public int ColSel { get { return _colSel; } set { if (_colSel == value) return; _colSel = value; Invalidate(); OnSelChange(EventArgs.Empty); } }
         public int MouseRow { get { return _mouseRow; } }
         public int MouseCol { get { return _mouseCol; } }
 
-        public void Select(int row, int col)
-        {
-            bool moved = row != _row || col != _col;
-            if (moved && _row >= 0 && LeaveCell != null) LeaveCell(this, EventArgs.Empty);
-            _row = row; _col = col; _rowSel = row; _colSel = col;
-            Invalidate();
-            if (moved) { OnSelChange(EventArgs.Empty); if (EnterCell != null) EnterCell(this, EventArgs.Empty); }
-        }
+        public void Select(int row, int col) { Select(row, col, row, col); }
 
+        /// <summary>Moves the cursor to row1/col1 and extends the selection to row2/col2; SelChange
+        /// is raised when the selection changed, EnterCell when the cursor moved.</summary>
         public void Select(int row1, int col1, int row2, int col2)
         {
-            Select(row1, col1);
-            _rowSel = row2; _colSel = col2;
+            bool moved = row1 != _row || col1 != _col;
+            bool changed = moved || row2 != _rowSel || col2 != _colSel;
+            if (moved && _row >= 0 && LeaveCell != null) LeaveCell(this, EventArgs.Empty);
+            _row = row1; _col = col1; _rowSel = row2; _colSel = col2;
             Invalidate();
-            OnSelChange(EventArgs.Empty);
+            if (changed) OnSelChange(EventArgs.Empty);
+            if (moved && EnterCell != null) EnterCell(this, EventArgs.Empty);
         }
 
         protected virtual void OnSelChange(EventArgs e) { if (SelChange != null) SelChange(this, e); }
@@ -786,8 +844,30 @@ namespace C1.Win.C1FlexGrid
         private int FixedRowsHeight() { int h = 0; for (int i = 0; i < Math.Min(_rows.Fixed + _rows.Frozen, _rows.Count); i++) h += _rows[i].HeightDisplay; return h; }
         private int FixedColsWidth() { int w = 0; for (int i = 0; i < Math.Min(_cols.Fixed + _cols.Frozen, _cols.Count); i++) w += _cols[i].WidthDisplay; return w; }
 
-        internal int RowTop(int index) { int y = 0; for (int i = 0; i < index; i++) y += _rows[i].HeightDisplay; return y; }
-        internal int ColLeft(int index) { int x = 0; for (int i = 0; i < index; i++) x += _cols[i].WidthDisplay; return x; }
+        // running sums of row heights and column widths, rebuilt after a layout change
+        private int[] _rowTops, _colLefts;
+
+        internal int RowTop(int index)
+        {
+            if (_rowTops == null || _rowTops.Length != _rows.Count + 1)
+            {
+                int[] t = new int[_rows.Count + 1];
+                for (int i = 0; i < _rows.Count; i++) t[i + 1] = t[i] + _rows[i].HeightDisplay;
+                _rowTops = t;
+            }
+            return _rowTops[Math.Max(0, Math.Min(index, _rows.Count))];
+        }
+
+        internal int ColLeft(int index)
+        {
+            if (_colLefts == null || _colLefts.Length != _cols.Count + 1)
+            {
+                int[] t = new int[_cols.Count + 1];
+                for (int i = 0; i < _cols.Count; i++) t[i + 1] = t[i] + _cols[i].WidthDisplay;
+                _colLefts = t;
+            }
+            return _colLefts[Math.Max(0, Math.Min(index, _cols.Count))];
+        }
 
         private int ContentHeight() { return RowTop(_rows.Count); }
         private int ContentWidth() { return ColLeft(_cols.Count); }
@@ -887,6 +967,7 @@ namespace C1.Win.C1FlexGrid
 
         internal void LayoutChanged()
         {
+            _rowTops = null; _colLefts = null;
             if (_loading) return;
             if (IsHandleCreated) SyncBars();
             if (_redraw) Invalidate();
@@ -941,11 +1022,11 @@ namespace C1.Win.C1FlexGrid
                     if (h > 0 && pt.Y >= y && pt.Y < y + h && (r < fr || pt.Y >= fh)) { row = r; break; }
                 }
                 int last = LastVisibleCol();
-                for (int c = 0; c < _cols.Count; c++)
+                for (int c = 0; c <= last; c++)
                 {
-                    Rectangle rc = GetCellRect(0, c);
-                    if (rc.Width > 0 && pt.X >= rc.X && pt.X < rc.Right && (c < fc || pt.X >= fw)) { col = c; break; }
-                    if (c == last) break;
+                    int x = VisibleX(c), w = _cols[c].WidthDisplay;
+                    if (ExtendLastCol && c == last) w = Math.Max(w, v.Width - x);
+                    if (w > 0 && pt.X >= x && pt.X < x + w && (c < fc || pt.X >= fw)) { col = c; break; }
                 }
             }
             HitTestTypeEnum type = HitTestTypeEnum.None;
@@ -1037,11 +1118,58 @@ namespace C1.Win.C1FlexGrid
         }
 
         // ---- mouse and keys ----
+        // column or row being resized with the mouse (-1: none)
+        private int _sizingCol = -1, _sizingRow = -1, _sizingStart, _sizingSize;
+
+        private bool CanResizeCols { get { return AllowResizing == AllowResizingEnum.Columns || AllowResizing == AllowResizingEnum.Both || AllowResizing == AllowResizingEnum.ColumnsUniform || AllowResizing == AllowResizingEnum.BothUniform; } }
+        private bool CanResizeRows { get { return AllowResizing == AllowResizingEnum.Rows || AllowResizing == AllowResizingEnum.Both || AllowResizing == AllowResizingEnum.RowsUniform || AllowResizing == AllowResizingEnum.BothUniform; } }
+
+        /// <summary>The column whose right edge is under the point in a fixed row, or -1.</summary>
+        private int ColEdgeAt(Point pt)
+        {
+            if (!CanResizeCols || pt.Y >= RowTop(_rows.Fixed)) return -1;
+            for (int c = 0; c < _cols.Count; c++)
+            {
+                if (!_cols[c].Visible) continue;
+                int right = VisibleX(c) + _cols[c].WidthDisplay;
+                if (Math.Abs(pt.X - right) <= 2) return c;
+            }
+            return -1;
+        }
+
+        /// <summary>The row whose bottom edge is under the point in a fixed column, or -1.</summary>
+        private int RowEdgeAt(Point pt)
+        {
+            if (!CanResizeRows || pt.X >= ColLeft(_cols.Fixed)) return -1;
+            for (int r = 0; r < _rows.Count; r++)
+            {
+                if (!_rows[r].Visible) continue;
+                int bottom = VisibleY(r) + _rows[r].HeightDisplay;
+                if (Math.Abs(pt.Y - bottom) <= 2) return r;
+            }
+            return -1;
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            if (_sizingCol >= 0 && AfterResizeColumn != null) AfterResizeColumn(this, new RowColEventArgs(-1, _sizingCol));
+            if (_sizingRow >= 0 && AfterResizeRow != null) AfterResizeRow(this, new RowColEventArgs(_sizingRow, -1));
+            _sizingCol = _sizingRow = -1;
+            base.OnMouseUp(e);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             if (CanFocus) Focus();
+            if (e.Button == MouseButtons.Left)
+            {
+                _sizingCol = ColEdgeAt(e.Location);
+                _sizingRow = _sizingCol < 0 ? RowEdgeAt(e.Location) : -1;
+                if (_sizingCol >= 0) { _sizingStart = e.X; _sizingSize = _cols[_sizingCol].WidthDisplay; base.OnMouseDown(e); return; }
+                if (_sizingRow >= 0) { _sizingStart = e.Y; _sizingSize = _rows[_sizingRow].HeightDisplay; base.OnMouseDown(e); return; }
+            }
             HitTestInfo h = HitTest(e.Location);
-            if (h.Row >= 0 && h.Col() >= 0 && e.Button == MouseButtons.Left)
+            if (h.Row >= 0 && h.Column >= 0 && e.Button == MouseButtons.Left)
             {
                 if (h.Row >= _rows.Fixed && h.Column >= _cols.Fixed) Select(h.Row, h.Column);
                 else { _rowSel = h.Row; _colSel = h.Column; Invalidate(); }
@@ -1051,6 +1179,10 @@ namespace C1.Win.C1FlexGrid
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            if (_sizingCol >= 0) { _cols[_sizingCol].Width = Math.Max(1, _sizingSize + e.X - _sizingStart); base.OnMouseMove(e); return; }
+            if (_sizingRow >= 0) { _rows[_sizingRow].Height = Math.Max(1, _sizingSize + e.Y - _sizingStart); base.OnMouseMove(e); return; }
+            Cursor want = ColEdgeAt(e.Location) >= 0 ? Cursors.VSplit : RowEdgeAt(e.Location) >= 0 ? Cursors.HSplit : Cursors.Default;
+            if (Cursor != want) Cursor = want;
             HitTestInfo h = HitTest(e.Location);
             if (h.Row != _mouseRow || h.Column != _mouseCol)
             {
@@ -1214,11 +1346,8 @@ namespace C1.Win.C1FlexGrid
         }
 
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); SyncBars(); }
-    }
 
-    internal static class HitTestInfoExt
-    {
-        internal static int Col(this HitTestInfo h) { return h.Column; }
+        protected override Size DefaultSize { get { return new Size(240, 150); } }
     }
 
     /// <summary>The grid control as the callers place it on their forms.</summary>

@@ -36,6 +36,7 @@ namespace C1.C1Zip
         {
             Close();
             _fileName = Path.GetFullPath(fileName);
+            if (File.Exists(_fileName)) File.Delete(_fileName);
             _archive = ZipFile.Open(_fileName, ZipArchiveMode.Create);
             _archive.Dispose();
             _archive = null;

@@ -16,7 +16,7 @@ namespace Leader.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:18080/RobotUpdate/RobotUpdate.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:17480/RobotUpdate/RobotUpdate.asmx")]
         public string Leader_RobotUpdate_RobotUpdate {
             get {
                 return ((string)(this["Leader_RobotUpdate_RobotUpdate"]));
@@ -25,7 +25,7 @@ namespace Leader.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:18080/TradeList3/StockList.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:17480/TradeList3/StockList.asmx")]
         public string Leader_TradeList_StockList {
             get {
                 return ((string)(this["Leader_TradeList_StockList"]));

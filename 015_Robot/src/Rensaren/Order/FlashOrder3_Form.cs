@@ -96,7 +96,7 @@ namespace Rensaren.Order
 		{
 			if(this.FlashOrderEvent != null)
 			{
-				FlashOrderEvent((QuotationBoard)qb,Name,Qty,Opens,NewOrder,DayTrade,account,ClientLogin.CurrentClientLogin.xmlCOMPANY,SpecOrderInfo.SpecOrderTypeEnum.Normal,null);
+				FlashOrderEvent((QuotationBoard)qb,Name,Qty,Opens,NewOrder,DayTrade,account,ClientLogin.CurrentClientLogin.xmlCOMPANY,DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo.SpecOrderTypeEnum.Normal,null);
 			}
 		}
 

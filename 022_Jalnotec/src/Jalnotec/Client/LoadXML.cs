@@ -92,6 +92,7 @@ namespace Jalnotec.Client
 				xmlResult.XmlResolver = null;
 				 
 				xmlResult.Load(instream);  
+				instream.Close();
 			}
 			catch(Exception e)
 			{

@@ -305,12 +305,15 @@ namespace Jalnotec.Client
 			SendData(mFrame.CompletePacket(payload));
 		}
 
-		/// <summary> 送出已封裝好的 bytes </summary>
+		/// <summary>
+		/// 送出已封裝好的 bytes. Without a link the bytes are dropped, as MySocket.Send does; the
+		/// callers send their lists again on ConnectedSuccessEvent.
+		/// </summary>
 		public void SendData(byte[] data)
 		{
 			WealthSocket s = mSocket;
 			if (s == null || !IsConnected)
-				throw new InvalidOperationException("SocketClient not connected: " + mHostName + ":" + mPort);
+				return;
 			s.Send(data);
 		}
 

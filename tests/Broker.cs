@@ -1,0 +1,19 @@
+using System.Configuration;
+
+namespace Tests
+{
+    // The broker stand-in (stubs/Broker) that .ci/run and the README start before the tests.
+    public static class Broker
+    {
+        // The code reads and writes Data\, Logs\ ... relative to the working folder, as in a run folder.
+        static Broker()
+        {
+            System.IO.Directory.SetCurrentDirectory(System.AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        public static string LoginServerURI
+        {
+            get { return ConfigurationManager.AppSettings["LoginServerURI"]; }
+        }
+    }
+}

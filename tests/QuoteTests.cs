@@ -1,0 +1,42 @@
+using System.Threading;
+using Jalnotec.Client;
+using Jalnotec.Stocks;
+using Xunit;
+
+namespace Tests
+{
+    // Real-time quotes as RobotForm.InitialInformationTableClient starts them: the quote client
+    // logs in with the session key, subscribes a key and raises the boards of 0xF3/0xF6 packets.
+    public class QuoteTests
+    {
+        [Fact]
+        public void OrderedFutureGetsItsHeadAndLivePrice()
+        {
+            ClientLogin login = new ClientLogin(Broker.LoginServerURI, "demo", "demo1234", "F021000");
+            Assert.True(login.Login());
+            InformationTableClient client = new InformationTableClient("", 0, "127.0.0.1", 17401, "", 0, false);
+            client.UserKey = login.xmlUK;
+            QuotationBoard quote = null;
+            ManualResetEvent arrived = new ManualResetEvent(false);
+            client.FutureDataArrivalEvent += delegate(InformationTableClient.DataTypes type, QuotationBoard qb)
+            {
+                if (type == InformationTableClient.DataTypes.Data) { quote = qb; arrived.Set(); }
+            };
+            client.InitializeNetwork();
+            try
+            {
+                QuotationBoard head = client.OrderFuture(new FutureKey("TIM", "FITX", "N", "2027", "01", "0"));
+                client.SendFutureKey();
+                Assert.True(arrived.WaitOne(10000));
+                Assert.Equal(17500f, head.ReferPrice);
+                Assert.Equal("臺股期貨", head.Name.Trim());
+                Assert.Equal(head.ReferPrice, quote.ReferPrice);
+                Assert.InRange(quote.FillPrice, head.LimitLowPrice, head.LimitHighPrice);
+            }
+            finally
+            {
+                client.Close();
+            }
+        }
+    }
+}
