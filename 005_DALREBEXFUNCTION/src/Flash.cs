@@ -200,7 +200,7 @@ namespace DALREBEX.FUNCTION
 			{
 				// Builds the query from the selected account and contract; the strike (stkprice)
 				// is accepted but never added to the query string.
-				string url = "http://vipquery.example/GroupVIPQry/Xml_foi068ByAccount_Plus2.aspx?actno=" + actno.ToString().Trim()
+				string url = System.Configuration.ConfigurationSettings.AppSettings["QueryTradeServer01"] + "/GroupVIPQry/Xml_foi068ByAccount_Plus2.aspx?actno=" + actno.ToString().Trim()
 					+ "&comno=" + comno.ToString() + "&cp=" + cp.ToString() + "&comym=" + comym.ToString();
 
 				XmlReaderSettings settings = new XmlReaderSettings();

@@ -731,7 +731,7 @@ namespace Jalnotec.Order
 					OrderXmlStrForOther+="<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>"; 
 					OrderXmlStrForOther ="<?xml version='1.0' encoding='big5'?><root>" + OrderXmlStrForOther + "</root>"; 
 
-					String urlPath="https://trade.example";
+					String urlPath=System.Configuration.ConfigurationSettings.AppSettings["OrderSendURL"];
 					String uri = urlPath + "/GLProject/processOPTOrderAll.aspx?UK=" + ClientLogin.CurrentClientLogin.xmlUK.Trim()+"&ap=N&app=MyOption";
 
 					HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
@@ -875,7 +875,7 @@ namespace Jalnotec.Order
 					OrderXmlStrTIM+="<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>"; 
 					OrderXmlStrTIM ="<?xml version='1.0' encoding='big5'?><root>" + OrderXmlStrTIM + "</root>"; 
 
-					String urlPath="https://trade.example";
+					String urlPath=System.Configuration.ConfigurationSettings.AppSettings["OrderSendURL"];
 					String uri = urlPath + "/GLProject/ProcessTIMOrderAll.aspx?ap=N&UK=" + ClientLogin.CurrentClientLogin.xmlUK.Trim()+"&vip="+ClientLogin.CurrentClientLogin.UserIP+"&T01="+DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")+"&T02="+DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")+"&T03="+DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")+"&app=MyOptionGroup";
 				
 					HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
@@ -1021,7 +1021,7 @@ namespace Jalnotec.Order
 					OrderXmlStr+="<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>"; 
 					OrderXmlStr ="<?xml version='1.0' encoding='big5'?><root>" + OrderXmlStr + "</root>"; 
 
-					String urlPath="https://grouptrade.example";
+					String urlPath="http://"+System.Configuration.ConfigurationSettings.AppSettings["GroupOrderServer"];
 					String uri = urlPath + "/GroupOrder/GLGrpOrder_MQ2.aspx?ap=N&UK=" + ClientLogin.CurrentClientLogin.xmlUK.Trim()+"&vip="+ClientLogin.CurrentClientLogin.UserIP+"&T01="+DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")+"&T02="+DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")+"&T03="+DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")+"&app=MyOptionGroup";
 
 					HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
@@ -1329,7 +1329,7 @@ namespace Jalnotec.Order
 		// 群組下單の初始化
 		private void GroupOrder_Load(object sender, System.EventArgs e)
 		{
-			initxmldoc.Load("https://trade.example/GroupInfo/groupInfo.aspx?UK=" + ClientLogin.CurrentClientLogin.xmlUK.Trim());
+			initxmldoc.Load(System.Configuration.ConfigurationSettings.AppSettings["OrderSendURL"]+"/GroupInfo/groupInfo.aspx?UK=" + ClientLogin.CurrentClientLogin.xmlUK.Trim());
 			String sUK = initxmldoc.SelectSingleNode("//UK").InnerText;
 			if (sUK == "0")
 			{
@@ -1833,7 +1833,7 @@ namespace Jalnotec.Order
 
 		private void fsButton4_Click(object sender, System.EventArgs e)
 		{
-			initxmldoc.Load("https://trade.example/GroupInfo/groupInfo.aspx?UK=" + ClientLogin.CurrentClientLogin.xmlUK.Trim());
+			initxmldoc.Load(System.Configuration.ConfigurationSettings.AppSettings["OrderSendURL"]+"/GroupInfo/groupInfo.aspx?UK=" + ClientLogin.CurrentClientLogin.xmlUK.Trim());
 			String sUK = initxmldoc.SelectSingleNode("//UK").InnerText;
 			if (sUK == "0") 
 			{

@@ -286,7 +286,7 @@ namespace Jalnotec.Messages
             System.Array.Copy(data, 0, ret, 2, data.Length);
             // This copy lands on the same offset 2, so the time field sent is sourceTime, not the
             // current time.
-            data = System.Text.Encoding.ASCII.GetBytes(sourceTime.ToString("yyyyMMddhhmmssfff"));
+            data = System.Text.Encoding.ASCII.GetBytes(sourceTime.ToString("yyyyMMddHHmmssfff"));
             System.Array.Copy(data, 0, ret, 2, data.Length);
             return ret;
         }

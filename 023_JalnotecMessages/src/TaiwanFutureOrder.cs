@@ -289,7 +289,7 @@ namespace Jalnotec.Messages
 				wrStreamWriter.Close();
 
 				//This is an asynchronous callback
-				req.BeginGetResponse(new AsyncCallback(myCallback),null);
+				myCallback(req.BeginGetResponse(null, null));
 			}
 			catch (Exception ex)
 			{

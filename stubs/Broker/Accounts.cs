@@ -8,7 +8,7 @@ namespace Broker
 {
     public class Account
     {
-        public string UserID, Password, UserName, IDNO, ActNo, Company, UserType, CustClass, Rights, CAStatus, CheckCA, CAExpireDate;
+        public string UserID, Password, UserName, IDNO, ActNo, Company, UserType, CustClass, Rights, CAStatus, CheckCA, CAExpireDate, MktFlag, StpFlag;
         public bool ForceChange;
         public int ErrTimes;
     }
@@ -47,6 +47,8 @@ namespace Broker
                 a.CAStatus = e.GetAttribute("CAStatus");
                 a.CheckCA = e.GetAttribute("CheckCA");
                 a.CAExpireDate = e.GetAttribute("CAExpireDate");
+                a.MktFlag = e.HasAttribute("MktFlag") ? e.GetAttribute("MktFlag") : "N";
+                a.StpFlag = e.HasAttribute("StpFlag") ? e.GetAttribute("StpFlag") : "N";
                 a.ForceChange = e.GetAttribute("ForceChange") == "true";
                 Accounts[a.UserID] = a;
             }

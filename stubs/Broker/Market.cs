@@ -31,6 +31,9 @@ namespace Broker
         public int TickSize;       // raw units
         public double LimitPercent;
         public int OpenHHMM, CloseHHMM;
+        public double Multiplier;  // money per price unit and lot
+        public double Margin, MaintMargin, Fee, TaxRate;  // per lot, in Currency; tax as a rate of the traded value
+        public string Currency;
         public Instrument Underlying;
         public int Ref, Open, High, Low, Last, LastQty, TotalQty, Bid, Ask, BidQty, AskQty, OpenInterest, TradeCount;
         public List<Tick> Ticks = new List<Tick>();
@@ -114,6 +117,12 @@ namespace Broker
             i.OpenHHMM = (int)Dbl(e, "Open", 845);
             i.CloseHHMM = (int)Dbl(e, "Close", 1345);
             i.OpenInterest = (int)Dbl(e, "OI", 1000);
+            i.Multiplier = Dbl(e, "Multiplier", 1);
+            i.Margin = Dbl(e, "Margin", 0);
+            i.MaintMargin = Dbl(e, "MaintMargin", i.Margin * 0.77);
+            i.Fee = Dbl(e, "Fee", 0);
+            i.TaxRate = Dbl(e, "TaxRate", 0);
+            i.Currency = Attr(e, "Currency", i.Market == "TaiwanFuture" || i.Exchange == "" ? "TWD" : "USD");
             i.StrikeValue = strike;
             i.Strike = (int)Math.Round(strike * Dbl(e, "StrikeScale", 1));
             i.Ref = (int)Math.Round(Dbl(e, "Ref") * Math.Pow(10, i.FixPoint));

@@ -19,7 +19,8 @@ namespace Broker
         public int Qty, Filled;
         public double Price;            // 0 = market
         public bool Cancelled;
-        public DateTime Time;
+        public DateTime Time, FillTime;
+        public double FillAmount;       // sum of price * quantity of the fills
         public Instrument Inst;
         public int Remaining { get { return Cancelled ? 0 : Qty - Filled; } }
     }
@@ -370,6 +371,12 @@ namespace Broker
             return a;
         }
 
+        /// <summary>The orders of one account today, oldest first (copies of the list, not of the orders).</summary>
+        public List<Order> OrdersOf(string actno)
+        {
+            lock (orders) return orders.FindAll(x => x.ActNo == actno);
+        }
+
         private Instrument FindInstrument(Order o)
         {
             int ym;
@@ -394,6 +401,8 @@ namespace Broker
             int qty = o.Remaining;
             o.Filled += qty;
             DateTime now = DateTime.Now;
+            o.FillAmount += last * qty;
+            o.FillTime = now;
             Log.Write("order", o.OrdNo + " filled " + qty + " @ " + Num(last));
             Publish(o.UK, FillRecord(o, qty, last, now));
             Publish(o.UK, OrderRecord(o, ""));

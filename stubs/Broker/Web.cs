@@ -22,6 +22,7 @@ namespace Broker
         private readonly Settings settings;
         private readonly Market market;
         private readonly Reports reports;
+        private readonly Queries queries;
         private readonly string dataDir;
         private readonly string baseUrl;
 
@@ -31,6 +32,7 @@ namespace Broker
             this.market = market;
             this.reports = reports;
             this.dataDir = dataDir;
+            queries = new Queries(market, reports, Path.Combine(dataDir, "Positions.xml"));
             baseUrl = "http://" + settings.Host + ":" + settings.Int("HttpPort") + "/";
             listener.Prefixes.Add(baseUrl);
             // the login on a port of its own: 022 LoadXML leaves each login's response stream open, which holds
@@ -93,6 +95,11 @@ namespace Broker
                     SendFile(ctx, Path.Combine(Path.Combine(dataDir, "Web"), Path.GetFileName(path)));
                 else if (lower.StartsWith("/update/"))
                     SendFile(ctx, Path.Combine(Path.Combine(dataDir, "Update"), Path.GetFileName(path)));
+                else if (lower.EndsWith("/getservertime.aspx"))
+                    Answer(ctx, 200, "text/xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?><root><Date>" + DateTime.Now.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) +
+                        "</Date><Time>" + DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + "</Time></root>");
+                else if (queries.Handles(lower))
+                    queries.Answer(ctx, lower);
                 else
                     Page(ctx);
             }
@@ -108,7 +115,7 @@ namespace Broker
             return System.Text.RegularExpressions.Regex.Replace(query, "(PSW=)[^&]*", "$1***");
         }
 
-        private static void Answer(HttpListenerContext ctx, int status, string type, string text)
+        internal static void Answer(HttpListenerContext ctx, int status, string type, string text)
         {
             byte[] b = Encoding.UTF8.GetBytes(text);
             ctx.Response.StatusCode = status;
@@ -182,6 +189,7 @@ namespace Broker
             x.Append("<USERTYPE>" + X(a.UserType) + "</USERTYPE><CUSTCLASS>" + X(a.CustClass) + "</CUSTCLASS><ERRTIMES>0</ERRTIMES>");
             x.Append("<SESSIONID>" + s.UK + "</SESSIONID><CASTATUS>" + X(a.CAStatus) + "</CASTATUS><CHECKCA>" + X(a.CheckCA) + "</CHECKCA>");
             x.Append("<CAEXPIREDATE>" + X(a.CAExpireDate) + "</CAEXPIREDATE><LOGINTIME>" + s.LoginTime.ToString("yyyy/MM/dd HH:mm:ss") + "</LOGINTIME>");
+            x.Append("<MKTFLAG>" + X(a.MktFlag) + "</MKTFLAG><STPFLAG>" + X(a.StpFlag) + "</STPFLAG>");
             x.Append("<SPECFUNCLIST>" + X(a.Rights) + "</SPECFUNCLIST>");
             string h = settings.Host;
             x.Append("<NETWORK>");
@@ -506,15 +514,19 @@ namespace Broker
                 return ds;
             }
             t = ds.Tables.Add(mkt == "Future_Global" ? "WorldFuture" : "TaiwanFuture");
-            foreach (string c in new string[] { "ExchangeID", "CommodityID", "FutureName", "Options", "SettlementY", "SettlementM", "StrikePrice", "CommType", "rank", "Spot_exh", "Spot_code" })
+            // SettlementY is the year byte of the quote key (the last digit of the year; above 9 for spreads); CommType 0
+            // an index or commodity contract, 1 a stock future (QuotationBoardList's market filters); fenreno_exh and
+            // fenreno_code the exchange and commodity as the order pages name them; Org_FutureName the contract's name
+            foreach (string c in new string[] { "ExchangeID", "CommodityID", "FutureName", "Org_FutureName", "Options", "SettlementY", "SettlementM", "StrikePrice", "CommType", "rank", "Spot_exh", "Spot_code", "fenreno_exh", "fenreno_code" })
                 t.Columns.Add(c);
             foreach (Instrument i in market.All)
             {
                 bool world = i.Market == "WorldFuture" || i.Market == "WorldOption";
                 if (i.IsStock || world != (mkt == "Future_Global")) continue;
-                t.Rows.Add(i.Exchange, i.ID, i.Name, i.Option.ToString(), i.Year.ToString(), i.Month.ToString(),
-                    i.StrikeValue.ToString(CultureInfo.InvariantCulture), i.Option == 'N' ? "1" : "2", (rank++).ToString(),
-                    i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "");
+                string org = i.Option == 'N' ? i.Name : i.Name.Substring(0, i.Name.Length - 1 - i.StrikeValue.ToString(CultureInfo.InvariantCulture).Length);
+                t.Rows.Add(i.Exchange, i.ID, i.Name, org, i.Option.ToString(), i.KeyYear.ToString(), i.Month.ToString(),
+                    i.StrikeValue.ToString(CultureInfo.InvariantCulture), "0", (rank++).ToString(),
+                    i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "", i.Exchange, i.ID);
             }
             return ds;
         }
