@@ -67,7 +67,7 @@ namespace Tests
                 Assert.True(api.SendOrder(qb, "B", "2", "0", "Y", "N"));
 
                 MsgReport order = Next(records, r => r.ID == MsgReport.trustID);
-                Assert.Equal("0000", order.code);
+                Assert.Equal("委託成功", order.ReportMessage);
                 Assert.Equal("B", order.ps);
                 Assert.Equal("2", order.qty);
                 Assert.Equal("17000", order.trdprc);

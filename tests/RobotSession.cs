@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using Jalnotec.Common;
 using System.Windows.Forms;
 using Jalnotec.Client;
 using Robot;
@@ -14,11 +16,12 @@ namespace Tests
         private static readonly Lazy<RobotForm> form = new Lazy<RobotForm>(Start);
         public static ClientLogin Login;
 
-        public static RobotForm Form
+        public static RobotForm Main
         {
             get
             {
                 RobotForm f = form.Value;
+                RobotUi.KeepSettings();
                 // other tests of the collection log in on their own; the window's user comes back
                 ClientLogin.CurrentClientLogin = Login;
                 ClientLogin.RealClientLogin = Login;
@@ -28,8 +31,21 @@ namespace Tests
 
         private static RobotForm Start()
         {
-            string dummy = Broker.LoginServerURI;   // the run folder as working folder
+            // the constructor takes the exe's folder (here the test host's) for ExecuteDirectory and
+            // makes Sound\, Temp\, App\ there: the run folder is the working folder instead
+            string host = Path.GetDirectoryName(Application.ExecutablePath);
+            string[] made = new[] { "Sound", "Temp", "App" }.Select(d => Path.Combine(host, d)).Where(d => !Directory.Exists(d)).ToArray();
+            // the layout a former run saved on exit is not this run's start
+            File.Delete(@"Data/MainLayout.bin");
+            File.Delete(@"Data/MainLayout.bin.xml");
             RobotForm robot = RobotUi.Run(() => new RobotForm());
+            foreach (string d in made)
+                if (Directory.Exists(d) && !Directory.EnumerateFileSystemEntries(d).Any()) Directory.Delete(d);
+            AppSets.ExecuteDirectory = Environment.CurrentDirectory;
+            EventLogs.LogDirectory = Environment.CurrentDirectory;
+            // the commodity lists of the start (StockList) are in before the settings are put back
+            ((System.Threading.Thread)((System.Collections.ArrayList)RobotUi.Field(robot, "list_thread"))[0]).Join(60000);
+            RobotUi.KeepSettings();
             bool? auth = null;
             RobotUi.Post(delegate { auth = (bool)RobotUi.Call(robot, "ProcessAuth"); });
             Form login = RobotUi.OpenForm(f => f is loginForm);
@@ -61,7 +77,7 @@ namespace Tests
         // The windows the main window owns that were not there before.
         public static Form[] NewOwned(Form[] before)
         {
-            return RobotUi.Run(() => Form.OwnedForms.Except(before).ToArray());
+            return RobotUi.Run(() => Main.OwnedForms.Except(before).ToArray());
         }
     }
 }

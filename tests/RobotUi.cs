@@ -12,13 +12,23 @@ namespace Tests
     {
         private static readonly Form marshal;
 
+        // Exceptions a window's event handler let out. .NET offers to go on (its ThreadException
+        // dialog) where Mono would end the program (Application.Exit); here they are kept and the
+        // loop goes on.
+        public static readonly System.Collections.Concurrent.ConcurrentQueue<Exception> Errors = new System.Collections.Concurrent.ConcurrentQueue<Exception>();
+
         static RobotUi()
         {
+            // the run folder as working folder; the settings read through ConfigurationManager first
+            // (Mono's ConfigurationSettings, which the code uses, then finds the same file)
+            string uri = Broker.LoginServerURI;
+            settings = SettingsSystem.GetValue(null);
             ManualResetEvent ready = new ManualResetEvent(false);
             Form f = null;
             Thread t = new Thread(delegate()
             {
                 Control.CheckForIllegalCrossThreadCalls = false;   // as RobotForm.Main
+                Application.ThreadException += (s, e) => Errors.Enqueue(e.Exception);
                 f = new Form();
                 f.ShowInTaskbar = false;
                 IntPtr h = f.Handle;
@@ -31,6 +41,18 @@ namespace Tests
             t.Start();
             ready.WaitOne();
             marshal = f;
+        }
+
+        // Under the test host, Mono's ApplicationSettingsBase (Robot.Properties.Settings, read each
+        // time a Robot.TradeList.StockList client is made) points the configuration system at the
+        // host exe's .config, after which the program's appSettings read null (in Robot.exe both
+        // are the same file). KeepSettings puts the Tests.dll.config system back.
+        private static readonly FieldInfo SettingsSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+        private static readonly object settings;
+
+        public static void KeepSettings()
+        {
+            SettingsSystem.SetValue(null, settings);
         }
 
         public static T Run<T>(Func<T> f, int timeoutMs = 60000)

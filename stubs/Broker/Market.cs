@@ -34,6 +34,7 @@ namespace Broker
         public double Multiplier;  // money per price unit and lot
         public double Margin, MaintMargin, Fee, TaxRate;  // per lot, in Currency; tax as a rate of the traded value
         public string Currency;
+        public string Group, GroupCode;  // stock industry group (name, code), for the stock lists
         public Instrument Underlying;
         public int Ref, Open, High, Low, Last, LastQty, TotalQty, Bid, Ask, BidQty, AskQty, OpenInterest, TradeCount;
         public List<Tick> Ticks = new List<Tick>();
@@ -122,6 +123,8 @@ namespace Broker
             i.MaintMargin = Dbl(e, "MaintMargin", i.Margin * 0.77);
             i.Fee = Dbl(e, "Fee", 0);
             i.TaxRate = Dbl(e, "TaxRate", 0);
+            i.Group = Attr(e, "Group", "");
+            i.GroupCode = Attr(e, "GroupCode", "");
             i.Currency = Attr(e, "Currency", i.Market == "TaiwanFuture" || i.Exchange == "" ? "TWD" : "USD");
             i.StrikeValue = strike;
             i.Strike = (int)Math.Round(strike * Dbl(e, "StrikeScale", 1));

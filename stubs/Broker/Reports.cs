@@ -22,6 +22,7 @@ namespace Broker
         public DateTime Time, FillTime;
         public double FillAmount;       // sum of price * quantity of the fills
         public Instrument Inst;
+        public Account Acct;            // the session's account the order is booked to
         public int Remaining { get { return Cancelled ? 0 : Qty - Filled; } }
     }
 
@@ -299,7 +300,7 @@ namespace Broker
                 return Change(s, f, ordtype);
 
             Order o = new Order();
-            o.UK = s.UK; o.UserID = s.UserID; o.Company = Get(f, "company", s.Account.Company);
+            o.UK = s.UK; o.UserID = s.UserID; o.Acct = s.Account; o.Company = Get(f, "company", s.Account.Company);
             o.ActNo = Get(f, "actno", s.Account.ActNo);
             o.ComNo = Get(f, "comno"); o.ComYM = Get(f, "comym"); o.StkPrice = Get(f, "stkprice"); o.CP = Get(f, "cp");
             o.PS = Get(f, "ps"); o.OrdType = ordtype; o.Offset = Get(f, "offset");
@@ -317,12 +318,13 @@ namespace Broker
             if (qty <= 0) refuse = "委託口數錯誤";
             else if (o.PS != "B" && o.PS != "S") refuse = "買賣別錯誤";
             else if (o.Inst == null) refuse = "無此商品 " + o.ComNo + " " + o.ComYM;
-            else if (o.ActNo != s.Account.ActNo) refuse = "帳號錯誤";
+            // the client names the account by its number or by the login name it logged in with (its account list's key)
+            else if (o.ActNo != s.Account.ActNo && !string.Equals(o.ActNo, s.Account.UserID, StringComparison.OrdinalIgnoreCase)) refuse = "帳號錯誤";
             if (refuse != null)
             {
                 a["rtn"] = "-1";
                 a["status"] = refuse;
-                Log.Write("order", s.UserID + " refused: " + refuse);
+                Log.Write("order", s.UserID + " refused: " + refuse + " (actno " + o.ActNo + ", comno " + o.ComNo + ", comym " + o.ComYM + ", ps " + o.PS + ", qty " + qty + ")");
                 return a;
             }
             lock (orders)
@@ -374,7 +376,7 @@ namespace Broker
         /// <summary>The orders of one account today, oldest first (copies of the list, not of the orders).</summary>
         public List<Order> OrdersOf(string actno)
         {
-            lock (orders) return orders.FindAll(x => x.ActNo == actno);
+            lock (orders) return orders.FindAll(x => x.Acct.ActNo == actno);
         }
 
         private Instrument FindInstrument(Order o)

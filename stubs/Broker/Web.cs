@@ -257,7 +257,7 @@ namespace Broker
             bool account = false;
             lock (Sessions.Accounts)
                 foreach (Account a in Sessions.Accounts.Values)
-                    if (a.ActNo == q["account"]) account = true;
+                    if (a.ActNo == q["account"] || string.Equals(a.UserID, q["account"], StringComparison.OrdinalIgnoreCase)) account = true;
             int qty;
             if (!account) reason = "帳號不存在";
             else if (market.FindID((q["product_id"] ?? "").Trim()) == null) reason = "無此商品";
@@ -506,11 +506,24 @@ namespace Broker
             int rank = 0;
             if (mkt == "Stock_Taiwan" || mkt == "StockIndex_Taiwan")
             {
-                t = ds.Tables.Add(mkt == "Stock_Taiwan" ? "StockInfo" : "StockIndex");
-                t.Columns.Add("StockID"); t.Columns.Add("StockName"); t.Columns.Add("Market"); t.Columns.Add("Group");
+                // the columns the client reads by name (stockcode, stockname, GroupSortName, GroupName, MasterGroupCode) and
+                // by place (0 code, 1 name, 3 group code, 6 group name); a second table lists the groups (3 group name)
+                bool stocks = mkt == "Stock_Taiwan";
+                string sortName = stocks ? "上市分類" : "加權指數";
+                t = ds.Tables.Add(stocks ? "StockInfo" : "StockIndex");
+                foreach (string c in new string[] { "stockcode", "stockname", "GroupSortName", "MasterGroupCode", "GroupCode", "Market", "GroupName" })
+                    t.Columns.Add(c);
+                DataTable g = ds.Tables.Add(stocks ? "StockGroup" : "StockIndexGroup");
+                foreach (string c in new string[] { "MasterGroupCode", "GroupCode", "GroupSortName", "GroupName" })
+                    g.Columns.Add(c);
+                HashSet<string> groups = new HashSet<string>();
                 foreach (Instrument i in market.All)
-                    if (i.Market == (mkt == "Stock_Taiwan" ? "Stock" : "StockIndex"))
-                        t.Rows.Add(i.ID, i.Name, i.Market, i.Market == "Stock" ? "上市" : "指數");
+                    if (i.Market == (stocks ? "Stock" : "StockIndex"))
+                    {
+                        string code = i.GroupCode != "" ? i.GroupCode : "00", name = i.Group != "" ? i.Group : sortName;
+                        t.Rows.Add(i.ID, i.Name, sortName, code, code, i.Market, name);
+                        if (groups.Add(code)) g.Rows.Add(code, code, sortName, name);
+                    }
                 return ds;
             }
             t = ds.Tables.Add(mkt == "Future_Global" ? "WorldFuture" : "TaiwanFuture");

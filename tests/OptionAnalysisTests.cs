@@ -1,0 +1,60 @@
+using System;
+using Jalnotec.Analyze;
+using Xunit;
+
+namespace Tests
+{
+    // 001 option figures as OptionAnalyzeGrid and OptionAnalyzeForm take them: Black-Scholes price and
+    // Greeks, implied volatility back from a price, days left from Data\LastTradeDate.xml.
+    [Collection("Session")]
+    public class OptionAnalysisTests
+    {
+        static OptionAnalysisTests()
+        {
+            System.IO.Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        // a contract month a quarter ahead: the shipped file lists months up to 2028
+        private static DateTime Month()
+        {
+            return DateTime.Now.AddMonths(3);
+        }
+
+        [Fact]
+        public void AtTheMoneyPriceAndDeltaMatchBlackScholes()
+        {
+            OptionAnalyzePoints a = new OptionAnalyzePoints(Month().Year, Month().Month, 0.2);
+            // 64 days of a 256-day year: T = 0.25, sigma*sqrt(T) = 0.1, rate ~ 0
+            a.Process(17000f, 17000f, 64f);
+            double call = 17000 * (2 * 0.5199388 - 1);
+            Assert.InRange(a.CallTheoryPrice, call - 1, call + 1);
+            Assert.InRange(a.PutTheoryPrice, call - 1, call + 1);
+            Assert.InRange(a.CallDelta, 0.519, 0.521);
+            Assert.InRange(a.PutDelta, -0.481, -0.479);
+        }
+
+        [Fact]
+        public void ImpliedVolatilityGivesBackTheVolatilityOfAPrice()
+        {
+            OptionAnalyzePoints priced = new OptionAnalyzePoints(Month().Year, Month().Month, 0.25);
+            priced.Process(17500f, 18000f);
+            Assert.True(priced.CallTheoryPrice > 0);
+            OptionAnalyzePoints guess = new OptionAnalyzePoints(Month().Year, Month().Month, 0.1);
+            double iv = guess.GetImpv(17500f, 18000f, (float)priced.CallTheoryPrice, OptionAnalyzePoints.CallOrPut.Call);
+            Assert.InRange(iv, 0.249, 0.251);
+            Assert.Equal(0, guess.GetImpv(17500f, 18000f, 50000f, OptionAnalyzePoints.CallOrPut.Call));
+        }
+
+        [Fact]
+        public void DaysLeftComeFromTheFileAndAMonthNotListedGivesNone()
+        {
+            LastTradeDate ltd = new LastTradeDate();
+            DateTime m = Month();
+            // the last trade day is the third Wednesday: the 15th to the 21st
+            float days = ltd.GetTaiwanFutureSpareDays(m.Year, m.Month);
+            Assert.InRange(days, (new DateTime(m.Year, m.Month, 15) - DateTime.Now).Days + 1, (new DateTime(m.Year, m.Month, 21, 23, 59, 0) - DateTime.Now).Days + 1);
+            Assert.Equal(1, ltd.GetTaiwanFutureSpareDays(2025, 1));
+            Assert.Equal(0, ltd.GetTaiwanFutureSpareDays(2031, 1));
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Jalnotec.Client;
+using Robot;
+using Rensaren.Login;
+using Xunit;
+
+namespace Tests
+{
+    // loginForm as RobotForm.ProcessAuth shows it, against the login stand-in.
+    [Collection("Session")]
+    public class RobotLoginTests
+    {
+        private static MenuItem Menu(string text)
+        {
+            return RobotUi.Run(() => Find(RobotSession.Main.Menu.MenuItems, text));
+        }
+
+        private static MenuItem Find(Menu.MenuItemCollection items, string text)
+        {
+            foreach (MenuItem m in items)
+            {
+                if (m.Text == text) return m;
+                MenuItem sub = Find(m.MenuItems, text);
+                if (sub != null) return sub;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void LoginReachesTheMainWindowWithTheMenusOfTheRights()
+        {
+            RobotForm robot = RobotSession.Main;
+            Assert.Equal("demo", ClientLogin.RealClientLogin.LoginName);
+            Assert.Equal(12, ClientLogin.RealClientLogin.xmlUK.Length);
+            Assert.True(RobotUi.Run(() => robot.Visible));
+            // demo is a futures user ("F") without the strategy right (1119)
+            Assert.True(Menu("出入金查詢").Visible);
+            Assert.False(Menu("帳號維護作業").Visible);
+            Assert.NotNull(ClientLogin.RealClientLogin.reportClient);
+        }
+
+        [Fact]
+        public void WrongPasswordKeepsTheLoginScreenWithTheServersMessage()
+        {
+            loginForm login = null;
+            DialogResult? result = null;
+            bool failed = false;
+            RobotUi.Post(delegate
+            {
+                login = new loginForm();
+                login.IdentifyFailEvent += delegate { failed = true; };
+                result = login.ShowDialog();
+            });
+            RobotUi.OpenForm(f => f == login && f.Visible);
+            RobotSession.LogIn(login, "demo", "wrong");
+            string message = RobotUi.CloseMessageBox();
+            Assert.Contains("密碼錯誤", message);
+            RobotUi.Until(() => failed);
+            Assert.False(login.Identifyflag);
+            Assert.Equal("登入失敗", RobotUi.Run(() => RobotUi.Find<Label>(login, "labelStatus").Text));
+            RobotUi.Run(() => login.Close());
+            RobotUi.Until(() => result.HasValue);
+        }
+
+        // RESULT -8 (newbie must change its password): DoLogin opens FirstLoginForm, whose new
+        // password the stand-in takes; the next login with it succeeds. The stand-in keeps the
+        // change until it restarts, so this runs once per broker start (as CI starts it).
+        [Fact]
+        public void FirstLoginChangesThePasswordAtTheServer()
+        {
+            string newPassword = "new" + DateTime.Now.Ticks % 100000;
+            loginForm login = null;
+            RobotUi.Post(delegate
+            {
+                login = new loginForm();
+                login.ShowDialog();
+            });
+            RobotUi.OpenForm(f => f == login && f.Visible);
+            RobotSession.LogIn(login, "newbie", "first0000");
+            Form first = RobotUi.OpenForm(f => f is FirstLoginForm);
+            RobotUi.Run(delegate
+            {
+                RobotUi.Find<TextBox>(first, "txtNewPwd").Text = newPassword;
+                RobotUi.Find<TextBox>(first, "txtConfirmPwd").Text = newPassword;
+                RobotUi.Find<Button>(first, "btnOK").PerformClick();
+            });
+            RobotUi.Until(() => first.IsDisposed || !first.Visible);
+            RobotUi.Run(() => login.Close());
+            Assert.True(new ClientLogin(Broker.LoginServerURI, "newbie", newPassword, "F021000").Login());
+        }
+    }
+}

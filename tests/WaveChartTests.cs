@@ -1,0 +1,112 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using Jalnotec.Stocks;
+using Xunit;
+
+namespace Tests
+{
+    // 021 WaveControl and 014 QuoteWave: the intraday chart's data as its dispatcher builds it from
+    // the wave server's frames (0xFB head, 0xF9 deals, 0xFC best five). The chart keeps them in
+    // internal fields; the test reads those few by name.
+    public class WaveChartTests
+    {
+        private static object Field(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        // the commodity change the chart's timer carries out after ChangeFuture
+        private static void Change(object chart, QuotationBoard qb)
+        {
+            chart.GetType().GetMethod("ChangeFuture", new[] { typeof(QuotationBoard) }).Invoke(chart, new object[] { qb });
+            chart.GetType().GetMethod("ChangeCurrentFuture", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, null);
+        }
+
+        private static byte[] Head(byte id)
+        {
+            MemoryStream m = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(m);
+            w.Write((byte)0xFB); w.Write(id);
+            w.Write(17500); w.Write((byte)8); w.Write(20270105);
+            w.Write(new byte[] { 8, 45, 13, 45, 0, 0, 0, 0 });
+            w.Write(System.Text.Encoding.Unicode.GetBytes("臺股期貨".PadRight(10)));
+            w.Write(19250); w.Write(15750);           // up / down limits
+            w.Write(17490); w.Write(85000); w.Write(0); w.Write(1);
+            w.Write(19250); w.Write(15750);           // exchange high / low
+            w.Write((byte)0); w.Write((byte)1);
+            w.Write(17505);                           // open
+            return m.ToArray();
+        }
+
+        private static byte[] Deal(byte id, int hh, int mm, int ss, int price, int qty)
+        {
+            MemoryStream m = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(m);
+            w.Write((byte)0xF9); w.Write(id);
+            w.Write((byte)hh); w.Write((byte)mm); w.Write((byte)ss);
+            w.Write(price); w.Write(qty);
+            return m.ToArray();
+        }
+
+        private static byte[] BestFive(byte id)
+        {
+            byte[] f = new byte[114];
+            f[0] = 0xFC; f[1] = id; f[2] = 9; f[3] = 5;
+            for (int i = 0; i < 5; i++)
+            {
+                BitConverter.GetBytes(17520 - i).CopyTo(f, 6 + i * 4);
+                BitConverter.GetBytes(10 + i).CopyTo(f, 26 + i * 4);
+                BitConverter.GetBytes(17521 + i).CopyTo(f, 46 + i * 4);
+                BitConverter.GetBytes(20 + i).CopyTo(f, 66 + i * 4);
+            }
+            return f;
+        }
+
+        private static QuotationBoard Fitx()
+        {
+            QuotationBoard qb = new QuotationBoard();
+            qb.AddFutureKey("TIM", "FITX", "N", "2027", "01", "0");
+            qb.Name = "臺股期貨";
+            return qb;
+        }
+
+        [Fact]
+        public void WaveControlTakesHeadDealsAndBestFiveOfItsOwnRequest()
+        {
+            FeedAndCheck(new WaveControl.WaveControl(Fitx()));
+        }
+
+        [Fact]
+        public void QuoteWaveTakesHeadDealsAndBestFiveOfItsOwnRequest()
+        {
+            FeedAndCheck(new QuoteWave.QuoteWave(Fitx()));
+        }
+
+        private static void FeedAndCheck(WaveControl.WaveChartBase chart)
+        {
+            Change(chart, Fitx());
+            byte id = (byte)Field(chart, "bRequestID");
+            chart.DispatchFrame(Head(id));
+            chart.DispatchFrame(Deal(id, 9, 0, 5, 17510, 3));
+            chart.DispatchFrame(Deal(id, 9, 1, 0, 17530, 2));
+            chart.DispatchFrame(Deal((byte)(id + 1), 9, 2, 0, 17600, 9));   // an older request's
+            chart.DispatchFrame(BestFive(id));
+
+            Assert.Equal(19250, (int)Field(chart, "nUpBound"));
+            Assert.Equal(15750, (int)Field(chart, "nDownBound"));
+            ArrayList deals = (ArrayList)Field(chart, "alDealList");
+            Assert.Equal(2, deals.Count);
+            Assert.Equal(17530, ((DEAL_NODE)deals[1]).nPrice);
+            Assert.Equal(90100, ((DEAL_NODE)deals[1]).nTime / 100);
+            Assert.Equal(17520, ((int[])Field(chart, "nBuyPriceBest"))[0]);
+            Assert.Equal(24, ((int[])Field(chart, "nSellQtyBest"))[4]);
+        }
+    }
+}
