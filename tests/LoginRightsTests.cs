@@ -3,8 +3,9 @@ using Xunit;
 
 namespace Tests
 {
-    // What loginForm.DoLogin decides from the login answer: the rights list (SPECFUNCLIST) that the
-    // menus and order boxes ask through SpecFunctionRight, and RESULT -8 (change the password first).
+    // The rights list (SPECFUNCLIST) of the login answer, which the menus and order boxes ask through
+    // SpecFunctionRight: each listed function at its level, an unlisted one at none. (RESULT -8 is
+    // covered through loginForm in RobotLoginTests.)
     public class LoginRightsTests
     {
         [Fact]
@@ -14,18 +15,6 @@ namespace Tests
             Assert.True(trader.Login());
             Assert.Equal(ClientLogin.SpecFuncRightLevel.LEVEL1, trader.SpecFunctionRight(ClientLogin.SpecFunctionNo.RM_TISC001));
             Assert.Equal(ClientLogin.SpecFuncRightLevel.LEVEL_NULL, trader.SpecFunctionRight(ClientLogin.SpecFunctionNo.SpeedyVIP));
-
-            ClientLogin demo = new ClientLogin(Broker.LoginServerURI, "demo", "demo1234", "F021000");
-            Assert.True(demo.Login());
-            Assert.Equal(ClientLogin.SpecFuncRightLevel.LEVEL_NULL, demo.SpecFunctionRight(ClientLogin.SpecFunctionNo.RM_TISC001));
-        }
-
-        [Fact]
-        public void AccountThatMustChangeItsPasswordGetsMinusEight()
-        {
-            ClientLogin login = new ClientLogin(Broker.LoginServerURI, "newbie", "first0000", "F021000");
-            Assert.False(login.Login());
-            Assert.Equal(-8, int.Parse(login.xmlResult));
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Concurrent;
-using System.Data;
 using System.Text;
-using System.Xml;
 using Jalnotec.Client;
 using Jalnotec.Messages;
 using Jalnotec.Stocks;
@@ -10,8 +8,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Orders and their reports as Robot_Load joins them: SendOrderAPI posts the order to the order
-    // endpoint, ReportClient (logged in with the same key) gets the F8/F5/F9 batch and answers FB.
+    // Orders and their reports as Robot_Load joins them: the order message goes to the order endpoint,
+    // ReportClient (logged in with the same key) gets the F8/F5/F9 batch and answers FB.
     [Collection("Session")]
     public class OrderReportTests
     {
@@ -36,15 +34,22 @@ namespace Tests
             return login;
         }
 
-        private static XmlDocument Load(string file)
+        // The order as the order box builds it (UCMandateRensaren.4.cs): TaiwanFutureOrder posted to
+        // the order endpoint; the report client logged in with the same key gets it back.
+        private static TaiwanFutureOrder Order(ClientLogin login, string qty)
         {
-            XmlDocument x = new XmlDocument();
-            x.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", file));
-            return x;
+            TaiwanFutureOrder o = new TaiwanFutureOrder();
+            o.sendURL = Config("OrderSendURL") + "/GLProject/processTIMOrderAll.aspx?&vip=" + login.UserIP + "&UK=" + login.xmlUK + "&ap=N&app=MyOption";
+            o.actno = login.Actno; o.actname = login.xmlUserName; o.command = "0";
+            o.ordtype = "2"; o.utprice = "17000"; o.comno = "FITX"; o.stkprice = ""; o.offset = "";
+            o.comym = "202701"; o.qty = qty; o.ps = "B"; o.orddt = DateTime.Now.ToString("yyyy/MM/dd");
+            o.company = login.xmlCOMPANY; o.actip = "0"; o.login = "bos"; o.Operator = "bos";
+            o.T1 = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); o.neworder = "Y"; o.dtover = "N"; o.spread = "N"; o.opens = "0";
+            return o;
         }
 
         [Fact]
-        public void OrderSentThroughSendOrderApiComesBackInTheReport()
+        public void OrderSentFromTheOrderBoxComesBackInTheReport()
         {
             ClientLogin login = Login();
             BlockingCollection<MsgReport> records = new BlockingCollection<MsgReport>();
@@ -57,16 +62,12 @@ namespace Tests
             rc.Start();
             try
             {
-                DataTable reports = new DataTable();
-                Jalnotec.Order.SendOrderAPI api = new Jalnotec.Order.SendOrderAPI(ref reports, Config("OrderSendURL"),
-                    Load("fbmcob.xml"), Load("fbmrfo.xml"), Load("InitData.xml"), "", 0, "", "", login.xmlUserID);
-                Assert.True(api.CACheck);
-                QuotationBoard qb = new QuotationBoard();
-                qb.AddFutureKey("TIM", "FITX", "N", "2027", "01", "0");
-                qb.OrderPrice = "17000";
-                Assert.True(api.SendOrder(qb, "B", "2", "0", "Y", "N"));
+                TaiwanFutureOrder o = Order(login, "2");
+                o.SendMessage();
+                Assert.Equal("1", o.rtn);
+                Assert.NotEqual("", o.ordno);
 
-                MsgReport order = Next(records, r => r.ID == MsgReport.trustID);
+                MsgReport order = Next(records, r => r.ID == MsgReport.trustID && r.ordno == o.ordno);
                 Assert.Equal("委託成功", order.ReportMessage);
                 Assert.Equal("B", order.ps);
                 Assert.Equal("2", order.qty);
@@ -85,11 +86,7 @@ namespace Tests
         {
             ClientLogin login = Join(null, Login());
             login.reportClient = new ReportClient("", "", login);
-            TaiwanFutureOrder o = new TaiwanFutureOrder();
-            o.sendURL = Config("OrderSendURL") + "/GLProject/processTIMOrderAll.aspx?ap=N&UK=" + login.xmlUK + "&app=MyOption";
-            o.actno = login.Actno; o.command = "0"; o.ordtype = "2"; o.utprice = "17000"; o.comno = "FITX";
-            o.comym = "202701"; o.qty = "0"; o.ps = "B"; o.company = login.xmlCOMPANY; o.neworder = "Y"; o.dtover = "N";
-            o.spread = "N"; o.opens = "0"; o.stkprice = ""; o.offset = "";
+            TaiwanFutureOrder o = Order(login, "0");
             o.SendMessage();
             Assert.Equal("-1", o.rtn);
             Assert.Contains("口數", o.status);

@@ -12,22 +12,6 @@ namespace Tests
     [Collection("Session")]
     public class RobotLoginTests
     {
-        private static MenuItem Menu(string text)
-        {
-            return RobotUi.Run(() => Find(RobotSession.Main.Menu.MenuItems, text));
-        }
-
-        private static MenuItem Find(Menu.MenuItemCollection items, string text)
-        {
-            foreach (MenuItem m in items)
-            {
-                if (m.Text == text) return m;
-                MenuItem sub = Find(m.MenuItems, text);
-                if (sub != null) return sub;
-            }
-            return null;
-        }
-
         [Fact]
         public void LoginReachesTheMainWindowWithTheMenusOfTheRights()
         {
@@ -36,8 +20,8 @@ namespace Tests
             Assert.Equal(12, ClientLogin.RealClientLogin.xmlUK.Length);
             Assert.True(RobotUi.Run(() => robot.Visible));
             // demo is a futures user ("F") without the strategy right (1119)
-            Assert.True(Menu("出入金查詢").Visible);
-            Assert.False(Menu("帳號維護作業").Visible);
+            Assert.True(RobotWindowsTests.Menu("出入金查詢").Visible);
+            Assert.False(RobotWindowsTests.Menu("帳號維護作業").Visible);
             Assert.NotNull(ClientLogin.RealClientLogin.reportClient);
         }
 
@@ -71,6 +55,9 @@ namespace Tests
         public void FirstLoginChangesThePasswordAtTheServer()
         {
             string newPassword = "new" + DateTime.Now.Ticks % 100000;
+            ClientLogin probe = new ClientLogin(Broker.LoginServerURI, "newbie", "first0000", "F021000");
+            probe.Login();
+            Assert.True(probe.xmlResult == "-8", "the login stand-in must be freshly started: newbie's first password was already changed (RESULT " + probe.xmlResult + ")");
             loginForm login = null;
             RobotUi.Post(delegate
             {

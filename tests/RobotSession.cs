@@ -62,8 +62,9 @@ namespace Tests
             return robot;
         }
 
-        // Types the user and password into loginForm and presses Enter in the password box
-        // (txtPwd_KeyPress → labLogin_Click); the click runs on, so a dialog it opens can be driven.
+        // Types the user and password into loginForm and clicks its login label (labLogin_Click,
+        // which a Label's Click offers no public way to raise); the click runs on, so a dialog it
+        // opens can be driven.
         public static void LogIn(Form login, string user, string password)
         {
             RobotUi.Run(delegate
@@ -77,7 +78,8 @@ namespace Tests
         // The windows the main window owns that were not there before.
         public static Form[] NewOwned(Form[] before)
         {
-            return RobotUi.Run(() => Main.OwnedForms.Except(before).ToArray());
+            RobotForm robot = Main;
+            return RobotUi.Run(() => robot.OwnedForms.Except(before).ToArray());
         }
     }
 }
