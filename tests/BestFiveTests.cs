@@ -35,30 +35,33 @@ namespace Tests
             qb.AddFutureKey("TIM", "FITX", "N", "2027", "09", "0");
             qb.Name = "臺股期貨";
 
-            FlashOrderUI2 ui = new FlashOrderUI2(10, qb, FlashOrderUI2.FlashOrderType.NORMAL);
-            using (Form window = new Form())
+            RobotUi.Run(delegate
             {
-                window.Controls.Add(ui);
-                window.Show();
-                QuotationBoard sent = null;
-                string side = null;
-                int qty = 0;
-                ui.OrderEvent += delegate(object o, string name, int index, int q) { sent = (QuotationBoard)o; side = name; qty = q; };
+                FlashOrderUI2 ui = new FlashOrderUI2(10, qb, FlashOrderUI2.FlashOrderType.NORMAL);
+                using (Form window = new Form())
+                {
+                    window.Controls.Add(ui);
+                    window.Show();
+                    QuotationBoard sent = null;
+                    string side = null;
+                    int qty = 0;
+                    ui.OrderEvent += delegate(object o, string name, int index, int q) { sent = (QuotationBoard)o; side = name; qty = q; };
 
-                BidAskUI book = (BidAskUI)Field(ui, "BidAskUI");
-                book.SetBidAsk(0, 17519, 5, 17521, 7);
-                ((TextBox)Field(ui, "tb_buy_add_price")).Text = "2";
+                    BidAskUI book = (BidAskUI)Field(ui, "BidAskUI");
+                    book.SetBidAsk(0, 17519, 5, 17521, 7);
+                    ((TextBox)Field(ui, "tb_buy_add_price")).Text = "2";
 
-                Click(((Label[])Field(book, "labBailSalePrice"))[0], MouseButtons.Left);
-                Assert.Equal("B", side);
-                Assert.Equal(17523f, sent.dOrderPrice);
-                Assert.Equal("17523", sent.OrderPrice);
-                Assert.True(qty > 0);
+                    Click(((Label[])Field(book, "labBailSalePrice"))[0], MouseButtons.Left);
+                    Assert.Equal("B", side);
+                    Assert.Equal(17523f, sent.dOrderPrice);
+                    Assert.Equal("17523", sent.OrderPrice);
+                    Assert.True(qty > 0);
 
-                sent = null;
-                Click(((Label[])Field(book, "labBailBuyPrice"))[3], MouseButtons.Left);
-                Assert.Null(sent);   // an empty level sends nothing
-            }
+                    sent = null;
+                    Click(((Label[])Field(book, "labBailBuyPrice"))[3], MouseButtons.Left);
+                    Assert.Null(sent);   // an empty level sends nothing
+                }
+            });
         }
     }
 }

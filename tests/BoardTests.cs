@@ -43,24 +43,28 @@ namespace Tests
             Assert.True(login.Login());
             Jalnotec.Client.ClientLogin.CurrentClientLogin = login;
             FutureMarkets.ReadXml("Data\\Market.xml");
-            QuotationBoardList list = new QuotationBoardList();
-            using (Form window = new Form())
+            string[] shown = RobotUi.Run(delegate
             {
-                window.Size = new System.Drawing.Size(800, 400);
-                list.Dock = DockStyle.Fill;
-                window.Controls.Add(list);
-                window.Show();
-                QuotationBoardControl qbc = list.qbc;
-                Assert.True(qbc.LoadCompleted);
-                qbc.AddNewTaiwanFuture(Fitx(0));
-                qbc.SetQuotationBoardByTaiwanFutureData(Fitx(17520));
-                Assert.Equal("17520", Cell(qbc, "labFillPrice", 1));
+                QuotationBoardList list = new QuotationBoardList();
+                using (Form window = new Form())
+                {
+                    window.Size = new System.Drawing.Size(800, 400);
+                    list.Dock = DockStyle.Fill;
+                    window.Controls.Add(list);
+                    window.Show();
+                    QuotationBoardControl qbc = list.qbc;
+                    Assert.True(qbc.LoadCompleted);
+                    qbc.AddNewTaiwanFuture(Fitx(0));
+                    qbc.SetQuotationBoardByTaiwanFutureData(Fitx(17520));
+                    string first = Cell(qbc, "labFillPrice", 1);
 
-                QuotationBoard other = Fitx(17999);
-                other.AddFutureKey("TIM", "FITX", "N", "2027", "02", "0");
-                qbc.SetQuotationBoardByTaiwanFutureData(other);
-                Assert.Equal("17520", Cell(qbc, "labFillPrice", 1));
-            }
+                    QuotationBoard other = Fitx(17999);
+                    other.AddFutureKey("TIM", "FITX", "N", "2027", "02", "0");
+                    qbc.SetQuotationBoardByTaiwanFutureData(other);
+                    return new[] { first, Cell(qbc, "labFillPrice", 1) };
+                }
+            });
+            Assert.Equal(new[] { "17520", "17520" }, shown);
         }
 
         [Fact]

@@ -33,6 +33,7 @@ namespace Tests
             finally
             {
                 client.Disconnect();
+                RobotUi.Run(() => item.PerformClick());   // DDE off again, as the run folder had it
             }
         }
     }

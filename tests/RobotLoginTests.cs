@@ -16,10 +16,10 @@ namespace Tests
         public void LoginReachesTheMainWindowWithTheMenusOfTheRights()
         {
             RobotForm robot = RobotSession.Main;
-            Assert.Equal("demo", ClientLogin.RealClientLogin.LoginName);
+            Assert.Equal("trader", ClientLogin.RealClientLogin.LoginName);
             Assert.Equal(12, ClientLogin.RealClientLogin.xmlUK.Length);
             Assert.True(RobotUi.Run(() => robot.Visible));
-            // demo is a futures user ("F") without the strategy right (1119)
+            // trader is a futures user ("F") without the strategy right (1119)
             Assert.True(RobotWindowsTests.Menu("出入金查詢").Visible);
             Assert.False(RobotWindowsTests.Menu("帳號維護作業").Visible);
             Assert.NotNull(ClientLogin.RealClientLogin.reportClient);

@@ -108,20 +108,20 @@ namespace Tests
                 Form form = RobotUi.OpenForm(f => f is MultiAccountForm && f.Visible);
                 RobotUi.Run(delegate
                 {
-                    RobotUi.Find<TextBox>(form, "textBoxUserID").Text = "trader";
-                    RobotUi.Find<TextBox>(form, "textBoxPassword").Text = "trade5678";
+                    RobotUi.Find<TextBox>(form, "textBoxUserID").Text = "demo";
+                    RobotUi.Find<TextBox>(form, "textBoxPassword").Text = "demo1234";
                     RobotUi.Find<Button>(form, "buttonSave").PerformClick();
                 });
                 RobotUi.Post(() => RobotUi.Find<Button>(form, "buttonOK").PerformClick());
                 // "saved, log in again?": Cancel keeps this window running
                 Assert.Contains("存檔完畢", RobotUi.CloseMessageBox());
                 Assert.True(File.Exists(@"Data/MultiAccount.bin"));
-                Assert.DoesNotContain("trade5678", File.ReadAllText(@"Data/MultiAccount.bin"));
+                Assert.DoesNotContain("demo1234", File.ReadAllText(@"Data/MultiAccount.bin"));
 
                 DataTable read = RobotUi.Run(() => (DataTable)RobotUi.Call(robot, "getMultiAccount", true));
                 DataRow row = read.Rows.Cast<DataRow>().Single();
-                Assert.Equal("trader", row["UserID"]);
-                Assert.Equal("trade5678", row["Password"]);
+                Assert.Equal("demo", row["UserID"]);
+                Assert.Equal("demo1234", row["Password"]);
                 Assert.True(RobotUi.Run(() => robot.Visible));
             }
             finally

@@ -9,7 +9,7 @@ using Robot;
 namespace Tests
 {
     // The program as RobotForm.Main starts it, once for the tests that need the main window: the
-    // constructor, ProcessAuth with loginForm filled in as the user does (demo / demo1234 against the
+    // constructor, ProcessAuth with loginForm filled in as the user does (trader / trade5678 against the
     // login stand-in), processMultiLogin, then the window shown (Robot_Load: quotes, reports, orders).
     public static class RobotSession
     {
@@ -49,7 +49,7 @@ namespace Tests
             bool? auth = null;
             RobotUi.Post(delegate { auth = (bool)RobotUi.Call(robot, "ProcessAuth"); });
             Form login = RobotUi.OpenForm(f => f is loginForm);
-            LogIn(login, "demo", "demo1234");
+            LogIn(login, "trader", "trade5678");
             RobotUi.Until(() => auth.HasValue);
             if (auth != true) throw new InvalidOperationException("login refused");
             Login = ClientLogin.RealClientLogin;
@@ -59,6 +59,13 @@ namespace Tests
                 robot.Show();
             });
             RobotUi.Until(() => (bool)RobotUi.Field(robot, "isRobotFormLoad"), 60000);
+            // at the end of the run the window closes as on exit (reports, quotes, DDE stopped), so
+            // the test domain can unload
+            AppDomain.CurrentDomain.DomainUnload += delegate
+            {
+                try { RobotUi.Run(delegate { robot.Close(); Application.ExitThread(); }, 20000); }
+                catch (Exception) { }
+            };
             return robot;
         }
 

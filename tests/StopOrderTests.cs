@@ -14,7 +14,7 @@ namespace Tests
         [Fact]
         public void StopFiresOnceWhenATradeReachesItsTrigger()
         {
-            StopOrder stop = new StopOrder();
+            StopOrder stop = RobotUi.Run(() => new StopOrder());
             List<string> sent = new List<string>();
             stop.StopOrderEvent += delegate(QuotationBoard qb, string side, string qty, string opens, string newOrder, string dayTrade)
             {
@@ -37,7 +37,7 @@ namespace Tests
             }
             finally
             {
-                stop.Dispose();
+                RobotUi.Run(() => stop.Dispose());
             }
         }
     }

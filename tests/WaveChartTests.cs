@@ -10,6 +10,7 @@ namespace Tests
     // 021 WaveControl and 014 QuoteWave: the intraday chart's data as its dispatcher builds it from
     // the wave server's frames (0xFB head, 0xF9 deals, 0xFC best five). The chart keeps them in
     // internal fields; the test reads those few by name.
+    [Collection("Session")]
     public class WaveChartTests
     {
         private static object Field(object o, string name)
@@ -72,7 +73,8 @@ namespace Tests
         private static QuotationBoard Fitx()
         {
             QuotationBoard qb = new QuotationBoard();
-            qb.AddFutureKey("TIM", "FITX", "N", "2027", "01", "0");
+            // a month the wave stand-in does not list: only the test's frames reach the chart
+            qb.AddFutureKey("TIM", "FITX", "N", "2027", "09", "0");
             qb.Name = "臺股期貨";
             return qb;
         }
@@ -80,13 +82,13 @@ namespace Tests
         [Fact]
         public void WaveControlTakesHeadDealsAndBestFiveOfItsOwnRequest()
         {
-            FeedAndCheck(new WaveControl.WaveControl(Fitx()));
+            RobotUi.Run(() => FeedAndCheck(new WaveControl.WaveControl(Fitx())));
         }
 
         [Fact]
         public void QuoteWaveTakesHeadDealsAndBestFiveOfItsOwnRequest()
         {
-            FeedAndCheck(new QuoteWave.QuoteWave(Fitx()));
+            RobotUi.Run(() => FeedAndCheck(new QuoteWave.QuoteWave(Fitx())));
         }
 
         private static void FeedAndCheck(WaveControl.WaveChartBase chart)

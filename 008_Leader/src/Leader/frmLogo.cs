@@ -1057,8 +1057,9 @@ namespace Leader
 		/// </summary>
 		private static bool IsInsideFolder( string baseFolder , string target )
 		{
-			string basePath = System.IO.Path.GetFullPath( baseFolder ).TrimEnd( '\\' , '/' ) + System.IO.Path.DirectorySeparatorChar ;
-			string fullPath = System.IO.Path.GetFullPath( target ) ;
+			// '\\' as on Windows: off Windows GetFullPath takes "..\\x" for one name, the file calls for a folder
+			string basePath = System.IO.Path.GetFullPath( baseFolder.Replace( '\\' , System.IO.Path.DirectorySeparatorChar ) ).TrimEnd( '\\' , '/' ) + System.IO.Path.DirectorySeparatorChar ;
+			string fullPath = System.IO.Path.GetFullPath( target.Replace( '\\' , System.IO.Path.DirectorySeparatorChar ) ) ;
 			if( !fullPath.EndsWith( System.IO.Path.DirectorySeparatorChar.ToString() ) && string.Equals( fullPath + System.IO.Path.DirectorySeparatorChar , basePath , StringComparison.OrdinalIgnoreCase ) )
 				return true ;
 			return fullPath.StartsWith( basePath , StringComparison.OrdinalIgnoreCase ) ;
