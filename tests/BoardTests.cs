@@ -43,9 +43,8 @@ namespace Tests
             Assert.True(login.Login());
             Jalnotec.Client.ClientLogin.CurrentClientLogin = login;
             FutureMarkets.ReadXml("Data\\Market.xml");
-            // and after the start has made the watch lists the board reads (RobotForm.4.cs)
-            if (!System.IO.File.Exists("UserChooseList.xml"))
-                System.IO.File.Copy("Data\\UserChooseList.xml", "UserChooseList.xml");
+            // and after the start has made the watch lists the board reads
+            Assert.NotNull(RobotSession.Main);
             string[] shown = RobotUi.Run(delegate
             {
                 QuotationBoardList list = new QuotationBoardList();
