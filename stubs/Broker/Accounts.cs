@@ -8,7 +8,7 @@ namespace Broker
 {
     public class Account
     {
-        public string UserID, Password, UserName, IDNO, ActNo, Company, UserType, CustClass, Rights, CAStatus, CheckCA, CAExpireDate, MktFlag, StpFlag;
+        public string UserID, Password, UserName, IDNO, ActNo, Company, UserType, CustClass, Rights, CAStatus, CheckCA, CAExpireDate, MktFlag, StpFlag, ActRight;
         public bool ForceChange;
         public int ErrTimes;
     }
@@ -49,6 +49,7 @@ namespace Broker
                 a.CAExpireDate = e.GetAttribute("CAExpireDate");
                 a.MktFlag = e.HasAttribute("MktFlag") ? e.GetAttribute("MktFlag") : "N";
                 a.StpFlag = e.HasAttribute("StpFlag") ? e.GetAttribute("StpFlag") : "N";
+                a.ActRight = e.GetAttribute("ActRight");
                 a.ForceChange = e.GetAttribute("ForceChange") == "true";
                 Accounts[a.UserID] = a;
             }
