@@ -1,0 +1,51 @@
+using System;
+using System.Data;
+using System.Reflection;
+using Jalnotec.Analyze;
+using Xunit;
+
+namespace Tests
+{
+    // 001 HistoricalVolatility: the 30-day volatility of the index I1001 that OptionAnalyzePoints(year,
+    // month) takes (OptionAnalyzeForm), from the closes the HistoryPrice service gives (newest first).
+    [Collection("Session")]
+    public class HistoricalVolatilityTests
+    {
+        static HistoricalVolatilityTests()
+        {
+            System.IO.Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        [Fact]
+        public void VolatilityIsTheAnnualisedDeviationOfTheLogReturnsOfThirtyCloses()
+        {
+            // the price list the service gives the class
+            RobotUi.KeepSettings();
+            // (the proxy through reflection: the tests do not reference System.Web.Services)
+            object proxy = Activator.CreateInstance(typeof(OptionAnalyzePoints).Assembly.GetType("Jalnotec.Analyze.HistoryPrice.HistoryPrice"));
+            DataTable rows = ((DataSet)RobotUi.Call(proxy, "getFutureAverageList", ",I1001,,,,")).Tables[0];
+            RobotUi.KeepSettings();
+            Assert.True(rows.Rows.Count >= 30);
+
+            DateTime month = DateTime.Now.AddMonths(3);
+            // the class keeps its figure for the whole program (a second instance does not fetch again):
+            // start from none, whatever ran before in this process
+            typeof(HistoricalVolatility).GetField("hValue", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0.0);
+            double hv = new OptionAnalyzePoints(month.Year, month.Month).mHistoricalVolatility;
+
+            // the newest close twice (its slot waits for a spot price), then 29 older: 30 log returns,
+            // sample standard deviation, times sqrt(256)
+            double[] p = new double[31];
+            p[0] = Convert.ToDouble(rows.Rows[0]["currindex"]);
+            for (int i = 1; i <= 30; i++) p[i] = Convert.ToDouble(rows.Rows[i - 1]["currindex"]);
+            double[] r = new double[30];
+            double mean = 0, sq = 0;
+            for (int i = 0; i < 30; i++) { r[i] = Math.Log(p[i + 1] / p[i]); mean += r[i] / 30; }
+            for (int i = 0; i < 30; i++) sq += (r[i] - mean) * (r[i] - mean);
+            double expected = Math.Sqrt(sq / 29) * 16;
+
+            Assert.True(expected > 0.01);
+            Assert.Equal(expected, hv, 1e-9);
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using TechLine;
+using Xunit;
+
+namespace Tests
+{
+    // 019 TechLine: the indicator panes of a chart (SonWindow), computed when the chart's timer redraws
+    // them over the bars PowClass holds. The chart is a TechLineControl in a form, as TechlineControl_Form
+    // hosts it, with no commodity (no socket, no history download); its bars come from 0xFD K-line frames.
+    [Collection("Session")]
+    public class IndicatorTests
+    {
+        private static byte[] Head(byte code)
+        {
+            MemoryStream m = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(m);
+            w.Write((byte)0xF8); w.Write(code);
+            w.Write(17500); w.Write((sbyte)0); w.Write(20270105);
+            w.Write(new byte[] { 8, 45, 13, 45, 0, 0, 0, 0 });
+            w.Write(new byte[20]);
+            w.Write((byte)0); w.Write((byte)1);
+            return m.ToArray();
+        }
+
+        // one finished minute bar: open, high, low, close, reference (the previous close), volume
+        internal static byte[] Bar(byte code, int hh, int mm, int o, int h, int l, int c, int r, int qty)
+        {
+            MemoryStream m = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(m);
+            w.Write((byte)0xFD); w.Write(code);
+            w.Write((byte)hh); w.Write((byte)mm);
+            w.Write(o); w.Write(h); w.Write(l); w.Write(c); w.Write(r); w.Write(qty);
+            return m.ToArray();
+        }
+
+        // six one-minute bars from 8:45; close minus reference: +10, +15, -10, +20, -5, +25
+        internal static PowClass SixBars(int interval)
+        {
+            FutureKey key = new FutureKey("TIM", "FITX", 'N', 2027, 1, 0, false);
+            PowClass pow = new PowClass(key, PowClass.TimeTypes.OneMinute, interval, "FITX");
+            byte code = (byte)'A';
+            pow.ReceiveData(Head(code));
+            pow.ReceiveData(Bar(code, 8, 45, 17500, 17520, 17490, 17510, 17500, 5));
+            pow.ReceiveData(Bar(code, 8, 46, 17510, 17530, 17500, 17525, 17510, 3));
+            pow.ReceiveData(Bar(code, 8, 47, 17525, 17530, 17505, 17515, 17525, 4));
+            pow.ReceiveData(Bar(code, 8, 48, 17515, 17540, 17510, 17535, 17515, 2));
+            pow.ReceiveData(Bar(code, 8, 49, 17535, 17545, 17520, 17530, 17535, 6));
+            pow.ReceiveData(Bar(code, 8, 50, 17530, 17560, 17525, 17555, 17530, 1));
+            pow.ComputeData();
+            return pow;
+        }
+
+        private static float[][] Pane(TechLineControl chart, TechTypes type)
+        {
+            foreach (object sw in (ArrayList)RobotUi.Field(chart, "m_SonWindowList"))
+                if ((TechTypes)sw.GetType().GetProperty("Type").GetValue(sw, null) == type)
+                    return (float[][])sw.GetType().GetField("data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sw);
+            return null;
+        }
+
+        private static void Equal(double[] expected, float[] actual)
+        {
+            Assert.Equal(expected.Length, actual.Length);
+            for (int i = 0; i < expected.Length; i++)
+                Assert.Equal(expected[i], actual[i], 0.01);
+        }
+
+        [Fact]
+        public void RsiAndKdPanesAreComputedOverTheBars()
+        {
+            PowClass pow = SixBars(1);
+            Assert.Equal(6, pow.Count);
+            Form form = null;
+            try
+            {
+                TechLineControl chart = RobotUi.Run(delegate
+                {
+                    form = new Form();
+                    form.ShowInTaskbar = false;
+                    form.Size = new System.Drawing.Size(640, 480);
+                    TechLineControl c = new TechLineControl();
+                    c.Dock = DockStyle.Fill;
+                    form.Controls.Add(c);
+                    form.Show();
+                    TechLineParameter p = new TechLineParameter();
+                    p.RSI = new short[] { 3, 0, 0, 0, 0 };
+                    p.KD = new short[] { 3, 3 };
+                    c.GetTechLineParameter = p;
+                    c.SonWindows = new TechTypes[] { TechTypes.RSI, TechTypes.KD };
+                    c.SonWindowsCount = 2;
+                    // the bars as the chart's PowPoint, then its handler of PowClass.DataRefreshEvent
+                    c.GetType().GetField("PowPoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, pow);
+                    RobotUi.Call(c, "PowPoint_DataRefreshEvent");
+                    return c;
+                });
+                float[][] kd = RobotUi.Until(() => Pane(chart, TechTypes.KD)[1] != null ? Pane(chart, TechTypes.KD) : null);
+                float[][] rsi = RobotUi.Until(() => Pane(chart, TechTypes.RSI)[0] != null ? Pane(chart, TechTypes.RSI) : null);
+
+                // RSI(3) = sum of rises / (sum of rises + sum of falls) * 100 over the last 3 bars, 50 before
+                Equal(new double[] { 50, 50, 25.0 / 35 * 100, 35.0 / 45 * 100, 20.0 / 35 * 100, 45.0 / 50 * 100 }, rsi[0]);
+
+                // RSV(3) = (close - lowest low) / (highest high - lowest low) * 100 over the last 3 bars:
+                // 25/40, 35/40, 25/40, 45/50 -> 62.5, 87.5, 62.5, 90; K = RSV/3 + K'*2/3 and
+                // D = K/3 + D'*2/3, both 50 before: K 62.5/3 + 50*2/3 = 54.167, D 54.167/3 + 50*2/3 = 51.389 ...
+                Equal(new double[] { 50, 50, 54.167, 65.278, 64.352, 72.901 }, kd[0]);
+                Equal(new double[] { 50, 50, 51.389, 56.019, 58.796, 63.498 }, kd[1]);
+            }
+            finally
+            {
+                if (form != null) RobotUi.Run(delegate { form.Close(); form.Dispose(); });
+            }
+        }
+    }
+}
