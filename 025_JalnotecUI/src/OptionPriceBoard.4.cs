@@ -75,7 +75,7 @@ namespace Jalnotec.UI
 							// The strike choice text holds four characters and then two. These are
 							// passed separately, so anything shorter than six characters skips the
 							// redraw.
-							if (cbStrikeChoose.Text != string.Empty && cbStrikeChoose.Text.Length >= 6)
+							if (!isDrawingBaseFuture && cbStrikeChoose.Text != string.Empty && cbStrikeChoose.Text.Length >= 6)
 							{
 								this.DrawQuotationTable(cbQuotationChoose.Text, cbStrikeChoose.Text.Substring(0, 4), cbStrikeChoose.Text.Substring(4, 2));
 							}
@@ -144,7 +144,7 @@ namespace Jalnotec.UI
 							baseStrikePrice = strikePrice;
 							SetBaseStrikePrice_information(this.cbQuotationChoose.Text);
 
-							if (cbStrikeChoose.Text != string.Empty && cbStrikeChoose.Text.Length >= 6)
+							if (!isDrawingBaseFuture && cbStrikeChoose.Text != string.Empty && cbStrikeChoose.Text.Length >= 6)
 							{
 								this.DrawQuotationTable(cbQuotationChoose.Text, cbStrikeChoose.Text.Substring(0, 4), cbStrikeChoose.Text.Substring(4, 2));
 							}

@@ -74,6 +74,7 @@ namespace Jalnotec.UI
                 sBaseFutureCode = "TWN";
             }
 
+            isDrawingBaseFuture = true;
             try
             {
                 qb = new QuotationBoard();
@@ -144,6 +145,7 @@ namespace Jalnotec.UI
                 SetInformation_WorldFuture(qb);
             }
             catch (Exception ex) { }
+            isDrawingBaseFuture = false;
 #if !TelURL
             switch (sCommodityName)
             {

@@ -154,6 +154,9 @@ namespace Jalnotec.UI
 		private int totalWidth = 0;
 		private int GoBackLabelEffect_error_counter = 0;
 		private bool isEvent_cbStrikeChoose = false;
+		// Set while DrawQuotationTable shows the underlying's months: their quotes then move the
+		// base strike but do not draw the table again from inside the drawing.
+		private bool isDrawingBaseFuture = false;
 		private string defaultOptionName = "台指權";
 
 		private System.Windows.Forms.ContextMenu contextMenuOptionPanel;

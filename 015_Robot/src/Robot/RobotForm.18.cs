@@ -201,8 +201,9 @@ namespace Robot
 
 
 		/// <summary>
-		/// Only alarm grids still in alistAlarm are removed and disposed, so a second call with the
-		/// same grid does nothing. Other objects are ignored.
+		/// alistAlarm holds the alarm windows (OpenAlarmForm): only a grid whose window is still in it
+		/// is removed and disposed, so a second call with the same grid does nothing. Other objects
+		/// are ignored.
 		/// </summary>
 		private void UnRegeditcontrol(object obj)
 		{
@@ -212,9 +213,9 @@ namespace Robot
 				{
 					AlarmGrid ag = (AlarmGrid)obj;
 
-					if (alistAlarm.Contains(ag))
+					if (alistAlarm.Contains(ag.Parent))
 					{
-						alistAlarm.Remove(ag);
+						alistAlarm.Remove(ag.Parent);
 						ag.Dispose();
 					}
 				}

@@ -1,0 +1,77 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Windows.Forms;
+using Jalnotec.Stocks;
+using Jalnotec.UI;
+using Xunit;
+
+namespace Tests
+{
+    // An alarm rule on a watched commodity (the fields ReloadUserChooseList sets from
+    // UserChooseList.xml on the board RobotForm keeps for it) raising a row in the 警示視窗 window's
+    // AlarmGrid: quote from the stand-in -> RelationAlarm -> queue -> timerAlarm ProcessAlarm -> dtAlarms.
+    [Collection("Session")]
+    public class AlarmWindowTests
+    {
+        private static DataGrid Grid(Control c)
+        {
+            if (c is DataGrid) return (DataGrid)c;
+            return c.Controls.Cast<Control>().Select(Grid).FirstOrDefault(x => x != null);
+        }
+
+        [Fact]
+        public void PriceRuleOnAWatchedFutureRaisesARowInTheAlarmWindow()
+        {
+            Robot.RobotForm robot = RobotSession.Main;
+            Form alarms = RobotWindowsTests.Open("警示視窗", "Jalnotec.UI.AlarmGrid");
+            // the quote board's market list puts the Taiwan futures among the kept boards
+            Form quotes = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+            Hashtable kept = (Hashtable)RobotUi.Field(robot, "keepQuotationBoard");
+            string key = null;
+            Func<QuotationBoard> fitx = () => (QuotationBoard)kept[key];
+            try
+            {
+                // the near month's key (the quote threads replace kept boards while the table is
+                // read: read again)
+                key = RobotUi.Until(delegate
+                {
+                    try
+                    {
+                        return kept.Values.Cast<QuotationBoard>().Where(qb => qb.fKey.StringCommodityID.Trim() == "FITX"
+                            && qb.fKey.StringOption == "N" && qb.fKey.bSettlementMonth == 1).Select(qb => qb.fKey.GetID()).FirstOrDefault();
+                    }
+                    catch (InvalidOperationException) { return null; }
+                });
+                DataGrid grid = RobotUi.Run(() => Grid(alarms));
+                // each quote replaces the kept board and takes the rule over from the one before; the
+                // alarm timer starts 30 s after the window's load (RobotForm.4.cs startAlarm)
+                string message = RobotUi.Until(delegate
+                {
+                    QuotationBoard qb = fitx();
+                    qb.OverPriceEnable = true;
+                    qb.OverPrice = 1;
+                    for (int r = 0; r < ((System.Data.DataTable)grid.DataSource).Rows.Count; r++)
+                        if ((string)grid[r, 2] == "臺股期貨")
+                            return grid[r, 3].ToString();
+                    return null;
+                }, 90000);
+                Assert.Matches("^價位 [0-9.]+ 大於設定價位 1$", message);
+            }
+            finally
+            {
+                // the rule is taken off again once a quote has carried its removal
+                QuotationBoard off = null;
+                if (key != null) RobotUi.Until(delegate
+                {
+                    QuotationBoard qb = fitx();
+                    if (off != null && qb != off && !qb.OverPriceEnable) return true;
+                    qb.OverPriceEnable = false;
+                    off = qb;
+                    return false;
+                });
+                RobotUi.Run(delegate { quotes.Close(); alarms.Close(); });
+            }
+        }
+    }
+}
