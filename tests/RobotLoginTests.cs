@@ -16,7 +16,7 @@ namespace Tests
         public void LoginReachesTheMainWindowWithTheMenusOfTheRights()
         {
             RobotForm robot = RobotSession.Main;
-            Assert.Equal("trader", ClientLogin.RealClientLogin.LoginName);
+            Assert.Equal("7654321", ClientLogin.RealClientLogin.LoginName);
             Assert.Equal(12, ClientLogin.RealClientLogin.xmlUK.Length);
             Assert.True(RobotUi.Run(() => robot.Visible));
             // trader is a futures user ("F") without the strategy right (1119)

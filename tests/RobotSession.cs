@@ -9,7 +9,7 @@ using Robot;
 namespace Tests
 {
     // The program as RobotForm.Main starts it, once for the tests that need the main window: the
-    // constructor, ProcessAuth with loginForm filled in as the user does (trader / trade5678 against the
+    // constructor, ProcessAuth with loginForm filled in as the user does (trader's account number 7654321 / trade5678 against the
     // login stand-in), processMultiLogin, then the window shown (Robot_Load: quotes, reports, orders).
     public static class RobotSession
     {
@@ -25,6 +25,7 @@ namespace Tests
                 // other tests of the collection log in on their own; the window's user comes back
                 ClientLogin.CurrentClientLogin = Login;
                 ClientLogin.RealClientLogin = Login;
+                ClientLogin.ClientLoginList[Login.LoginName] = Login;
                 return f;
             }
         }
@@ -49,7 +50,7 @@ namespace Tests
             bool? auth = null;
             RobotUi.Post(delegate { auth = (bool)RobotUi.Call(robot, "ProcessAuth"); });
             Form login = RobotUi.OpenForm(f => f is loginForm);
-            LogIn(login, "trader", "trade5678");
+            LogIn(login, "7654321", "trade5678");
             RobotUi.Until(() => auth.HasValue);
             if (auth != true) throw new InvalidOperationException("login refused");
             Login = ClientLogin.RealClientLogin;

@@ -52,6 +52,9 @@ namespace Broker
                 a.ActRight = e.GetAttribute("ActRight");
                 a.ForceChange = e.GetAttribute("ForceChange") == "true";
                 Accounts[a.UserID] = a;
+                // the account number logs in too (the order boxes find the login under the name it logged in with
+                // by account number: ClientLogin.addList, ClientLoginList[actno])
+                if (a.ActNo != "") Accounts[a.ActNo] = a;
             }
         }
 

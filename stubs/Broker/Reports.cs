@@ -296,6 +296,10 @@ namespace Broker
         {
             Dictionary<string, string> a = new Dictionary<string, string>();
             string ordtype = Get(f, "ordtype");
+            // the report window's cancel and change (009 ReportGrid.dataGridMouseUp) keep the order's type and name
+            // the change by command: 1 cancel, 2 change
+            if (Get(f, "command") == "1") ordtype = "CXL";
+            else if (Get(f, "command") == "2") ordtype = "UPD";
             if (ordtype == "CXL" || ordtype == "UPD")
                 return Change(s, f, ordtype);
 
@@ -353,15 +357,17 @@ namespace Broker
                 a["status"] = o == null ? "查無委託單" : "委託已完成";
                 return a;
             }
+            int reduced = 0;
             lock (market.Sync)
             {
                 if (ordtype == "CXL")
                     o.Cancelled = true;
                 else
                 {
+                    // newqty is the quantity taken off (DelChgMsgForm's 減量), 0 for a price change
                     int newqty;
                     double price;
-                    if (int.TryParse(Get(f, "newqty", Get(f, "qty")), out newqty) && newqty > 0 && newqty < o.Remaining) o.Qty = o.Filled + newqty;
+                    if (int.TryParse(Get(f, "newqty", Get(f, "qty")), out newqty) && newqty > 0 && newqty < o.Remaining) { o.Qty -= newqty; reduced = newqty; }
                     if (double.TryParse(Get(f, "utprice"), NumberStyles.Float, CultureInfo.InvariantCulture, out price) && price > 0) o.Price = price;
                 }
             }
@@ -369,8 +375,15 @@ namespace Broker
             a["ordno"] = o.OrdNo;
             a["status"] = ordtype == "CXL" ? "刪單成功" : "改單成功";
             Log.Write("order", s.UserID + " " + o.OrdNo + " " + ordtype);
-            new Thread(() => { Publish(o.UK, OrderRecord(o, ordtype)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
+            new Thread(() => { Publish(o.UK, ordtype == "UPD" ? ChangeRecord(o, reduced) : OrderRecord(o, ordtype)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
             return a;
+        }
+
+        /// <summary>The order record of a change (0xF5, UPD): the quantity taken off, 0 when the price changed.</summary>
+        private byte[] ChangeRecord(Order o, int reduced)
+        {
+            return Record(0xF5, o, reduced.ToString(), Num(o.Price), "0000", "UPD", DateTime.Now,
+                DateTime.Now.ToString("HHmmss"), o.Filled, o.Remaining <= 0 ? "Y" : "N", "");
         }
 
         /// <summary>The orders of one account today, oldest first (copies of the list, not of the orders).</summary>

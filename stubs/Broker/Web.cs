@@ -182,6 +182,8 @@ namespace Broker
                 a.ErrTimes = 0;
             }
             Session s = Sessions.Open(a);
+            // the session's user is the id it logged in with: the reports carry it, and the client takes it for the account
+            s.UserID = id;
             Log.Write("login", id + " UK " + s.UK);
             x.Append("<RESULT>0</RESULT><MESSAGE>登入成功</MESSAGE>");
             x.Append("<UK>" + s.UK + "</UK><USERID>" + X(a.UserID) + "</USERID><IDNO>" + X(a.IDNO) + "</IDNO>");

@@ -1309,6 +1309,13 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
+        // a closed grid no longer follows its view (the view outlives it: the program's report tables)
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _boundView != null) _boundView.ListChanged -= BoundView_ListChanged;
+            base.Dispose(disposing);
+        }
+
         private void BoundView_ListChanged(object sender, ListChangedEventArgs e)
         {
             if (_loading) return;
