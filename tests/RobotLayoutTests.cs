@@ -11,7 +11,7 @@ namespace Tests
     [Collection("Session")]
     public class RobotLayoutTests
     {
-        private static string[] Frames(RobotForm robot)
+        internal static string[] Frames(RobotForm robot)
         {
             Control center = RobotUi.Find<Panel>(robot, "panelCenter");
             return center.Controls.OfType<Panel>().Select(p => p.Name).OrderBy(n => n).ToArray();

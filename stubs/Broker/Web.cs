@@ -533,15 +533,17 @@ namespace Broker
             // an index or commodity contract, 1 a stock future (QuotationBoardList's market filters); fenreno_exh and
             // fenreno_code the exchange and commodity as the order pages name them; Org_FutureName the contract's name;
             // rank the row's place as a number (the client sorts on it: its own rank column is Int32, RobotForm.6.cs)
-            foreach (string c in new string[] { "ExchangeID", "CommodityID", "FutureName", "Org_FutureName", "Options", "SettlementY", "SettlementM", "StrikePrice", "CommType", "rank", "Spot_exh", "Spot_code", "fenreno_exh", "fenreno_code" })
+            // the first seven by place as SetupOptionalForm and SetupAlarmCollectForm read them: ExchangeID, CommodityID,
+            // Options, SettlementY, SettlementM, StrikePrice, name
+            foreach (string c in new string[] { "ExchangeID", "CommodityID", "Options", "SettlementY", "SettlementM", "StrikePrice", "FutureName", "Org_FutureName", "CommType", "rank", "Spot_exh", "Spot_code", "fenreno_exh", "fenreno_code" })
                 t.Columns.Add(c, c == "rank" ? typeof(int) : typeof(string));
             foreach (Instrument i in market.All)
             {
                 bool world = i.Market == "WorldFuture" || i.Market == "WorldOption";
                 if (i.IsStock || world != (mkt == "Future_Global")) continue;
                 string org = i.Option == 'N' ? i.Name : i.Name.Substring(0, i.Name.Length - 1 - i.StrikeValue.ToString(CultureInfo.InvariantCulture).Length);
-                t.Rows.Add(i.Exchange, i.ID, i.Name, org, i.Option.ToString(), i.KeyYear.ToString(), i.Month.ToString(),
-                    i.StrikeValue.ToString(CultureInfo.InvariantCulture), "0", rank++,
+                t.Rows.Add(i.Exchange, i.ID, i.Option.ToString(), i.KeyYear.ToString(), i.Month.ToString(),
+                    i.StrikeValue.ToString(CultureInfo.InvariantCulture), i.Name, org, "0", rank++,
                     i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "", i.Exchange, i.ID);
             }
             return ds;

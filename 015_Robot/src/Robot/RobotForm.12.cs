@@ -260,7 +260,8 @@ namespace Robot
             {
                 Rensaren.News.wWebBrowser browser = new Rensaren.News.wWebBrowser();
                 browser.Dock = DockStyle.Fill;
-                browser.Enabled = true;
+                // WebBrowser hides Enabled with a setter that throws: the control's own is set
+                ((Control)browser).Enabled = true;
                 browser.Location = new System.Drawing.Point(0, 0);
                 browser.Size = new System.Drawing.Size(500, 300);
                 // The URL is kept in Tag because navigation waits until GroupOrder_HandleCreated

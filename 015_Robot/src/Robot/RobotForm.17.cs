@@ -550,7 +550,7 @@ namespace Robot
             this.mItemOptionAnalyze.Text = LocalString.GetString("OptionPloyAnalyze");
             //帳務查詢	帳戶管理	F12		
             this.mItemManageAccount.Text = LocalString.GetString("ManageAccount");
-            this.mItemQueryTrade.Text = LocalString.GetString("ManageAccount");
+            this.mItemQueryTrade.Text = LocalString.GetString("QueryTrade");
             this.mItemManagePosition.Text = LocalString.GetString("ManagePosition");
 
             //系統設定	系統設置	Ctrl+F5		
@@ -597,7 +597,7 @@ namespace Robot
             this.mItemSystemBulletin1.Text = LocalString.GetString("ApInformation");
             this.mItemSystemBulletin2.Text = LocalString.GetString("FutureBulletin");
 
-            this.mItemSystemBulletin2.Text = LocalString.GetString("HKMargin_query");
+            this.mItemSystemBulletin3.Text = LocalString.GetString("HKMargin_query");
         }
         #endregion
 

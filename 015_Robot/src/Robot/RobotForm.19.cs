@@ -60,7 +60,11 @@ namespace Robot
 				// this click only closes it. The next click opens a fresh copy.
 				foreach ( Process tmp_p in array_process )
 				{
-					if ( tmp_p.ProcessName == "ErrorReport" )
+					// a process that ended after GetProcesses has no name to read any more
+					string name;
+					try { name = tmp_p.ProcessName; }
+					catch ( InvalidOperationException ) { continue; }
+					if ( name == "ErrorReport" )
 					{
 						is_find_process = true;
 

@@ -212,9 +212,9 @@ namespace Robot
 					if(theFiles[index].Length > 19)
 					{
 						// Path is "Language\\" (9 chars) + culture + ".resources" (10 chars), so
-						// 19 is the fixed part; "Language\\en-us.resources" gives Substring(9, 5)
-						// = "en-us". Shorter names are skipped.
-						string s = theFiles[index].Substring(9,theFiles[index].Length-19);					
+						// 19 is the fixed part; the culture is the file's name, "en-us" for
+						// "Language\\en-us.resources". Shorter names are skipped.
+						string s = Path.GetFileNameWithoutExtension(theFiles[index]);					
 						switch (s.ToLower())
 						{
 							case "zh-tw":

@@ -1,0 +1,416 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using System.Xml;
+using Jalnotec.Client;
+using Jalnotec.Common;
+using Jalnotec.Stocks;
+using Robot;
+using Xunit;
+
+namespace Tests
+{
+    // The remaining menu jobs of RobotForm (issue 14), each through its handler or the dialog as
+    // RobotForm opens it, in the session logged in as trader, against the broker stand-in.
+    [Collection("Session")]
+    public class RobotMenuJobsTests
+    {
+        private static Form OpenOwned(RobotForm robot, string menu, Func<Form, bool> match)
+        {
+            Form[] before = RobotUi.Run(() => robot.OwnedForms);
+            MenuItem item = RobotWindowsTests.Menu(menu);
+            RobotUi.Run(() => item.PerformClick());
+            return RobotUi.Until(() => robot.OwnedForms.Except(before).FirstOrDefault(f => f.Visible && match(f)));
+        }
+
+        private static void Served(string url)
+        {
+            using (WebClient web = new WebClient())
+                Assert.NotEmpty(web.DownloadString(url));
+        }
+
+        private static string Config(string key)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[key];
+        }
+
+        // 警示設定 → Data\AlarmRules.xml and the watch list's AlarmRules table; on closing the
+        // window RobotForm reloads the list, and the next quote of the index over the rule's
+        // price raises the alarm into the alarm table (ProcessAlarm on the alarm timer).
+        [Fact]
+        public void AlarmRuleSetInTheDialogIsRaisedByTheNextQuote()
+        {
+            RobotForm robot = RobotSession.Main;
+            string rules = File.Exists(@"Data/AlarmRules.xml") ? File.ReadAllText(@"Data/AlarmRules.xml") : null;
+            string lists = File.ReadAllText("UserChooseList.xml");
+            DataTable alarms = (DataTable)RobotUi.Field(robot, "dtAlarms");
+            try
+            {
+                MenuItem item = RobotWindowsTests.Menu("警示設定");
+                RobotUi.Run(() => item.PerformClick());
+                Form form = RobotUi.OpenForm(f => f is SetupAlarmCollectForm && f.Visible);
+                RobotUi.KeepSettings();
+                RobotUi.Run(delegate
+                {
+                    ComboBox market = RobotUi.Find<ComboBox>(form, "comboBoxSortMarket");
+                    market.SelectedIndex = market.FindStringExact("加權指數");
+                    RobotUi.Find<ListBox>(form, "listBoxCode").SelectedIndex = 0;
+                    RobotUi.Find<ComboBox>(form, "comboBoxOP").SelectedItem = "成交價";
+                    RobotUi.Find<ComboBox>(form, "comboBoxCondition1").SelectedItem = ">=";
+                    RobotUi.Find<ComboBox>(form, "comboBoxCondition2").SelectedItem = "買進";
+                    RobotUi.Find<NumericUpDown>(form, "numericUpDownNum").Value = 3;
+                    RobotUi.Find<Button>(form, "buttonAddNewCondition").PerformClick();
+                });
+                RobotUi.Run(() => RobotUi.Find<Button>(form, "btnOK").PerformClick());
+
+                DataRow raised = RobotUi.Until(() => alarms.Rows.Cast<DataRow>().FirstOrDefault(r => ((string)r["Message"]).EndsWith("大於設定價位 3")), 60000);
+                Assert.Equal((int)AlarmMessage.States.OverPrice, Convert.ToInt32(raised["AlarmState"]));
+                Assert.True(Convert.ToSingle(raised["FillPrice"]) > 3);
+            }
+            finally
+            {
+                RobotUi.KeepSettings();
+                if (rules == null) File.Delete(@"Data/AlarmRules.xml"); else File.WriteAllText(@"Data/AlarmRules.xml", rules);
+                File.WriteAllText("UserChooseList.xml", lists);
+                RobotUi.Run(delegate { RobotUi.Call(robot, "ReloadUserChooseList"); alarms.Clear(); });
+            }
+        }
+
+        private static Color FileColor(string file, string name)
+        {
+            DataSet ds = new DataSet();
+            ds.ReadXml(file);
+            DataRow r = ds.Tables["Color"].Select("Name = '" + name + "'").Single();
+            return Color.FromArgb(Convert.ToInt32(r["A"]), Convert.ToInt32(r["R"]), Convert.ToInt32(r["G"]), Convert.ToInt32(r["B"]));
+        }
+
+        // 檢視 → 粉彩橘 (mItemViewDisplayStylePink_Click → RenewColors): the open windows and the
+        // main window's tool bar take the scheme's colours, and the scheme is kept for the next start.
+        [Fact]
+        public void DisplayStyleItemRecoloursTheOpenWindowsAndIsKept()
+        {
+            RobotForm robot = RobotSession.Main;
+            string kept = AppSets.ColorFileName;
+            Form board = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+            try
+            {
+                MenuItem item = RobotWindowsTests.Menu("粉彩橘");
+                RobotUi.Run(() => item.PerformClick());
+
+                Assert.Equal(@"Data\ColorsPink.xml", AppSets.ColorFileName);
+                Color combo = FileColor(@"Data/ColorsPink.xml", "ControlTitleComboBoxBack");
+                Assert.NotEqual(combo, FileColor(@"Data/Colors.xml", "ControlTitleComboBoxBack"));
+                Assert.Equal(combo.ToArgb(), RobotUi.Run(() => RobotUi.Find<ComboBox>(board, "cbQBCMarket").BackColor.ToArgb()));
+                Assert.Equal(FileColor(@"Data/ColorsPink.xml", "ToolBarBack").ToArgb(), RobotUi.Run(() => RobotUi.Find<Panel>(robot, "panelToolBar").BackColor.ToArgb()));
+            }
+            finally
+            {
+                RobotUi.Run(delegate { RobotUi.Call(robot, "RenewColors", kept); board.Close(); });
+            }
+        }
+
+        // 帳號維護作業 keeps a second account in Data\MultiAccount.bin (RobotMenuTests); at the next
+        // start processMultiLogin logs it in beside the main account. An account the server refuses
+        // is shown and left out.
+        [Fact]
+        public void AccountKeptByAccountMaintenanceLogsInBesideTheMainAccount()
+        {
+            RobotForm robot = RobotSession.Main;
+            File.Delete(@"Data/MultiAccount.bin");
+            try
+            {
+                RobotUi.Run(delegate
+                {
+                    DataTable accounts = (DataTable)RobotUi.Call(robot, "getMultiAccount", true);
+                    accounts.Rows.Add("demo", "demo1234", 2);
+                    accounts.Rows.Add("nosuchuser", "x", 3);
+                    RobotUi.Call(robot, "WriteMultiAccounFromFile_Encrypt", accounts, @"Data\MultiAccount.bin", RobotSession.Login.LoginName);
+                });
+                bool done = false;
+                RobotUi.Post(delegate { RobotUi.Call(robot, "processMultiLogin"); done = true; });
+                Assert.Contains("nosuchuser", RobotUi.CloseMessageBox());
+                RobotUi.Until(() => done);
+
+                ClientLogin demo = (ClientLogin)ClientLogin.ClientLoginList["demo"];
+                Assert.NotNull(demo);
+                Assert.Equal(12, demo.xmlUK.Length);
+                Assert.Equal("A123456789", demo.IDNO);
+                Assert.Equal("2", demo.Rank);
+                Assert.False(ClientLogin.ClientLoginList.ContainsKey("nosuchuser"));
+            }
+            finally
+            {
+                ClientLogin.ClientLoginList.Remove("demo");
+                File.Delete(@"Data/MultiAccount.bin");
+            }
+        }
+
+        // 選擇權策略分析 (mItemPloyEastWest_Click → OptionCorps over 001 SimplePloyAnalyze): once the
+        // near-month TXO quotes are in, 買進買權 lists the calls at or over the money with cost =
+        // premium × 50 and break-even = strike + premium.
+        [Fact]
+        public void StrategyAnalysisListsBuyCallsWithTheirCostAndBreakEven()
+        {
+            RobotForm robot = RobotSession.Main;
+            Form corps = OpenOwned(robot, "選擇權策略分析", f => f is OptionCorps);
+            try
+            {
+                DataGridView grid = RobotUi.Find<DataGridView>(corps, "dataGridViewPloy");
+                DataTable ploy = RobotUi.Until(() => grid.DataSource is DataTable && ((DataTable)grid.DataSource).Rows.Count > 0 ? (DataTable)grid.DataSource : null, 60000);
+                RobotUi.Run(delegate
+                {
+                    foreach (DataRow r in ploy.Rows)
+                    {
+                        QuotationBoard qb = (QuotationBoard)r["QuotationBoard"];
+                        float premium = Convert.ToSingle(r["PreposePrice"]);
+                        Assert.Equal((byte)'C', qb.fKey.bOption);
+                        Assert.True(premium >= 1);
+                        Assert.InRange(Convert.ToInt32(r["Cost"]), premium * 50 - 1, premium * 50 + 1);
+                        Assert.InRange(Convert.ToInt32(r["Breakeven"]), qb.StrikePrice + premium - 1, qb.StrikePrice + premium);
+                    }
+                });
+            }
+            finally
+            {
+                RobotUi.Run(() => corps.Close());
+            }
+        }
+
+        // 選擇權價差分析 (mItemOptionAnalyze_Click → OptionAnalyzeForm): with Delta chosen the upper
+        // chart shows one call delta per strike, between 0 and 1 and falling as the strike rises.
+        // (The window opens on the index options named 台指權 in TaiwanFutureList.xml.)
+        [Fact]
+        public void SpreadAnalysisChartsCallDeltasFallingWithTheStrike()
+        {
+            RobotForm robot = RobotSession.Main;
+            Form analyze = OpenOwned(robot, "選擇權價差分析", f => f is OptionAnalyzeForm);
+            try
+            {
+                RobotUi.Run(delegate { RobotUi.Find<ComboBox>(analyze, "comboBoxPoints").SelectedIndex = 2; });
+                object chart = RobotUi.Field(analyze, "bChart1");
+                double[] deltas = RobotUi.Until(delegate
+                {
+                    RobotUi.Call(analyze, "ReLoadUpInfo");
+                    double[] y = (double[])chart.GetType().GetProperty("YValues").GetValue(chart, null);
+                    return y.Length > 2 && y.All(v => v > 0) ? (double[])y.Clone() : null;
+                }, 60000);
+                Assert.All(deltas, d => Assert.InRange(d, 0.0, 1.0));
+                for (int i = 1; i < deltas.Length; i++)
+                    Assert.True(deltas[i] < deltas[i - 1], "delta " + i);
+            }
+            finally
+            {
+                RobotUi.Run(() => analyze.Close());
+            }
+        }
+
+        // 部位管理 (mItemManagePosition_Click → ManagePositionForm): a position kept in
+        // Data\Position.xml is valued at the live quote: value = price × lots × 50, profit = value −
+        // cost × lots × 50, and the total is shown.
+        [Fact]
+        public void PositionManagementValuesTheKeptPositionAtTheLiveQuote()
+        {
+            RobotForm robot = RobotSession.Main;
+            QuotationBoard key = new QuotationBoard();
+            key.AddFutureKey("TIM", "FITX", "N", "2027", "01", "0");
+            DataSet kept = new DataSet("Position");
+            DataTable futures = kept.Tables.Add("Futures");
+            foreach (string c in new[] { "ID", "ExchangeID", "CommodityID", "Options", "SettlementY", "SettlementM", "StrikePrice", "BuyOrSell", "Description" })
+                futures.Columns.Add(c, typeof(string));
+            futures.Columns.Add("Lot", typeof(int));
+            futures.Columns.Add("PositionPrice", typeof(int));
+            futures.Columns.Add("ProfitAndLoss", typeof(int));
+            futures.Columns.Add("AverageStrikePrice", typeof(float));
+            futures.Columns.Add("ImmediatelyPrice", typeof(float));
+            kept.Tables.Add("Alarms").Columns.Add("Kind", typeof(string));
+            futures.Rows.Add(key.fKey.GetID(), "TIM", "FITX", "N", "2027", "01", "0", LocalString.GetString("買進"), "臺股期貨", 2, 0, 0, 1000f, 0f);
+            kept.WriteXml(@"Data/Position.xml", XmlWriteMode.WriteSchema);
+            Form form = null;
+            try
+            {
+                form = OpenOwned(robot, "部位管理", f => f is ManagePositionForm);
+                DataGrid grid = RobotUi.Find<DataGrid>(form, "dataGridFutures");
+                DataRow row = RobotUi.Until(() => ((DataTable)grid.DataSource).Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToSingle(r["ImmediatelyPrice"]) > 0), 60000);
+                RobotUi.Run(delegate
+                {
+                    float price = Convert.ToSingle(row["ImmediatelyPrice"]);
+                    Assert.Equal((int)(price * 2) * 50, (int)row["PositionPrice"]);
+                    Assert.Equal((int)row["PositionPrice"] - 1000 * 2 * 50, (int)row["ProfitAndLoss"]);
+                });
+                // the total of the one position
+                RobotUi.Until(() => RobotUi.Find<Label>(form, "label2").Text == ((int)row["ProfitAndLoss"]).ToString("N0"));
+            }
+            finally
+            {
+                if (form != null) RobotUi.Run(() => form.Close());
+                File.Delete(@"Data/Position.xml");
+            }
+        }
+
+        // 自訂版面 (mItemViewLayoutSetupUserDefine_Click → ChooseLayoutForm): a one-pane pattern
+        // with the quote board dropped into it becomes the main window's layout.
+        [Fact]
+        public void CustomLayoutDialogGivesTheMainWindowTheChosenPanes()
+        {
+            RobotForm robot = RobotSession.Main;
+            string last = File.Exists(@"Data/LastChooseLayout.bin") ? Convert.ToBase64String(File.ReadAllBytes(@"Data/LastChooseLayout.bin")) : null;
+            MenuItem item = RobotWindowsTests.Menu("自訂版面");
+            try
+            {
+                RobotUi.Post(() => item.PerformClick());
+                Form form = RobotUi.OpenForm(f => f is ChooseLayoutForm && f.Visible);
+                RobotUi.Run(delegate
+                {
+                    RobotUi.Call(form, "pic_Click", RobotUi.Find<PictureBox>(form, "pic1"), EventArgs.Empty);
+                    Panel pane = ((Panel)RobotUi.Field(form, "panelCenter")).Controls.OfType<Panel>().Single();
+                    Label board = RobotUi.Find<Label>(form, "labelQuotationBoard");
+                    RobotUi.Call(form, "panel_DragDrop", pane, new DragEventArgs(new DataObject(board), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                    RobotUi.Find<Button>(form, "buttonEnter").PerformClick();
+                });
+                // the layout is set up once the dialog is hidden and ShowDialog has returned
+                Assert.Equal(new[] { "panelQuotationBoard" }, RobotUi.Until(() => !form.Visible && RobotLayoutTests.Frames(robot).Contains("panelQuotationBoard") ? RobotLayoutTests.Frames(robot) : null));
+                Assert.True(RobotUi.Run(() => RobotWindowsTests.Hosts(RobotUi.Find<Panel>(robot, "panelQuotationBoard"), "Jalnotec.UI.QuotationBoardList")));
+                Assert.True(File.Exists(@"Data/LastChooseLayout.bin"));
+            }
+            finally
+            {
+                if (last == null) File.Delete(@"Data/LastChooseLayout.bin"); else File.WriteAllBytes(@"Data/LastChooseLayout.bin", Convert.FromBase64String(last));
+                MenuItem standard = RobotWindowsTests.Menu("預設版面");
+                RobotUi.Run(() => standard.PerformClick());
+            }
+        }
+
+        // The group web pages (國內下單 / 國外下單: m_Item_Internal/Oversea_Click → GroupOrder_Form;
+        // 群組管理: mItemGroupManage_Click): the window keeps the page the code builds from
+        // GroupOrderServer and the login, and the stand-in serves it. (Mono's WebBrowser has no
+        // engine, so the page itself is not shown here.)
+        // (國內/國外下單 are put in the menu for group users only: here their items are clicked.)
+        [Theory]
+        [InlineData("m_Item_Internal", "GroupOrderWindow", "/CapitalGroup/GroupTXOrder.asp?UK={0}&tokenid={1}&tokenvalue={2}")]
+        [InlineData("m_Item_Oversea", "GroupOrderWindow", "/CapitalGroup/GroupTXGLOrder.asp?UK={0}&tokenid={1}&tokenvalue={2}")]
+        [InlineData("mItemGroupManage", "GroupManage", "/GroupManager/Group.aspx?UK={0}")]
+        public void GroupPagesCarryTheSessionKeyAndAreServed(string menu, string window, string page)
+        {
+            RobotForm robot = RobotSession.Main;
+            ClientLogin login = RobotSession.Login;
+            MenuItem item = (MenuItem)RobotUi.Field(robot, menu);
+            RobotUi.Run(() => item.PerformClick());
+            Form form = RobotUi.OpenForm(f => f.Name == window && f.Visible);
+            try
+            {
+                string url = RobotUi.Run(() => (string)((Control)form.Tag).Tag);
+                Assert.Equal("http://" + Config("GroupOrderServer") + string.Format(page, login.xmlUK, login.IDNO, login.Tokenvalue), url);
+                Served(url);
+            }
+            finally
+            {
+                RobotUi.Run(() => form.Close());
+            }
+        }
+
+        // The 個股 / 股市公告 / 盤後分析 items (mItemStock_Click, mItemBulletin_Click, mItemEndAnalyze_Click →
+        // OpenStockForm ... → WebReport.FindURL(item text)): every item of the three menus has a page of its
+        // own under GraphServerURI, and the stand-in serves it. (The browser window's Navigate is not
+        // readable under Mono.)
+        [Fact]
+        public void EveryStockBulletinAndAnalysisItemHasAServedPage()
+        {
+            Assert.NotNull(RobotSession.Main);
+            string[] items = new[] { "個股速覽", "業績簡訊", "季營益率排行50名" }
+                .Select(RobotWindowsTests.Menu).SelectMany(m => RobotUi.Run(() => ((Menu)m.Parent).MenuItems.Cast<MenuItem>().Select(x => x.Text).ToArray())).ToArray();
+            Assert.Equal(17 + 6 + 12, items.Length);
+            string[] urls = items.Select(t => new WebReport("2330", "台積電").FindURL(t)).ToArray();
+            Assert.All(urls, u => Assert.StartsWith(Config("GraphServerURI") + "ForAP/", u));
+            Assert.Equal(urls.Length, urls.Distinct().Count());
+            foreach (string u in urls)
+                Served(u);
+        }
+
+        // 錯誤回報 (menuItem_SendMail_Click): the screen is saved to Logs\UserScreen.gif and
+        // App\ErrorReport.exe is started with the user id.
+        [Fact]
+        public void ErrorReportItemSavesTheScreenAndStartsErrorReportWithTheUser()
+        {
+            Assert.NotNull(RobotSession.Main);
+            File.Delete(@"Logs/UserScreen.gif");
+            int[] before = ErrorReports();
+            MenuItem item = RobotWindowsTests.Menu("錯誤回報");
+            RobotUi.Post(() => item.PerformClick());
+            int started = RobotUi.Until(() => ErrorReports().Except(before).Cast<int?>().FirstOrDefault(), 20000).Value;
+            try
+            {
+                string[] args = CommandLine(started);
+                Assert.Equal(RobotSession.Login.xmlUserID, args.Last());
+                using (Image shot = Image.FromFile(Path.GetFullPath("Logs/UserScreen.gif")))
+                    Assert.Equal(System.Drawing.Imaging.ImageFormat.Gif.Guid, shot.RawFormat.Guid);
+            }
+            finally
+            {
+                try { System.Diagnostics.Process.GetProcessById(started).Kill(); } catch (Exception) { }
+            }
+        }
+
+        private static string[] CommandLine(int pid)
+        {
+            try { return File.ReadAllText("/proc/" + pid + "/cmdline").TrimEnd('\0').Split('\0'); }
+            catch (Exception) { return new string[0]; }
+        }
+
+        // the processes running this run folder's App/ErrorReport.exe
+        private static int[] ErrorReports()
+        {
+            string exe = Path.GetFullPath("App/ErrorReport.exe");
+            return Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(n => n.All(char.IsDigit)).Select(int.Parse)
+                .Where(p => CommandLine(p).Any(a => a == exe || a == "ErrorReport.exe" || a.EndsWith("/App/ErrorReport.exe"))).ToArray();
+        }
+
+        // 建立未平倉Excel檔 (mItemTableOI_Click → WriteTableOI; its file dialog aside): the open
+        // positions the report server sent (MON395) are written one a line under the header.
+        [Fact]
+        public void OpenInterestFileListsTheOpenPositions()
+        {
+            RobotForm robot = RobotSession.Main;
+            // the account's open positions, as the report server answers the start's MON395 query
+            DataTable oi = RobotUi.Until(() => Jalnotec.Order.MsgProcess_All.E4_MON395 != null && Jalnotec.Order.MsgProcess_All.E4_MON395.Rows.Count > 0 ? Jalnotec.Order.MsgProcess_All.E4_MON395 : null);
+            string file = Path.GetFullPath("Temp/RobotMenuJobsTests.oi.xls");
+            int count = RobotUi.Run(() => (int)RobotUi.Call(robot, "WriteTableOI", file));
+            string[] lines = File.ReadAllLines(file, System.Text.Encoding.Unicode);
+            Assert.Equal("成交日期\t委託書號\t買賣\t商品\t月份\t成交價\t口數\t序號", lines[0]);
+            Assert.Equal(count + 1, lines.Length);
+            lock (oi)
+                Assert.Equal(oi.Select("", "comno desc,trddt,MAT_SEQNO").Select(r => r["trddt"] + "\t" + r["ordno"] + "\t" + r["ps"] + "\t" + r["comno"] + "\t" + r["comym"] + "\t" + r["utprice"] + "\t" + r["qty"] + "\t" + r["MAT_SEQNO"]).ToArray(), lines.Skip(1).ToArray());
+        }
+
+        // DownloadOrderXMLFiles (the start's thread): an order reference file missing from Data\ is
+        // fetched from its configured path (OptionOrderXMLPath → Data\fbmrfo.xml) and loaded.
+        [Fact]
+        public void MissingOrderXmlFileIsDownloadedFromTheConfiguredPath()
+        {
+            RobotForm robot = RobotSession.Main;
+            string kept = File.ReadAllText(@"Data/fbmrfo.xml");
+            try
+            {
+                File.Delete(@"Data/fbmrfo.xml");
+                // as at the start, before the documents are made
+                robot.FutureOrderXML = robot.OptionOrderXML = robot.FutureGLOrderXML = null;
+                RobotUi.Run(() => RobotUi.Call(robot, "DownloadOrderXMLFiles"));
+                Assert.True(File.Exists(@"Data/fbmrfo.xml"));
+                XmlDocument served = new XmlDocument();
+                using (WebClient web = new WebClient())
+                    served.LoadXml(web.DownloadString(Config("OptionOrderXMLPath")));
+                XmlDocument saved = new XmlDocument();
+                saved.Load(@"Data/fbmrfo.xml");
+                Assert.Equal(served.DocumentElement.OuterXml, saved.DocumentElement.OuterXml);
+                Assert.Equal(served.DocumentElement.OuterXml, robot.OptionOrderXML.DocumentElement.OuterXml);
+            }
+            finally
+            {
+                File.WriteAllText(@"Data/fbmrfo.xml", kept);
+            }
+        }
+    }
+}
