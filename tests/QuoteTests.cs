@@ -22,10 +22,14 @@ namespace Tests
             {
                 if (type == InformationTableClient.DataTypes.Data) { quote = qb; arrived.Set(); }
             };
+            // the list goes out once the link is up and logged in (the program sends it from its timer)
+            ManualResetEvent connected = new ManualResetEvent(false);
+            client.FutureConnectSuccessEvent += delegate { connected.Set(); };
             client.InitializeNetwork();
             try
             {
                 QuotationBoard head = client.OrderFuture(new FutureKey("TIM", "FITX", "N", "2027", "01", "0"));
+                Assert.True(connected.WaitOne(10000));
                 client.SendFutureKey();
                 Assert.True(arrived.WaitOne(10000));
                 Assert.Equal(17500f, head.ReferPrice);
