@@ -52,6 +52,8 @@ namespace Tests
         {
             string root = NewFolder();
             string run = Directory.CreateDirectory(Path.Combine(root, "run")).FullName;
+            // the tests' configuration is taken before the proxy's settings class swaps it
+            RobotUi.KeepSettings();
             // the RobotUpdate proxy as frmLogo.DownloadSoftwarelist calls it (through reflection: it derives from System.Web.Services)
             object service = Activator.CreateInstance(typeof(Leader.frmLogo).Assembly.GetType("Leader.RobotUpdate.RobotUpdate"));
             DataSet ds = (DataSet)RobotUi.Call(service, "GetRobotUpdateDataSet", "0.0.0.0");
