@@ -14,12 +14,6 @@ namespace Tests
     [Collection("Session")]
     public class AlarmWindowTests
     {
-        private static DataGrid Grid(Control c)
-        {
-            if (c is DataGrid) return (DataGrid)c;
-            return c.Controls.Cast<Control>().Select(Grid).FirstOrDefault(x => x != null);
-        }
-
         [Fact]
         public void PriceRuleOnAWatchedFutureRaisesARowInTheAlarmWindow()
         {
@@ -43,7 +37,7 @@ namespace Tests
                     }
                     catch (InvalidOperationException) { return null; }
                 });
-                DataGrid grid = RobotUi.Run(() => Grid(alarms));
+                DataGrid grid = RobotUi.Run(() => RobotUi.Descendant<DataGrid>(alarms));
                 // each quote replaces the kept board and takes the rule over from the one before; the
                 // alarm timer starts 30 s after the window's load (RobotForm.4.cs startAlarm)
                 string message = RobotUi.Until(delegate

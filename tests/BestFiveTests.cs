@@ -13,11 +13,6 @@ namespace Tests
     [Collection("Session")]
     public class BestFiveTests
     {
-        private static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         private static void Click(Control c, MouseButtons button)
         {
             typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -47,18 +42,18 @@ namespace Tests
                     int qty = 0;
                     ui.OrderEvent += delegate(object o, string name, int index, int q) { sent = (QuotationBoard)o; side = name; qty = q; };
 
-                    BidAskUI book = (BidAskUI)Field(ui, "BidAskUI");
+                    BidAskUI book = (BidAskUI)RobotUi.Field(ui, "BidAskUI");
                     book.SetBidAsk(0, 17519, 5, 17521, 7);
-                    ((TextBox)Field(ui, "tb_buy_add_price")).Text = "2";
+                    ((TextBox)RobotUi.Field(ui, "tb_buy_add_price")).Text = "2";
 
-                    Click(((Label[])Field(book, "labBailSalePrice"))[0], MouseButtons.Left);
+                    Click(((Label[])RobotUi.Field(book, "labBailSalePrice"))[0], MouseButtons.Left);
                     Assert.Equal("B", side);
                     Assert.Equal(17523f, sent.dOrderPrice);
                     Assert.Equal("17523", sent.OrderPrice);
                     Assert.True(qty > 0);
 
                     sent = null;
-                    Click(((Label[])Field(book, "labBailBuyPrice"))[3], MouseButtons.Left);
+                    Click(((Label[])RobotUi.Field(book, "labBailBuyPrice"))[3], MouseButtons.Left);
                     Assert.Null(sent);   // an empty level sends nothing
                 }
             });

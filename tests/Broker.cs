@@ -13,7 +13,13 @@ namespace Tests
 
         public static string LoginServerURI
         {
-            get { return ConfigurationManager.AppSettings["LoginServerURI"]; }
+            get { return Config("LoginServerURI"); }
+        }
+
+        // A setting of the run folder's configuration (Robot.exe.config's appSettings).
+        public static string Config(string key)
+        {
+            return ConfigurationManager.AppSettings[key];
         }
     }
 }

@@ -17,16 +17,10 @@ namespace Tests
     public class ColorSchemeTests
     {
         // the file's colour of that name (rows Name, A, R, G, B)
-        private static Color FileColor(string file, string name)
+        internal static Color FileColor(string file, string name)
         {
             XElement c = XDocument.Load(file).Root.Elements("Color").Single(e => (string)e.Element("Name") == name);
             return Color.FromArgb((int)c.Element("A"), (int)c.Element("R"), (int)c.Element("G"), (int)c.Element("B"));
-        }
-
-        private static T Hosted<T>(Control c) where T : Control
-        {
-            if (c is T) return (T)c;
-            return c.Controls.Cast<Control>().Select(Hosted<T>).FirstOrDefault(x => x != null);
         }
 
         private static Color Back<T>(T control, string field)
@@ -46,8 +40,8 @@ namespace Tests
             Form options = RobotWindowsTests.Open("選擇權月份報價", "Jalnotec.UI.OptionPriceBoard");
             try
             {
-                QuotationBoardList list = RobotUi.Run(() => Hosted<QuotationBoardList>(quotes));
-                OptionPriceBoard board = RobotUi.Run(() => Hosted<OptionPriceBoard>(options));
+                QuotationBoardList list = RobotUi.Run(() => RobotUi.Descendant<QuotationBoardList>(quotes));
+                OptionPriceBoard board = RobotUi.Run(() => RobotUi.Descendant<OptionPriceBoard>(options));
                 foreach (string style in new[] { "Green", "Red" })
                 {
                     RobotUi.Run(() => ((MenuItem)RobotUi.Field(robot, "mItemViewDisplayStyle" + style)).PerformClick());

@@ -13,12 +13,6 @@ namespace Tests
     [Collection("Session")]
     public class CommodityPickerTests
     {
-        internal static T Descendant<T>(Control c) where T : Control
-        {
-            if (c is T) return (T)c;
-            return c.Controls.Cast<Control>().Select(x => Descendant<T>(x)).FirstOrDefault(x => x != null);
-        }
-
         // Clicks the 商品 button (the click runs on in the dialog's loop) and gives the dialog.
         private static TPrice OpenPicker(Button select)
         {
@@ -45,7 +39,7 @@ namespace Tests
             Form window = RobotWindowsTests.Open("走勢圖-2", "QuoteWave.QuoteWave");
             try
             {
-                QuoteWave.QuoteWave chart = RobotUi.Run(() => Descendant<QuoteWave.QuoteWave>(window));
+                QuoteWave.QuoteWave chart = RobotUi.Run(() => RobotUi.Descendant<QuoteWave.QuoteWave>(window));
                 Button select = RobotUi.Run(() => RobotUi.Find<Button>(chart, "button_selectCommodity"));
 
                 TPrice picker = OpenPicker(select);

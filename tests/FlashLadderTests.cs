@@ -21,16 +21,6 @@ namespace Tests
     [Collection("Session")]
     public class FlashLadderTests
     {
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
         private static void Mouse(Control c, string what, Rectangle cell)
         {
             Point at = new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
@@ -134,7 +124,7 @@ namespace Tests
                 try
                 {
                     Feed(link);
-                    C1FlexGrid flex = (C1FlexGrid)Field(fm, "_flex");
+                    C1FlexGrid flex = (C1FlexGrid)RobotUi.Field(fm, "_flex");
                     RobotUi.Until(() => Row(flex, "17498") > 0);
 
                     Click5(flex, "17498", 8);      // 委買
@@ -144,9 +134,9 @@ namespace Tests
                     Click5(flex, "17498", 7);      // 買委: cancel the buys at that price
                     RobotUi.Until(() => sent.Count == 3);
 
-                    string qty = RobotUi.Run(() => ((TextBox)Field(fm, "textBox1")).Text);
+                    string qty = RobotUi.Run(() => ((TextBox)RobotUi.Field(fm, "textBox1")).Text);
                     Assert.Equal(new[] { "B 17498 x" + qty, "S 17503 x" + qty }, sent.Orders.ToArray());
-                    string account = RobotUi.Run(() => ((ComboBox)Field(fm, "comboBox9")).Text);
+                    string account = RobotUi.Run(() => ((ComboBox)RobotUi.Field(fm, "comboBox9")).Text);
                     Assert.Equal(new[] { "TIM|FITX|202701|N|0|17498|B " + account }, sent.Cancels.ToArray());
                 }
                 finally
@@ -169,10 +159,10 @@ namespace Tests
                 try
                 {
                     byte id = Feed(link);
-                    C1FlexGrid flex = (C1FlexGrid)Field(fm, "_flex");
-                    RobotUi.Until(() => Row(flex, "17502") > 0 && (double)Field(fm, "dealprice") == 17500);
-                    Assert.True(RobotUi.Run(() => ((Panel)Field(fm, "panel_Smart")).Visible));
-                    RobotUi.Run(() => ((CheckBox)Field(fm, "checkBox_UseMIT")).Checked = true);
+                    C1FlexGrid flex = (C1FlexGrid)RobotUi.Field(fm, "_flex");
+                    RobotUi.Until(() => Row(flex, "17502") > 0 && (double)RobotUi.Field(fm, "dealprice") == 17500);
+                    Assert.True(RobotUi.Run(() => ((Panel)RobotUi.Field(fm, "panel_Smart")).Visible));
+                    RobotUi.Run(() => ((CheckBox)RobotUi.Field(fm, "checkBox_UseMIT")).Checked = true);
 
                     Click5(flex, "17502", 8);
                     Assert.NotEqual("", RobotUi.Run(() => flex.GetDataDisplay(Row(flex, "17502"), 5)));
@@ -180,15 +170,15 @@ namespace Tests
 
                     DateTime t = DateTime.Now;
                     link.Send(TicknowTests.Trade(id, t.AddSeconds(1), 17501, 1));
-                    RobotUi.Until(() => (double)Field(fm, "dealprice") == 17501);
+                    RobotUi.Until(() => (double)RobotUi.Field(fm, "dealprice") == 17501);
                     Assert.Equal(0, sent.Count);
                     link.Send(TicknowTests.Trade(id, t.AddSeconds(2), 17502, 1));   // touches it
                     RobotUi.Until(() => sent.Count == 1);
                     link.Send(TicknowTests.Trade(id, t.AddSeconds(3), 17500, 1));
                     link.Send(TicknowTests.Trade(id, t.AddSeconds(4), 17504, 1));
-                    RobotUi.Until(() => (double)Field(fm, "dealprice") == 17504);
+                    RobotUi.Until(() => (double)RobotUi.Field(fm, "dealprice") == 17504);
 
-                    string qty = RobotUi.Run(() => ((TextBox)Field(fm, "textBox1")).Text);
+                    string qty = RobotUi.Run(() => ((TextBox)RobotUi.Field(fm, "textBox1")).Text);
                     Assert.Equal(new[] { "B 17502 x" + qty }, sent.Orders.ToArray());
                     Assert.Equal("", RobotUi.Run(() => flex.GetDataDisplay(Row(flex, "17502"), 5)));
                 }
@@ -246,7 +236,7 @@ namespace Tests
         private static void Close(FlashOrder3_Form fm)
         {
             RobotUi.Run(() => fm.Mainform.Close());
-            ((DALREBEX.Quote.tickNow)Field(fm, "QuoteObject")).CloseNetwork();
+            ((DALREBEX.Quote.tickNow)RobotUi.Field(fm, "QuoteObject")).CloseNetwork();
         }
 
         // The user's click: the pointer enters the cell, presses and clicks (posted: the click may
@@ -287,14 +277,14 @@ namespace Tests
                 try
                 {
                     Feed(link);
-                    SourceGrid.DataGrid grid = (SourceGrid.DataGrid)Field(fm, "dataGrid2");
+                    SourceGrid.DataGrid grid = (SourceGrid.DataGrid)RobotUi.Field(fm, "dataGrid2");
                     RobotUi.Until(() => Row(grid, "17498") > 0 && Row(grid, "17503") > 0);
 
                     Confirm(grid, "17498", 2);    // 委託買
                     RobotUi.Until(() => sent.Count == 1);
                     Confirm(grid, "17503", 6);    // 委託賣
                     RobotUi.Until(() => sent.Count == 2);
-                    string qty = RobotUi.Run(() => ((NumericUpDown)Field(fm, "numericUpDown1")).Value.ToString());
+                    string qty = RobotUi.Run(() => ((NumericUpDown)RobotUi.Field(fm, "numericUpDown1")).Value.ToString());
                     Assert.Equal(new[] { "B 17498 x" + qty, "S 17503 x" + qty }, sent.Orders.ToArray());
                 }
                 finally
@@ -350,7 +340,7 @@ namespace Tests
                 try
                 {
                     Feed(link);
-                    SourceGrid.DataGrid grid = (SourceGrid.DataGrid)Field(fm, "dataGrid2");
+                    SourceGrid.DataGrid grid = (SourceGrid.DataGrid)RobotUi.Field(fm, "dataGrid2");
                     RobotUi.Until(() => Row(grid, "17498") > 0);
                     RobotUi.Run(() => fm.ReportEvent());   // as RobotForm's report push
                     Func<string, int, string> cell = (price, col) => ((DataRowView)grid.Rows.IndexToDataSourceRow(Row(grid, price)))[col].ToString();

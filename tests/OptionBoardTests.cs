@@ -14,17 +14,6 @@ namespace Tests
     [Collection("Session")]
     public class OptionBoardTests
     {
-        private static OptionPriceBoard Board(Control c)
-        {
-            if (c is OptionPriceBoard) return (OptionPriceBoard)c;
-            foreach (Control x in c.Controls)
-            {
-                OptionPriceBoard b = Board(x);
-                if (b != null) return b;
-            }
-            return null;
-        }
-
         private static Label[] Labels(OptionPriceBoard b, string name)
         {
             return (Label[])RobotUi.Field(b, name);
@@ -43,7 +32,7 @@ namespace Tests
             Form window = RobotWindowsTests.Open("選擇權月份報價", "Jalnotec.UI.OptionPriceBoard");
             try
             {
-                OptionPriceBoard board = RobotUi.Run(() => Board(window));
+                OptionPriceBoard board = RobotUi.Run(() => RobotUi.Descendant<OptionPriceBoard>(window));
                 // the user picks TXO's product in the board's product box, then 全部履約價
                 RobotUi.Run(delegate
                 {

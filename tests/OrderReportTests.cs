@@ -39,7 +39,7 @@ namespace Tests
         private static TaiwanFutureOrder Order(ClientLogin login, string qty)
         {
             TaiwanFutureOrder o = new TaiwanFutureOrder();
-            o.sendURL = Config("OrderSendURL") + "/GLProject/processTIMOrderAll.aspx?&vip=" + login.UserIP + "&UK=" + login.xmlUK + "&ap=N&app=MyOption";
+            o.sendURL = Broker.Config("OrderSendURL") + "/GLProject/processTIMOrderAll.aspx?&vip=" + login.UserIP + "&UK=" + login.xmlUK + "&ap=N&app=MyOption";
             o.actno = login.Actno; o.actname = login.xmlUserName; o.command = "0";
             o.ordtype = "2"; o.utprice = "17000"; o.comno = "FITX"; o.stkprice = ""; o.offset = "";
             o.comym = "202701"; o.qty = qty; o.ps = "B"; o.orddt = DateTime.Now.ToString("yyyy/MM/dd");
@@ -93,11 +93,6 @@ namespace Tests
         }
 
         // ---- the report link's own rules, against a server end played by the test ----
-
-        private static string Config(string key)
-        {
-            return System.Configuration.ConfigurationManager.AppSettings[key];
-        }
 
         private static MsgReport Next(BlockingCollection<MsgReport> q, Func<MsgReport, bool> match)
         {

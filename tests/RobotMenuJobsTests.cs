@@ -27,17 +27,6 @@ namespace Tests
             return RobotUi.Until(() => robot.OwnedForms.Except(before).FirstOrDefault(f => f.Visible && match(f)));
         }
 
-        private static void Served(string url)
-        {
-            using (WebClient web = new WebClient())
-                Assert.NotEmpty(web.DownloadString(url));
-        }
-
-        private static string Config(string key)
-        {
-            return System.Configuration.ConfigurationManager.AppSettings[key];
-        }
-
         // 警示設定 → Data\AlarmRules.xml and the watch list's AlarmRules table; on closing the
         // window RobotForm reloads the list, and the next quote of the index over the rule's
         // price raises the alarm into the alarm table (ProcessAlarm on the alarm timer).
@@ -80,14 +69,6 @@ namespace Tests
             }
         }
 
-        private static Color FileColor(string file, string name)
-        {
-            DataSet ds = new DataSet();
-            ds.ReadXml(file);
-            DataRow r = ds.Tables["Color"].Select("Name = '" + name + "'").Single();
-            return Color.FromArgb(Convert.ToInt32(r["A"]), Convert.ToInt32(r["R"]), Convert.ToInt32(r["G"]), Convert.ToInt32(r["B"]));
-        }
-
         // 檢視 → 粉彩橘 (mItemViewDisplayStylePink_Click → RenewColors): the open windows and the
         // main window's tool bar take the scheme's colours, and the scheme is kept for the next start.
         [Fact]
@@ -102,10 +83,10 @@ namespace Tests
                 RobotUi.Run(() => item.PerformClick());
 
                 Assert.Equal(@"Data\ColorsPink.xml", AppSets.ColorFileName);
-                Color combo = FileColor(@"Data/ColorsPink.xml", "ControlTitleComboBoxBack");
-                Assert.NotEqual(combo, FileColor(@"Data/Colors.xml", "ControlTitleComboBoxBack"));
+                Color combo = ColorSchemeTests.FileColor(@"Data/ColorsPink.xml", "ControlTitleComboBoxBack");
+                Assert.NotEqual(combo, ColorSchemeTests.FileColor(@"Data/Colors.xml", "ControlTitleComboBoxBack"));
                 Assert.Equal(combo.ToArgb(), RobotUi.Run(() => RobotUi.Find<ComboBox>(board, "cbQBCMarket").BackColor.ToArgb()));
-                Assert.Equal(FileColor(@"Data/ColorsPink.xml", "ToolBarBack").ToArgb(), RobotUi.Run(() => RobotUi.Find<Panel>(robot, "panelToolBar").BackColor.ToArgb()));
+                Assert.Equal(ColorSchemeTests.FileColor(@"Data/ColorsPink.xml", "ToolBarBack").ToArgb(), RobotUi.Run(() => RobotUi.Find<Panel>(robot, "panelToolBar").BackColor.ToArgb()));
             }
             finally
             {
@@ -303,8 +284,8 @@ namespace Tests
             try
             {
                 string url = RobotUi.Run(() => (string)((Control)form.Tag).Tag);
-                Assert.Equal("http://" + Config("GroupOrderServer") + string.Format(page, login.xmlUK, login.IDNO, login.Tokenvalue), url);
-                Served(url);
+                Assert.Equal("http://" + Broker.Config("GroupOrderServer") + string.Format(page, login.xmlUK, login.IDNO, login.Tokenvalue), url);
+                RobotWebPageTests.Served(url);
             }
             finally
             {
@@ -324,10 +305,10 @@ namespace Tests
                 .Select(RobotWindowsTests.Menu).SelectMany(m => RobotUi.Run(() => ((Menu)m.Parent).MenuItems.Cast<MenuItem>().Select(x => x.Text).ToArray())).ToArray();
             Assert.Equal(17 + 6 + 12, items.Length);
             string[] urls = items.Select(t => new WebReport("2330", "台積電").FindURL(t)).ToArray();
-            Assert.All(urls, u => Assert.StartsWith(Config("GraphServerURI") + "ForAP/", u));
+            Assert.All(urls, u => Assert.StartsWith(Broker.Config("GraphServerURI") + "ForAP/", u));
             Assert.Equal(urls.Length, urls.Distinct().Count());
             foreach (string u in urls)
-                Served(u);
+                RobotWebPageTests.Served(u);
         }
 
         // 錯誤回報 (menuItem_SendMail_Click): the screen is saved to Logs\UserScreen.gif and
@@ -401,7 +382,7 @@ namespace Tests
                 Assert.True(File.Exists(@"Data/fbmrfo.xml"));
                 XmlDocument served = new XmlDocument();
                 using (WebClient web = new WebClient())
-                    served.LoadXml(web.DownloadString(Config("OptionOrderXMLPath")));
+                    served.LoadXml(web.DownloadString(Broker.Config("OptionOrderXMLPath")));
                 XmlDocument saved = new XmlDocument();
                 saved.Load(@"Data/fbmrfo.xml");
                 Assert.Equal(served.DocumentElement.OuterXml, saved.DocumentElement.OuterXml);

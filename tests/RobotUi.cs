@@ -118,7 +118,19 @@ namespace Tests
 
         public static object Field(object target, string name)
         {
-            return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null) return f.GetValue(target);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        // The first control of type T in c and its children, depth first.
+        public static T Descendant<T>(Control c) where T : Control
+        {
+            if (c is T) return (T)c;
+            return c.Controls.Cast<Control>().Select(x => Descendant<T>(x)).FirstOrDefault(x => x != null);
         }
     }
 }

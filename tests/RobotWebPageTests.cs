@@ -18,7 +18,7 @@ namespace Tests
             return f.Controls.OfType<WebBrowser>().Single();
         }
 
-        private static void Served(string url)
+        internal static void Served(string url)
         {
             using (WebClient web = new WebClient())
                 Assert.NotEmpty(web.DownloadString(url));
@@ -35,14 +35,10 @@ namespace Tests
             Assert.True(RobotUi.Run(() => window.Visible));
             string url = RobotUi.Run(() => ((Rensaren.News.wWebBrowser)Browser(window)).UrlAddress);
             ClientLogin login = RobotSession.Login;
-            Assert.Equal(Config("QueryTradeServer") + "?UK=" + login.xmlUK + "&MemberType=F&Company=F021000", url);
+            Assert.Equal(Broker.Config("QueryTradeServer") + "?UK=" + login.xmlUK + "&MemberType=F&Company=F021000", url);
             Served(url);
             RobotUi.Run(() => window.Close());
         }
 
-        private static string Config(string key)
-        {
-            return System.Configuration.ConfigurationManager.AppSettings[key];
-        }
     }
 }

@@ -14,53 +14,12 @@ namespace Tests
     [Collection("Session")]
     public class WaveBestFiveOrderTests
     {
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        private static byte[] Head(byte id)
-        {
-            MemoryStream m = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(m);
-            w.Write((byte)0xFB); w.Write(id);
-            w.Write(17500); w.Write((byte)8); w.Write(20270105);
-            w.Write(new byte[] { 8, 45, 13, 45, 0, 0, 0, 0 });
-            w.Write(System.Text.Encoding.Unicode.GetBytes("臺股期貨".PadRight(10)));
-            w.Write(19250); w.Write(15750);
-            w.Write(17490); w.Write(85000); w.Write(0); w.Write(1);
-            w.Write(19250); w.Write(15750);
-            w.Write((byte)0); w.Write((byte)1);
-            w.Write(17505);
-            return m.ToArray();
-        }
-
-        // bids 17520, 17519 ... asks 17521, 17522 ...
-        private static byte[] BestFive(byte id)
-        {
-            byte[] f = new byte[114];
-            f[0] = 0xFC; f[1] = id; f[2] = 9; f[3] = 5;
-            for (int i = 0; i < 5; i++)
-            {
-                BitConverter.GetBytes(17520 - i).CopyTo(f, 6 + i * 4);
-                BitConverter.GetBytes(10 + i).CopyTo(f, 26 + i * 4);
-                BitConverter.GetBytes(17521 + i).CopyTo(f, 46 + i * 4);
-                BitConverter.GetBytes(20 + i).CopyTo(f, 66 + i * 4);
-            }
-            return f;
-        }
-
         // A click in the middle of a row of the best-five column (asks on rows 4..0, bids from row 8).
         private static void ClickRow(QuoteWave.QuoteWave chart, int row)
         {
-            int k = (int)Field(chart, "nPrice5RowHeight");
-            int x = (int)Field(chart, "nPrice5XStart") + 4;
-            int y = ((Panel)Field(chart, "panelTop")).Height + 9 + k * row + k / 2;
+            int k = (int)RobotUi.Field(chart, "nPrice5RowHeight");
+            int x = (int)RobotUi.Field(chart, "nPrice5XStart") + 4;
+            int y = ((Panel)RobotUi.Field(chart, "panelTop")).Height + 9 + k * row + k / 2;
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
@@ -92,15 +51,15 @@ namespace Tests
                     form.Show();
                 });
                 // shown: the chart took its commodity on the timer (ChangeFuture, ChangeCurrentFuture)
-                RobotUi.Until(() => (byte)Field(chart, "bRequestID") != 0 && !(bool)Field(chart, "bChangingFuture"));
+                RobotUi.Until(() => (byte)RobotUi.Field(chart, "bRequestID") != 0 && !(bool)RobotUi.Field(chart, "bChangingFuture"));
                 RobotUi.Run(delegate
                 {
-                    byte id = (byte)Field(chart, "bRequestID");
-                    chart.DispatchFrame(Head(id));
-                    chart.DispatchFrame(BestFive(id));
+                    byte id = (byte)RobotUi.Field(chart, "bRequestID");
+                    chart.DispatchFrame(WaveChartTests.Head(id));
+                    chart.DispatchFrame(WaveChartTests.BestFive(id));
                 });
                 // drawn again with the best five
-                RobotUi.Until(() => (int)Field(chart, "fNeedDrawMirror") == 0);
+                RobotUi.Until(() => (int)RobotUi.Field(chart, "fNeedDrawMirror") == 0);
 
                 RobotUi.Run(delegate
                 {

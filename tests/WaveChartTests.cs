@@ -13,16 +13,6 @@ namespace Tests
     [Collection("Session")]
     public class WaveChartTests
     {
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
         // the commodity change the chart's timer carries out after ChangeFuture
         private static void Change(object chart, QuotationBoard qb)
         {
@@ -30,7 +20,7 @@ namespace Tests
             chart.GetType().GetMethod("ChangeCurrentFuture", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, null);
         }
 
-        private static byte[] Head(byte id)
+        internal static byte[] Head(byte id)
         {
             MemoryStream m = new MemoryStream();
             BinaryWriter w = new BinaryWriter(m);
@@ -56,7 +46,8 @@ namespace Tests
             return m.ToArray();
         }
 
-        private static byte[] BestFive(byte id)
+        // bids 17520, 17519 ... asks 17521, 17522 ...
+        internal static byte[] BestFive(byte id)
         {
             byte[] f = new byte[114];
             f[0] = 0xFC; f[1] = id; f[2] = 9; f[3] = 5;
@@ -94,21 +85,21 @@ namespace Tests
         private static void FeedAndCheck(WaveControl.WaveChartBase chart)
         {
             Change(chart, Fitx());
-            byte id = (byte)Field(chart, "bRequestID");
+            byte id = (byte)RobotUi.Field(chart, "bRequestID");
             chart.DispatchFrame(Head(id));
             chart.DispatchFrame(Deal(id, 9, 0, 5, 17510, 3));
             chart.DispatchFrame(Deal(id, 9, 1, 0, 17530, 2));
             chart.DispatchFrame(Deal((byte)(id + 1), 9, 2, 0, 17600, 9));   // an older request's
             chart.DispatchFrame(BestFive(id));
 
-            Assert.Equal(19250, (int)Field(chart, "nUpBound"));
-            Assert.Equal(15750, (int)Field(chart, "nDownBound"));
-            ArrayList deals = (ArrayList)Field(chart, "alDealList");
+            Assert.Equal(19250, (int)RobotUi.Field(chart, "nUpBound"));
+            Assert.Equal(15750, (int)RobotUi.Field(chart, "nDownBound"));
+            ArrayList deals = (ArrayList)RobotUi.Field(chart, "alDealList");
             Assert.Equal(2, deals.Count);
             Assert.Equal(17530, ((DEAL_NODE)deals[1]).nPrice);
             Assert.Equal(90100, ((DEAL_NODE)deals[1]).nTime / 100);
-            Assert.Equal(17520, ((int[])Field(chart, "nBuyPriceBest"))[0]);
-            Assert.Equal(24, ((int[])Field(chart, "nSellQtyBest"))[4]);
+            Assert.Equal(17520, ((int[])RobotUi.Field(chart, "nBuyPriceBest"))[0]);
+            Assert.Equal(24, ((int[])RobotUi.Field(chart, "nSellQtyBest"))[4]);
         }
     }
 }

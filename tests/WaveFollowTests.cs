@@ -16,16 +16,6 @@ namespace Tests
     [Collection("Session")]
     public class WaveFollowTests
     {
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
         private static QuotationBoard Board(string id, string name, string month)
         {
             QuotationBoard qb = new QuotationBoard();
@@ -43,13 +33,13 @@ namespace Tests
         // the chart holds the wave of the commodity: its key, the head's decimals, deals
         private static bool Shows(WaveControl.WaveChartBase chart, string id, int fixPoint)
         {
-            return ((string)Field(chart, "szCommodityID")).Trim() == id && (sbyte)Field(chart, "bFixPoint") == fixPoint
-                && (int)Field(chart, "nRefPrice") > 0 && ((ArrayList)Field(chart, "alDealList")).Count > 0;
+            return ((string)RobotUi.Field(chart, "szCommodityID")).Trim() == id && (sbyte)RobotUi.Field(chart, "bFixPoint") == fixPoint
+                && (int)RobotUi.Field(chart, "nRefPrice") > 0 && ((ArrayList)RobotUi.Field(chart, "alDealList")).Count > 0;
         }
 
         private static int Deals(WaveControl.WaveChartBase chart)
         {
-            ArrayList deals = (ArrayList)Field(chart, "alDealList");
+            ArrayList deals = (ArrayList)RobotUi.Field(chart, "alDealList");
             lock (deals) return deals.Count;
         }
 
@@ -62,7 +52,7 @@ namespace Tests
             Form window = RobotWindowsTests.Open(menu, "WaveControl.WaveChartBase");
             try
             {
-                WaveControl.WaveChartBase chart = RobotUi.Run(() => CommodityPickerTests.Descendant<WaveControl.WaveChartBase>(window));
+                WaveControl.WaveChartBase chart = RobotUi.Run(() => RobotUi.Descendant<WaveControl.WaveChartBase>(window));
                 // 臺股期貨 (no decimals, about 17500), then 電子期貨 (2 decimals, about 900.00)
                 Choose(robot, Board("FITX", "臺股期貨", "1"));
                 RobotUi.Until(() => Shows(chart, "FITX", 0), 60000);
@@ -75,14 +65,14 @@ namespace Tests
                 RobotUi.Until(() => Deals(chart) >= seen + 3, 60000);
                 RobotUi.Run(delegate
                 {
-                    int up = (int)Field(chart, "nUpBound"), down = (int)Field(chart, "nDownBound");
+                    int up = (int)RobotUi.Field(chart, "nUpBound"), down = (int)RobotUi.Field(chart, "nDownBound");
                     Assert.True(down > 0 && up > down);
-                    ArrayList deals = (ArrayList)Field(chart, "alDealList");
+                    ArrayList deals = (ArrayList)RobotUi.Field(chart, "alDealList");
                     lock (deals)
                         foreach (DEAL_NODE d in deals)
                             Assert.InRange(d.nPrice, down, up);
-                    Assert.InRange(((int[])Field(chart, "nBuyPriceBest"))[0], down, up);
-                    Assert.InRange(((int[])Field(chart, "nSellPriceBest"))[0], down, up);
+                    Assert.InRange(((int[])RobotUi.Field(chart, "nBuyPriceBest"))[0], down, up);
+                    Assert.InRange(((int[])RobotUi.Field(chart, "nSellPriceBest"))[0], down, up);
                 });
 
                 // locked, it keeps its commodity
