@@ -126,6 +126,8 @@ namespace Tests
                     Feed(link);
                     C1FlexGrid flex = (C1FlexGrid)RobotUi.Field(fm, "_flex");
                     RobotUi.Until(() => Row(flex, "17498") > 0);
+                    // the best five's quantities beside their prices: bids under 委買, asks under 委賣
+                    RobotUi.Until(() => flex.GetDataDisplay(Row(flex, "17499"), 8) == "10" && flex.GetDataDisplay(Row(flex, "17501"), 12) == "12");
 
                     Click5(flex, "17498", 8);      // 委買
                     RobotUi.Until(() => sent.Count == 1);

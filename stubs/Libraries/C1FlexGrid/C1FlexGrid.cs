@@ -941,6 +941,9 @@ namespace C1.Win.C1FlexGrid
 
         private void SyncBars()
         {
+            // the scroll bars are child controls: from another thread (a timer that fills the grid
+            // before its window exists) they are set on the grid's own thread
+            if (InvokeRequired) { BeginInvoke((MethodInvoker)SyncBars); return; }
             Size v = ViewSize();
             int ch = ContentHeight(), cw = ContentWidth();
             bool needV = (_scrollBars == ScrollBars.Vertical || _scrollBars == ScrollBars.Both) && ch > v.Height;
@@ -1267,6 +1270,16 @@ namespace C1.Win.C1FlexGrid
             _cells.Insert(index, NewList<object>(n));
             _userData.Insert(index, NewList<object>(n));
             _cellStyles.Insert(index, NewList<CellStyle>(n));
+            PlaceCursor();
+        }
+
+        // A grid without a cursor puts it on its first scrollable cell once it has one (a new grid
+        // starts there); callers read a negative Row as "no data yet".
+        private void PlaceCursor()
+        {
+            if (_row >= 0 || _rows.Count <= _rows.Fixed || _cols.Count <= _cols.Fixed) return;
+            _row = _rowSel = _rows.Fixed;
+            _col = _colSel = _cols.Fixed;
         }
 
         internal void CellsRowRemoved(int index)
@@ -1278,6 +1291,7 @@ namespace C1.Win.C1FlexGrid
         internal void CellsColInserted(int index)
         {
             for (int r = 0; r < _cells.Count; r++) { _cells[r].Insert(index, null); _userData[r].Insert(index, null); _cellStyles[r].Insert(index, null); }
+            PlaceCursor();
         }
 
         internal void CellsColRemoved(int index)
