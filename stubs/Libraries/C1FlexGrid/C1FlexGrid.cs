@@ -543,6 +543,22 @@ namespace C1.Win.C1FlexGrid
         private DataView _boundView;
         private bool _loading;
 
+        // Mono adds an invalidated area to a double-buffered control's pending region unguarded;
+        // one from another thread (Flash5 refreshes its grid from the quote link) is added on the
+        // grid's own thread, or the region is corrupted while the grid paints.
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            if (InvokeRequired) { BeginInvoke((MethodInvoker)delegate { base.OnInvalidated(e); }); return; }
+            base.OnInvalidated(e);
+        }
+
+        // the same for a whole repaint (it invalidates the scroll bars too)
+        public override void Refresh()
+        {
+            if (InvokeRequired) { BeginInvoke((MethodInvoker)delegate { base.Refresh(); }); return; }
+            base.Refresh();
+        }
+
         public C1FlexGridBase()
         {
             _rows = new RowCollection(this);
@@ -849,24 +865,26 @@ namespace C1.Win.C1FlexGrid
 
         internal int RowTop(int index)
         {
-            if (_rowTops == null || _rowTops.Length != _rows.Count + 1)
+            int[] t = _rowTops;
+            if (t == null || t.Length != _rows.Count + 1)
             {
-                int[] t = new int[_rows.Count + 1];
-                for (int i = 0; i < _rows.Count; i++) t[i + 1] = t[i] + _rows[i].HeightDisplay;
+                t = new int[_rows.Count + 1];
+                for (int i = 0; i < t.Length - 1; i++) t[i + 1] = t[i] + _rows[i].HeightDisplay;
                 _rowTops = t;
             }
-            return _rowTops[Math.Max(0, Math.Min(index, _rows.Count))];
+            return t[Math.Max(0, Math.Min(index, t.Length - 1))];
         }
 
         internal int ColLeft(int index)
         {
-            if (_colLefts == null || _colLefts.Length != _cols.Count + 1)
+            int[] t = _colLefts;
+            if (t == null || t.Length != _cols.Count + 1)
             {
-                int[] t = new int[_cols.Count + 1];
-                for (int i = 0; i < _cols.Count; i++) t[i + 1] = t[i] + _cols[i].WidthDisplay;
+                t = new int[_cols.Count + 1];
+                for (int i = 0; i < t.Length - 1; i++) t[i + 1] = t[i] + _cols[i].WidthDisplay;
                 _colLefts = t;
             }
-            return _colLefts[Math.Max(0, Math.Min(index, _cols.Count))];
+            return t[Math.Max(0, Math.Min(index, t.Length - 1))];
         }
 
         private int ContentHeight() { return RowTop(_rows.Count); }
