@@ -148,7 +148,7 @@ namespace Broker
                         foreach (Order o in orders)
                             if (o.UK == uk)
                             {
-                                done.Add(OrderRecord(o, ""));
+                                done.Add(OrderRecord(o, "", o.Remaining));
                                 if (o.Filled > 0) fills.Add(FillRecord(o, o.Filled, o.Price, o.Time));
                             }
                     if (done.Count > 0) Queue(r, done);
@@ -275,10 +275,11 @@ namespace Broker
             return r;
         }
 
-        /// <summary>Order record (0xF5): the remaining quantity, the order price, what has traded so far.</summary>
-        private byte[] OrderRecord(Order o, string ordtype)
+        /// <summary>Order record (0xF5): the quantity (the remaining one; for a change, UPD, the quantity taken off, 0 when
+        /// the price changed), the order price, what has traded so far.</summary>
+        private byte[] OrderRecord(Order o, string ordtype, int qty)
         {
-            return Record(0xF5, o, o.Remaining.ToString(), Num(o.Price), "0000", ordtype == "" ? o.OrdType : ordtype, DateTime.Now,
+            return Record(0xF5, o, qty.ToString(), Num(o.Price), "0000", ordtype == "" ? o.OrdType : ordtype, DateTime.Now,
                 DateTime.Now.ToString("HHmmss"), o.Filled, o.Remaining <= 0 ? "Y" : "N", o.Cancelled ? "cancelled" : "");
         }
 
@@ -340,7 +341,7 @@ namespace Broker
             a["ordno"] = o.OrdNo;
             a["status"] = "委託成功";
             Log.Write("order", s.UserID + " " + o.OrdNo + " " + o.PS + " " + o.Qty + " " + o.Inst.KeyText() + " @ " + (price == 0 ? "market" : Num(price)));
-            new Thread(() => { Publish(o.UK, OrderRecord(o, "")); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
+            new Thread(() => { Publish(o.UK, OrderRecord(o, "", o.Remaining)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
             return a;
         }
 
@@ -375,15 +376,8 @@ namespace Broker
             a["ordno"] = o.OrdNo;
             a["status"] = ordtype == "CXL" ? "刪單成功" : "改單成功";
             Log.Write("order", s.UserID + " " + o.OrdNo + " " + ordtype);
-            new Thread(() => { Publish(o.UK, ordtype == "UPD" ? ChangeRecord(o, reduced) : OrderRecord(o, ordtype)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
+            new Thread(() => { Publish(o.UK, OrderRecord(o, ordtype, ordtype == "UPD" ? reduced : o.Remaining)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
             return a;
-        }
-
-        /// <summary>The order record of a change (0xF5, UPD): the quantity taken off, 0 when the price changed.</summary>
-        private byte[] ChangeRecord(Order o, int reduced)
-        {
-            return Record(0xF5, o, reduced.ToString(), Num(o.Price), "0000", "UPD", DateTime.Now,
-                DateTime.Now.ToString("HHmmss"), o.Filled, o.Remaining <= 0 ? "Y" : "N", "");
         }
 
         /// <summary>The orders of one account today, oldest first (copies of the list, not of the orders).</summary>
@@ -420,7 +414,7 @@ namespace Broker
             o.FillTime = now;
             Log.Write("order", o.OrdNo + " filled " + qty + " @ " + Num(last));
             Publish(o.UK, FillRecord(o, qty, last, now));
-            Publish(o.UK, OrderRecord(o, ""));
+            Publish(o.UK, OrderRecord(o, "", o.Remaining));
         }
 
         private void OnTicked(List<Instrument> moved)
