@@ -14,7 +14,7 @@ namespace Tests
             ClientLogin trader = new ClientLogin(Broker.LoginServerURI, "trader", "trade5678", "F021000");
             Assert.True(trader.Login());
             Assert.Equal(ClientLogin.SpecFuncRightLevel.LEVEL1, trader.SpecFunctionRight(ClientLogin.SpecFunctionNo.RM_TISC001));
-            Assert.Equal(ClientLogin.SpecFuncRightLevel.LEVEL_NULL, trader.SpecFunctionRight(ClientLogin.SpecFunctionNo.SpeedyVIP));
+            Assert.Equal(ClientLogin.SpecFuncRightLevel.LEVEL_NULL, trader.SpecFunctionRight(ClientLogin.SpecFunctionNo.SpecQuote));
         }
     }
 }

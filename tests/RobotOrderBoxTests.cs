@@ -19,7 +19,7 @@ namespace Tests
         // A limit price between the limit-down price and the market (the order stays open) and a
         // quantity that no row of the report window shows yet (the account's orders of the day,
         // other tests' too, are listed there; no report window: any).
-        private static void Unique(Form report, out string price, out string qty)
+        internal static void Unique(Form report, out string price, out string qty)
         {
             C1.Win.C1FlexGrid.C1FlexGrid grid = report == null ? null : Orders(report);
             while (true)
@@ -48,7 +48,7 @@ namespace Tests
             return RobotSession.Main;
         }
 
-        private static Form ReportWindow()
+        internal static Form ReportWindow()
         {
             Robot.RobotForm robot = Session();
             Form open = RobotUi.Run(() => robot.OwnedForms.FirstOrDefault(f => f.Visible && f.Name == "ReportForm"));
@@ -62,7 +62,7 @@ namespace Tests
         }
 
         // The row of the report window's order grid whose columns hold the given values.
-        private static int Row(Form report, params string[] columnValue)
+        internal static int Row(Form report, params string[] columnValue)
         {
             C1.Win.C1FlexGrid.C1FlexGrid grid = Orders(report);
             return RobotUi.Until(delegate
@@ -78,7 +78,7 @@ namespace Tests
             }).Value;
         }
 
-        private static string Cell(Form report, int row, string column)
+        internal static string Cell(Form report, int row, string column)
         {
             C1.Win.C1FlexGrid.C1FlexGrid grid = Orders(report);
             return RobotUi.Run(() => Convert.ToString(grid[row, column]).Trim());
@@ -180,36 +180,44 @@ namespace Tests
             }
         }
 
+        // Types a Taiwan future buy into the order box's futures tab and presses 加入; gives the 多筆下單匣
+        // window once its grid lists the order.
+        internal static Form Queue(Form window, string price, string qty)
+        {
+            Robot.RobotForm robot = Session();
+            RobotUi.Run(delegate
+            {
+                RobotUi.Find<ComboBox>(window, "comboBoxTaiwanFutureName").Text = "FITX";
+                RobotUi.Find<ComboBox>(window, "comboBoxTaiwanFutureMonth").Text = "202701";
+                RobotUi.Find<TextBox>(window, "textBoxTaiwanFutureQuantity").Text = qty;
+                RobotUi.Find<TextBox>(window, "textBoxTaiwanFuturePrice").Text = price;
+                RobotUi.Find<Button>(window, "fsButton5").PerformClick();
+            });
+            Form multi = RobotUi.Until(() => robot.OwnedForms.FirstOrDefault(f => f.Visible && RobotWindowsTests.Hosts(f, "Jalnotec.Order.MutiOrderGrid")));
+            SourceGrid2.Grid grid = (SourceGrid2.Grid)RobotUi.Run(() => multi.Controls.Find("grid1", true).Single());
+            RobotUi.Until(delegate
+            {
+                for (int r = 2; r < grid.Rows.Count; r++)
+                    if (Convert.ToString(grid[r, 4].Value) == "FITX" && Convert.ToString(grid[r, 5].Value) == "202701"
+                        && Convert.ToString(grid[r, 6].Value) == qty && Convert.ToString(grid[r, 7].Value) == price)
+                        return true;
+                return false;
+            });
+            return multi;
+        }
+
         // 加入 on the order box's futures tab: the typed order is queued and RobotForm opens the
         // 多筆下單匣 window (UCMandate_MutiOrderSend) listing it. (Sending the queue goes out for this
-        // company only through the OMS channel, which needs OMSProcess and the bridge on port 11000.)
+        // company only through the OMS channel: RobotMultiOrderTests.)
         [Fact]
         public void AddedOrderIsQueuedInTheMultiOrderWindow()
         {
-            Robot.RobotForm robot = Session();
             Form window = RobotWindowsTests.Open("下單匣", "Jalnotec.Order.UCMandateRensaren");
             try
             {
                 string price, qty;
                 Unique(null, out price, out qty);
-                RobotUi.Run(delegate
-                {
-                    RobotUi.Find<ComboBox>(window, "comboBoxTaiwanFutureName").Text = "FITX";
-                    RobotUi.Find<ComboBox>(window, "comboBoxTaiwanFutureMonth").Text = "202701";
-                    RobotUi.Find<TextBox>(window, "textBoxTaiwanFutureQuantity").Text = qty;
-                    RobotUi.Find<TextBox>(window, "textBoxTaiwanFuturePrice").Text = price;
-                    RobotUi.Find<Button>(window, "fsButton5").PerformClick();
-                });
-                Form multi = RobotUi.Until(() => robot.OwnedForms.FirstOrDefault(f => f.Visible && RobotWindowsTests.Hosts(f, "Jalnotec.Order.MutiOrderGrid")));
-                SourceGrid2.Grid grid = (SourceGrid2.Grid)RobotUi.Run(() => multi.Controls.Find("grid1", true).Single());
-                RobotUi.Until(delegate
-                {
-                    for (int r = 2; r < grid.Rows.Count; r++)
-                        if (Convert.ToString(grid[r, 4].Value) == "FITX" && Convert.ToString(grid[r, 5].Value) == "202701"
-                            && Convert.ToString(grid[r, 6].Value) == qty && Convert.ToString(grid[r, 7].Value) == price)
-                            return true;
-                    return false;
-                });
+                Form multi = Queue(window, price, qty);
                 RobotUi.Run(() => multi.Close());
             }
             finally

@@ -1,6 +1,6 @@
 // Stands in for the broker's servers, all on 127.0.0.1 with the ports of Data/Settings.xml: login, orders,
-// SOAP and pages (HTTP, Web.cs), quotes (TCP, QuoteServer.cs), reports (TCP, Reports.cs), NTP (UDP) and SMTP
-// (TCP) below. Start: mono stubs/Broker/bin/Broker.exe [data folder]; it runs until killed or Enter on a console.
+// SOAP and pages (HTTP, Web.cs), quotes (TCP, QuoteServer.cs), reports (TCP, Reports.cs), the OMS order bridge
+// (TCP, OmsBridge.cs), NTP (UDP) and SMTP (TCP) below. Start: mono stubs/Broker/bin/Broker.exe [data folder]; it runs until killed or Enter on a console.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -220,6 +220,7 @@ namespace Broker
             foreach (string p in settings.Get("ReportPorts").Split(',')) reportPorts.Add(int.Parse(p.Trim()));
             Reports reports = new Reports(market, host, reportPorts.ToArray(), settings.Int("HeartbeatSeconds"));
             new Web(settings, market, reports, data);
+            new OmsBridge(host, settings.Int("OmsPort"), reports);
             new NtpServer(host, settings.Int("NtpPort"));
             string mail = settings.Get("MailFolder");
             new SmtpServer(host, settings.Int("SmtpPort"), Path.IsPathRooted(mail) ? mail : Path.Combine(data, mail));

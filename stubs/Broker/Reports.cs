@@ -380,6 +380,12 @@ namespace Broker
             return a;
         }
 
+        /// <summary>The session's order of this number, or null.</summary>
+        public Order Find(Session s, string ordno)
+        {
+            lock (orders) return orders.Find(x => x.OrdNo == ordno && x.UK == s.UK);
+        }
+
         /// <summary>The orders of one account today, oldest first (copies of the list, not of the orders).</summary>
         public List<Order> OrdersOf(string actno)
         {

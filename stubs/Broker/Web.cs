@@ -193,6 +193,10 @@ namespace Broker
             x.Append("<CAEXPIREDATE>" + X(a.CAExpireDate) + "</CAEXPIREDATE><LOGINTIME>" + s.LoginTime.ToString("yyyy/MM/dd HH:mm:ss") + "</LOGINTIME>");
             x.Append("<MKTFLAG>" + X(a.MktFlag) + "</MKTFLAG><STPFLAG>" + X(a.StpFlag) + "</STPFLAG>");
             x.Append("<SPECFUNCLIST>" + X(a.Rights) + "</SPECFUNCLIST>");
+            // an account with the OMS order right (1009, SpeedyVIP) gets its OMS login: the session's key, which the
+            // OMS bridge (OmsBridge.cs) takes for the session
+            if (Array.IndexOf(a.Rights.Split(';'), "1009|1") >= 0)
+                x.Append("<OMS><OMSLOGIN>" + s.UK + "</OMSLOGIN></OMS>");
             string h = settings.Host;
             x.Append("<NETWORK>");
             x.Append("<STOCKSERVER_IP>" + h + "</STOCKSERVER_IP><STOCKSERVER_PORT>" + settings.Int("StockPort") + "</STOCKSERVER_PORT>");
