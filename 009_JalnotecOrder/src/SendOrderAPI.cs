@@ -373,6 +373,7 @@ namespace Jalnotec.Order
                 ResultStr1 += Msg1;
                 count1 = Reader1.Read(cbuffer1, 0, 1024);
             }
+            Reader1.Close();
         }
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
