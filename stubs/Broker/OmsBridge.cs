@@ -118,6 +118,7 @@ namespace Broker
             f["company"] = Field(m, 3);
             string symbol = Field(m, 4);
             bool option = Field(m, 10) == "mOptions";
+            string market = option ? "mOptions" : "mFutures";
             // an option's symbol is its code, call/put and strike: TXOC17000
             f["comno"] = option && symbol.Length > 4 ? symbol.Substring(0, 3) : symbol;
             if (option && symbol.Length > 4) { f["cp"] = symbol.Substring(3, 1); f["stkprice"] = symbol.Substring(4); }
@@ -143,11 +144,11 @@ namespace Broker
                 int.TryParse(f["qty"], out qty);
                 double.TryParse(f["utprice"], NumberStyles.Float, CultureInfo.InvariantCulture, out price);
                 o = new Order { OrdNo = "", ComNo = f["comno"], ComYM = f["comym"], PS = f["ps"], UserID = s.UserID, Price = price,
-                    CP = Get(f, "cp"), StkPrice = Get(f, "stkprice"), OrdType = f["ordtype"] };
+                    CP = Reports.Get(f, "cp"), StkPrice = Reports.Get(f, "stkprice"), OrdType = f["ordtype"] };
                 Log.Write("oms", "refused: " + a["status"]);
-                return Reply("osRejected", o, option ? "mOptions" : "mFutures", qty, a["rtn"]);
+                return Reply("osRejected", o, market, qty, a["rtn"]);
             }
-            return Reply("osNew", o, option ? "mOptions" : "mFutures", o.Qty, "");
+            return Reply("osNew", o, market, o.Qty, "");
         }
 
         /// <summary>A cancel (command 1) or change (command 2) of one order, as the report window's cancel and change.</summary>
@@ -185,12 +186,6 @@ namespace Broker
             string[] f = { "11", state, market, o.OrdNo, symbol, o.ComYM, type, o.PS, o.Price.ToString("0.####", CultureInfo.InvariantCulture),
                 qty.ToString(), o.UserID, DateTime.Now.ToString("HHmmss"), code };
             return string.Join("|", f) + "|$";
-        }
-
-        private static string Get(Dictionary<string, string> f, string key)
-        {
-            string v;
-            return f.TryGetValue(key, out v) ? v : "";
         }
 
         private static string Field(string[] m, int i)

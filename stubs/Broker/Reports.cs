@@ -431,7 +431,7 @@ namespace Broker
                 foreach (Order o in open) TryFill(o);
         }
 
-        private static string Get(Dictionary<string, string> f, string key, string def = "")
+        internal static string Get(Dictionary<string, string> f, string key, string def = "")
         {
             string v;
             return f.TryGetValue(key, out v) && v.Trim() != "" ? v.Trim() : def;
