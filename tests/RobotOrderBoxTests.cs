@@ -180,6 +180,36 @@ namespace Tests
             }
         }
 
+        // 全刪 of the report window (ReportGrid's CancelAll_2), twice: the open order shows 取消成功
+        // each time, and the order typed after them still reaches the order server (Mono keeps a
+        // connection whose answer is read to its end but not closed, and gives a server two).
+        [Fact]
+        public void CancelAllCancelsAndTheNextOrderStillGoesOut()
+        {
+            Form report = ReportWindow();
+            Form window = RobotWindowsTests.Open("下單匣", "Jalnotec.Order.UCMandateRensaren");
+            try
+            {
+                RobotUi.Run(() => RobotUi.Find<CheckBox>(report, "DelCHK").Checked = false);
+                string price, qty;
+                for (int i = 0; i < 2; i++)
+                {
+                    Unique(report, out price, out qty);
+                    TypeOrder(window, "Jalnotec.Order.UCMandateRensaren", price, qty, false);
+                    string ordno = Cell(report, Row(report, "ordprice", price, "Oordqty", qty, "status", "委託成功"), "ordno");
+                    RobotUi.Run(() => RobotUi.Find<Button>(report, "button3").PerformClick());
+                    Row(report, "ordno", ordno, "status", "取消成功");
+                }
+                Unique(report, out price, out qty);
+                TypeOrder(window, "Jalnotec.Order.UCMandateRensaren", price, qty, false);
+                Row(report, "ordprice", price, "Oordqty", qty, "status", "委託成功");
+            }
+            finally
+            {
+                RobotUi.Run(() => { window.Close(); report.Close(); });
+            }
+        }
+
         // Types a Taiwan future buy into the order box's futures tab and presses 加入; gives the 多筆下單匣
         // window once its grid lists the order.
         internal static Form Queue(Form window, string price, string qty)

@@ -756,6 +756,7 @@ namespace Jalnotec.Order
 							CallBackXmlfotord +=str;
 							count = streamReader.Read(read, 0, 256);
 						}
+						streamReader.Close();
 						XmlDataDocument  xmlDocfotord = new XmlDataDocument();
 						xmlDocfotord.XmlResolver = null;
 						xmlDocfotord.LoadXml(CallBackXmlfotord);
@@ -900,6 +901,7 @@ namespace Jalnotec.Order
 							CallBackXmlfotord +=str;
 							count = streamReader.Read(read, 0, 256);
 						}
+						streamReader.Close();
 						XmlDataDocument  xmlDocfotord = new XmlDataDocument();
 						xmlDocfotord.XmlResolver = null;
 						xmlDocfotord.LoadXml(CallBackXmlfotord);
@@ -1046,6 +1048,7 @@ namespace Jalnotec.Order
 							CallBackXmlfotord +=str;
 							count = streamReader.Read(read, 0, 256);
 						}
+						streamReader.Close();
 						XmlDataDocument  xmlDocfotord = new XmlDataDocument();
 						xmlDocfotord.XmlResolver = null;
 						xmlDocfotord.LoadXml(CallBackXmlfotord);

@@ -2023,6 +2023,7 @@ namespace Jalnotec.Order
                                 mySrt11 = mySrt11 + mySrt1;
                                 count1 = readStream1.Read(read1, 0, 1024);
                             }
+                            readStream1.Close();
                             XmlDataDocument myXmlDoc1 = new XmlDataDocument();
                             myXmlDoc1.LoadXml(mySrt11);
                             // A UK of 0 ends the whole method: later batches are not posted and
@@ -2078,6 +2079,7 @@ namespace Jalnotec.Order
                                 mySrt22 = mySrt22 + mySrt2;
                                 count2 = readStream2.Read(read2, 0, 1024);
                             }
+                            readStream2.Close();
                             XmlDataDocument myXmlDoc2 = new XmlDataDocument();
                             myXmlDoc2.LoadXml(mySrt22);
                             string XUK2 = myXmlDoc2.SelectSingleNode("//UK").InnerText;
@@ -2133,6 +2135,7 @@ namespace Jalnotec.Order
                                 mySrt33 = mySrt33 + mySrt3;
                                 count3 = readStream3.Read(read3, 0, 1024);
                             }
+                            readStream3.Close();
                             XmlDataDocument myXmlDoc3 = new XmlDataDocument();
                             myXmlDoc3.LoadXml(mySrt33);
                             string XUK3 = myXmlDoc3.SelectSingleNode("//UK").InnerText;

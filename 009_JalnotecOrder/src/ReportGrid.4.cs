@@ -399,6 +399,8 @@ namespace Jalnotec.Order
 				xmlMessage = "<content>"+ xmlMessage +"</content>";
 					
 				string _msg = this.PRF_CA_SUBJECT + this.PRF_CA_CN;
+				this.Psc =new FSCAPIATLLib.KENCAPIClass();
+				this.Psc.SetCodePage(950);
 				string _xml = this.Psc.FSCAPISign(this.PRF_CA_CN, _msg, this.FS_FLAG_CERT_ATTACHALL | this.FSCAPI_FLAG_SELCERT_CHECKVALID | this.FSCAPI_FLAG_SELCERT_AUTO, 0);
 				xmlMessage = xmlMessage + "<sign>"+ _xml +"</sign>";
 				xmlMessage = xmlMessage + "<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>";
@@ -445,6 +447,7 @@ namespace Jalnotec.Order
 						tmp = tmp + str;
 						count = sr.Read(read, 0, 1024);
 					}
+					sr.Close();
 					XmlDataDocument doc = new XmlDataDocument();
 					doc.XmlResolver = null;
 					doc.LoadXml(tmp);
@@ -634,8 +637,7 @@ namespace Jalnotec.Order
 				xmlMessage = "<content>"+ xmlMessage +"</content>";
 					
 				string _msg = this.PRF_CA_SUBJECT + this.PRF_CA_CN;
-				// A new signing object is created with code page 950 before signing this batch.
-				// Pass 1 signs with the existing Psc.
+				// A new signing object is created with code page 950 before signing each batch.
 				this.Psc =new FSCAPIATLLib.KENCAPIClass();
 				this.Psc.SetCodePage(950);
 				string _xml = this.Psc.FSCAPISign(this.PRF_CA_CN, _msg, this.FS_FLAG_CERT_ATTACHALL | this.FSCAPI_FLAG_SELCERT_CHECKVALID | this.FSCAPI_FLAG_SELCERT_AUTO, 0);
@@ -675,6 +677,7 @@ namespace Jalnotec.Order
 						tmp = tmp + str;
 						count = sr.Read(read, 0, 1024);
 					}
+					sr.Close();
 					XmlDataDocument doc = new XmlDataDocument();
 					doc.XmlResolver = null;
 					doc.LoadXml(tmp);

@@ -387,6 +387,7 @@ namespace Jalnotec.Order
 											xmlPara1+=rstr;
 											count=rstream.Read(read,0,1024);
 										}
+										rstream.Close();
 						  	
 										System.Xml.XmlDataDocument xd=new System.Xml.XmlDataDocument();
 										xd.LoadXml(xmlPara1);
@@ -622,6 +623,7 @@ namespace Jalnotec.Order
 										xmlPara1+=rstr;
 										count=rstream.Read(read,0,1024);
 									}
+									rstream.Close();
 								    
 									System.Xml.XmlDataDocument xd=new System.Xml.XmlDataDocument();
 									xd.LoadXml(xmlPara1);
@@ -811,6 +813,7 @@ namespace Jalnotec.Order
 										xmlPara1+=rstr;
 										count=rstream.Read(read,0,1024);
 									}
+									rstream.Close();
 								    
 									System.Xml.XmlDataDocument xd=new System.Xml.XmlDataDocument();
 									xd.LoadXml(xmlPara1);

@@ -1043,6 +1043,7 @@ namespace Jalnotec.Order
                         ResultStr += Msg;
                         count = Reader.Read(cbuffer, 0, 1024);
                     }
+                    Reader.Close();
                     System.Xml.XmlDataDocument doc = new System.Xml.XmlDataDocument();
                     doc.LoadXml(ResultStr);
                     string UKCheck = doc.SelectSingleNode("//UK").InnerText;
@@ -1165,6 +1166,7 @@ namespace Jalnotec.Order
                         ResultStr += Msg;
                         count = Reader.Read(cbuffer, 0, 1024);
                     }
+                    Reader.Close();
                     System.Xml.XmlDataDocument doc = new System.Xml.XmlDataDocument();
                     doc.LoadXml(ResultStr);
                     string UKCheck = doc.SelectSingleNode("//UK").InnerText;
@@ -1547,6 +1549,7 @@ namespace Jalnotec.Order
                         ResultStr += Msg;
                         count = Reader.Read(cbuffer, 0, 1024);
                     }
+                    Reader.Close();
                     System.Xml.XmlDataDocument doc = new System.Xml.XmlDataDocument();
                     doc.LoadXml(ResultStr);
                     string UKCheck = doc.SelectSingleNode("//UK").InnerText;
@@ -1668,6 +1671,7 @@ namespace Jalnotec.Order
                         ResultStr += Msg;
                         count = Reader.Read(cbuffer, 0, 1024);
                     }
+                    Reader.Close();
                     System.Xml.XmlDataDocument doc = new System.Xml.XmlDataDocument();
                     doc.LoadXml(ResultStr);
                     string UKCheck = doc.SelectSingleNode("//UK").InnerText;

@@ -155,6 +155,7 @@ namespace Jalnotec.Order
                         str += tempstr1;
                         count = sr.Read(read, 0, 1024);
                     }
+                    sr.Close();
                     xmldoc = new XmlDataDocument();
                     xmldoc.LoadXml(str);
                     // The reply must contain a UK node. If it is missing, the null result throws
@@ -381,6 +382,7 @@ namespace Jalnotec.Order
                         str += tempstr1;
                         count = sr.Read(read, 0, 1024);
                     }
+                    sr.Close();
                     xmldoc = new XmlDataDocument();
                     xmldoc.LoadXml(str);
                     string mUKer = xmldoc.SelectSingleNode("//UK").InnerText;

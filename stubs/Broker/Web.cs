@@ -213,34 +213,42 @@ namespace Broker
 
         /// <summary>
         /// POST of &lt;root&gt;&lt;content&gt;&lt;fotord|...&gt;fields&lt;/...&gt;&lt;/content&gt;&lt;sign&gt;...&lt;/root&gt; with UK in the query.
-        /// Answers &lt;root&gt; with UK, ordno, rtn ("1" taken), status and the order's fields.
+        /// Answers &lt;root&gt; with UK, ordno, rtn ("1" taken), status and the order's fields. A batch (several
+        /// elements in content, as 全刪 sends) books each of them; the answer carries the first.
         /// </summary>
         private void PlaceOrder(HttpListenerContext ctx, string body)
         {
             string uk = ctx.Request.QueryString["UK"];
             Session s = Sessions.Find(uk);
-            Dictionary<string, string> f = new Dictionary<string, string>();
+            List<Dictionary<string, string>> orders = new List<Dictionary<string, string>>();
             Dictionary<string, string> a;
             try
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(body);
-                XmlNode order = doc.SelectSingleNode("/root/content/*");
-                if (order != null)
+                foreach (XmlNode order in doc.SelectNodes("/root/content/*"))
+                {
+                    Dictionary<string, string> fields = new Dictionary<string, string>();
                     foreach (XmlNode n in order.ChildNodes)
-                        if (n.NodeType == XmlNodeType.Element && !f.ContainsKey(n.Name)) f[n.Name] = n.InnerText;
+                        if (n.NodeType == XmlNodeType.Element && !fields.ContainsKey(n.Name)) fields[n.Name] = n.InnerText;
+                    if (fields.Count > 0) orders.Add(fields);
+                }
             }
             catch (XmlException ex)
             {
                 Log.Write("order", "not XML: " + ex.Message);
             }
+            Dictionary<string, string> f = orders.Count > 0 ? orders[0] : new Dictionary<string, string>();
             if (s == null)
                 a = new Dictionary<string, string> { { "rtn", "-9" }, { "status", "UK無效, 請重新登入" } };
             else if (f.Count == 0)
                 a = new Dictionary<string, string> { { "rtn", "-3" }, { "status", "委託內容錯誤" } };
             else
+            {
                 a = reports.Place(s, f);
+                for (int i = 1; i < orders.Count; i++) reports.Place(s, orders[i]);
+            }
             StringBuilder x = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?><root>");
             x.Append("<UK>" + X(uk) + "</UK><ORD01>" + X(ctx.Request.Url.AbsolutePath) + "</ORD01>");
             foreach (string k in new string[] { "actno", "actname", "ordtype", "comno", "qty", "utprice", "exh", "comtype", "stkprice", "company", "orddt" })
