@@ -180,33 +180,51 @@ namespace Tests
             }
         }
 
-        // 全刪 of the report window (ReportGrid's CancelAll_2), twice: the open order shows 取消成功
-        // each time, and the order typed after them still reaches the order server (Mono keeps a
+        // 全刪, of the report window (ReportGrid's CancelAll_2) or of an order box (its CancelAll, the
+        // price box's D key), twice, on orders typed into 下單匣: the open order shows 取消成功 each
+        // time, and the order typed after them still reaches the order server (Mono keeps a
         // connection whose answer is read to its end but not closed, and gives a server two).
-        [Fact]
-        public void CancelAllCancelsAndTheNextOrderStillGoesOut()
+        [Theory]
+        [InlineData("即時回報", null)]
+        [InlineData("下單匣", "Jalnotec.Order.UCMandateRensaren")]
+        [InlineData("小型下單匣", "Jalnotec.Order.UCMandateRensaren_Small")]
+        [InlineData("簡易下單匣", "Jalnotec.Order.SimpleOrder")]
+        public void CancelAllCancelsAndTheNextOrderStillGoesOut(string menu, string typeName)
         {
+            const string orderBox = "Jalnotec.Order.UCMandateRensaren";
             Form report = ReportWindow();
-            Form window = RobotWindowsTests.Open("下單匣", "Jalnotec.Order.UCMandateRensaren");
+            Form window = RobotWindowsTests.Open("下單匣", orderBox);
+            Form other = typeName == null || typeName == orderBox ? window : RobotWindowsTests.Open(menu, typeName);
             try
             {
-                RobotUi.Run(() => RobotUi.Find<CheckBox>(report, "DelCHK").Checked = false);
+                Func<Control, Control> find = null;
+                find = c => c.GetType().FullName == typeName ? c : c.Controls.Cast<Control>().Select(find).FirstOrDefault(x => x != null);
+                Control box = typeName == null ? null : RobotUi.Run(() => find(other));
+                // 刪單確認 off (through its change handler, which the boxes' 全刪 read too)
+                RobotUi.Run(delegate
+                {
+                    RobotUi.Find<CheckBox>(report, "DelCHK").Checked = true;
+                    RobotUi.Find<CheckBox>(report, "DelCHK").Checked = false;
+                });
                 string price, qty;
                 for (int i = 0; i < 2; i++)
                 {
                     Unique(report, out price, out qty);
-                    TypeOrder(window, "Jalnotec.Order.UCMandateRensaren", price, qty, false);
+                    TypeOrder(window, orderBox, price, qty, false);
                     string ordno = Cell(report, Row(report, "ordprice", price, "Oordqty", qty, "status", "委託成功"), "ordno");
-                    RobotUi.Run(() => RobotUi.Find<Button>(report, "button3").PerformClick());
+                    if (box != null)
+                        RobotUi.Run(() => RobotUi.Call(box, "CancelAll", "0"));
+                    else
+                        RobotUi.Run(() => RobotUi.Find<Button>(report, "button3").PerformClick());
                     Row(report, "ordno", ordno, "status", "取消成功");
                 }
                 Unique(report, out price, out qty);
-                TypeOrder(window, "Jalnotec.Order.UCMandateRensaren", price, qty, false);
+                TypeOrder(window, orderBox, price, qty, false);
                 Row(report, "ordprice", price, "Oordqty", qty, "status", "委託成功");
             }
             finally
             {
-                RobotUi.Run(() => { window.Close(); report.Close(); });
+                RobotUi.Run(() => { other.Close(); window.Close(); report.Close(); });
             }
         }
 

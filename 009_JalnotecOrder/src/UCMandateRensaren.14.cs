@@ -109,8 +109,10 @@ namespace Jalnotec.Order
 
 				messageO = "<content>" + messageO + "</content>";
 				string CA_PlainText_ex = PRF_CA_SUBJECT+PRF_CA_CN;
-				// The signature covers only subject plus CN, not the order XML. This pass reuses
-				// whatever Psc object already exists, while the second pass makes a new one.
+				// The signature covers only subject plus CN, not the order XML. Each pass makes
+				// a new signing object.
+				Psc = new FSCAPIATLLib.KENCAPIClass();
+				Psc.SetCodePage(950);
 				string RtnValue_ex = Psc.FSCAPISign(PRF_CA_CN,CA_PlainText_ex,FS_FLAG_CERT_ATTACHALL | FSCAPI_FLAG_SELCERT_CHECKVALID | FSCAPI_FLAG_SELCERT_AUTO,0);
 				messageO = messageO + "<sign>" + RtnValue_ex + "</sign>";
 				messageO = messageO + "<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>";

@@ -112,6 +112,8 @@ namespace Jalnotec.Order
                 string tempstr = PRF_CA_SUBJECT + PRF_CA_CN;
                 // The signed data is the certificate subject plus CN, not the batch content. The
                 // CA fields after it are sent as fixed "0" and empty values.
+                Psc = new FSCAPIATLLib.KENCAPIClass();
+                Psc.SetCodePage(950);
                 string signStr = Psc.FSCAPISign(PRF_CA_CN, tempstr, FS_FLAG_CERT_ATTACHALL |
                                     FSCAPI_FLAG_SELCERT_CHECKVALID | FSCAPI_FLAG_SELCERT_AUTO, 0x00000000);
                 OrdNoAll = OrdNoAll + "<sign>" + signStr + "</sign>";
