@@ -224,7 +224,7 @@ namespace Tests
             }
             finally
             {
-                RobotUi.Run(() => { other.Close(); window.Close(); report.Close(); });
+                RobotUi.Run(() => { if (other != window) other.Close(); window.Close(); report.Close(); });
             }
         }
 
