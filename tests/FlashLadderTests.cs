@@ -315,7 +315,7 @@ namespace Tests
         }
 
         // Answers Yes on the message box the click opened.
-        private static string Yes()
+        internal static string Yes()
         {
             Form box = RobotUi.OpenForm(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
             return RobotUi.Run(delegate
@@ -362,6 +362,57 @@ namespace Tests
                 {
                     Close(fm);
                 }
+            }
+        }
+
+        // 閃電下單1's 市價賣 (button15) and 價格賣 (button20) as RobotForm creates the ladder
+        // (FlashOrder3_Form over the main window's watch list): confirmed in the order dialog (ordFrm),
+        // each raises a sell with the sell side's 新倉/平倉 (comboBox5, as a click on a sell price does),
+        // not the buy side's (comboBox4).
+        [Fact]
+        public void MarketAndPriceSellCarryTheSellSidesNewOrClose()
+        {
+            List<string> sent = new List<string>();
+            Robot.RobotForm robot = RobotSession.Main;
+            DataSet lists = (DataSet)RobotUi.Field(robot, "dsUserChooseGood");
+            FlashOrder3_Form fm = RobotUi.Run(delegate
+            {
+                FlashOrder3_Form f = new FlashOrder3_Form(0, lists, Jalnotec.Order.MsgProcess_All.mTempDtReports);
+                f.SetupColor();
+                f.FlashOrderEvent += delegate(object qb, string name, string qty, string opens, string newOrder, string dayTrade, string account, string company, DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo.SpecOrderTypeEnum type, object condition)
+                {
+                    lock (sent) sent.Add(name + " " + ((QuotationBoard)qb).OrderPrice + " x" + qty + " " + opens + " " + newOrder);
+                };
+                f.Show();
+                return f;
+            });
+            try
+            {
+                RobotUi.Run(delegate
+                {
+                    ((NumericUpDown)RobotUi.Field(fm, "numericUpDown1")).Value = 2;
+                    ((TextBox)RobotUi.Field(fm, "textBox2")).Text = "17490";
+                    ((ComboBox)RobotUi.Field(fm, "comboBox4")).SelectedIndex = 0;   // buy: 新倉 (Y)
+                    ((ComboBox)RobotUi.Field(fm, "comboBox5")).SelectedIndex = 1;   // sell: 平倉 (N)
+                });
+                foreach (string button in new[] { "button15", "button20" })
+                {
+                    Button b = (Button)RobotUi.Field(fm, button);
+                    RobotUi.Post(() => b.PerformClick());   // the confirmation is modal
+                    ordFrm confirm = (ordFrm)RobotUi.OpenForm(f => f is ordFrm && f.Visible);
+                    RobotUi.Run(delegate
+                    {
+                        Assert.Equal("賣出", confirm.label10.Text);
+                        RobotUi.Find<Button>(confirm, "button1").PerformClick();
+                    });
+                    RobotUi.Until(() => !confirm.Visible);
+                }
+                // market: price 0, IOC (2); typed price: ROD (0)
+                lock (sent) Assert.Equal(new[] { "S 0 x2 2 N", "S 17490 x2 0 N" }, sent.ToArray());
+            }
+            finally
+            {
+                Close(fm);
             }
         }
     }

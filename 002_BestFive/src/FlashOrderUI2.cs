@@ -51,10 +51,10 @@ namespace BestFive
 			NORMAL = 0,
 			VIP = 1,
 			// The kinds Robot opens the panel as (docked panel, 閃電下單5檔 window, layout restore);
-			// none of them is VIP, so they show the normal panel.
-			EachTime = 2,
-			Order_Flash2 = 3,
-			Flash = 4,
+			// each is the full order panel of VIP (Robot sends its FlashOrderEvent and CancelAllOrderEvent).
+			EachTime = VIP,
+			Order_Flash2 = VIP,
+			Flash = VIP,
 		}
 		
 		private FlashOrderType Type;

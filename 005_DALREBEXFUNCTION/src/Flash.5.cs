@@ -576,8 +576,8 @@ namespace DALREBEX.FUNCTION
             Price = textBox2.Text.ToString().Trim();
             sordFrm.label9.Text = Price;
             string Qty = numericUpDown1.Value.ToString();
-            // Buys read their order type from comboBox2; the open/close condition always comes
-            // from comboBox4.
+            // Buys read their order type from comboBox2 and their open/close condition from
+            // comboBox4.
             string ord_kind = ((ListItem)comboBox2.Items[comboBox2.SelectedIndex]).ID.ToString();
             string traCond = ((ListItem)comboBox4.Items[comboBox4.SelectedIndex]).ID.ToString();
 
@@ -663,11 +663,11 @@ namespace DALREBEX.FUNCTION
             Price = textBox2.Text.ToString().Trim();
             sordFrm.label9.Text = Price;
             string Qty = numericUpDown1.Value.ToString();
-            // Sells read their order type from comboBox6, not comboBox2, but share comboBox4 for
-            // the open/close condition with buys.
+            // Sells read their order type from comboBox6 and their open/close condition from
+            // comboBox5, the sell side's, as a click on a sell price does.
             string ord_kind = ((ListItem)comboBox6.Items[comboBox6.SelectedIndex]).ID.ToString();
 
-            string traCond = ((ListItem)comboBox4.Items[comboBox4.SelectedIndex]).ID.ToString();
+            string traCond = ((ListItem)comboBox5.Items[comboBox5.SelectedIndex]).ID.ToString();
             
             string ordver = chk_dayover();
             if (checkBox2.Checked == true)

@@ -87,7 +87,8 @@ namespace DALREBEX.FUNCTION
 
         private void button15_Click(object sender, System.EventArgs e)
         {
-            // Green marks a sell, and otherwise this mirrors the buy handler.
+            // Green marks a sell, and otherwise this mirrors the buy handler, with the sell side's
+            // 新倉/平倉 (comboBox5).
             sordFrm.label10.Text = "賣出";
             sordFrm.label10.ForeColor = System.Drawing.Color.Green;
             sordFrm.label8.ForeColor = System.Drawing.Color.Green;  
@@ -114,7 +115,7 @@ namespace DALREBEX.FUNCTION
                     Price = "0";
             string QTYR = numericUpDown1.Value.ToString();
             string Xlin = ((ListItem)comboBox7.Items[comboBox7.SelectedIndex]).ID.ToString();
-            string XACK = ((ListItem)comboBox4.Items[comboBox4.SelectedIndex]).ID.ToString();
+            string XACK = ((ListItem)comboBox5.Items[comboBox5.SelectedIndex]).ID.ToString();
             string NC = chk_dayover();
 
             if (checkBox2.Checked)

@@ -100,7 +100,9 @@ namespace DALREBEX.FUNCTION
         {
             ListViewItem item = new ListViewItem(info.rank.ToString());
             item.Name = key;
-            item.SubItems.Add(info.specOrderType.ToString());
+            // the kinds have several enum names each (SPREAD, Triggered ...): the line names the kind
+            item.SubItems.Add(info.specOrderType == SpecOrderInfo.SpecOrderTypeEnum.Spec001_Reverse ? "反向單"
+                : info.specOrderType == SpecOrderInfo.SpecOrderTypeEnum.Spec002_StopLimit ? "停損單" : info.specOrderType.ToString());
             item.SubItems.Add(info.qb == null ? "" : info.qb.Name);
             item.SubItems.Add(info.originalOrder == null ? "" : info.originalOrder.ordno);
             item.SubItems.Add(info.originalOrder == null ? "" : info.originalOrder.ps);
@@ -136,7 +138,8 @@ namespace DALREBEX.FUNCTION
 
         /// <summary>
         /// One change of the process's list: New adds the line, Update replaces the line of oldKey
-        /// (its key may change to newKey), Delete removes it. Safe from any thread.
+        /// (its key may change to newKey), Delete removes it. Safe from any thread: changes from other
+        /// threads are queued, so an Update that comes in after its order was deleted (closed) adds no line.
         /// </summary>
         public void SpecOrderEvent(SpecOrderDB.OrderListChangeActionEnum action, string oldKey, string newKey, SpecOrderInfo specOrderinfo)
         {
@@ -150,7 +153,7 @@ namespace DALREBEX.FUNCTION
                 listView1.Items.RemoveByKey(oldKey);
             if (newKey != null && newKey != oldKey && listView1.Items.ContainsKey(newKey))
                 listView1.Items.RemoveByKey(newKey);
-            if (action != SpecOrderDB.OrderListChangeActionEnum.Delete && specOrderinfo != null)
+            if (action != SpecOrderDB.OrderListChangeActionEnum.Delete && specOrderinfo != null && specOrderinfo.closed != SpecOrderInfo.SpecStatusEnum.Closed)
             {
                 string key = newKey != null && newKey != "" ? newKey : (oldKey != null ? oldKey : specOrderinfo.key);
                 listView1.Items.Add(NewItem(key, specOrderinfo));

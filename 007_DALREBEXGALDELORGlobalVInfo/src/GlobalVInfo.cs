@@ -50,8 +50,8 @@ namespace DALREBEX.GALDELOR.GlobalVInfo
             ContractPrice = Spec001_Reverse,
             SPREAD = Spec001_Reverse,
             ProfitOrder_Heavy = Spec001_Reverse,
-            Stop = Spec002_StopLimit,
-            Triggered = Spec002_StopLimit,
+            Stop = Spec003_ToUCMandate,
+            Triggered = Spec001_Reverse,
             RensarenFutureStopLimit = Spec002_StopLimit,
             Spec003_OrderBox = Spec003_ToUCMandate,
         }

@@ -50,10 +50,15 @@ namespace DALREBEX.GALDELOR.GlobalVInfo
                 netClient.CommodityDataArrivalEvent -= new InformationTableClient.CommodityDataArrivalHandler(netClient_CommodityDataArrivalEvent);
         }
 
-        /// <summary> 停止某類特殊單 (its entries are dropped) </summary>
+        /// <summary> 停止某類特殊單 (its entries are deleted, each raising OrderListChangedEvent) </summary>
         public void Stop(SpecOrderInfo.SpecOrderTypeEnum specType)
         {
-            Clear(specType);
+            ArrayList stopped = new ArrayList();
+            lock (SpecOrderHashList.SyncRoot)
+                foreach (SpecOrderInfo info in SpecOrderHashList.Values)
+                    if (info.specOrderType == specType) stopped.Add(info);
+            foreach (SpecOrderInfo info in stopped)
+                delete(info);
         }
 
         /// <summary> 登錄特殊單; stop-limit commodities are subscribed for quotes. </summary>

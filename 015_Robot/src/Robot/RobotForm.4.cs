@@ -276,7 +276,7 @@ namespace Robot
         {
             // Contract-price orders need live quotes for their commodity, so on add or change the
             // key is subscribed and sent to the quote server. Deletes do not unsubscribe.
-            if (specOrderinfo.specOrderType == SpecOrderInfo.SpecOrderTypeEnum.ContractPrice)
+            if (specOrderinfo != null && specOrderinfo.specOrderType == SpecOrderInfo.SpecOrderTypeEnum.ContractPrice)
             {
                 if (action != SpecOrderDB.OrderListChangeActionEnum.DELETE)
                 {
@@ -293,7 +293,7 @@ namespace Robot
             if (specOrderMoniter != null)
             {
                 specOrderMoniter.SpecOrderEvent(action, oldKey, newKey, specOrderinfo);
-                EventLogs.WriteLine("specOrderProcess_OrderListChangedEvent() : " + action + "," + oldKey + "\t," + newKey + ",\t" + specOrderinfo.key);
+                EventLogs.WriteLine("specOrderProcess_OrderListChangedEvent() : " + action + "," + oldKey + "\t," + newKey + ",\t" + (specOrderinfo == null ? "" : specOrderinfo.key));
             }
 
         }

@@ -206,9 +206,9 @@ namespace Rensaren.Order
         {
             if (FlashOrderEvent != null)
             {
-                // Adds the current login's company and account, the Normal spec type and a null
+                // Adds the current login's account and company, the Normal spec type and a null
                 // final argument; the cast throws if qb is not a QuotationBoard.
-                this.FlashOrderEvent((QuotationBoard)qb, Name, Qty, Opens, NewOrder, DayTrade, ClientLogin.CurrentClientLogin.xmlCOMPANY, ClientLogin.CurrentClientLogin.Actno,SpecOrderInfo.SpecOrderTypeEnum.Normal,null);
+                this.FlashOrderEvent((QuotationBoard)qb, Name, Qty, Opens, NewOrder, DayTrade, ClientLogin.CurrentClientLogin.Actno, ClientLogin.CurrentClientLogin.xmlCOMPANY,SpecOrderInfo.SpecOrderTypeEnum.Normal,null);
             }
         }
 		/// <summary>
