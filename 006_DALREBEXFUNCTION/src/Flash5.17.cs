@@ -767,8 +767,8 @@ namespace DALREBEX.FUNCTION
                             }
                             else
                             {
-                                OrderSend(Board, "S", szAmount, stropen, strtype, stra, comboBox9.Text, strChannel, szKindofPrice, condition.conditionPrice, false, true);
-                                EventLogs.WriteLine("[Flash5]Spec000_NULL Sell:S," + szAmount + "," + stropen + "," + strtype + "," + stra + "," + szKindofPrice);
+                                OrderSend(Board, "S", szAmount, stropen, strtype, stra, comboBox9.Text, strChannel, szKindofPrice, condition.conditionPrice, true, false);
+                                EventLogs.WriteLine("[Flash5]Spec001_Reverse Sell:S," + szAmount + "," + stropen + "," + strtype + "," + stra + "," + szKindofPrice);
                             }
                         }
                         else

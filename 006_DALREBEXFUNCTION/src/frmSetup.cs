@@ -216,8 +216,8 @@ namespace DALREBEX.FUNCTION
             this.checkBox23 = NewCheck("checkBox23", "固定置中", groupBox14, 8, 40);
             this.checkBox24 = NewCheck("checkBox24", "小台不隨大台置中", groupBox14, 190, 40);
             this.groupBox16 = NewGroup("groupBox16", "熱鍵", tabPage2, 8, 334, 186, 84);
-            this.checkBox20 = NewCheck("checkBox20", "啟動熱鍵", groupBox16, 8, 18);
-            this.checkBox21 = NewCheck("checkBox21", "刪前委託", groupBox16, 8, 40);
+            this.checkBox20 = NewCheck("checkBox20", "停用熱鍵", groupBox16, 8, 18);
+            this.checkBox21 = NewCheck("checkBox21", "不刪前委託", groupBox16, 8, 40);
             this.checkBox22 = NewCheck("checkBox22", "至下單匣", groupBox16, 8, 62);
             this.groupBox17 = NewGroup("groupBox17", "Better", tabPage2, 202, 334, 186, 50);
             Label lab10 = new Label();
