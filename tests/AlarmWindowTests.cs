@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using Jalnotec.Stocks;
 using Jalnotec.UI;
 using Xunit;
+using System.Data;
+using System.IO;
 
 namespace Tests
 {
@@ -65,6 +67,52 @@ namespace Tests
                     return false;
                 });
                 RobotUi.Run(delegate { quotes.Close(); alarms.Close(); });
+            }
+        }
+
+        // The quote board's right-click 警示設定 (QuotationBoardControl.mi_Click → SetupAlarmControl →
+        // UpdateAlarmEvent, which RobotForm handles): a rule set on a watched row while its quotes go
+        // on is raised by a later quote into the alarm table.
+        [Fact]
+        public void RuleSetFromTheBoardsMenuIsRaisedByALaterQuote()
+        {
+            Robot.RobotForm robot = RobotSession.Main;
+            string lists = File.ReadAllText("UserChooseList.xml");
+            DataTable alarms = (DataTable)RobotUi.Field(robot, "dtAlarms");
+            Form quotes = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+            try
+            {
+                // an alarm of the same commodity and kind is raised once while its row is listed
+                RobotUi.Run(() => alarms.Clear());
+                QuotationBoardList list = RobotUi.Run(() => RobotUi.Descendant<QuotationBoardList>(quotes));
+                RobotUi.Until(() => list.qbc.LoadCompleted);
+                RobotUi.Run(() => list.cbQuotationChoose.SelectedIndex = 1);
+                Label[] names = RobotUi.Run(() => (Label[])RobotUi.Field(list.qbc, "labName"));
+                RobotUi.Until(() => names[1].Text != "" && ((LabelColorQuotation)names[1].Tag).qb != null);
+                // the user clicks the first row, then its menu item
+                RobotUi.Run(() => RobotUi.Call(list.qbc, "QuotationBoardControl_MouseDown", names[1], new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+                QuotationBoard row = (QuotationBoard)RobotUi.Field(list.qbc, "CurrentQuotationBoard");
+                Hashtable kept = (Hashtable)RobotUi.Field(robot, "keepQuotationBoard");
+                MenuItem item = RobotUi.Run(() => list.qbc.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == "警示設定"));
+                RobotUi.Post(() => item.PerformClick());
+                Form dialog = RobotUi.OpenForm(f => f.Controls.OfType<SetupAlarmControl>().Any());
+                // quotes of the row come in while the dialog is open
+                RobotUi.Until(() => kept[row.fKey.GetID()] != row);
+                RobotUi.Run(delegate
+                {
+                    SetupAlarmControl setup = dialog.Controls.OfType<SetupAlarmControl>().Single();
+                    ((CheckBox)RobotUi.Field(setup, "cbOverPrice")).Checked = true;
+                    ((TextBox)RobotUi.Field(setup, "textBoxOverPrice")).Text = "2";
+                    dialog.Controls.OfType<Button>().First(b => b.Text == "確定").PerformClick();
+                });
+
+                DataRow raised = RobotUi.Until(() => alarms.Rows.Cast<DataRow>().FirstOrDefault(r => ((string)r["Message"]).EndsWith("大於設定價位 2")), 60000);
+                Assert.Equal((int)AlarmMessage.States.OverPrice, Convert.ToInt32(raised["AlarmState"]));
+            }
+            finally
+            {
+                File.WriteAllText("UserChooseList.xml", lists);
+                RobotUi.Run(delegate { quotes.Close(); RobotUi.Call(robot, "ReloadUserChooseList"); alarms.Clear(); });
             }
         }
     }

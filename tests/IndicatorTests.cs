@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using TechLine;
 using Xunit;
+using System.Drawing;
 
 namespace Tests
 {
@@ -108,6 +109,67 @@ namespace Tests
                 // D = K/3 + D'*2/3, both 50 before: K 62.5/3 + 50*2/3 = 54.167, D 54.167/3 + 50*2/3 = 51.389 ...
                 Equal(new double[] { 50, 50, 54.167, 65.278, 64.352, 72.901 }, kd[0]);
                 Equal(new double[] { 50, 50, 51.389, 56.019, 58.796, 63.498 }, kd[1]);
+            }
+            finally
+            {
+                if (form != null) RobotUi.Run(delegate { form.Close(); form.Dispose(); });
+            }
+        }
+
+        // 019 TechLine drawing tools (right-click menu 繪製線圖, then clicks on the chart) and 清除切線. The
+        // chart is a TechLineControl in a form, as TechlineControl_Form hosts it, with bars from K-line frames.
+        private static void Menu(TechLineControl c, string item)
+        {
+            typeof(TechLineControl).GetMethod(item + "_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c, new object[] { null, EventArgs.Empty });
+        }
+
+        private static void Mouse(TechLineControl c, string handler, int x, int y)
+        {
+            typeof(TechLineControl).GetMethod("TechLineControl_" + handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(c, new object[] { c, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        [Fact]
+        public void ClearLinesItemRemovesTheDrawnLine()
+        {
+            PowClass pow = IndicatorTests.SixBars(1);
+            Form form = null;
+            try
+            {
+                TechLineControl chart = RobotUi.Run(delegate
+                {
+                    form = new Form();
+                    form.ShowInTaskbar = false;
+                    form.Size = new Size(640, 480);
+                    TechLineControl c = new TechLineControl();
+                    c.Dock = DockStyle.Fill;
+                    form.Controls.Add(c);
+                    form.Show();
+                    c.GetType().GetField("PowPoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, pow);
+                    RobotUi.Call(c, "PowPoint_DataRefreshEvent");
+                    return c;
+                });
+                // the chart's plot area once it has been laid out and drawn
+                Rectangle wave = (Rectangle)RobotUi.Until(delegate
+                {
+                    Rectangle r = (Rectangle)RobotUi.Field(chart.MainWin, "m_rectWave");
+                    return r.Width > 50 && r.Height > 50 && RobotUi.Field(chart.MainWin, "PowPoint") != null ? (object)r : null;
+                });
+                Func<ArrayList> lines = () => (ArrayList)RobotUi.Call(chart.MainWin, "GetTechList");
+
+                // 水平線, then one click over the bars
+                RobotUi.Run(delegate
+                {
+                    Menu(chart, "menuItem8");
+                    Mouse(chart, "MouseMove", wave.Right - 20, wave.Top + wave.Height / 2);
+                    Mouse(chart, "MouseDown", wave.Right - 20, wave.Top + wave.Height / 2);
+                });
+                Assert.Equal(1, RobotUi.Run(() => lines().Count));
+
+                // 清除切線
+                RobotUi.Run(delegate { Menu(chart, "menuItem2"); });
+                Assert.Equal(0, RobotUi.Run(() => lines().Count));
             }
             finally
             {

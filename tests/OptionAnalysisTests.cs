@@ -56,5 +56,18 @@ namespace Tests
             Assert.Equal(1, ltd.GetTaiwanFutureSpareDays(2025, 1));
             Assert.Equal(0, ltd.GetTaiwanFutureSpareDays(2031, 1));
         }
+
+        [Fact]
+        public void WorthlessPutHasNoLeverageLeftFromTheStrikeBefore()
+        {
+            // OptionAnalyzeGrid fills its rows strike by strike from one OptionAnalyzePoints
+            OptionAnalyzePoints a = new OptionAnalyzePoints(Month().Year, Month().Month, 0.2);
+            a.Process(17500f, 15000f, 20f);
+            Assert.True(a.PutTheoryPrice > 0 && a.PutLambda > 1);
+            // far below the money the put's price comes to 0: its leverage is 0 as for a call
+            a.Process(17500f, 10000f, 20f);
+            Assert.Equal(0, a.PutTheoryPrice);
+            Assert.Equal(0, a.PutLambda);
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Jalnotec.Stocks;
 using Jalnotec.UI;
 using Xunit;
+using System.Collections;
 
 namespace Tests
 {
@@ -55,6 +56,47 @@ namespace Tests
             finally
             {
                 RobotUi.Run(() => window.Close());
+            }
+        }
+
+        // 025 OptionPriceBoard's 換圖 (a strike's chart icon, ChangeGraphEvent, which RobotForm hands to
+        // ChangeOrderGraphic): the open 走勢圖 takes that option's wave under the option's name (022
+        // InformationTableClient.GetName: the head's name, 買權/賣權 and the strike, once), which later
+        // quotes leave as it is.
+        [Fact]
+        public void ChartIconMovesTheWaveChartToThatOptionUnderItsName()
+        {
+            Form chartWindow = RobotWindowsTests.Open("走勢圖", "WaveControl.WaveChartBase");
+            Form boardWindow = RobotWindowsTests.Open("選擇權月份報價", "Jalnotec.UI.OptionPriceBoard");
+            try
+            {
+                WaveControl.WaveChartBase chart = RobotUi.Run(() => RobotUi.Descendant<WaveControl.WaveChartBase>(chartWindow));
+                OptionPriceBoard board = RobotUi.Run(() => RobotUi.Descendant<OptionPriceBoard>(boardWindow));
+                RobotUi.Run(delegate
+                {
+                    DataTable chain = (DataTable)RobotUi.Field(board, "dtOptions");
+                    ((ComboBox)RobotUi.Field(board, "cbQuotationChoose")).SelectedItem = chain.Select("CommodityID = 'TXO'")[0]["Org_FutureName"].ToString();
+                    ((CheckBox)RobotUi.Field(board, "cxAllStrikePrice")).Checked = true;
+                });
+                // the 17500 call's row, once its quotes are in
+                Label icon = RobotUi.Run(() => ((Label[])RobotUi.Field(board, "labelCall"))[5]);
+                Label volume = RobotUi.Run(() => ((Label[])RobotUi.Field(board, "labBuyFillAllAmount"))[5]);
+                RobotUi.Until(() => { int v; return int.TryParse(volume.Text, out v) && v > 0; }, 60000);
+
+                RobotUi.Run(() => RobotUi.Call(board, "OptionPriceBoard_Click", icon, EventArgs.Empty));
+                RobotUi.Until(() => !(bool)RobotUi.Field(chart, "bChangingFuture") && ((string)RobotUi.Field(chart, "szCommodityID")).Trim() == "TXO" && (int)RobotUi.Field(chart, "nStrikePrice") == 175000000
+                    && ((ArrayList)RobotUi.Field(chart, "alDealList")).Count > 0, 60000);
+                string name = RobotUi.Run(() => (string)RobotUi.Field(chart, "szFutureName"));
+                Assert.EndsWith("買權17500", name);
+
+                // later quotes of the option keep its name
+                string seen = RobotUi.Run(() => volume.Text);
+                RobotUi.Until(() => volume.Text != seen, 60000);
+                Assert.Equal(name, RobotUi.Run(() => ((QuotationBoard)icon.Tag).Name));
+            }
+            finally
+            {
+                RobotUi.Run(delegate { chartWindow.Close(); boardWindow.Close(); });
             }
         }
     }

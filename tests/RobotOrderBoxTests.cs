@@ -228,6 +228,125 @@ namespace Tests
             }
         }
 
+        // 下單匣's 未平倉, 彙倉 and 保證金 tabs (國內, as the box opens): the account's open lots (the
+        // stand-in's lot A0120 of an earlier day: 3 FIMTX sold), its positions by commodity and its
+        // margin come from the order server's pages.
+        [Fact]
+        public void PositionTabsShowTheAccountsLotsPositionsAndMargin()
+        {
+            Form window = RobotWindowsTests.Open("下單匣", "Jalnotec.Order.UCMandateRensaren");
+            try
+            {
+                TabControl tabs = RobotUi.Run(() => RobotUi.Find<TabControl>(window, "tabOrder"));
+                Func<string, string, int, string, bool> lists = (tab, gridName, column, value) =>
+                {
+                    RobotUi.Run(() => tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == tab));
+                    SourceGrid2.Grid grid = RobotUi.Run(() => RobotUi.Find<SourceGrid2.Grid>(window, gridName));
+                    return RobotUi.Until(delegate
+                    {
+                        for (int r = 1; r < grid.Rows.Count; r++)
+                            if (Convert.ToString(grid[r, column].Value) == value && Convert.ToString(grid[r, 3].Value) == "S"
+                                && Convert.ToString(grid[r, 4].Value) == "3" && Convert.ToString(grid[r, 5].Value) == "FIMTX")
+                                return true;
+                        return false;
+                    });
+                };
+                Assert.True(lists("未平倉", "grid1", 1, "A0120"));
+                Assert.True(lists("彙倉", "grid2", 9, "17520"));
+                RobotUi.Run(() => tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "保證金"));
+                Assert.NotEqual("0.00", RobotUi.Until(delegate
+                {
+                    string equity = RobotUi.Find<Label>(window, "label50").Text;
+                    return equity == "0.00" ? null : equity;
+                }));
+            }
+            finally
+            {
+                RobotUi.Run(() => window.Close());
+            }
+        }
+
+        // 追價 of the report window (fsButton4, 刪單確認 off) on an open order typed into 下單匣: the
+        // order is cancelled and sent again, same side and quantity, at the price typed beside the
+        // button.
+        [Fact]
+        public void ChaseCancelsTheOrderAndSendsItAgainAtTheTypedPrice()
+        {
+            Form report = ReportWindow();
+            Form window = RobotWindowsTests.Open("下單匣", "Jalnotec.Order.UCMandateRensaren");
+            try
+            {
+                string price, qty, newPrice, unused;
+                Unique(report, out price, out qty);
+                do Unique(report, out newPrice, out unused); while (newPrice == price);
+                TypeOrder(window, "Jalnotec.Order.UCMandateRensaren", price, qty, false);
+                string ordno = Cell(report, Row(report, "ordprice", price, "Oordqty", qty, "status", "委託成功"), "ordno");
+                RobotUi.Run(delegate
+                {
+                    RobotUi.Find<CheckBox>(report, "DelCHK").Checked = true;
+                    RobotUi.Find<CheckBox>(report, "DelCHK").Checked = false;
+                    RobotUi.Find<TextBox>(report, "textBox1").Text = newPrice;
+                    RobotUi.Find<Button>(report, "fsButton4").PerformClick();
+                });
+
+                Row(report, "ordno", ordno, "status", "取消成功");
+                int row = Row(report, "ordprice", newPrice, "Oordqty", qty, "status", "委託成功");
+                Assert.NotEqual(ordno, Cell(report, row, "ordno"));
+                Assert.Equal("B", Cell(report, row, "ps"));
+            }
+            finally
+            {
+                RobotUi.Run(() => { window.Close(); report.Close(); });
+            }
+        }
+
+        // The report window's 顯示刪單 and 顯示成交 boxes (checkBox1, checkBox3; ShowFunction): they start
+        // ticked as the flags they set; taking one off takes the cancelled orders, or the filled ones,
+        // off the list.
+        [Fact]
+        public void ShowBoxesTakeCancelledAndFilledOrdersOffTheList()
+        {
+            Form report = ReportWindow();
+            Form window = RobotWindowsTests.Open("下單匣", "Jalnotec.Order.UCMandateRensaren");
+            CheckBox cancelled = RobotUi.Run(() => RobotUi.Find<CheckBox>(report, "checkBox1"));
+            CheckBox filled = RobotUi.Run(() => RobotUi.Find<CheckBox>(report, "checkBox3"));
+            try
+            {
+                Assert.True(RobotUi.Run(() => cancelled.Checked && filled.Checked));
+                string price, qty, fillPrice;
+                Unique(report, out price, out qty);
+                lock (random) fillPrice = (18500 + 2 * random.Next(0, 200)).ToString();
+                TypeOrder(window, "Jalnotec.Order.UCMandateRensaren", price, qty, false);
+                string open = Cell(report, Row(report, "ordprice", price, "Oordqty", qty, "status", "委託成功"), "ordno");
+                RobotUi.Run(delegate
+                {
+                    RobotUi.Find<CheckBox>(report, "DelCHK").Checked = true;
+                    RobotUi.Find<CheckBox>(report, "DelCHK").Checked = false;
+                    RobotUi.Find<Button>(report, "button3").PerformClick();
+                });
+                Row(report, "ordno", open, "status", "取消成功");
+                TypeOrder(window, "Jalnotec.Order.UCMandateRensaren", fillPrice, qty, false);
+                string done = Cell(report, Row(report, "ordprice", fillPrice, "Oordqty", qty, "status", "完全成交"), "ordno");
+
+                C1.Win.C1FlexGrid.C1FlexGrid grid = Orders(report);
+                Func<string, bool> listed = ordno => RobotUi.Run(delegate
+                {
+                    for (int r = grid.Rows.Fixed; r < grid.Rows.Count; r++)
+                        if (Convert.ToString(grid[r, "ordno"]).Trim() == ordno) return true;
+                    return false;
+                });
+                RobotUi.Run(() => cancelled.Checked = false);
+                Assert.False(listed(open));
+                Assert.True(listed(done));
+                RobotUi.Run(() => { cancelled.Checked = true; filled.Checked = false; });
+                Assert.False(listed(done));
+            }
+            finally
+            {
+                RobotUi.Run(() => { cancelled.Checked = true; filled.Checked = true; window.Close(); report.Close(); });
+            }
+        }
+
         // Types a Taiwan future buy into the order box's futures tab and presses 加入; gives the 多筆下單匣
         // window once its grid lists the order.
         internal static Form Queue(Form window, string price, string qty)

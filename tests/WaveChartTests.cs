@@ -4,6 +4,8 @@ using System.IO;
 using System.Reflection;
 using Jalnotec.Stocks;
 using Xunit;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Tests
 {
@@ -100,6 +102,68 @@ namespace Tests
             Assert.Equal(90100, ((DEAL_NODE)deals[1]).nTime / 100);
             Assert.Equal(17520, ((int[])RobotUi.Field(chart, "nBuyPriceBest"))[0]);
             Assert.Equal(24, ((int[])RobotUi.Field(chart, "nSellQtyBest"))[4]);
+        }
+
+        // 021 WaveControl (走勢圖) and 014 QuoteWave (走勢圖-2) on a Taiwan option: 走勢圖 writes the time
+        // value under the best five on the row of its caption 時間價 (DrawFuture: rows 12, 13, 14 are
+        // 現貨, 內含價, 時間價); the 精/全 switch under the price box (simplified or full earlier deals)
+        // asks the wave server again for the chart's own contract, an option's strike included, and the
+        // chart goes on with that contract's deals.
+        // text drawn in the row's value cell at the right edge of the chart's mirror
+        private static bool Written(WaveControl.WaveChartBase chart, int row)
+        {
+            Bitmap mirror = (Bitmap)RobotUi.Field(chart, "bmMirror");
+            int h = (int)RobotUi.Field(chart, "nPrice5RowHeight"), width = (int)RobotUi.Field(chart, "nAppletWidth");
+            Color back = (Color)RobotUi.Field(chart, "colorBackground");
+            lock (mirror)
+                for (int y = h * row + 5; y < h * (row + 1) + 5; y++)
+                    for (int x = width - 30; x < width; x++)
+                        if (mirror.GetPixel(x, y).ToArgb() != back.ToArgb()) return true;
+            return false;
+        }
+
+        [Theory]
+        [InlineData("走勢圖")]
+        [InlineData("走勢圖-2")]
+        public void OptionChartShowsItsTimeValueAndTheSimplifySwitchReloadsIt(string menu)
+        {
+            Form window = RobotWindowsTests.Open(menu, "WaveControl.WaveChartBase");
+            try
+            {
+                WaveControl.WaveChartBase chart = RobotUi.Run(() => RobotUi.Descendant<WaveControl.WaveChartBase>(window));
+                RobotUi.Run(delegate
+                {
+                    window.ClientSize = new Size(1000, 700);
+                    QuotationBoard qb = new QuotationBoard();
+                    qb.AddFutureKey("TIM", "TXO", "C", "7", "1", "17500");
+                    qb.Name = "台指權";
+                    RobotUi.Call(RobotSession.Main, "quotationBoardControl_LabelChooseEvent", qb, "labFutureName");
+                });
+                // the option's head (reference price) and deals
+                Func<bool> showing = () => !(bool)RobotUi.Field(chart, "bChangingFuture") && (string)RobotUi.Field(chart, "szOption") == "C"
+                    && (int)RobotUi.Field(chart, "nRefPrice") > 0
+                    && ((ArrayList)RobotUi.Field(chart, "alDealList")).Count > 0;
+                RobotUi.Until(showing, 60000);
+                if (menu == "走勢圖")
+                    RobotUi.Until(() => Written(chart, 14), 30000);   // drawn a few times a second
+                bool simplified = RobotUi.Run(delegate
+                {
+                    // the half of the switch that is not on
+                    bool was = (bool)RobotUi.Field(chart, "fSimplifyDeal");
+                    int left = (int)RobotUi.Field(chart, "nSimplifySwitchLeft"), half = (int)RobotUi.Field(chart, "nSmallSize") + 4;
+                    int y = ((Panel)RobotUi.Field(chart, "panelTop")).Height + (int)RobotUi.Field(chart, "nSimplifySwitchTop") + half / 2;
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Left, 1, was ? left + half + half / 2 : left + half / 2, y, 0) });
+                    return was;
+                });
+                Assert.NotEqual(simplified, RobotUi.Run(() => (bool)RobotUi.Field(chart, "fSimplifyDeal")));
+                RobotUi.Until(showing, 30000);
+                Assert.Equal(175000000, RobotUi.Run(() => (int)RobotUi.Field(chart, "nStrikePrice")));
+            }
+            finally
+            {
+                RobotUi.Run(() => window.Close());
+            }
         }
     }
 }

@@ -100,7 +100,7 @@ namespace Jalnotec.Analyze
                 this.CallLambda = this.CallDelta * nowPrice / this.CallTheoryPrice;
 
             if (this.PutTheoryPrice <= 0)
-                this.PutTheoryPrice = 0;
+                this.PutTheoryPrice = this.PutLambda = 0;
             else
                 this.PutLambda = this.PutDelta * nowPrice / this.PutTheoryPrice;
         }
@@ -155,7 +155,7 @@ namespace Jalnotec.Analyze
                 this.CallLambda = this.CallDelta * nowPrice / this.CallTheoryPrice;
 
             if (this.PutTheoryPrice <= 0)
-                this.PutTheoryPrice = 0;
+                this.PutTheoryPrice = this.PutLambda = 0;
             else
                 this.PutLambda = this.PutDelta * nowPrice / this.PutTheoryPrice;
         }

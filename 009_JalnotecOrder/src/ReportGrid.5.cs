@@ -18,6 +18,10 @@ namespace Jalnotec.Order
 		/// </summary>
 		private void TraceOrder()
 		{
+			// The re-submitted orders are signed with a signing object of their own, as
+			// TraceOrder2 signs its batches (the one made at construction exists for HK only).
+			this.Psc = new FSCAPIATLLib.KENCAPIClass();
+			this.Psc.SetCodePage(950);
 			// POrdnoList is comma separated. Empty entries and entries with no row in mDtReports
 			// are skipped, because the Select below returns nothing for them.
 			string[] PPPP

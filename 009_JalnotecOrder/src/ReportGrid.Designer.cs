@@ -83,7 +83,8 @@ namespace Jalnotec.Order
             this.checkBox3.Name = "checkBox3";
             this.checkBox3.Size = new System.Drawing.Size(80, 18);
             this.checkBox3.TabIndex = 4;
-            this.checkBox3.Text = "隱藏刪單";
+            this.checkBox3.Text = "顯示成交";
+            this.checkBox3.Checked = true;
             this.checkBox3.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
             // 
             // checkBox1
@@ -92,7 +93,8 @@ namespace Jalnotec.Order
             this.checkBox1.Name = "checkBox1";
             this.checkBox1.Size = new System.Drawing.Size(80, 18);
             this.checkBox1.TabIndex = 5;
-            this.checkBox1.Text = "隱藏成交";
+            this.checkBox1.Text = "顯示刪單";
+            this.checkBox1.Checked = true;
             this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
             // 
             // button4

@@ -674,6 +674,7 @@ namespace Jalnotec.Order
 				XMLR.XmlResolver = null;
 				XmlDocument xml = new XmlDocument();
 				xml.Load(XMLR);													
+				myResponse.Close();
 				UpdateControl2(label50 ,xml,"F");
 				ShowMargin_DO_Flaq="0";
 			}
@@ -703,6 +704,7 @@ namespace Jalnotec.Order
 				XMLR.XmlResolver = null;
 				XmlDocument xml = new XmlDocument();
 				xml.Load(XMLR);
+				myResponse.Close();
 				UpdateControl2(label50 ,xml,"G");
 				ShowMargin_DO_Flaq="0";
 			}

@@ -2717,6 +2717,7 @@ namespace Jalnotec.Order
             this.radioButton1.Name = "radioButton1";
             this.radioButton1.Size = new System.Drawing.Size(56, 20);
             this.radioButton1.Text = "國內";
+            this.radioButton1.Checked = true;
             // 
             // radioButton2
             // 
@@ -2850,6 +2851,7 @@ namespace Jalnotec.Order
             this.radioButton4.Name = "radioButton4";
             this.radioButton4.Size = new System.Drawing.Size(56, 20);
             this.radioButton4.Text = "國內";
+            this.radioButton4.Checked = true;
             // 
             // radioButton5
             // 
@@ -2900,6 +2902,7 @@ namespace Jalnotec.Order
             this.radioButton6.Name = "radioButton6";
             this.radioButton6.Size = new System.Drawing.Size(56, 20);
             this.radioButton6.Text = "國內";
+            this.radioButton6.Checked = true;
             // 
             // radioButton7
             // 
@@ -2991,6 +2994,9 @@ namespace Jalnotec.Order
             this.fsButton1.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton1_DragEnter);
             this.fsButton2.DragDrop += new System.Windows.Forms.DragEventHandler(this.fsButton2_DragDrop);
             this.fsButton2.DragEnter += new System.Windows.Forms.DragEventHandler(this.fsButton2_DragEnter);
+            this.radioButton1.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.radioButton2.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged);
+            this.radioButton4.CheckedChanged += new System.EventHandler(this.radioButton4_CheckedChanged);
             this.radioButton5.CheckedChanged += new System.EventHandler(this.radioButton5_CheckedChanged);
             this.radioButton6.CheckedChanged += new System.EventHandler(this.radioButton6_CheckedChanged);
             this.radioButton7.CheckedChanged += new System.EventHandler(this.radioButton7_CheckedChanged);

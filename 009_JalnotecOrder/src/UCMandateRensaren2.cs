@@ -32,6 +32,8 @@ namespace Jalnotec.Order
                 reader.XmlResolver = null;
                 XmlDocument xmldoc = new XmlDocument();
                 xmldoc.Load(reader);
+                // The answer is closed once read (Mono keeps its connection otherwise).
+                response.Close();
 
                 XmlNode root; //xml的根本身 
                 //建立root 
@@ -76,6 +78,7 @@ namespace Jalnotec.Order
                 reader.XmlResolver = null;
                 XmlDocument xmldoc = new XmlDocument();
                 xmldoc.Load(reader);
+                response.Close();
 
                 XmlNode root; //xml的根本身 
                 //建立root 
@@ -522,6 +525,7 @@ namespace Jalnotec.Order
                 reader.XmlResolver = null;
                 XmlDocument xmldoc = new XmlDocument();
                 xmldoc.Load(reader);
+                response.Close();
 
                 XmlNode root; //xml的根本身 
                 //建立root 
@@ -562,6 +566,7 @@ namespace Jalnotec.Order
                 reader.XmlResolver = null;
                 XmlDocument xmldoc = new XmlDocument();
                 xmldoc.Load(reader);
+                response.Close();
 
                 XmlNode root;
                 root = xmldoc.DocumentElement;

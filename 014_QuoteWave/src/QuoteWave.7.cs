@@ -737,8 +737,8 @@ namespace QuoteWave
                     szChangingOption = szOption;
                     szChangingSettlementYear = "" + nSettlementYear;
                     szChangingSettlementMonth = "" + nSettlementMonth;
-                    // nStrikePrice is stored times 10000, for example 185000 becomes "18.5".
-                    szChangingStrikePrice = "" + (nStrikePrice / 10000f);
+                    // nStrikePrice stays stored times 10000, as ChangeFuture hands it on.
+                    szChangingStrikePrice = "" + nStrikePrice;
                     szChangingDisplayCode = szDisplayCode;
                     szChangingFutureName = szFutureName;
                     bChangingFuture = true;

@@ -2295,6 +2295,8 @@ namespace TechLine
 
         private void menuItem2_Click(object sender, System.EventArgs e)
         {
+            // 清除切線: the selected line, or all when none is selected
+            MainWin.TechMode = LPoint.LineTypes.Select;
             MainWin.TechMode = LPoint.LineTypes.None;
             menuItem2.Enabled = true;
             m_bMirrorModify = true;
@@ -2380,7 +2382,7 @@ namespace TechLine
         }
         /// <summary>
         /// Keys act only while MainWin.MouseLocked is set. Up and Down zoom, Left and Right move
-        /// the selected bar, and Delete clears the line mode.
+        /// the selected bar, and Delete clears the selected line (清除切線).
         /// </summary>
         protected override void OnKeyUp(KeyEventArgs e)
         {

@@ -568,10 +568,10 @@ namespace WaveControl
                     szChangingOption = szOption;
                     szChangingSettlementYear = "" + nSettlementYear;
                     szChangingSettlementMonth = "" + nSettlementMonth;
-                    // The strike is kept scaled by 10000, so a stored 125000 becomes "12.5" here;
-                    // the other changing fields are copied so the next timer tick reloads the same
-                    // contract with the new simplify setting.
-                    szChangingStrikePrice = "" + (nStrikePrice / 10000.0f);
+                    // The strike stays scaled by 10000, as ChangeFuture hands it on; the other
+                    // changing fields are copied so the next timer tick reloads the same contract
+                    // with the new simplify setting.
+                    szChangingStrikePrice = "" + nStrikePrice;
                     szChangingDisplayCode = szDisplayCode;
                     szChangingFutureName = szFutureName;
                     // The reload is deferred to the timer tick, which runs ChangeCurrentFuture and

@@ -37,7 +37,9 @@ namespace Jalnotec.Messages
 			aQuotationBoard.DataDate = BitConverter.ToInt32(data, 76).ToString();
 			aQuotationBoard.StrikePrice = aQuotationBoard.fKey.StrikePrice / 10000f;
 			string option = aQuotationBoard.fKey.StringOption.Trim();
-			aQuotationBoard.MandateKind = (option == "C" || option == "P") ? option : "";
+			// 買權/賣權: InformationTableClient.GetName adds it and the strike to an option's name
+			// once, as long as the name holds no 買/賣 yet.
+			aQuotationBoard.MandateKind = option == "C" ? "買權" : option == "P" ? "賣權" : "";
 			return aQuotationBoard;
 		}
 	}

@@ -362,7 +362,10 @@ namespace Broker
             lock (market.Sync)
             {
                 if (ordtype == "CXL")
+                {
+                    reduced = o.Remaining;   // a cancel reports the quantity it took off
                     o.Cancelled = true;
+                }
                 else
                 {
                     // newqty is the quantity taken off (DelChgMsgForm's 減量), 0 for a price change
@@ -376,7 +379,7 @@ namespace Broker
             a["ordno"] = o.OrdNo;
             a["status"] = ordtype == "CXL" ? "刪單成功" : "改單成功";
             Log.Write("order", s.UserID + " " + o.OrdNo + " " + ordtype);
-            new Thread(() => { Publish(o.UK, OrderRecord(o, ordtype, ordtype == "UPD" ? reduced : o.Remaining)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
+            new Thread(() => { Publish(o.UK, OrderRecord(o, ordtype, reduced)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
             return a;
         }
 

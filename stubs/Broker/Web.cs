@@ -340,7 +340,9 @@ namespace Broker
             return best;
         }
 
-        /// <summary>Bars oldest first: OADate, reference, open, high, low, close, volume. D/W/M from the daily history, T from today's ticks.</summary>
+        /// <summary>Bars oldest first: OADate, reference, open, high, low, close, volume. D/W/M from the daily history, T from
+        /// the ticks before the trade date (none: today's come with the K-line request; a file that holds the chart's
+        /// date tells 019 PowClass the day is over, and it then takes no live bars).</summary>
         private List<double[]> Bars(Instrument i, char type, int minutes)
         {
             List<double[]> bars = new List<double[]>();
@@ -352,6 +354,7 @@ namespace Broker
                     double prev = i.Ref / i.Scale;
                     foreach (Tick t in i.Ticks)
                     {
+                        if (t.Time.Date >= market.TradeDate) continue;
                         DateTime slot = t.Time.Date.AddMinutes((int)(t.Time.TimeOfDay.TotalMinutes / minutes) * minutes);
                         double price = t.Price / i.Scale;
                         if (bar == null || bar[0] != slot.ToOADate())

@@ -236,7 +236,13 @@ namespace Robot
 		#region QuotationBoard
 		private void QuotationBoardControl_UpdateAlarmEvent ( Jalnotec.Stocks.QuotationBoard qb )
 		{
-
+			// The rule set from the board's 警示設定 is on the quote the row showed; quotes that came
+			// in meanwhile replaced it, so the kept board takes the rule and hands it on.
+			if (qb == null || qb.fKey == null)
+				return;
+			Jalnotec.Stocks.QuotationBoard kept = (Jalnotec.Stocks.QuotationBoard)(keepQuotationBoard[qb.fKey.GetID()] ?? (qb.ID == null ? null : keepQuotationBoard[qb.ID]));
+			if (kept != null && kept != qb)
+				kept.RelationAlarm(qb);
 		}
 
         private void quotationBoardControl_LabelChooseEvent(object sender, string Name)

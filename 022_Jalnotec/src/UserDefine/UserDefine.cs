@@ -100,7 +100,8 @@ namespace UserDefine
 			{
 				quotation = null;
 				componentmanaget.quotation = null;
-				WritetoFile();
+				// No saved settings is the default; a file of nothing would not read back.
+				File.Delete("UserDefine.xml");
 			}
 			catch(System.NullReferenceException NE)
 			{

@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Jalnotec.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The quote board's right-click 清除預設值 (QuotationBoardControl.RestoreDefaule →
+    // ComponentManager.RestoreToDefaule_Board): the saved board settings are dropped, and the
+    // next 行情表 opens with the plain board.
+    [Collection("Session")]
+    public class BoardDefaultsMenuTests
+    {
+        [Fact]
+        public void BoardOpensAgainAfterItsDefaultsAreCleared()
+        {
+            Form first = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+            Form second = null;
+            try
+            {
+                QuotationBoardList list = RobotUi.Run(() => RobotUi.Descendant<QuotationBoardList>(first));
+                RobotUi.Until(() => list.qbc.LoadCompleted);
+                MenuItem clear = RobotUi.Run(() => list.qbc.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == "清除預設值"));
+                RobotUi.Run(() => clear.PerformClick());
+
+                second = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+                QuotationBoardList board = RobotUi.Run(() => RobotUi.Descendant<QuotationBoardList>(second));
+                Assert.True(RobotUi.Until(() => board.qbc.LoadCompleted));
+            }
+            finally
+            {
+                File.Delete("UserDefine.xml");
+                RobotUi.Run(delegate { first.Close(); if (second != null) second.Close(); });
+            }
+        }
+    }
+}
