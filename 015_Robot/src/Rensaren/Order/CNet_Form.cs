@@ -222,7 +222,7 @@ namespace Rensaren.Order
 					row["SellAvg"] = sum[2] == 0 ? 0 : Math.Round(sum[3] / sum[2], 2);
 					row["NetQty"] = netQty;
 					row["Working"] = (int)sum[4];
-					QuotationBoard qb = FindBoard(f[1], f[2]);
+					QuotationBoard qb = FindBoard(f[1], f[2], f[3], f[4]);
 					if (qb != null && qb.FillPrice > 0)
 					{
 						decimal last = (decimal)qb.FillPrice;
@@ -244,18 +244,18 @@ namespace Rensaren.Order
 		}
 
 		/// <summary>
-		/// The quote board of a contract: same commodity code and, for a yyyymm month, the same
-		/// settlement month.
+		/// The quote board of a contract: same commodity code, call/put and strike and, for a
+		/// yyyymm month, the same settlement year and month.
 		/// </summary>
-		private QuotationBoard FindBoard(string comno, string comym)
+		private QuotationBoard FindBoard(string comno, string comym, string cp, string strike)
 		{
 			if (boards == null)
 				return null;
-			int month = -1;
+			int month = -1, year = -1;
 			string ym = comym.Trim();
 			if (ym.Length >= 6)
 			{
-				try { month = Convert.ToInt32(ym.Substring(4, 2)); }
+				try { month = Convert.ToInt32(ym.Substring(4, 2)); year = Convert.ToInt32(ym.Substring(0, 4)) % 10; }
 				catch (Exception) { month = -1; }
 			}
 			lock (boards.SyncRoot)
@@ -267,7 +267,9 @@ namespace Rensaren.Order
 						continue;
 					if (qb.fKey.StringCommodityID.Trim() != comno.Trim())
 						continue;
-					if (month > 0 && qb.fKey.bSettlementMonth != month)
+					if (month > 0 && (qb.fKey.bSettlementMonth != month || qb.fKey.bSettlementYear != year))
+						continue;
+					if (qb.fKey.StringOption != cp || qb.fKey.StrikePrice != (int)(ToDecimal(strike) * 10000))
 						continue;
 					return qb;
 				}
