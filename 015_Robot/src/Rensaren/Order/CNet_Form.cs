@@ -258,6 +258,7 @@ namespace Rensaren.Order
 				try { month = Convert.ToInt32(ym.Substring(4, 2)); year = Convert.ToInt32(ym.Substring(0, 4)) % 10; }
 				catch (Exception) { month = -1; }
 			}
+			int strikeKey = (int)(ToDecimal(strike) * 10000);
 			lock (boards.SyncRoot)
 			{
 				foreach (object o in boards.Values)
@@ -269,7 +270,7 @@ namespace Rensaren.Order
 						continue;
 					if (month > 0 && (qb.fKey.bSettlementMonth != month || qb.fKey.bSettlementYear != year))
 						continue;
-					if (qb.fKey.StringOption != cp || qb.fKey.StrikePrice != (int)(ToDecimal(strike) * 10000))
+					if (qb.fKey.StringOption != cp || qb.fKey.StrikePrice != strikeKey)
 						continue;
 					return qb;
 				}
