@@ -87,7 +87,7 @@ namespace Tests
                 RobotUi.Until(() => !(bool)RobotUi.Field(chart, "bChangingFuture") && ((string)RobotUi.Field(chart, "szCommodityID")).Trim() == "TXO" && (int)RobotUi.Field(chart, "nStrikePrice") == 175000000
                     && ((ArrayList)RobotUi.Field(chart, "alDealList")).Count > 0, 60000);
                 string name = RobotUi.Run(() => (string)RobotUi.Field(chart, "szFutureName"));
-                Assert.EndsWith("買權17500", name);
+                Assert.Equal("台指權買權17500", name);
 
                 // later quotes of the option keep its name
                 string seen = RobotUi.Run(() => volume.Text);

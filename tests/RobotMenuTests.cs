@@ -131,8 +131,8 @@ namespace Tests
         }
     
 
-        // 警示設定 (mItemAlarm_Click → SetupAlarmCollectForm): a rule added for an index of the
-        // 加權指數 market is written to Data\AlarmRules.xml on OK.
+        // 警示設定 (mItemAlarm_Click → SetupAlarmCollectForm): a world market lists its contracts; a
+        // rule added for an index of the 加權指數 market is written to Data\AlarmRules.xml on OK.
         [Fact]
         public void AlarmRuleAddedInTheDialogIsSavedToAlarmRulesXml()
         {
@@ -148,6 +148,8 @@ namespace Tests
                 string name = RobotUi.Run(delegate
                 {
                     ComboBox market = RobotUi.Find<ComboBox>(form, "comboBoxSortMarket");
+                    market.SelectedIndex = market.FindStringExact("SGX  新加坡交易所");   // a world market lists its contracts
+                    Assert.Contains(((DataTable)RobotUi.Field(form, "dtTempChoose")).Rows.Cast<DataRow>(), r => r["CommodityID"].ToString() == "TWN");
                     market.SelectedIndex = market.FindStringExact("加權指數");
                     RobotUi.Find<ListBox>(form, "listBoxCode").SelectedIndex = 0;
                     RobotUi.Find<ComboBox>(form, "comboBoxOP").SelectedIndex = 0;

@@ -55,7 +55,7 @@ namespace Tests
             Assert.True(first.Hot);
             bool us = false;
             foreach (MarketItem m in FutureMarkets.Items)
-                if (m.ID.Length == 2 && m.ID[0] == "CME" && m.ID[1] == "CBT") { us = true; Assert.False(m.Hot); }
+                if (m.Name == "CME  芝加哥商業交易所" && m.ID[0] == "10") { us = true; Assert.False(m.Hot); }
             Assert.True(us);
         }
 

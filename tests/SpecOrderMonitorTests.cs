@@ -91,7 +91,7 @@ namespace Tests
             try
             {
                 ListView list = RobotUi.Descendant<ListView>(window);
-                QuotationBoard board = Board("SGX", "TW");
+                QuotationBoard board = Board("16s", "TWN");
                 board.OrderPrice = price;
                 SpecOrderInfo.Condition_Spec001_Reverse reverse = new SpecOrderInfo.Condition_Spec001_Reverse();
                 reverse.conditionPrice = 2;
@@ -101,7 +101,7 @@ namespace Tests
                 RobotUi.Until(() => fill != null, 60000);
                 Assert.Equal(qty, fill.TRDqty.Trim());
                 string expected = (Convert.ToDouble(fill.trdprc) + 2).ToString();
-                int row = RobotOrderBoxTests.Row(report, "symbol", "TW", "ps", "S", "Oordqty", qty, "ordprice", expected);
+                int row = RobotOrderBoxTests.Row(report, "symbol", "TWN", "ps", "S", "Oordqty", qty, "ordprice", expected);
                 Assert.Equal("LMT", RobotOrderBoxTests.Cell(report, row, "ordtype"));
                 RobotUi.Until(() => !list.Items.Cast<ListViewItem>().Any(i => Convert.ToString(((SpecOrderInfo)i.Tag).originalOrder.trdprc).Trim() == price));
             }
@@ -123,7 +123,7 @@ namespace Tests
             {
                 SpecOrderProcess process = (SpecOrderProcess)RobotUi.Field(robot, "specOrderProcess");
                 ListView list = RobotUi.Descendant<ListView>(window);
-                QuotationBoard board = Board("SGX", "TW");
+                QuotationBoard board = Board("16s", "TWN");
                 board.OrderPrice = "500";   // a buy far below 摩台指's market: it waits
                 SpecOrderInfo.Condition_Spec001_Reverse reverse = new SpecOrderInfo.Condition_Spec001_Reverse();
                 reverse.conditionPrice = 3;

@@ -110,7 +110,7 @@ namespace Broker
             byte[] p = new byte[82];
             p[0] = 0xF3;
             Array.Copy(i.Key(), 0, p, 1, 22);
-            PutName(p, 23, i.Name, 20);
+            PutName(p, 23, i.HeadName, 20);
             p[43] = 0;
             PutInt(p, 44, i.Ref);
             PutInt(p, 48, i.LimitUp);

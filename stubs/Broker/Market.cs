@@ -18,9 +18,11 @@ namespace Broker
     public class Instrument
     {
         public string Market;      // TaiwanFuture, WorldFuture, WorldOption, Stock, StockIndex
-        public string Exchange;    // "TIM", "CME", ... ; "" for stocks and indices
+        public string Exchange;    // "TIM", "10" (CME), "13" (CBOT), "16s" (SGX) ... as the client's market lists name them; "" for stocks and indices
+        public string OrderExchange; // the exchange as the order pages and reports name it ("CME", "CBT", "SGX"); Exchange when not given
         public string ID;
         public string Name;
+        public string HeadName;    // the name of the quote head (0xF3): an option's product name alone, to which the client adds 買權/賣權 and the strike (022 InformationTableClient.GetName)
         public char Option;        // 'N', 'C' or 'P'
         public int Year;           // 4 digits, 0 for stocks
         public int Month;
@@ -106,8 +108,10 @@ namespace Broker
             Instrument i = new Instrument();
             i.Market = Attr(e, "Market", "TaiwanFuture");
             i.Exchange = Attr(e, "Exchange", "");
+            i.OrderExchange = Attr(e, "OrderExchange", i.Exchange);
             i.ID = Attr(e, "ID", "");
             i.Name = Attr(e, "Name", i.ID);
+            i.HeadName = i.Name;
             i.Option = option;
             i.Year = (int)Dbl(e, "Year");
             i.Month = (int)Dbl(e, "Month");

@@ -224,7 +224,7 @@ namespace Broker
                 double bl = 0, sl = 0;
                 foreach (Lot l in b.Open) if (l.Side == "B") bl += Loss(l); else sl += Loss(l);
                 r.Append("<foi068>");
-                E(r, "EXH", b.Inst.Exchange); E(r, "COMNO", b.Inst.ID); E(r, "COMYM", YM(b.Inst)); E(r, "CALLPUT", CP(b.Inst));
+                E(r, "EXH", b.Inst.OrderExchange); E(r, "COMNO", b.Inst.ID); E(r, "COMYM", YM(b.Inst)); E(r, "CALLPUT", CP(b.Inst));
                 E(r, "STKPRC", Strike(b.Inst)); E(r, "MKTPRC", Last(b.Inst)); E(r, "SPREAD", "N");
                 E(r, "BSOPTQTY", b.PrevBuy); E(r, "SSOPTQTY", b.PrevSell);
                 E(r, "BSOPTPRC", b.PrevBuy > 0 ? b.PrevBuyAmt / b.PrevBuy : 0.0); E(r, "BSOPTPRC2", 0); E(r, "BSOPTPRC3", 1);

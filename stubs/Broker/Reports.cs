@@ -318,7 +318,7 @@ namespace Broker
             double.TryParse(Get(f, "utprice"), NumberStyles.Float, CultureInfo.InvariantCulture, out price);
             o.Qty = qty; o.Price = price;
             o.Inst = FindInstrument(o);
-            if (o.Inst != null && Get(f, "exh") == "") o.Exh = o.Inst.Exchange;
+            if (o.Inst != null && Get(f, "exh") == "") o.Exh = o.Inst.OrderExchange;
             string refuse = null;
             if (qty <= 0) refuse = "委託口數錯誤";
             else if (o.PS != "B" && o.PS != "S") refuse = "買賣別錯誤";

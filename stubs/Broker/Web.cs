@@ -559,7 +559,7 @@ namespace Broker
                 string org = i.Option == 'N' ? i.Name : i.Name.Substring(0, i.Name.Length - 1 - i.StrikeValue.ToString(CultureInfo.InvariantCulture).Length);
                 t.Rows.Add(i.Exchange, i.ID, i.Option.ToString(), i.KeyYear.ToString(), i.Month.ToString(),
                     i.StrikeValue.ToString(CultureInfo.InvariantCulture), i.Name, org, "0", rank++,
-                    i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "", i.Exchange, i.ID);
+                    i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "", i.OrderExchange, i.ID);
             }
             return ds;
         }
