@@ -11,13 +11,13 @@ namespace Tests
 {
     // 自選商品設定 (SetupOptionalForm as RobotForm's menu opens it): its world markets (CME, CBOT,
     // SGX, which it selects by the quote exchange codes 10, 13, 16s) list the stand-in's world
-    // contracts, and a world future and a world option picked there into a watch list are saved to
-    // UserChooseList.xml on 確定.
+    // contracts, 上市分類 its industry groups' stocks, and a world future, a world option and a stock
+    // picked there into a watch list are saved to UserChooseList.xml on 確定.
     [Collection("Session")]
     public class WatchListMarketsTests
     {
         [Fact]
-        public void WorldFutureAndOptionPickedByExchangeAreSaved()
+        public void WorldContractsAndAStockPickedByMarketAreSaved()
         {
             RobotForm robot = RobotSession.Main;
             string lists = File.ReadAllText("UserChooseList.xml");
@@ -45,6 +45,13 @@ namespace Tests
                         code.SelectedIndex = temp.Rows.IndexOf(row);
                         RobotUi.Find<Button>(form, "btnAdd").PerformClick();
                     }
+                    // 上市分類 lists the stock list's industry groups, and a group its stocks
+                    market.SelectedIndex = market.FindStringExact("上市分類");
+                    ListBox group = RobotUi.Find<ListBox>(form, "listBoxGroup");
+                    group.SelectedIndex = group.FindStringExact("半導體業");
+                    Assert.Equal(new[] { "2330台積電" }, code.Items.Cast<object>().Select(o => code.GetItemText(o)).ToArray());
+                    code.SelectedIndex = 0;
+                    RobotUi.Find<Button>(form, "btnAdd").PerformClick();
                     return tabs.SelectedIndex;
                 });
                 RobotUi.Run(() => RobotUi.Find<Button>(form, "btnOK").PerformClick());
@@ -54,11 +61,40 @@ namespace Tests
                 Assert.Contains("10,ES,N", keys);
                 Assert.Contains("13,OZC,C", keys);
                 Assert.Contains("16s,TWN,N", keys);
+                DataRow stock = saved.Tables[list].Rows.Cast<DataRow>().Single(r => r["StockCode"].ToString() == "2330");
+                Assert.Equal(DBNull.Value, stock["ExchangeID"]);
             }
             finally
             {
                 File.WriteAllText("UserChooseList.xml", lists);
                 RobotUi.Run(() => RobotUi.Call(robot, "ReloadUserChooseList"));
+            }
+        }
+
+        // 自選商品設定's 搜尋 (btnSearch → SearchTrades): a stock code lists the stock; the futures
+        // lists are searched by their names too (eng_FutureName, FutureFullName), matching none.
+        [Fact]
+        public void StockCodeSearchedInTheWatchListDialogIsListed()
+        {
+            RobotForm robot = RobotSession.Main;
+            Form[] before = RobotUi.Run(() => robot.OwnedForms);
+            MenuItem item = RobotWindowsTests.Menu("自選商品設定");
+            RobotUi.Run(() => item.PerformClick());
+            Form form = RobotUi.Until(() => robot.OwnedForms.Except(before).FirstOrDefault(f => f is SetupOptionalForm && f.Visible));
+            try
+            {
+                string[] found = RobotUi.Run(delegate
+                {
+                    RobotUi.Find<TextBox>(form, "txtSearch").Text = "2330";
+                    RobotUi.Find<Button>(form, "btnSearch").PerformClick();
+                    ListBox code = RobotUi.Find<ListBox>(form, "listBoxCode");
+                    return code.Items.Cast<object>().Select(o => code.GetItemText(o)).ToArray();
+                });
+                Assert.Equal(new[] { "2330台積電" }, found);
+            }
+            finally
+            {
+                RobotUi.Run(() => form.Close());
             }
         }
 

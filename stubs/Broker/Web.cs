@@ -549,8 +549,9 @@ namespace Broker
             // fenreno_code the exchange and commodity as the order pages name them; Org_FutureName the contract's name;
             // rank the row's place as a number (the client sorts on it: its own rank column is Int32, RobotForm.6.cs)
             // the first seven by place as SetupOptionalForm and SetupAlarmCollectForm read them: ExchangeID, CommodityID,
-            // Options, SettlementY, SettlementM, StrikePrice, name
-            foreach (string c in new string[] { "ExchangeID", "CommodityID", "Options", "SettlementY", "SettlementM", "StrikePrice", "FutureName", "Org_FutureName", "CommType", "rank", "Spot_exh", "Spot_code", "fenreno_exh", "fenreno_code" })
+            // Options, SettlementY, SettlementM, StrikePrice, name; eng_FutureName and FutureFullName the names the
+            // watch-list and alarm dialogs' search reads
+            foreach (string c in new string[] { "ExchangeID", "CommodityID", "Options", "SettlementY", "SettlementM", "StrikePrice", "FutureName", "Org_FutureName", "CommType", "rank", "Spot_exh", "Spot_code", "fenreno_exh", "fenreno_code", "eng_FutureName", "FutureFullName" })
                 t.Columns.Add(c, c == "rank" ? typeof(int) : typeof(string));
             foreach (Instrument i in market.All)
             {
@@ -559,7 +560,7 @@ namespace Broker
                 string org = i.Option == 'N' ? i.Name : i.Name.Substring(0, i.Name.Length - 1 - i.StrikeValue.ToString(CultureInfo.InvariantCulture).Length);
                 t.Rows.Add(i.Exchange, i.ID, i.Option.ToString(), i.KeyYear.ToString(), i.Month.ToString(),
                     i.StrikeValue.ToString(CultureInfo.InvariantCulture), i.Name, org, "0", rank++,
-                    i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "", i.OrderExchange, i.ID);
+                    i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "", i.OrderExchange, i.ID, i.ID, i.Name);
             }
             return ds;
         }
