@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using NDde.Client;
 using Xunit;
@@ -34,6 +38,56 @@ namespace Tests
             {
                 client.Disconnect();
                 RobotUi.Run(() => item.PerformClick());   // DDE off again, as the run folder had it
+            }
+        }
+
+        public class RestartRun : MarshalByRefObject
+        {
+            public bool ServesDdeAfterTheStart()
+            {
+                Robot.RobotForm robot = RobotSession.Main;
+                System.Windows.Forms.MenuItem item = RobotWindowsTests.Menu("啟用DDE");
+                try
+                {
+                    RobotUi.Until(() => item.Checked, 90000);
+                    DdeClient client = new DdeClient("Robot", "Quote");
+                    client.Connect();
+                    client.Disconnect();
+                    return true;
+                }
+                finally
+                {
+                    RobotUi.Run(() => robot.Close());
+                }
+            }
+        }
+
+        // 啟用DDE over a restart: the exit keeps the tick as EnableDDE in Data\AppSets.xml and a minute into
+        // the next start (Robot_Load → startInitialDDE) the DDE server comes on again. That start runs in a
+        // second application domain (as in RobotExitTests), once this domain's start has read the file.
+        [Fact]
+        public void DdeTickedAtExitIsOnAgainAfterTheNextStart()
+        {
+            Robot.RobotForm robot = RobotSession.Main;
+            Thread reading = RobotUi.Run(() => ((ArrayList)RobotUi.Field(robot, "list_thread")).Cast<Thread>().FirstOrDefault(t => t.Name == "tStartInitialDDE"));
+            if (reading != null) Assert.True(reading.Join(90000));
+            byte[] kept = File.ReadAllBytes(@"Data/AppSets.xml");
+            try
+            {
+                File.WriteAllText(@"Data/AppSets.xml", Regex.Replace(File.ReadAllText(@"Data/AppSets.xml"), "<EnableDDE>\\w*</EnableDDE>", "<EnableDDE>True</EnableDDE>"));
+                AppDomainSetup setup = new AppDomainSetup
+                {
+                    ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                    ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile,
+                };
+                // the domain stays loaded: threads of the closed program may still be ending
+                AppDomain next = AppDomain.CreateDomain("RobotDdeTests", null, setup);
+                RestartRun run = (RestartRun)next.CreateInstanceAndUnwrap(typeof(RestartRun).Assembly.FullName, typeof(RestartRun).FullName);
+                Assert.True(run.ServesDdeAfterTheStart());
+            }
+            finally
+            {
+                File.WriteAllBytes(@"Data/AppSets.xml", kept);
             }
         }
     }

@@ -48,7 +48,7 @@ namespace Tests
         }
 
         [Fact]
-        public void LeaderDownloadsTheUpdateListIntoItsFolderAndRefusesAPathOutsideIt()
+        public void LeaderDownloadsTheUpdateListIntoItsFolderItsOwnCopyIntoUpdateAndRefusesAPathOutsideIt()
         {
             string root = NewFolder();
             string run = Directory.CreateDirectory(Path.Combine(root, "run")).FullName;
@@ -63,6 +63,12 @@ namespace Tests
             outside.ItemArray = file.ItemArray;
             outside["Path"] = @"..\outside\";
             ds.Tables[0].Rows.Add(outside);
+            // Leader.exe can't replace itself while it runs: its new copy goes to Update\, where Robot's
+            // start (CheckUpdateDirectory) takes it over the old one
+            DataRow leader = ds.Tables[0].NewRow();
+            leader.ItemArray = file.ItemArray;
+            leader["Name"] = "Leader.exe";
+            ds.Tables[0].Rows.Add(leader);
 
             string cwd = Directory.GetCurrentDirectory();
             Leader.frmLogo logo = null;
@@ -91,6 +97,8 @@ namespace Tests
             Assert.True(got.Exists);
             Assert.Equal(file["Size"].ToString(), got.Length.ToString());
             Assert.False(Directory.Exists(Path.Combine(root, "outside")));
+            Assert.True(File.Exists(Path.Combine(run, "Update", "Leader.exe")));
+            Assert.Empty(Directory.GetFiles(run, "*Leader.exe"));
             Directory.Delete(root, true);
         }
 
@@ -161,14 +169,17 @@ namespace Tests
         }
 
         [Fact]
-        public void RensarenSmtpDeliversAMailWhoseSubjectComesBackIntact()
+        public void RensarenSmtpDeliversAMailWhoseSubjectAndBodyComeBackIntact()
         {
             string mark = Guid.NewGuid().ToString("N");
             string subject = "測試 " + mark;
             string[] seen = Send("127.0.0.1", subject);
             Assert.Null(seen[3]);
             Assert.NotNull(seen[2]);
-            Assert.Contains("\r\nSubject: " + subject + "\r\n", SavedMail(mark));
+            string eml = SavedMail(mark);
+            Assert.Contains("\r\nSubject: " + subject + "\r\n", eml);
+            // the content is the body, after the empty line that ends the headers
+            Assert.StartsWith("測試內容\r\n", eml.Substring(eml.IndexOf("\r\n\r\n") + 4));
         }
 
         [Fact]

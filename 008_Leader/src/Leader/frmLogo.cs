@@ -992,7 +992,7 @@ namespace Leader
 					if( file.Name == "Leader.exe" || file.Name == "Leader.exe.config" )
 					{
 						// 修改目錄，取消目錄的動作 , 類似已经有的功能update.exe的架构 , 12.08.2005
-						destinationFolder = downloadfolder + "\\" + "Update" ;
+						destinationFolder = downloadfolder + "\\" + "Update\\" ;
 					}
 					else
 					{	

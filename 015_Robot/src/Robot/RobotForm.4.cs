@@ -165,7 +165,7 @@ namespace Robot
                 // near-month key and hot-month list are left unset.
                 InitializeUserDefine();
 
-                if (mItemDDE.Checked)
+                if (!mItemDDE.Checked)
                 {
                     Thread thInitialDDE = new Thread(new ThreadStart(startInitialDDE));
                     thInitialDDE.Name = "tStartInitialDDE";

@@ -60,7 +60,7 @@ namespace Rensaren
                 sb.Append("Subject: " + StripLineBreaks(subject) + "\r\n");
                 sb.Append("To: " + StripLineBreaks(receiveremail) + "\r\n");
                 sb.Append("From: " + StripLineBreaks(senderemail) + "\r\n");
-                sb.Append(content + "\r\n");
+                sb.Append("\r\n" + content + "\r\n");
                 // A line holding only a dot ends the DATA section.
                 sb.Append("\r\n.\r\n");
 
