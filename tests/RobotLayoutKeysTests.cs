@@ -57,5 +57,36 @@ namespace Tests
             Assert.True(RobotUi.Run(() => wave.IsDisposed && board.IsDisposed));
             Assert.Empty(RobotUi.Run(() => ((ManageForms)RobotUi.Field(robot, "manageForms")).Items));
         }
+
+        // 檢視's entries for the Layout\*.lay files (AddCustomsLayout → ItemCustomsLayout_Click)
+        // close the windows and load the file the entry names.
+        [Fact]
+        public void ViewMenuLayoutEntryLoadsItsFile()
+        {
+            RobotForm robot = RobotSession.Main;
+            Form wave = RobotWindowsTests.Open("走勢圖-2", "QuoteWave.QuoteWave");
+            Control center = RobotUi.Find<Panel>(robot, "panelCenter");
+            Control[] old = RobotUi.Run(() => center.Controls.Cast<Control>().ToArray());
+            MenuItem entry = RobotWindowsTests.Menu("Layout05");
+
+            RobotUi.Run(() => entry.PerformClick());
+            Assert.True(RobotUi.Run(() => wave.IsDisposed || !robot.OwnedForms.Contains(wave)));
+            Control[] frames = RobotUi.Run(() => center.Controls.OfType<Panel>().ToArray());
+            Assert.Equal(new[] { "panelDown", "panelTop" }, frames.Select(p => p.Name).OrderBy(n => n));
+            Assert.Empty(frames.Intersect(old));
+        }
+
+        // The status bar's 警示音樂開關 (sBar_PanelClick): a click stops the alarm music when it plays
+        // and does nothing otherwise, also when no alarm music was set up (警示設定 without sound).
+        [Fact]
+        public void SwitchWithNoMusicPlayingLeavesItOff()
+        {
+            RobotForm robot = RobotSession.Main;
+            StatusBar bar = RobotUi.Find<StatusBar>(robot, "sBar");
+            StatusBarPanel music = RobotUi.Run(() => bar.Panels.Cast<StatusBarPanel>().Single(p => p.Text == "警示音樂開關"));
+            RobotUi.Run(() => RobotUi.Call(robot, "sBar_PanelClick", bar, new StatusBarPanelClickEventArgs(music, MouseButtons.Left, 1, 0, 0)));
+            Icon off = ((Icon[])RobotUi.Field(robot, "StateBarIcons"))[35];
+            Assert.Same(off, RobotUi.Run(() => music.Icon));
+        }
     }
 }

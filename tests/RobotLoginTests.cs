@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Jalnotec.Client;
@@ -76,6 +77,45 @@ namespace Tests
             RobotUi.Until(() => first.IsDisposed || !first.Visible);
             RobotUi.Run(() => login.Close());
             Assert.True(new ClientLogin(Broker.LoginServerURI, "newbie", newPassword, "F021000").Login());
+        }
+
+        // The branch chosen on the login screen is kept in Data\Company.dat (written in Big5 by
+        // labLogin_Click) and shown again when the login screen next opens (loginForm_Load).
+        [Fact]
+        public void BranchChosenAtLoginIsShownAgainNextTime()
+        {
+            byte[] kept = File.Exists(@"Data/Company.dat") ? File.ReadAllBytes(@"Data/Company.dat") : null;
+            try
+            {
+                loginForm login = null;
+                DialogResult? result = null;
+                RobotUi.Post(delegate
+                {
+                    login = new loginForm();
+                    result = login.ShowDialog();
+                });
+                RobotUi.OpenForm(f => f == login && f.Visible);
+                RobotUi.Run(() => RobotUi.Find<ComboBox>(login, "comboBoxCompany").SelectedItem = "F021009-台北分公司");
+                RobotSession.LogIn(login, "demo", "wrong");
+                RobotUi.CloseMessageBox();
+                // the click ends the dialog (DialogResult OK) once its handler is through
+                RobotUi.Until(() => result.HasValue);
+                RobotUi.Run(() => login.Dispose());
+
+                loginForm again = null;
+                RobotUi.Post(delegate
+                {
+                    again = new loginForm();
+                    again.ShowDialog();
+                });
+                RobotUi.OpenForm(f => f == again && f.Visible);
+                Assert.Equal("F021009-台北分公司", RobotUi.Run(() => RobotUi.Find<ComboBox>(again, "comboBoxCompany").Text));
+                RobotUi.Run(() => again.Close());
+            }
+            finally
+            {
+                if (kept == null) File.Delete(@"Data/Company.dat"); else File.WriteAllBytes(@"Data/Company.dat", kept);
+            }
         }
     }
 }

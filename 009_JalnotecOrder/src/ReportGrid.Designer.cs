@@ -165,6 +165,8 @@ namespace Jalnotec.Order
             this.c1FlexGrid1.Name = "c1FlexGrid1";
             this.c1FlexGrid1.Size = new System.Drawing.Size(820, 190);
             this.c1FlexGrid1.TabIndex = 13;
+            this.c1FlexGrid1.Styles.Add("BuyStyle2");
+            this.c1FlexGrid1.Styles.Add("SellStyle2");
             this.c1FlexGrid1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.c1FlexGrid1_MouseDown);
             this.c1FlexGrid1.OwnerDrawCell += new C1.Win.C1FlexGrid.OwnerDrawCellEventHandler(this.c1FlexGrid1_OwnerDrawCell_1);
             // 
@@ -175,6 +177,8 @@ namespace Jalnotec.Order
             this.c1FlexGrid2.Name = "c1FlexGrid2";
             this.c1FlexGrid2.Size = new System.Drawing.Size(820, 110);
             this.c1FlexGrid2.TabIndex = 14;
+            this.c1FlexGrid2.Styles.Add("BuyStyle2");
+            this.c1FlexGrid2.Styles.Add("SellStyle2");
             this.c1FlexGrid2.OwnerDrawCell += new C1.Win.C1FlexGrid.OwnerDrawCellEventHandler(this.c1FlexGrid2_OwnerDrawCell);
             // 
             // grid1

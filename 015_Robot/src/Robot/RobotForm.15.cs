@@ -226,7 +226,7 @@ namespace Robot
                 case "警示音樂開關":
                     // Clicking only stops music that is playing; when nothing is playing, the
                     // click has no effect.
-                    if (AlarmMusic.flag == true)
+                    if (AlarmMusic != null && AlarmMusic.flag == true)
                     {
                         AlarmMusic.StopPlay();
                         sBar.Panels[18].Icon = StateBarIcons[35];
@@ -568,7 +568,7 @@ namespace Robot
             }
             // The path is built back from the menu text and resolved against the current
             // directory.
-            string layoutPath = "layout\\" + item.Text + ".lay";
+            string layoutPath = LAYOUT + "\\" + item.Text + ".lay";
             LoadDefaultLayout(layoutPath);
         }
 

@@ -395,7 +395,7 @@ namespace Robot
 				if(b == true)
 				{
 					FileStream fs = new FileStream("Data\\Company.dat",FileMode.Open,FileAccess.Read);  
-					StreamReader sr =new StreamReader(fs,System.Text.Encoding.Default);
+					StreamReader sr =new StreamReader(fs,System.Text.Encoding.GetEncoding("Big5"));
 					string strTemp;
 					strTemp = sr.ReadLine();
 					if(strTemp != null && strTemp != "")
