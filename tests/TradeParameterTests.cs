@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using Jalnotec.Order;
@@ -32,6 +33,9 @@ namespace Tests
                 });
                 RobotUi.Until(() => dialog.IsDisposed || !dialog.Visible);
 
+                // the window reads the file when it opens: one left open by another test goes first
+                Form open = RobotUi.Run(() => robot.OwnedForms.FirstOrDefault(f => f.Visible && f.Name == "ReportForm"));
+                if (open != null) RobotUi.Run(() => open.Close());
                 Form report = RobotWindowsTests.Open("即時回報", "Jalnotec.Order.ReportGrid");
                 ReportGrid grid = RobotUi.Run(() => RobotUi.Descendant<ReportGrid>(report));
                 Assert.Equal("B", grid.FontSizeValue);

@@ -268,7 +268,7 @@ namespace Robot
                                 //1/100分貝為單位
                                 sound_sendOrder_direct_buffer.Volume = -200;
                             }
-                            catch (Microsoft.DirectX.DirectSound.ControlUnavailableException sound_sendOrder_direct_buffer_ex)
+                            catch (Exception sound_sendOrder_direct_buffer_ex)
                             {
                                 Jalnotec.Common.EventLogs.WriteLine("SetupAlarmCollect_Closing() sound_sendOrder_direct_buffer 2 Exception : " + sound_sendOrder_direct_buffer_ex.ToString());
                             }
@@ -338,6 +338,10 @@ namespace Robot
                 #region 載入自選股清單
                 try
                 {
+                    // a rule taken off the lists is taken off its kept board too; the rows below
+                    // set theirs again
+                    foreach (Jalnotec.Stocks.QuotationBoard kb in new System.Collections.ArrayList(keepQuotationBoard.Values))
+                        kb.UnderPriceEnable = kb.OverPriceEnable = kb.BigAmountEnable = false;
                     for (int i = 0; i < this.dsUserChooseGood.Tables.Count; i++)
                     {
                         for (int j = 0; j < this.dsUserChooseGood.Tables[i].Rows.Count; j++)

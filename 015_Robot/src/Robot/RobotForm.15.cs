@@ -19,9 +19,10 @@ namespace Robot
             // Denominator, so the order box shows the price at the quote's own scale.
             msg.LowData.OrderPrice = Jalnotec.Messages.Display.FixPointToString(msg.LowData.BailBuyPrice, (int)msg.LowData.FixPoint, (int)msg.LowData.Denominator);
 
-            // Kind 1 opens a buy box; every other value opens a sell box. Price argument 0 and the
-            // current login's account are always passed.
-            if (msg.LowData.UnderPriceOrderKind == 1)
+            // The kind of the alarm's own rule (state 0 over, 1 under, 2 big amount): kind 1 opens a
+            // buy box; every other value opens a sell box. Price argument 0 and the current login's
+            // account are always passed.
+            if ((msg.State == 0 ? msg.LowData.OverPriceOrderKind : msg.State == 2 ? msg.LowData.BigAmountOrderKind : msg.LowData.UnderPriceOrderKind) == 1)
                 CallOrderBox(msg.LowData, "B", 0, msg.Lot, Jalnotec.Client.ClientLogin.CurrentClientLogin.Actno);
             else
                 CallOrderBox(msg.LowData, "S", 0, msg.Lot, Jalnotec.Client.ClientLogin.CurrentClientLogin.Actno); 

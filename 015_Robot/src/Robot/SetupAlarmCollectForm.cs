@@ -1071,21 +1071,22 @@ namespace Robot
 
 			foreach (DataRow rule in dtRules.Rows)
 			{
-				// Rules are matched to watch-list rows on the six contract fields only; StockCode
-				// is not part of the match. Several rules for one contract therefore merge into a
-				// single row. For example, a "<=" 100 buy rule and a ">=" 120 sell rule end up as
-				// one row with both UnderPrice and OverPrice enabled. A later rule of the same
-				// kind overwrites an earlier one.
-				DataRow[] drExistInChooseList = dsChooseList.Tables["AlarmRules"].Select("ExchangeID = '" + rule["ExchangeID"].ToString().Replace("'", "''") + "' And CommodityID = '" + rule["CommodityID"].ToString().Replace("'", "''") +
-					"' And Options = '" + rule["Options"].ToString().Replace("'", "''") + "' And SettlementY = '" + rule["SettlementY"].ToString().Replace("'", "''") + "' And SettlementM = '" + rule["SettlementM"].ToString().Replace("'", "''") + "' And StrikePrice = '" + rule["StrikePrice"].ToString().Replace("'", "''") + "'");
+				// "單量" with "<=" is no alarm kind: it gives the watch list no row, whose empty
+				// alarm fields would stop RobotForm reading the rows after it.
+				if (rule["OP"].ToString() == "單量" && rule["Condition1"].ToString() != ">=")
+					continue;
+				// Rules are matched to watch-list rows on the seven key fields, an empty field
+				// matching a missing one (a stock or index has only its StockCode). Several rules
+				// for one contract therefore merge into a single row. For example, a "<=" 100 buy
+				// rule and a ">=" 120 sell rule end up as one row with both UnderPrice and
+				// OverPrice enabled. A later rule of the same kind overwrites an earlier one.
+				DataRow[] drExistInChooseList = dsChooseList.Tables["AlarmRules"].Select("ISNULL(StockCode,'') = '" + rule["StockCode"].ToString().Replace("'", "''") + "' And ISNULL(ExchangeID,'') = '" + rule["ExchangeID"].ToString().Replace("'", "''") + "' And ISNULL(CommodityID,'') = '" + rule["CommodityID"].ToString().Replace("'", "''") +
+					"' And ISNULL(Options,'') = '" + rule["Options"].ToString().Replace("'", "''") + "' And ISNULL(SettlementY,'') = '" + rule["SettlementY"].ToString().Replace("'", "''") + "' And ISNULL(SettlementM,'') = '" + rule["SettlementM"].ToString().Replace("'", "''") + "' And ISNULL(StrikePrice,'') = '" + rule["StrikePrice"].ToString().Replace("'", "''") + "'");
 				if (drExistInChooseList.Length <=0)
 				{
 					DataRow drNew = dsChooseList.Tables["AlarmRules"].NewRow();
 					for(int i = 0; i < drNew.ItemArray.Length; i++)
 						drNew[i] = rule[i + 4];
-					// When no branch below matches, for example "單量" with "<=", the row keeps the
-					// values copied from the rule. AddNewRule never sets the Enable, Price,
-					// OrderKind or Lot columns.
 					switch (rule["OP"].ToString())
 					{
 						case "成交價":
