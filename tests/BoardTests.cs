@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Jalnotec.Stocks;
 using Jalnotec.UI;
 using Xunit;
+using System.Linq;
 
 namespace Tests
 {
@@ -90,6 +91,78 @@ namespace Tests
             Assert.Equal(2, two.Count);
             Assert.Equal((int)AlarmMessage.States.UnderPrice, ((AlarmMessage)two[0]).State);
             Assert.Equal((int)AlarmMessage.States.BigAmount, ((AlarmMessage)two[1]).State);
+        }
+
+        // The quote board's right-click menu on a row (行情表 as RobotForm opens it): 警示設定 opens the
+        // alarm dialog on the commodity of the row the user right-clicked.
+        // 行情表 on 自選1: the labels of its rows' names
+        private static Label[] FirstListNames(Form quotes, out QuotationBoardList list)
+        {
+            QuotationBoardList board = RobotUi.Run(() => RobotUi.Descendant<QuotationBoardList>(quotes));
+            RobotUi.Until(() => board.qbc.LoadCompleted);
+            RobotUi.Run(() => board.cbQuotationChoose.SelectedIndex = 1);
+            list = board;
+            return RobotUi.Run(() => (Label[])RobotUi.Field(board.qbc, "labName"));
+        }
+
+        // the right button goes down on a row's name, then the menu's 警示設定 is chosen: the
+        // commodity its dialog opens on (cancelled again)
+        private static QuotationBoard AlarmSetupOf(QuotationBoardList list, Label name)
+        {
+            RobotUi.Run(() => RobotUi.Call(list.qbc, "QuotationBoardControl_MouseDown", name, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
+            MenuItem item = RobotUi.Run(() => list.qbc.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == "警示設定"));
+            RobotUi.Post(() => item.PerformClick());
+            Form dialog = RobotUi.OpenForm(f => f.Controls.OfType<SetupAlarmControl>().Any());
+            return RobotUi.Run(delegate
+            {
+                QuotationBoard qb = dialog.Controls.OfType<SetupAlarmControl>().Single().QuotationData;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "取消").PerformClick();
+                return qb;
+            });
+        }
+
+        // 警示設定 sets up the right-clicked row
+        [Fact]
+        public void AlarmSetupOpensOnTheRightClickedRow()
+        {
+            Form quotes = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+            try
+            {
+                QuotationBoardList list;
+                Label[] names = FirstListNames(quotes, out list);
+                QuotationBoard row = RobotUi.Until(() => names[2].Text == "" ? null : ((LabelColorQuotation)names[2].Tag).qb);
+                QuotationBoard shown = AlarmSetupOf(list, names[2]);
+                Assert.NotNull(shown);
+                Assert.True(shown.CompareFutureKey(row.fKey), shown.Name + " " + shown.fKey.GetID() + " is not the clicked " + row.fKey.GetID());
+            }
+            finally
+            {
+                RobotUi.Run(() => quotes.Close());
+            }
+        }
+
+        // A row that a shorter watch list left empty holds no commodity: its 警示設定 opens on none
+        // (not on the commodity the row showed before).
+        [Fact]
+        public void RowEmptiedBySwitchingListsOffersNoCommodity()
+        {
+            System.Data.DataSet lists = (System.Data.DataSet)RobotUi.Field(RobotSession.Main, "dsUserChooseGood");
+            int shorter = RobotUi.Run(() => Enumerable.Range(1, 9).First(t => lists.Tables[t].Rows.Count < 2));
+            Form quotes = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+            try
+            {
+                QuotationBoardList list;
+                Label[] names = FirstListNames(quotes, out list);
+                RobotUi.Until(() => names[2].Text != "");
+                RobotUi.Run(() => list.cbQuotationChoose.SelectedIndex = shorter + 1);
+                RobotUi.Until(() => names[2].Text == "");
+                QuotationBoard shown = AlarmSetupOf(list, names[2]);
+                Assert.True(shown == null, "the empty row set up " + (shown == null ? "" : shown.Name));
+            }
+            finally
+            {
+                RobotUi.Run(() => quotes.Close());
+            }
         }
     }
 }

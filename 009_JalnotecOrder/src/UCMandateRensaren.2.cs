@@ -155,6 +155,9 @@ namespace Jalnotec.Order
 
 
 
+            // The month checker reads the futures file for every company: the product hot keys, the
+            // month box, a quote's order click and the saved defaults look months up through it.
+            TimcomymChk.InitLoadXml(XmlFbmcob);
             if (Jalnotec.Common.AppSets.Company == Jalnotec.Common.AppSets.Companys.TSS)
             {
                 // Code page 950 is set on the API object before any of the domestic product lists
@@ -171,7 +174,6 @@ namespace Jalnotec.Order
                 this.XslGLOptWeb.Load(@"file:///" + slocalFN.ToString(), new System.Xml.XmlUrlResolver());
 
 
-                TimcomymChk.InitLoadXml(XmlFbmcob);
                 comboBoxTaiwanFutureNameADD();
 
                 OptcomymChk.InitLoadXml(XmlFbmrfo);
@@ -551,10 +553,11 @@ namespace Jalnotec.Order
                         this.comboBoxTaiwanFutureName.Text = this.DComno;
 
                         // The month list has to be filled for the product before the saved month
-                        // text is applied.
+                        // text is applied. Filling it selects the first month, whose text change
+                        // overwrites DComym, so the saved month is read from the file again.
                         this.AddComym(this.DComno);
                         this.AddComym(this.DComno);
-                        this.comboBoxTaiwanFutureMonth.Text = this.DComym;
+                        this.comboBoxTaiwanFutureMonth.Text = nl.Item(0).SelectSingleNode("DComym").InnerText;
 
                         this.textBoxTaiwanFutureQuantity.Text = this.DQTY;
 

@@ -136,6 +136,9 @@ namespace Jalnotec.Order
 
             buttonWorldFutureOrder.Name = "sendOrderGL";
 
+            // The month checker reads the futures file for every company: the product hot keys, the
+            // month box and the saved defaults look months up through it.
+            TimcomymChk.InitLoadXml(XmlFbmcob);
             #region 台期資料國選資料
             if (Jalnotec.Common.AppSets.Company == AppSets.Companys.Gemini)
             {
@@ -151,7 +154,6 @@ namespace Jalnotec.Order
 
 
                 #region 台期-名稱年月 (國內期)
-                TimcomymChk.InitLoadXml(XmlFbmcob);
                 comboBoxTaiwanFutureNameADD();
                 #endregion
 
@@ -440,10 +442,12 @@ namespace Jalnotec.Order
 
                         comboBoxTaiwanFutureName.Text = DComno;
                         // AddComym fills the month list for this product before the saved month is
-                        // written, so the month text is set after its list exists.
+                        // written, so the month text is set after its list exists. Filling it
+                        // selects the first month, whose text change overwrites DComym, so the
+                        // saved month is read from the file again.
                         AddComym(DComno);
                         CheckTIMDT(DComno);
-                        comboBoxTaiwanFutureMonth.Text = DComym;
+                        comboBoxTaiwanFutureMonth.Text = NodeData.Item(0).SelectSingleNode("DComym").InnerText;
                         textBoxTaiwanFutureQuantity.Text = DQTY;
                         if (DFunctioncheckboxval[0] == "1")
                         {

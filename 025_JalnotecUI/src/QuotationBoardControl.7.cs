@@ -102,6 +102,9 @@ namespace Jalnotec.UI
 				this.labOpenInterest[i].Text = "";
 				this.labDiffTime[i].Text = "";
 				this.labAfterQuantity[i].Text = "";
+				// An emptied row keeps no commodity for its menu, drag or click.
+				foreach (Label[] column in new Label[][] { labName, labFillPrice, labUpDownPrice, labUpDownRange, labOpeningPrice, labMaxPrice, labMinPrice, labFillAmount, labFillAllAmount, labBailBuyPrice, labBailSalePrice, labBailBuySheet, labBailSaleSheet, labTime })
+					((LabelColorQuotation)column[i].Tag).qb = null;
 			}
 
 			ChangeDisplayStyle();
@@ -901,7 +904,8 @@ namespace Jalnotec.UI
 			//確定滑鼠目前的事件
 			this.MouseDownButton = e.Button;
 
-			if (e.Button != MouseButtons.Left)
+			// The right button too picks the row that the menu's 警示設定 then sets up.
+			if (e.Button != MouseButtons.Left && e.Button != MouseButtons.Right)
 				return;
 
 			//設定拖放的範圍大小
