@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -38,6 +39,39 @@ namespace Tests
             {
                 client.Disconnect();
                 RobotUi.Run(() => item.PerformClick());   // DDE off again, as the run folder had it
+            }
+        }
+
+        // A Taiwan stock or index asked for by its code (topic Stock, item 2330.Price): the request
+        // registers it (ddeServer_RegisterStockEvent) on the stock link, whose quotes arrive by code
+        // (netClient_StockDataArrivalEvent); they reach the client as advise data and as requests.
+        [Fact]
+        public void DdeServesTaiwanStocksAndIndices()
+        {
+            Robot.RobotForm robot = RobotSession.Main;
+            System.Windows.Forms.MenuItem item = RobotWindowsTests.Menu("啟用DDE");
+            if (!RobotUi.Run(() => item.Checked)) RobotUi.Run(() => item.PerformClick());
+
+            DdeClient client = new DdeClient("Robot", "Stock");
+            BlockingCollection<string> advised = new BlockingCollection<string>();
+            client.Advise += (s, e) => advised.Add(e.Text);
+            client.Connect();
+            try
+            {
+                client.StartAdvise("2330.Price", 1, true, 1000);
+                string price;
+                Assert.True(advised.TryTake(out price, 30000));
+                Assert.InRange(decimal.Parse(price), 945m, 1155m);
+                string index = null;
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while ((index = client.Request("I1001.Price", 1000)) == null && DateTime.Now < end)
+                    Thread.Sleep(200);
+                Assert.InRange(decimal.Parse(index ?? "0"), 15705m, 19195m);
+            }
+            finally
+            {
+                client.Disconnect();
+                RobotUi.Run(() => item.PerformClick());
             }
         }
 

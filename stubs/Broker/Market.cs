@@ -55,13 +55,13 @@ namespace Broker
             return Exchange + "," + ID + "," + KeyYear + "," + Month + "," + Option + "," + Strike;
         }
 
-        /// <summary>The 22-byte key: exchange(5) commodity(10) option(1) year(1) month(1) strike(4, LE).</summary>
+        /// <summary>The 22-byte key: exchange(5) commodity(10) option(1; blank for stocks and indices, as the client keys them) year(1) month(1) strike(4, LE).</summary>
         public byte[] Key()
         {
             byte[] k = new byte[22];
             Frames.PutAscii(k, 0, Exchange, 5);
             Frames.PutAscii(k, 5, ID, 10);
-            k[15] = (byte)Option;
+            k[15] = (byte)(IsStock ? ' ' : Option);
             k[16] = KeyYear;
             k[17] = (byte)Month;
             Frames.PutInt(k, 18, Strike);

@@ -275,6 +275,9 @@ namespace Robot
             // quote against it; storing first would make the alarm check compare a quote with
             // itself.
             keepQuotationBoard[ID] = qb;
+            // DDE (ddeServer_RegisterStockEvent) keeps the stock also under its contract key
+            if (keepQuotationBoard.ContainsKey(qb.fKey.GetID()))
+                keepQuotationBoard[qb.fKey.GetID()] = qb;
 
             if (ddeServer != null)
                 ddeServer.OnNewDataArrival(qb);

@@ -76,8 +76,14 @@ namespace Robot
 					if (keepQuotationBoard.ContainsKey(key))
 						return;
 					keepQuotationBoard.Add(key, qb);
+					// 台股/指數 的行情以代號到達 (netClient_StockDataArrivalEvent), 走台股連線
+					if (qb.CommodityType == QuotationBoard.enumCommodityType.Stock && !keepQuotationBoard.ContainsKey(qb.ID))
+						keepQuotationBoard.Add(qb.ID, qb);
 				}
-				this.netClient.OrderCommodity(fKey);
+				if (qb.CommodityType == QuotationBoard.enumCommodityType.Stock)
+					this.netClient.Order(qb.ID);
+				else
+					this.netClient.OrderCommodity(fKey);
 				this.netClient.SendCommodityKey();
 			}
 			catch (Exception ex)
