@@ -162,26 +162,37 @@ namespace Tests
         }
 
         // 選擇權價差分析 (mItemOptionAnalyze_Click → OptionAnalyzeForm): with Delta chosen the upper
-        // chart shows one call delta per strike, between 0 and 1 and falling as the strike rises.
+        // chart shows one call delta per strike, between 0 and 1 and falling as the strike rises, the
+        // lower one a put delta per strike between -1 and 0.
         // (The window opens on the index options named 台指權 in TaiwanFutureList.xml.)
         [Fact]
         public void SpreadAnalysisChartsCallDeltasFallingWithTheStrike()
         {
             RobotForm robot = RobotSession.Main;
             Form analyze = OpenOwned(robot, "選擇權價差分析", f => f is OptionAnalyzeForm);
+            // Delta chosen in a chart's measure box: the chart's values once all have the sign
+            Func<string, string, string, Func<double, bool>, double[]> deltasOf = delegate(string box, string field, string reload, Func<double, bool> sign)
+            {
+                RobotUi.Run(delegate { RobotUi.Find<ComboBox>(analyze, box).SelectedIndex = 2; });
+                object chart = RobotUi.Field(analyze, field);
+                return RobotUi.Until(delegate
+                {
+                    RobotUi.Call(analyze, reload);
+                    double[] y = (double[])chart.GetType().GetProperty("YValues").GetValue(chart, null);
+                    return y.Length > 2 && y.All(sign) ? (double[])y.Clone() : null;
+                }, 60000);
+            };
             try
             {
-                RobotUi.Run(delegate { RobotUi.Find<ComboBox>(analyze, "comboBoxPoints").SelectedIndex = 2; });
-                object chart = RobotUi.Field(analyze, "bChart1");
-                double[] deltas = RobotUi.Until(delegate
-                {
-                    RobotUi.Call(analyze, "ReLoadUpInfo");
-                    double[] y = (double[])chart.GetType().GetProperty("YValues").GetValue(chart, null);
-                    return y.Length > 2 && y.All(v => v > 0) ? (double[])y.Clone() : null;
-                }, 60000);
+                double[] deltas = deltasOf("comboBoxPoints", "bChart1", "ReLoadUpInfo", v => v > 0);
                 Assert.All(deltas, d => Assert.InRange(d, 0.0, 1.0));
                 for (int i = 1; i < deltas.Length; i++)
                     Assert.True(deltas[i] < deltas[i - 1], "delta " + i);
+                // the lower chart, on the puts, with its spot from the near-month future as the upper one
+                double[] putDeltas = deltasOf("comboBoxPoints2", "bChart2", "ReLoadInfo2", v => v < 0);
+                Assert.All(putDeltas, d => Assert.InRange(d, -1.0, 0.0));
+                for (int i = 1; i < putDeltas.Length; i++)
+                    Assert.True(putDeltas[i] < putDeltas[i - 1], "put delta " + i);
             }
             finally
             {
@@ -190,14 +201,14 @@ namespace Tests
         }
 
         // 部位管理 (mItemManagePosition_Click → ManagePositionForm): a position kept in
-        // Data\Position.xml is valued at the live quote: value = price × lots × 50, profit = value −
-        // cost × lots × 50, and the total is shown.
+        // Data\Position.xml is valued at the live quote: value = price × lots × 50 (a bought option's
+        // premium keeps its tenths), profit = value − cost × lots × 50, and the total is shown.
         [Fact]
         public void PositionManagementValuesTheKeptPositionAtTheLiveQuote()
         {
             RobotForm robot = RobotSession.Main;
             QuotationBoard key = new QuotationBoard();
-            key.AddFutureKey("TIM", "FITX", "N", "2027", "01", "0");
+            key.AddFutureKey("TIM", "TXO", "C", "7", "1", "17700");
             DataSet kept = new DataSet("Position");
             DataTable futures = kept.Tables.Add("Futures");
             foreach (string c in new[] { "ID", "ExchangeID", "CommodityID", "Options", "SettlementY", "SettlementM", "StrikePrice", "BuyOrSell", "Description" })
@@ -208,19 +219,20 @@ namespace Tests
             futures.Columns.Add("AverageStrikePrice", typeof(float));
             futures.Columns.Add("ImmediatelyPrice", typeof(float));
             kept.Tables.Add("Alarms").Columns.Add("Kind", typeof(string));
-            futures.Rows.Add(key.fKey.GetID(), "TIM", "FITX", "N", "2027", "01", "0", LocalString.GetString("買進"), "臺股期貨", 2, 0, 0, 1000f, 0f);
+            futures.Rows.Add(key.fKey.GetID(), "TIM", "TXO", "C", "7", "1", "17700", LocalString.GetString("買進"), "台指權買權17700", 2, 0, 0, 90f, 0f);
             kept.WriteXml(@"Data/Position.xml", XmlWriteMode.WriteSchema);
             Form form = null;
             try
             {
                 form = OpenOwned(robot, "部位管理", f => f is ManagePositionForm);
                 DataGrid grid = RobotUi.Find<DataGrid>(form, "dataGridFutures");
-                DataRow row = RobotUi.Until(() => ((DataTable)grid.DataSource).Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToSingle(r["ImmediatelyPrice"]) > 0), 60000);
+                // a premium with tenths (the stand-in's premiums move by tenths; the window refreshes every 30 s)
+                DataRow row = RobotUi.Until(() => ((DataTable)grid.DataSource).Rows.Cast<DataRow>().FirstOrDefault(r => { float p = Convert.ToSingle(r["ImmediatelyPrice"]); return p > 0 && p != Math.Floor(p); }), 100000);
                 RobotUi.Run(delegate
                 {
                     float price = Convert.ToSingle(row["ImmediatelyPrice"]);
-                    Assert.Equal((int)(price * 2) * 50, (int)row["PositionPrice"]);
-                    Assert.Equal((int)row["PositionPrice"] - 1000 * 2 * 50, (int)row["ProfitAndLoss"]);
+                    Assert.Equal((int)(price * 2 * 50), (int)row["PositionPrice"]);
+                    Assert.Equal((int)row["PositionPrice"] - 90 * 2 * 50, (int)row["ProfitAndLoss"]);
                 });
                 // the total of the one position
                 RobotUi.Until(() => RobotUi.Find<Label>(form, "label2").Text == ((int)row["ProfitAndLoss"]).ToString("N0"));
@@ -391,6 +403,49 @@ namespace Tests
             finally
             {
                 File.WriteAllText(@"Data/fbmrfo.xml", kept);
+            }
+        }
+
+        // The option and position analysis windows of RobotForm's menus (選擇權策略分析, 選擇權價差分析) as a user
+        // works them, against the broker stand-in's TXO chain.
+        // 選擇權策略分析 (OptionCorps over 001 SimplePloyAnalyze), each strategy picked in its list once
+        // the traded quotes are in: every leg is named for the side it is ordered on (賣出跨式 sells its
+        // put as well; 禿鷹價差 buys its lowest strike), and a 禿鷹價差's cost is the margin of its two
+        // spreads, the strike widths × 50.
+        [Fact]
+        public void EveryStrategyLegIsNamedForItsSideAndTheEagleCostsItsSpreadWidths()
+        {
+            Form corps = OpenOwned(RobotSession.Main, "選擇權策略分析", f => f is OptionCorps);
+            try
+            {
+                ComboBox ploy = RobotUi.Find<ComboBox>(corps, "comboBoxPloy");
+                DataGridView grid = RobotUi.Find<DataGridView>(corps, "dataGridViewPloy");
+                // on the UI thread: the strategy picked, then 重新計算
+                Func<int, DataTable> pick = delegate (int i)
+                {
+                    ploy.SelectedIndex = i;
+                    RobotUi.Find<Button>(corps, "buttonRefresh").PerformClick();
+                    return (DataTable)grid.DataSource;
+                };
+                // 賣出跨式 lists its sold pairs once the options have traded
+                RobotUi.Until(delegate { DataTable t = pick(5); return t != null && t.Rows.Count > 0 && t.Rows.Cast<DataRow>().All(r => (int)r["OrderKind"] == 1); }, 60000);
+                RobotUi.Run(delegate
+                {
+                    for (int i = 0; i < ploy.Items.Count; i++)
+                        foreach (DataRow r in pick(i).Rows)
+                            Assert.StartsWith((int)r["OrderKind"] == 0 ? "買進" : "賣出", (string)r["Name"]);
+                    DataTable eagle = pick(13);
+                    Assert.NotEmpty(eagle.Rows);
+                    foreach (IGrouping<object, DataRow> legs in eagle.Rows.Cast<DataRow>().GroupBy(r => r["NameList"]))
+                    {
+                        float[] k = legs.Select(r => ((QuotationBoard)r["QuotationBoard"]).StrikePrice).ToArray();
+                        Assert.Equal(((k[1] - k[0]) + (k[3] - k[2])) * 50, Convert.ToInt32(legs.First()["Cost"]));
+                    }
+                });
+            }
+            finally
+            {
+                RobotUi.Run(() => corps.Close());
             }
         }
     }

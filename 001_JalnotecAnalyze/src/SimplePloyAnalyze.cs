@@ -1717,7 +1717,7 @@ namespace Jalnotec.Analyze
 				PloyInfo info = GetSellStranglesInfo(1,putQB.StrikePrice,putQB.FillPrice,callQB.StrikePrice,callQB.FillPrice);
 				drPut["CheckBox"]=false;
 				drPut["NameList"]=NameCount;
-				drPut["Name"]=InputName(BuyOrSell.Buy,putQB);
+				drPut["Name"]=InputName(BuyOrSell.Sell,putQB);
 				drPut["TargetPrice"]=putQB.StrikePrice.ToString("F0")+"點";
 				drPut["Cost"]=margin.GetStrangleMargin(SpotPrice,callQB.StrikePrice,putQB.StrikePrice,callQB.FillPrice,putQB.FillPrice);
 				drPut["Lot"]=1;
@@ -2397,9 +2397,9 @@ namespace Jalnotec.Analyze
 					PloyInfo info = GetEagleInfo(1,s1QB.StrikePrice,s201QB.StrikePrice,s202QB.StrikePrice,s2QB.StrikePrice,s1QB.FillPrice,s201QB.FillPrice,s202QB.FillPrice,s2QB.FillPrice);
 					dr["CheckBox"]=false;
 					dr["NameList"]=NameCount;
-					dr["Name"]=InputName(BuyOrSell.Sell,s1QB);
+					dr["Name"]=InputName(BuyOrSell.Buy,s1QB);
 					dr["TargetPrice"]=s201QB.StrikePrice.ToString("F0")+"與"+s202QB.StrikePrice.ToString("F0")+"之間";
-					dr["Cost"]=margin.GetSpreadMargin(SpotPrice,s201QB.StrikePrice,s1QB.StrikePrice)+margin.GetSpreadMargin(SpotPrice,s202QB.FillPrice,s2QB.FillPrice);
+					dr["Cost"]=margin.GetSpreadMargin(SpotPrice,s201QB.StrikePrice,s1QB.StrikePrice)+margin.GetSpreadMargin(SpotPrice,s202QB.StrikePrice,s2QB.StrikePrice);
 					dr["Lot"]=1;
 					if(s1QB.FillPrice<= 0)
 					{
@@ -2575,7 +2575,7 @@ namespace Jalnotec.Analyze
 					dr["NameList"]=NameCount;
 					dr["Name"]=InputName(BuyOrSell.Buy,s1QB);
 					dr["TargetPrice"]=s201QB.StrikePrice.ToString("F0")+"與"+s202QB.StrikePrice.ToString("F0")+"之間";
-					dr["Cost"]=margin.GetSpreadMargin(SpotPrice,s201QB.FillPrice,s1QB.FillPrice)+margin.GetSpreadMargin(SpotPrice,s202QB.StrikePrice,s2QB.StrikePrice);
+					dr["Cost"]=margin.GetSpreadMargin(SpotPrice,s201QB.StrikePrice,s1QB.StrikePrice)+margin.GetSpreadMargin(SpotPrice,s202QB.StrikePrice,s2QB.StrikePrice);
 					dr["Lot"]=1;
 					if(s1QB.FillPrice<= 0)
 					{

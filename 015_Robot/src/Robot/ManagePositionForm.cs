@@ -477,7 +477,7 @@ namespace Robot
 							//更新現價
 							dr["ImmediatelyPrice"]	= qb.FillPrice;
 							//部位現值 = 即時價 * 口數 * 50
-							dr["PositionPrice"]		= (int) (qb.FillPrice * (int)dr["Lot"]) * 50;
+							dr["PositionPrice"]		= (int) (qb.FillPrice * (int)dr["Lot"] * 50);
 							//損益 = 部位現值 - 平均成本型態 * 口數 * 50
 							dr["ProfitAndLoss"]		= (int) dr["PositionPrice"] - (int)((float)dr["AverageStrikePrice"]*(int)dr["Lot"]*50);
 						}

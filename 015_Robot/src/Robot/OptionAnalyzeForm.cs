@@ -843,8 +843,9 @@ namespace Robot
 				if(optionRow.Length <=0)
 					return;
 
-				FutureKey key = new FutureKey(optionRow[0]["ExchangeID"].ToString(),optionRow[0]["CommodityID"].ToString(),
-					"N","0","0","0");
+				FutureKey key = DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TWCommodity_nearMonth;
+				if (key == null)
+					key = new FutureKey("TIM", "FITX", "N", "9", "3", "0");
 
 				//最近月的期貨，用來取得現貨價
 				mClient.OrderFuture(key);
