@@ -80,13 +80,7 @@ namespace Tests
             {
                 TechLineControl chart = RobotUi.Run(delegate
                 {
-                    form = new Form();
-                    form.ShowInTaskbar = false;
-                    form.Size = new System.Drawing.Size(640, 480);
-                    TechLineControl c = new TechLineControl();
-                    c.Dock = DockStyle.Fill;
-                    form.Controls.Add(c);
-                    form.Show();
+                    TechLineControl c = InForm(out form);
                     TechLineParameter p = new TechLineParameter();
                     p.RSI = new short[] { 3, 0, 0, 0, 0 };
                     p.KD = new short[] { 3, 3 };
@@ -124,6 +118,19 @@ namespace Tests
                 .Invoke(c, new object[] { null, EventArgs.Empty });
         }
 
+        // a TechLineControl filling a shown form, as TechlineControl_Form hosts it (on the UI thread)
+        private static TechLineControl InForm(out Form form)
+        {
+            form = new Form();
+            form.ShowInTaskbar = false;
+            form.Size = new Size(640, 480);
+            TechLineControl c = new TechLineControl();
+            c.Dock = DockStyle.Fill;
+            form.Controls.Add(c);
+            form.Show();
+            return c;
+        }
+
         private static void Mouse(TechLineControl c, string handler, int x, int y)
         {
             typeof(TechLineControl).GetMethod("TechLineControl_" + handler, BindingFlags.NonPublic | BindingFlags.Instance)
@@ -139,13 +146,7 @@ namespace Tests
             {
                 TechLineControl chart = RobotUi.Run(delegate
                 {
-                    form = new Form();
-                    form.ShowInTaskbar = false;
-                    form.Size = new Size(640, 480);
-                    TechLineControl c = new TechLineControl();
-                    c.Dock = DockStyle.Fill;
-                    form.Controls.Add(c);
-                    form.Show();
+                    TechLineControl c = InForm(out form);
                     c.GetType().GetField("PowPoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, pow);
                     RobotUi.Call(c, "PowPoint_DataRefreshEvent");
                     return c;
@@ -170,6 +171,152 @@ namespace Tests
                 // 清除切線
                 RobotUi.Run(delegate { Menu(chart, "menuItem2"); });
                 Assert.Equal(0, RobotUi.Run(() => lines().Count));
+            }
+            finally
+            {
+                if (form != null) RobotUi.Run(delegate { form.Close(); form.Dispose(); });
+            }
+        }
+
+        // 019 TechLine: an indicator pane other than RSI/KD, chosen for the chart as the pane-title menu
+        // does (SonWindows), computed when the chart redraws it. The chart is a TechLineControl in a form,
+        // as TechlineControl_Form hosts it, with bars from 0xFD K-line frames.
+        // the first line of the one pane of the given type over one-minute bars of open, high, low,
+        // close, reference and volume, once the chart's timer has computed it
+        private static float[] Pane(TechTypes type, TechLineParameter p, int[][] b)
+        {
+            PowClass pow = new PowClass(new FutureKey("TIM", "FITX", 'N', 2027, 1, 0, false), PowClass.TimeTypes.OneMinute, 1, "FITX");
+            pow.ReceiveData(Head((byte)'A'));
+            for (int i = 0; i < b.Length; i++)
+                pow.ReceiveData(IndicatorTests.Bar((byte)'A', 8, 45 + i, b[i][0], b[i][1], b[i][2], b[i][3], b[i][4], b[i][5]));
+            pow.ComputeData();
+            Form form = null;
+            try
+            {
+                TechLineControl chart = RobotUi.Run(delegate
+                {
+                    TechLineControl c = InForm(out form);
+                    c.GetTechLineParameter = p;
+                    c.SonWindows = new TechTypes[] { type };
+                    c.SonWindowsCount = 1;
+                    c.GetType().GetField("PowPoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, pow);
+                    RobotUi.Call(c, "PowPoint_DataRefreshEvent");
+                    return c;
+                });
+                return RobotUi.Until(delegate
+                {
+                    float[] d = ((float[][])RobotUi.Field(((ArrayList)RobotUi.Field(chart, "m_SonWindowList"))[0], "data"))[0];
+                    return d != null && d.Length == b.Length && d[b.Length - 1] != 0 ? d : null;
+                });
+            }
+            finally
+            {
+                if (form != null) RobotUi.Run(delegate { form.Close(); form.Dispose(); });
+            }
+        }
+
+        [Fact]
+        public void BrPaneTakesEachBarFromThePreviousClose()
+        {
+            // a futures reference (settlement) is not the previous close
+            int[][] b = {
+                new[] { 17500, 17520, 17490, 17510, 17500, 1 }, new[] { 17512, 17530, 17500, 17525, 17505, 1 },
+                new[] { 17525, 17535, 17505, 17515, 17520, 1 }, new[] { 17515, 17540, 17510, 17535, 17518, 1 },
+                new[] { 17535, 17545, 17520, 17530, 17530, 1 }, new[] { 17530, 17560, 17525, 17555, 17532, 1 } };
+            TechLineParameter p = new TechLineParameter();
+            p.BR = new short[] { 3 };
+            float[] br = Pane(TechTypes.BR, p, b);
+            // BR(3) = sum of (high - previous close) / sum of (reference - low) * 100 over the
+            // last 3 bars; the first bar, with no previous close, takes its reference
+            for (int j = 2; j < 6; j++)
+            {
+                double up = 0, down = 0;
+                for (int i = j - 2; i <= j; i++)
+                {
+                    up += b[i][1] - (i > 0 ? b[i - 1][3] : b[i][4]);
+                    down += b[i][4] - b[i][2];
+                }
+                Assert.Equal(up / down * 100, br[j], 0.01);
+            }
+        }
+
+        // 019 TechLine: the price scale of a chart scrolled back into its bars covers the overlay lines it
+        // draws (toolbar 一目均衡圖). The chart is a TechLineControl in a form, as TechlineControl_Form hosts
+        // it, with bars from 0xFD K-line frames.
+        [Fact]
+        public void ScrolledBackScaleCoversTheLaggingLine()
+        {
+            // twelve bars about 17500; only bar 9 closes at 17400
+            PowClass pow = new PowClass(new FutureKey("TIM", "FITX", 'N', 2027, 1, 0, false), PowClass.TimeTypes.OneMinute, 1, "FITX");
+            pow.ReceiveData(Head((byte)'A'));
+            for (int i = 0; i < 12; i++)
+            {
+                int c = i == 9 ? 17400 : 17500 + i % 3 * 5;
+                pow.ReceiveData(IndicatorTests.Bar((byte)'A', 8, 45 + i, 17500, Math.Max(17500, c) + 10, Math.Min(17500, c) - 10, c, 17500, 1));
+            }
+            pow.ComputeData();
+            Form form = null;
+            try
+            {
+                TechLineControl chart = RobotUi.Run(delegate
+                {
+                    TechLineControl c = InForm(out form);
+                    TechLineParameter p = new TechLineParameter();
+                    p.IchimokuKinko = new short[] { 2, 3, 4 };
+                    c.GetTechLineParameter = p;
+                    // the overlay on, as its toolbar box sets it, and the view scrolled back to bar 7
+                    // before the chart (redrawn by its timer thread) has the bars
+                    c.MainWin.IchimokuKinkoHyoDraw = true;
+                    c.MainWin.DataShowIndex = 7;
+                    c.GetType().GetField("PowPoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, pow);
+                    c.GetType().GetField("m_bMirrorModify", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, true);
+                    return c;
+                });
+                // the lagging line (each close drawn 3 bars back) shows bar 9's 17400 over bar 6: the scale
+                // reaches it (bars 0-7 reach down to 17490 alone, and bar 9 itself to 17390)
+                RobotUi.Until(() => (float)RobotUi.Field(chart.MainWin, "MinPrice") == 17400);
+            }
+            finally
+            {
+                if (form != null) RobotUi.Run(delegate { form.Close(); form.Dispose(); });
+            }
+        }
+
+        // 019 TechLine: the crosshair and the info values follow the bar under the mouse (the control's
+        // MouseMove handler, which hands the point to the main chart and its indicator panes). The chart
+        // is a TechLineControl in a form, as TechlineControl_Form hosts it, with bars from K-line frames.
+        [Fact]
+        public void PaneCursorPicksTheBarUnderTheMouse()
+        {
+            PowClass pow = IndicatorTests.SixBars(1);
+            Form form = null;
+            try
+            {
+                TechLineControl chart = RobotUi.Run(delegate
+                {
+                    TechLineControl c = InForm(out form);
+                    c.SonWindows = new TechTypes[] { TechTypes.RSI };
+                    c.SonWindowsCount = 1;
+                    c.GetType().GetField("PowPoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, pow);
+                    RobotUi.Call(c, "PowPoint_DataRefreshEvent");
+                    return c;
+                });
+                object pane = ((System.Collections.ArrayList)RobotUi.Field(chart, "m_SonWindowList"))[0];
+                // the pane's plot area once the chart has been laid out and drawn
+                Rectangle draw = (Rectangle)RobotUi.Until(delegate
+                {
+                    Rectangle r = (Rectangle)RobotUi.Field(pane, "RectDraw");
+                    return r.Width > 50 && r.Height > 20 && (int)RobotUi.Field(pane, "ShowDataIndex") == pow.Count - 1 ? (object)r : null;
+                });
+                // the middle of the third bar from the right, drawn at right edge - 5 - width * 2.5
+                int w = RobotUi.Run(() => chart.mTechBarWidth);
+                int x = draw.Right - 5 - w * 2 - w / 2;
+                RobotUi.Run(delegate
+                {
+                    typeof(TechLineControl).GetMethod("TechLineControl_MouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(chart, new object[] { chart, new MouseEventArgs(MouseButtons.None, 0, x, draw.Top + draw.Height / 2, 0) });
+                });
+                Assert.Equal(pow.Count - 3, RobotUi.Run(() => (int)RobotUi.Field(chart.MainWin, "nCurrentDataIndex")));
             }
             finally
             {

@@ -129,7 +129,7 @@ namespace TechLine
 									}
 									else if(j == 2)
 									{
-										kinkoIndex = m_nDataShowIndex + i + m_Parent.techLineParameter.m_TechLineParameterIchimokuKinko[1];
+										kinkoIndex = m_nDataShowIndex - i + m_Parent.techLineParameter.m_TechLineParameterIchimokuKinko[1];
 									}
 
 									// Out-of-range shifted indexes and zero values are skipped.

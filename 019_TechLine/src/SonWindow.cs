@@ -3114,7 +3114,7 @@ namespace TechLine
 											data[i][j] = BuyPower/SellPower*100;
 										// This subtraction keeps the window's buying power aligned
 										// with how each bar was first added.
-										if(j==dataParame[i]+1)
+										if(j>=dataParame[i])
 											BuyPower -= PowPoint[j-dataParame[i]+1].high-PowPoint[j-dataParame[i]+1-1].close;
 										else
 											BuyPower -= PowPoint[j-dataParame[i]+1].high-PowPoint[j-dataParame[i]+1].ref_open;
@@ -3799,7 +3799,7 @@ namespace TechLine
 					// This maps the mouse x to a bar counted back from the right edge, using the
 					// same 5-pixel margin plus half a bar as the drawing code. The result is
 					// clamped to the visible range.
-					int DataIndex = (int)Math.Ceiling((double)(RectDraw.X + RectDraw.Width - X-8)/ m_Parent.TechBarWidth);
+					int DataIndex = (int)Math.Floor((double)(RectDraw.X + RectDraw.Width - X-8)/ m_Parent.TechBarWidth);
 					if(DataIndex>ShowDataRecord-1)
 						DataIndex = ShowDataRecord-1;
 					if(DataIndex<0)
@@ -3858,7 +3858,7 @@ namespace TechLine
 				if(MainWin.MouseLocked)
 				{
 					// Clicking while locked moves the locked cursor to the clicked bar.
-					int DataIndex = (int)Math.Ceiling((double)(RectDraw.X + RectDraw.Width - X-8)/ m_Parent.TechBarWidth);
+					int DataIndex = (int)Math.Floor((double)(RectDraw.X + RectDraw.Width - X-8)/ m_Parent.TechBarWidth);
 					if(DataIndex>ShowDataRecord-1)
 						DataIndex = ShowDataRecord-1;
 					if(DataIndex<0)
