@@ -85,7 +85,8 @@ namespace Tests
                 {
                     RobotUi.Until(() => item.Checked, 90000);
                     DdeClient client = new DdeClient("Robot", "Quote");
-                    client.Connect();
+                    // the server registers just after the tick
+                    RobotUi.Until(delegate { try { client.Connect(); return true; } catch (NDde.DdeException) { return false; } });
                     client.Disconnect();
                     return true;
                 }
