@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DALREBEX.GALDELOR.GlobalVInfo;
 using Xunit;
+using System.Collections.Concurrent;
 
 namespace Tests
 {
@@ -13,10 +14,35 @@ namespace Tests
     [Collection("Session")]
     public class RobotMultiOrderTests
     {
-        [Fact]
-        public void QueueSentAllComesBackInTheReportWindow()
+        // 台期下單管道 set to OMS, the login's OMS link up; the OMS messages the window hands RobotForm.
+        private static ConcurrentQueue<string> Oms(Form multi)
         {
-            Robot.RobotForm robot = RobotSession.Main;
+            RobotUi.Post(() => RobotUi.Call(RobotSession.Main, "menuItem18_Click", null, EventArgs.Empty));
+            Form setup = RobotUi.OpenForm(f => f is Robot.TaiFexOrderChannel_SetupForm);
+            RobotUi.Run(delegate
+            {
+                RobotUi.Find<RadioButton>(setup, "radioButtonOMS").Checked = true;
+                RobotUi.Find<Button>(setup, "buttonOK").PerformClick();
+                RobotUi.Find<CheckBox>(multi, "checkBox1").Checked = false;   // no confirmation box
+            });
+            RobotUi.Until(() => Jalnotec.Order.SendOrderAPI.IsSpeedyConnected);
+            ConcurrentQueue<string> sent = new ConcurrentQueue<string>();
+            Rensaren.Order.MultiOrder_Form wrapper = RobotUi.Run(() => Robot.RobotForm.ArrayList_Common.OfType<Rensaren.Order.MultiOrder_Form>().Single(x => x.Mainform == multi));
+            wrapper.MultiSendOrder_API_Event += s => sent.Enqueue(s);
+            return sent;
+        }
+
+        private static string Message(ConcurrentQueue<string> sent, string price, string qty)
+        {
+            return RobotUi.Until(() => sent.FirstOrDefault(s => s.Contains("|LMT|" + price + "|" + qty + "|")));
+        }
+
+        // The box's 委託條件 (TIMOrderMode) kept in each row (IOC as 2, FOK as 1, as every order box
+        // codes it) goes out as the same condition; a row's 送單 cell (CellButton_Click, column 0)
+        // sends that row alone and it comes back in 即時回報, then 全部送出 sends the other.
+        [Fact]
+        public void QueueSentRowByRowAndAllComesBackInTheReportWindowWithItsConditions()
+        {
             Form report = RobotOrderBoxTests.ReportWindow();
             Form window = RobotWindowsTests.Open("下單匣", "Jalnotec.Order.UCMandateRensaren");
             MainApplication.enumTaiFexOrderChannel channel = MainApplication.TaiFexOrderChannel;
@@ -26,33 +52,29 @@ namespace Tests
                 string price1, qty1, price2, qty2;
                 RobotOrderBoxTests.Unique(report, out price1, out qty1);
                 do RobotOrderBoxTests.Unique(report, out price2, out qty2); while (price2 == price1);
+                RobotUi.Run(() => RobotUi.Find<ComboBox>(window, "TIMOrderMode").Text = "IOC");
                 RobotOrderBoxTests.Queue(window, price1, qty1);
+                RobotUi.Run(() => RobotUi.Find<ComboBox>(window, "TIMOrderMode").Text = "FOK");
                 multi = RobotOrderBoxTests.Queue(window, price2, qty2);
-
-                // 台期下單管道 (the channel dialog) set to OMS; the login's OMS link is up
-                RobotUi.Post(() => RobotUi.Call(robot, "menuItem18_Click", null, EventArgs.Empty));
-                Form setup = RobotUi.OpenForm(f => f is Robot.TaiFexOrderChannel_SetupForm);
-                RobotUi.Run(delegate
-                {
-                    RobotUi.Find<RadioButton>(setup, "radioButtonOMS").Checked = true;
-                    RobotUi.Find<Button>(setup, "buttonOK").PerformClick();
-                });
-                RobotUi.Until(() => Jalnotec.Order.SendOrderAPI.IsSpeedyConnected);
-
-                // 全部送出 without the confirmation box
+                ConcurrentQueue<string> sent = Oms(multi);
                 Form m = multi;
                 RobotUi.Run(delegate
                 {
-                    RobotUi.Find<CheckBox>(m, "checkBox1").Checked = false;
-                    RobotUi.Find<Button>(m, "button3").PerformClick();
+                    Control box = RobotUi.Descendant<Jalnotec.Order.MutiOrderGrid>(m);
+                    SourceGrid2.Grid grid = (SourceGrid2.Grid)m.Controls.Find("grid1", true).Single();
+                    int row = Enumerable.Range(2, grid.Rows.Count - 2).Single(r => Convert.ToString(grid[r, 7].Value) == price2);
+                    RobotUi.Call(box, "CellButton_Click", grid[row, 0], new SourceGrid2.PositionEventArgs(new SourceGrid2.Position(row, 0), grid[row, 0], grid));
                 });
+                int reported = RobotOrderBoxTests.Row(report, "ordprice", price2, "Oordqty", qty2);
+                Assert.Equal("委託成功", RobotOrderBoxTests.Cell(report, reported, "status"));
+                Assert.Contains("|mFutures|tifFOK|", Message(sent, price2, qty2));
+                Assert.DoesNotContain(sent, s => s.Contains("|LMT|" + price1 + "|"));
 
-                foreach (string[] order in new[] { new[] { price1, qty1 }, new[] { price2, qty2 } })
-                {
-                    int row = RobotOrderBoxTests.Row(report, "ordprice", order[0], "Oordqty", order[1]);
-                    Assert.Equal("委託成功", RobotOrderBoxTests.Cell(report, row, "status"));
-                    Assert.Equal("FITX", RobotOrderBoxTests.Cell(report, row, "symbol"));
-                }
+                RobotUi.Run(() => RobotUi.Find<Button>(m, "button3").PerformClick());
+                Assert.Contains("|mFutures|tifIOC|", Message(sent, price1, qty1));
+                reported = RobotOrderBoxTests.Row(report, "ordprice", price1, "Oordqty", qty1);
+                Assert.Equal("委託成功", RobotOrderBoxTests.Cell(report, reported, "status"));
+                Assert.Equal("FITX", RobotOrderBoxTests.Cell(report, reported, "symbol"));
             }
             finally
             {
@@ -63,6 +85,24 @@ namespace Tests
                     window.Close();
                     report.Close();
                 });
+            }
+        }
+
+        // 小型下單匣's 送至下單匣 (fsButton5, raising OrderInsert) opens the 多筆下單匣 window listing the order.
+        [Fact]
+        public void SmallBoxAddedOrderIsListedInTheMultiOrderWindow()
+        {
+            Form window = RobotWindowsTests.Open("小型下單匣", "Jalnotec.Order.UCMandateRensaren_Small");
+            try
+            {
+                string price, qty;
+                RobotOrderBoxTests.Unique(null, out price, out qty);
+                Form multi = RobotOrderBoxTests.Queue(window, price, qty);
+                RobotUi.Run(() => multi.Close());
+            }
+            finally
+            {
+                RobotUi.Run(() => window.Close());
             }
         }
     }

@@ -1008,7 +1008,8 @@ namespace Jalnotec.Order
 				foreach (DataRow dr in DrLivedate)
 				{	
 					#region 單獨送出
-                    if (AppSets.Company == AppSets.Companys.Obbera)
+                    // As in MutiOrder, the OMS channel sends the row whatever the company.
+                    if (AppSets.Company == AppSets.Companys.Obbera || DALREBEX.GALDELOR.GlobalVInfo.MainApplication.TaiFexOrderChannel == DALREBEX.GALDELOR.GlobalVInfo.MainApplication.enumTaiFexOrderChannel.OMS)
                     {
                         // The index prefix picks the product kind: GL, TIM or OPT. Any other index
                         // sends nothing from this method; rows added by GLFutureMutiOrder have
@@ -1198,7 +1199,7 @@ namespace Jalnotec.Order
                             o.Operator = "bos";
                             o.T1 = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
                             // dt holds two characters: the first is the dtover flag and the second
-                            // is the time-in-force code (0 ROD, 1 IOC, 2 FOK, as in the OMS
+                            // is the time-in-force code (0 ROD, 1 FOK, 2 IOC, as in the OMS
                             // mapping below). A dt shorter than two characters throws here.
                             o.opens = dr["dt"].ToString().Substring(1, 1);
                             o.dtover = dr["dt"].ToString().Substring(0, 1);
@@ -1284,10 +1285,10 @@ namespace Jalnotec.Order
                                     // An opens value outside 0–2, or a dtover other than Y/N
                                     // below, writes no field at all, so every later field shifts
                                     // left by one.
-                                    switch(o.opens) { //'0':當日有效委託;'1':立即成交否則取消(IOC);'2':全部成交或全部取消(FOK)
+                                    switch(o.opens) { //'0':當日有效委託;'1':全部成交或全部取消(FOK);'2':立即成交否則取消(IOC)
                                         case "0" : StrMessage = StrMessage + "tifROD" + "|"; break; 
-                                        case "1" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
-                                        case "2" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                        case "1" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                        case "2" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
                                     }
 
                                     if (o.dtover == "Y") {
@@ -1430,10 +1431,10 @@ namespace Jalnotec.Order
                                         StrMessage = StrMessage + "S" + "|";
                                     } 
                                     StrMessage = StrMessage + "mOptions" + "|";
-                                    switch(o.opens) { //'0':當日有效委託;'1':立即成交否則取消(IOC);'2':全部成交或全部取消(FOK)
+                                    switch(o.opens) { //'0':當日有效委託;'1':全部成交或全部取消(FOK);'2':立即成交否則取消(IOC)
                                         case "0" : StrMessage = StrMessage + "tifROD" + "|"; break; 
-                                        case "1" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
-                                        case "2" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                        case "1" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                        case "2" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
                                     }
                                     // neworder A (自動) has no case here, so both that field and its
                                     // delimiter are left out.
@@ -1543,10 +1544,10 @@ namespace Jalnotec.Order
                                 StrMessage = StrMessage + "S" + "|";
                             } 
                             StrMessage = StrMessage + "mOptions" + "|";
-                            switch(dr["dt"].ToString().Substring(1,1)) { //'0':當日有效委託;'1':立即成交否則取消(IOC);'2':全部成交或全部取消(FOK)
+                            switch(dr["dt"].ToString().Substring(1,1)) { //'0':當日有效委託;'1':全部成交或全部取消(FOK);'2':立即成交否則取消(IOC)
                                 case "0" : StrMessage = StrMessage + "tifROD" + "|"; break; 
-                                case "1" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
-                                case "2" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                case "1" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                case "2" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
                             }
                             // Both the Y/N codes and the Chinese labels are accepted. 自動 writes no
                             // field.
@@ -1618,10 +1619,10 @@ namespace Jalnotec.Order
                                 StrMessage = StrMessage + "S" + "|";
                             } 
                             StrMessage = StrMessage + "mFutures" + "|";
-                            switch(dr["dt"].ToString().Substring(1,1)) { //'0':當日有效委託;'1':立即成交否則取消(IOC);'2':全部成交或全部取消(FOK)
+                            switch(dr["dt"].ToString().Substring(1,1)) { //'0':當日有效委託;'1':全部成交或全部取消(FOK);'2':立即成交否則取消(IOC)
                                 case "0" : StrMessage = StrMessage + "tifROD" + "|"; break; 
-                                case "1" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
-                                case "2" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                case "1" : StrMessage = StrMessage + "tifFOK" + "|"; break; 
+                                case "2" : StrMessage = StrMessage + "tifIOC" + "|"; break; 
                             }
 
                             if (dr["dt"].ToString().Substring(0,1) == "Y") {

@@ -45,6 +45,7 @@ namespace Rensaren.Order
 			ucMandate.Dock = DockStyle.Fill;
 			ucMandate.SpecOrderEvent += new Jalnotec.Order.UCMandateRensaren_Small.SpecOrderEventHandler(ucMandate_SpecOrderEvent);
 			ucMandate.MutiOrderSend += new Jalnotec.Order.UCMandateRensaren_Small.ClickChangeHandler(ucMandate_MutiOrderSend);
+			ucMandate.OrderInsert += new Jalnotec.Order.UCMandateRensaren_Small.ClickChangeHandler(ucMandate_MutiOrderSend);
 			ucMandate.SendOrderEvent += new Jalnotec.Order.UCMandateRensaren_Small.ClickChangeHandler2(ucMandate_SendOrderEvent);
 			ucMandate.SendOrder_API_Event += new Jalnotec.Order.UCMandateRensaren_Small.SendOrder_API(ucMandate_SendOrder_API_Event);
 			ucMandate.SendCancelOrderALL_API_Event += new Jalnotec.Order.UCMandateRensaren_Small.SendCancelOrderALL_API(ucMandate_SendCancelOrderALL_API_Event);
