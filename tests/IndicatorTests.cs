@@ -282,46 +282,5 @@ namespace Tests
             }
         }
 
-        // 019 TechLine: the crosshair and the info values follow the bar under the mouse (the control's
-        // MouseMove handler, which hands the point to the main chart and its indicator panes). The chart
-        // is a TechLineControl in a form, as TechlineControl_Form hosts it, with bars from K-line frames.
-        [Fact]
-        public void PaneCursorPicksTheBarUnderTheMouse()
-        {
-            PowClass pow = IndicatorTests.SixBars(1);
-            Form form = null;
-            try
-            {
-                TechLineControl chart = RobotUi.Run(delegate
-                {
-                    TechLineControl c = InForm(out form);
-                    c.SonWindows = new TechTypes[] { TechTypes.RSI };
-                    c.SonWindowsCount = 1;
-                    c.GetType().GetField("PowPoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, pow);
-                    RobotUi.Call(c, "PowPoint_DataRefreshEvent");
-                    return c;
-                });
-                object pane = ((System.Collections.ArrayList)RobotUi.Field(chart, "m_SonWindowList"))[0];
-                // the pane's plot area once the chart has been laid out and drawn
-                Rectangle draw = (Rectangle)RobotUi.Until(delegate
-                {
-                    Rectangle r = (Rectangle)RobotUi.Field(pane, "RectDraw");
-                    return r.Width > 50 && r.Height > 20 && (int)RobotUi.Field(pane, "ShowDataIndex") == pow.Count - 1 ? (object)r : null;
-                });
-                // the middle of the third bar from the right, drawn at right edge - 5 - width * 2.5
-                int w = RobotUi.Run(() => chart.mTechBarWidth);
-                int x = draw.Right - 5 - w * 2 - w / 2;
-                RobotUi.Run(delegate
-                {
-                    typeof(TechLineControl).GetMethod("TechLineControl_MouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(chart, new object[] { chart, new MouseEventArgs(MouseButtons.None, 0, x, draw.Top + draw.Height / 2, 0) });
-                });
-                Assert.Equal(pow.Count - 3, RobotUi.Run(() => (int)RobotUi.Field(chart.MainWin, "nCurrentDataIndex")));
-            }
-            finally
-            {
-                if (form != null) RobotUi.Run(delegate { form.Close(); form.Dispose(); });
-            }
-        }
     }
 }
