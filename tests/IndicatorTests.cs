@@ -281,6 +281,5 @@ namespace Tests
                 if (form != null) RobotUi.Run(delegate { form.Close(); form.Dispose(); });
             }
         }
-
     }
 }
