@@ -554,10 +554,11 @@ namespace Jalnotec.Order
 
                         // The month list has to be filled for the product before the saved month
                         // text is applied. Filling it selects the first month, whose text change
-                        // overwrites DComym, so the saved month is read from the file again.
+                        // overwrites DComym, so the saved month is kept aside first.
+                        string savedComym = this.DComym;
                         this.AddComym(this.DComno);
                         this.AddComym(this.DComno);
-                        this.comboBoxTaiwanFutureMonth.Text = nl.Item(0).SelectSingleNode("DComym").InnerText;
+                        this.comboBoxTaiwanFutureMonth.Text = savedComym;
 
                         this.textBoxTaiwanFutureQuantity.Text = this.DQTY;
 

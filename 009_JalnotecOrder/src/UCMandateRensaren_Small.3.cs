@@ -444,10 +444,11 @@ namespace Jalnotec.Order
                         // AddComym fills the month list for this product before the saved month is
                         // written, so the month text is set after its list exists. Filling it
                         // selects the first month, whose text change overwrites DComym, so the
-                        // saved month is read from the file again.
+                        // saved month is kept aside first.
+                        string savedComym = DComym;
                         AddComym(DComno);
                         CheckTIMDT(DComno);
-                        comboBoxTaiwanFutureMonth.Text = NodeData.Item(0).SelectSingleNode("DComym").InnerText;
+                        comboBoxTaiwanFutureMonth.Text = savedComym;
                         textBoxTaiwanFutureQuantity.Text = DQTY;
                         if (DFunctioncheckboxval[0] == "1")
                         {

@@ -22,7 +22,7 @@ namespace Broker
         public string OrderExchange; // the exchange as the order pages and reports name it ("CME", "CBT", "SGX"); Exchange when not given
         public string ID;
         public string Name;
-        public string HeadName;    // the name of the quote head (0xF3): an option's product name alone, to which the client adds 買權/賣權 and the strike (022 InformationTableClient.GetName)
+        public string HeadName;    // the contract name without an option's strike (the lists' Org_FutureName, the quote head 0xF3's name), to which the client adds 買權/賣權 and the strike (022 InformationTableClient.GetName)
         public char Option;        // 'N', 'C' or 'P'
         public int Year;           // 4 digits, 0 for stocks
         public int Month;

@@ -557,9 +557,8 @@ namespace Broker
             {
                 bool world = i.Market == "WorldFuture" || i.Market == "WorldOption";
                 if (i.IsStock || world != (mkt == "Future_Global")) continue;
-                string org = i.Option == 'N' ? i.Name : i.Name.Substring(0, i.Name.Length - 1 - i.StrikeValue.ToString(CultureInfo.InvariantCulture).Length);
                 t.Rows.Add(i.Exchange, i.ID, i.Option.ToString(), i.KeyYear.ToString(), i.Month.ToString(),
-                    i.StrikeValue.ToString(CultureInfo.InvariantCulture), i.Name, org, "0", rank++,
+                    i.StrikeValue.ToString(CultureInfo.InvariantCulture), i.Name, i.HeadName, "0", rank++,
                     i.Underlying != null ? i.Underlying.Exchange : "", i.Underlying != null ? i.Underlying.ID : "", i.OrderExchange, i.ID, i.ID, i.Name);
             }
             return ds;
