@@ -104,6 +104,36 @@ namespace Tests
             Assert.Equal(24, ((int[])RobotUi.Field(chart, "nSellQtyBest"))[4]);
         }
 
+        // 走勢圖 and 走勢圖-2 on a future of the stand-in's open session: the header's last price (成交, from which
+        // 漲跌 and 漲跌幅 follow) goes on with the deals after the window opened.
+        [Theory]
+        [InlineData("走勢圖")]
+        [InlineData("走勢圖-2")]
+        public void ChartOfAnOpenSessionTakesEachNewDealAsItsLastPrice(string menu)
+        {
+            Form window = RobotWindowsTests.Open(menu, "WaveControl.WaveChartBase");
+            try
+            {
+                WaveControl.WaveChartBase chart = RobotUi.Run(() => RobotUi.Descendant<WaveControl.WaveChartBase>(window));
+                RobotUi.Run(delegate
+                {
+                    QuotationBoard qb = new QuotationBoard();
+                    qb.AddFutureKey("TIM", "FITX", "N", "7", "1", "0");
+                    qb.Name = "臺股期貨";
+                    RobotUi.Call(RobotSession.Main, "quotationBoardControl_LabelChooseEvent", qb, "labFutureName");
+                });
+                Func<int> newest = () => { ArrayList d = (ArrayList)RobotUi.Field(chart, "alDealList"); return d.Count == 0 ? 0 : ((DEAL_NODE)d[d.Count - 1]).nPrice; };
+                RobotUi.Until(() => !(bool)RobotUi.Field(chart, "bChangingFuture") && ((string)RobotUi.Field(chart, "szCommodityID")).Trim() == "FITX" && newest() > 0, 60000);
+                int opened = RobotUi.Run(() => (int)RobotUi.Field(chart, "nLastDeal"));
+                // a deal at another price than the opening one, and the last price with it
+                RobotUi.Until(() => newest() != opened && (int)RobotUi.Field(chart, "nLastDeal") == newest(), 60000);
+            }
+            finally
+            {
+                RobotUi.Run(() => window.Close());
+            }
+        }
+
         // 021 WaveControl (走勢圖) and 014 QuoteWave (走勢圖-2) on a Taiwan option: 走勢圖 writes the time
         // value under the best five on the row of its caption 時間價 (DrawFuture: rows 12, 13, 14 are
         // 現貨, 內含價, 時間價); the 精/全 switch under the price box (simplified or full earlier deals)

@@ -250,7 +250,7 @@ namespace Broker
             PutInt(p, 43, i.LimitDown);
             PutInt(p, 47, i.Ref);
             PutInt(p, 51, i.OpenInterest);
-            PutInt(p, 55, i.Last);
+            PutInt(p, 55, 0);   // close: none while the session is open (the charts then take each new deal as the last)
             PutInt(p, 59, i.TickSize);
             PutInt(p, 63, i.High);
             PutInt(p, 67, i.Low);
