@@ -15,7 +15,7 @@ namespace Tests
     [Collection("Session")]
     public class OptionBoardTests
     {
-        private static Label[] Labels(OptionPriceBoard b, string name)
+        private static Label[] Labels(Control b, string name)
         {
             return (Label[])RobotUi.Field(b, name);
         }
@@ -52,6 +52,24 @@ namespace Tests
                 // every strike's call and put rows fill with the stand-in's prices
                 RobotUi.Until(() => Labels(board, "labBuyFillPrice").Take(11).Concat(Labels(board, "labSellFillPrice").Take(11))
                     .All(l => { double p; return double.TryParse(l.Text, out p) && p > 0; }));
+            }
+            finally
+            {
+                RobotUi.Run(() => window.Close());
+            }
+        }
+
+        // 025 OptionOIBoard (選擇權量能分析, a menu of the ALPHA setting) on TXO's nearest month: yesterday's open
+        // interest (001 PowerOI, getFutureOpenInterestYesterday) fills the △OI and PowerOI of every strike's call and put.
+        [Fact]
+        public void VolumeBoardShowsYesterdaysOpenInterestChangeOfEveryStrike()
+        {
+            Form window = RobotWindowsTests.Open("選擇權量能分析", "Jalnotec.UI.OptionOIBoard");
+            try
+            {
+                OptionOIBoard board = RobotUi.Run(() => RobotUi.Descendant<OptionOIBoard>(window));
+                RobotUi.Until(() => new[] { "labBuyDOI", "labBuyPowerOI", "labSellDOI", "labSellPowerOI" }
+                    .All(n => Labels(board, n).Take(11).All(l => l.Text != "")));
             }
             finally
             {

@@ -602,18 +602,24 @@ namespace Broker
             return Math.Sqrt((sq / 30 - mean * mean) * 252);
         }
 
-        /// <summary>Open interest of the calls and puts of one month: totals, put/call ratio and averages.</summary>
+        /// <summary>Open interest of the calls and puts of one month: totals, put/call ratio and averages (getOpenInterest);
+        /// yesterday's (getFutureOpenInterestYesterday, all of whose callers go through 001 PowerOI) one row a strike and
+        /// side: StrikePrice, Options, DeltaOI (the day's change) and PowerOI (that change over the open interest).</summary>
         private DataSet OpenInterest(string id, int year, int month, bool yesterday)
         {
             long calls = 0, puts = 0;
             int nc = 0, np = 0;
+            DataSet ds = new DataSet("NewDataSet");
+            DataTable s = new DataTable("PowerOI");
+            s.Columns.Add("StrikePrice", typeof(float)); s.Columns.Add("Options"); s.Columns.Add("DeltaOI", typeof(int)); s.Columns.Add("PowerOI", typeof(float));
             foreach (Instrument i in market.All)
                 if (i.ID == id && i.Option != 'N' && (year == 0 || i.Year == year || i.KeyYear == year % 10) && (month == 0 || i.Month == month))
                 {
-                    int oi = yesterday ? i.OpenInterest : i.OpenInterest + i.TotalQty;
+                    int oi = yesterday ? i.OpenInterest : i.OpenInterest + i.TotalQty, delta = new Random(i.Seed).Next(-oi / 10, oi / 10 + 1);
                     if (i.Option == 'C') { calls += oi; nc++; } else { puts += oi; np++; }
+                    s.Rows.Add((float)i.StrikeValue, i.Option.ToString(), delta, oi == 0 ? 0f : (float)delta / oi);
                 }
-            DataSet ds = new DataSet("NewDataSet");
+            if (yesterday) { ds.Tables.Add(s); return ds; }
             DataTable t = ds.Tables.Add("OpenInterest");
             t.Columns.Add("BuyTotalOI", typeof(int)); t.Columns.Add("SellTotalOI", typeof(int)); t.Columns.Add("PdivideC", typeof(float));
             t.Columns.Add("BuyAvgOI", typeof(float)); t.Columns.Add("SellAvgOI", typeof(float));
