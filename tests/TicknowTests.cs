@@ -114,5 +114,45 @@ namespace Tests
                 }
             }
         }
+
+        // 大盤資訊 (PricingList, as RobotForm.openStockIndeInfo opens it): the weighted index's line
+        // shows a trade below the reference price as its change, to the last decimal.
+        [Fact]
+        public void IndexLineShowsAFallToTheLastDecimal()
+        {
+            string ip = DALREBEX.FUNCTION.PricingList.StockServer_IP;
+            int port = DALREBEX.FUNCTION.PricingList.StockServer_PORT;
+            using (ReportLink link = new ReportLink())
+            {
+                DALREBEX.FUNCTION.PricingList.StockServer_IP = "127.0.0.1";
+                DALREBEX.FUNCTION.PricingList.StockServer_PORT = link.Port;
+                System.Windows.Forms.Form form = RobotUi.Run(delegate
+                {
+                    System.Windows.Forms.Form f = new System.Windows.Forms.Form();
+                    f.Controls.Add(new DALREBEX.FUNCTION.PricingList());
+                    f.Show();
+                    return f;
+                });
+                try
+                {
+                    link.Accept();
+                    byte[] ask;
+                    do ask = link.Read(); while (ask[0] != 0xFA);   // its login only with a session key
+                    byte id = ask[24];
+                    byte[] head = WaveHead(id, 1745012);
+                    head[71] = 2; head[72] = 2;   // fix point and denominator: 17450.12
+                    link.Send(head);
+                    link.Send(Trade(id, DateTime.Now, 1744940, 1));
+                    System.Windows.Forms.ListView list = RobotUi.Run(() => RobotUi.Descendant<System.Windows.Forms.ListView>(form));
+                    Assert.Equal("-0.72", RobotUi.Until(() => list.Items[0].SubItems[2].Text != "" ? list.Items[0].SubItems[2].Text : null));
+                }
+                finally
+                {
+                    DALREBEX.FUNCTION.PricingList.StockServer_IP = ip;
+                    DALREBEX.FUNCTION.PricingList.StockServer_PORT = port;
+                    RobotUi.Run(() => form.Close());
+                }
+            }
+        }
     }
 }

@@ -146,11 +146,10 @@ namespace DALREBEX.FUNCTION
             line.item.SubItems[5].Text = t.Substring(0, 2) + ":" + t.Substring(2, 2) + ":" + t.Substring(4, 2);
         }
 
-        /// <summary>A raw price (scaled by 10^FixPoint) as text, the way Flash5's displayValue shows it.</summary>
+        /// <summary>A raw price (scaled by 10^FixPoint) as text.</summary>
         private static string PriceText(QuotationBoard qb, int raw)
         {
-            double data = raw / Math.Pow(10, qb.FixPoint);
-            return Display.FixPointToString((float)data, qb.FixPoint, (int)qb.Denominator);
+            return Display.FixPointToString(raw, qb.FixPoint, (int)qb.Denominator);
         }
 
         protected override void Dispose(bool disposing)
