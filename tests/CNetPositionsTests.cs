@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Jalnotec.Client;
 using Jalnotec.Messages;
@@ -72,6 +73,42 @@ namespace Tests
             finally
             {
                 lock (boards.SyncRoot) foreach (QuotationBoard qb in others.Concat(new[] { own })) boards.Remove(qb.fKey.GetID());
+                RobotUi.Run(() => form.Close());
+            }
+        }
+
+        // A market order as 閃電下單2 sends it (price 0, FOK) fills at once: its lots show as bought
+        // and none as still working (未成交).
+        [Fact]
+        public void FilledMarketOrderLeavesNoWorkingLots()
+        {
+            Robot.RobotForm robot = RobotSession.Main;
+            ClientLogin login = RobotSession.Login;
+            RobotUi.Run(() => RobotUi.Call(robot, "menuItem8_Click", null, EventArgs.Empty));
+            Form form = RobotUi.Until(() => robot.OwnedForms.FirstOrDefault(x => x.Name == "CNetForm"));
+            try
+            {
+                CNet_Form cnet = RobotUi.Run(() => form.Controls.OfType<CNet_Form>().Single());
+                DataTable net = (DataTable)RobotUi.Field(cnet, "dtNet");
+                Func<DataRow> row = () => net.Select("comno = 'FITX' AND comym = '202702'").FirstOrDefault();
+                int bought = RobotUi.Run(() => row() == null ? 0 : (int)row()["BuyQty"]);
+
+                TaiwanFutureOrder o = new TaiwanFutureOrder();
+                o.sendURL = Broker.Config("OrderSendURL") + "/GLProject/processTIMOrderAll.aspx?&vip=" + login.UserIP + "&UK=" + login.xmlUK + "&ap=N&app=MyOption";
+                o.actno = login.Actno; o.actname = login.xmlUserName; o.command = "0";
+                o.ordtype = "1"; o.utprice = "0"; o.comno = "FITX"; o.comym = "202702"; o.stkprice = ""; o.offset = "";
+                o.qty = "3"; o.ps = "B"; o.orddt = DateTime.Now.ToString("yyyy/MM/dd");
+                o.company = login.xmlCOMPANY; o.actip = "0"; o.login = "bos"; o.Operator = "bos";
+                o.T1 = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); o.neworder = "Y"; o.dtover = "N"; o.spread = "N"; o.opens = "1";
+                o.SendMessage();
+                Assert.Equal("1", o.rtn);
+
+                RobotUi.Until(() => row() != null && (int)row()["BuyQty"] == bought + 3);
+                Thread.Sleep(2000);   // the order's own reports after its fill
+                Assert.Equal(0, RobotUi.Run(() => (int)row()["Working"]));
+            }
+            finally
+            {
                 RobotUi.Run(() => form.Close());
             }
         }
