@@ -341,8 +341,8 @@ namespace Broker
             a["ordno"] = o.OrdNo;
             a["status"] = "委託成功";
             Log.Write("order", s.UserID + " " + o.OrdNo + " " + o.PS + " " + o.Qty + " " + o.Inst.KeyText() + " @ " + (price == 0 ? "market" : Num(price)));
-            // a market order never works: its first order record is the closed one after its fill (009 MsgProcess_All books
-            // no working lots for a market order first reported closed, and its fills release none)
+            // a market order (IOC/FOK) never works: its first order record is the closed one after its fill (009
+            // MsgProcess_All books no working lots for an IOC/FOK order first reported closed; a market order's fills release none)
             new Thread(() => { if (o.Price != 0) Publish(o.UK, OrderRecord(o, "", o.Remaining)); lock (market.Sync) TryFill(o); }) { IsBackground = true }.Start();
             return a;
         }
