@@ -2672,9 +2672,9 @@ namespace Jalnotec.Order
             this.NoLink.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.NoLink.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.NoLink.ForeColor = System.Drawing.Color.MidnightBlue;
-            this.NoLink.Location = new System.Drawing.Point(192, 0);
+            this.NoLink.Location = new System.Drawing.Point(160, 27);
             this.NoLink.Name = "NoLink";
-            this.NoLink.Size = new System.Drawing.Size(88, 19);
+            this.NoLink.Size = new System.Drawing.Size(74, 19);
             this.NoLink.TabIndex = 36;
             this.NoLink.Text = "不連動";
             // 
@@ -2705,7 +2705,7 @@ namespace Jalnotec.Order
             // groupBox1
             // 
             this.tabPageMargin.Controls.Add(this.groupBox1);
-            this.groupBox1.Location = new System.Drawing.Point(4, 0);
+            this.groupBox1.Location = new System.Drawing.Point(4, 24);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(308, 38);
             this.groupBox1.Text = "";
@@ -2753,7 +2753,7 @@ namespace Jalnotec.Order
             // groupBox4
             // 
             this.tabPageMargin.Controls.Add(this.groupBox4);
-            this.groupBox4.Location = new System.Drawing.Point(4, 40);
+            this.groupBox4.Location = new System.Drawing.Point(4, 64);
             this.groupBox4.Name = "groupBox4";
             this.groupBox4.Size = new System.Drawing.Size(308, 108);
             this.groupBox4.Text = "";
@@ -2839,7 +2839,7 @@ namespace Jalnotec.Order
             // groupBox2
             // 
             this.tabPageOI.Controls.Add(this.groupBox2);
-            this.groupBox2.Location = new System.Drawing.Point(4, 0);
+            this.groupBox2.Location = new System.Drawing.Point(4, 24);
             this.groupBox2.Name = "groupBox2";
             this.groupBox2.Size = new System.Drawing.Size(308, 38);
             this.groupBox2.Text = "";
@@ -2872,9 +2872,9 @@ namespace Jalnotec.Order
             // grid1
             // 
             this.tabPageOI.Controls.Add(this.grid1);
-            this.grid1.Location = new System.Drawing.Point(4, 40);
+            this.grid1.Location = new System.Drawing.Point(4, 64);
             this.grid1.Name = "grid1";
-            this.grid1.Size = new System.Drawing.Size(308, 108);
+            this.grid1.Size = new System.Drawing.Size(308, 84);
             this.grid1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             // 
             // tabPageOI2
@@ -2890,7 +2890,7 @@ namespace Jalnotec.Order
             // groupBox3
             // 
             this.tabPageOI2.Controls.Add(this.groupBox3);
-            this.groupBox3.Location = new System.Drawing.Point(4, 0);
+            this.groupBox3.Location = new System.Drawing.Point(4, 24);
             this.groupBox3.Name = "groupBox3";
             this.groupBox3.Size = new System.Drawing.Size(308, 38);
             this.groupBox3.Text = "";
@@ -2923,9 +2923,9 @@ namespace Jalnotec.Order
             // grid2
             // 
             this.tabPageOI2.Controls.Add(this.grid2);
-            this.grid2.Location = new System.Drawing.Point(4, 40);
+            this.grid2.Location = new System.Drawing.Point(4, 64);
             this.grid2.Name = "grid2";
-            this.grid2.Size = new System.Drawing.Size(308, 108);
+            this.grid2.Size = new System.Drawing.Size(308, 84);
             this.grid2.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             // 
             // comList
