@@ -20,9 +20,9 @@ namespace Tests
             Assert.Equal("7654321", ClientLogin.RealClientLogin.LoginName);
             Assert.Equal(12, ClientLogin.RealClientLogin.xmlUK.Length);
             Assert.True(RobotUi.Run(() => robot.Visible));
-            // trader is a futures user ("F") without the strategy right (1119)
+            // trader is a futures user ("F") with the strategy right (1119)
             Assert.True(RobotWindowsTests.Menu("出入金查詢").Visible);
-            Assert.False(RobotWindowsTests.Menu("帳號維護作業").Visible);
+            Assert.True(RobotWindowsTests.Menu("帳號維護作業").Visible);
             Assert.NotNull(ClientLogin.RealClientLogin.reportClient);
         }
 
