@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using DALREBEX.FUNCTION;
@@ -38,6 +39,51 @@ namespace Tests
             finally
             {
                 RobotUi.Run(() => stop.Dispose());
+            }
+        }
+
+        // 啟動 subscribes the commodity's deals, and the quote server first replays the day's earlier
+        // deals (stubs/Broker/QuoteServer.cs): none of those may fire the stop, only a deal made since.
+        [Fact]
+        public void StopIgnoresTheDaysDealsTheSubscriptionReplays()
+        {
+            StopOrder stop = RobotUi.Run(() => new StopOrder());
+            List<float> fired = new List<float>();
+            stop.StopOrderEvent += delegate(QuotationBoard qb, string side, string qty, string opens, string newOrder, string dayTrade)
+            {
+                lock (fired) fired.Add(qb.FillPrice);
+            };
+            QuotationBoard board = new QuotationBoard();
+            board.AddFutureKey("TIM", "FITX", "N", "2027", "09", "0");
+            string ip = StopOrder.TaiwanFutureServer_IP;
+            int port = StopOrder.TaiwanFutureServer_PORT;
+            using (ReportLink link = new ReportLink())
+            {
+                try
+                {
+                    StopOrder.TaiwanFutureServer_IP = "127.0.0.1";
+                    StopOrder.TaiwanFutureServer_PORT = link.Port;
+                    DateTime earlier = DateTime.Now.AddSeconds(-2);
+                    stop.Arm(board.fKey, "S", 17499, 0);
+                    link.Accept();
+                    byte[] ask;
+                    do ask = link.Read(); while (ask[0] != 0xFA);   // after the login, when there is one
+                    byte id = ask[24];
+                    link.Send(TicknowTests.WaveHead(id, 17500));
+                    link.Send(TicknowTests.WaveNow(id, 17506, 17508));
+                    link.Send(TicknowTests.Trade(id, earlier, 17498, 3));   // the day's low, replayed
+                    link.Send(TicknowTests.Trade(id, DateTime.Now, 17507, 1));
+                    link.Send(TicknowTests.Trade(id, DateTime.Now, 17499, 2));
+                    RobotUi.Until(() => { lock (fired) return fired.Count > 0; });
+                    Thread.Sleep(200);
+                    lock (fired) Assert.Equal(new[] { 17499f }, fired.ToArray());
+                }
+                finally
+                {
+                    RobotUi.Run(() => stop.Dispose());
+                    StopOrder.TaiwanFutureServer_IP = ip;
+                    StopOrder.TaiwanFutureServer_PORT = port;
+                }
             }
         }
     }

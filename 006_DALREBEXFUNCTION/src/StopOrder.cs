@@ -12,9 +12,10 @@ namespace DALREBEX.FUNCTION
     /// 觸價停損委託: a local stop order. The user picks a Taiwan future (ReferenceData.dtTaiwanFuture),
     /// side, quantity, trigger price and order price (0 = market), 新倉/平倉, ROD/IOC/FOK and 當沖,
     /// then 啟動. The control subscribes the commodity's ticks through tickNow (servers from the
-    /// static *_IP/*_PORT that Robot fills); the first tick at or above the trigger for a buy, at
-    /// or below it for a sell (SpecOrderInfo.Condition_Spec002_StopLimit) raises StopOrderEvent once,
-    /// with qb.OrderPrice set to the order price, and the order is disarmed.
+    /// static *_IP/*_PORT that Robot fills); the first deal made since 啟動 (the subscription replays
+    /// the day's earlier deals first) at or above the trigger for a buy, at or below it for a sell
+    /// (SpecOrderInfo.Condition_Spec002_StopLimit) raises StopOrderEvent once, with qb.OrderPrice set
+    /// to the order price, and the order is disarmed.
     /// </summary>
     public class StopOrder : System.Windows.Forms.UserControl
     {
@@ -35,6 +36,7 @@ namespace DALREBEX.FUNCTION
         private DALREBEX.GALDELOR.GlobalVInfo.SpecOrderInfo.Condition_Spec002_StopLimit condition;
         private string side = "";
         private bool armed = false;
+        private DateTime armedAt;
         private object armLock = new object();
 
         private System.Windows.Forms.ComboBox comboBox1;
@@ -226,6 +228,8 @@ namespace DALREBEX.FUNCTION
                 condition.triggerPrice = triggerPrice;
                 condition.orderPrice = orderPrice;
                 this.side = side;
+                DateTime now = DateTime.Now;
+                armedAt = now.AddTicks(-(now.Ticks % TimeSpan.TicksPerSecond));   // deals carry whole seconds
                 armed = true;
             }
             ShowStatus("監控中: " + (side == "B" ? "買" : "賣") + " 觸發 " + triggerPrice + " 委託 " + (orderPrice == 0 ? "市價" : orderPrice.ToString()));
@@ -272,7 +276,13 @@ namespace DALREBEX.FUNCTION
             double last = k_linedata.Price / Math.Pow(10, senderQB.FixPoint);
             if (labelLast.IsHandleCreated)
                 labelLast.BeginInvoke(new MethodInvoker(delegate { labelLast.Text = "成交價 " + last; }));
-            CheckTrigger(senderQB, last);
+            // deal times are HHMMSSxx; one later than the clock (by more than a skew) was made before midnight
+            int t = k_linedata.Time;
+            DateTime deal = DateTime.Today.Add(new TimeSpan(t / 1000000, t / 10000 % 100, t / 100 % 100));
+            if (deal > DateTime.Now.AddHours(1))
+                deal = deal.AddDays(-1);
+            if (deal >= armedAt)
+                CheckTrigger(senderQB, last);
         }
 
         /// <summary>
