@@ -261,8 +261,9 @@ namespace Broker
         // ---------------------------------------------------------------- risk check
 
         /// <summary>
-        /// The order risk check (009 RMCheck.CheckOrderRight_TISC001): rtn 0 when the account exists, the commodity is
-        /// listed and the quantity is between 1 and MaxOrderQty; otherwise rtn 1 and the reason in msg.
+        /// The order risk check (009 RMCheck.CheckOrderRight_TISC001): rtn 0 when the account exists (the order boxes send
+        /// the account number; Robot's own orders the login's user id cut as its code cuts it: the first 7 characters,
+        /// none when it is shorter), the commodity is listed and the quantity is between 1 and MaxOrderQty; otherwise rtn 1 and the reason in msg.
         /// </summary>
         private void RiskCheck(HttpListenerContext ctx)
         {
@@ -271,7 +272,8 @@ namespace Broker
             bool account = false;
             lock (Sessions.Accounts)
                 foreach (Account a in Sessions.Accounts.Values)
-                    if (a.ActNo == q["account"] || string.Equals(a.UserID, q["account"], StringComparison.OrdinalIgnoreCase)) account = true;
+                    if (a.ActNo == q["account"] || string.Equals(a.UserID, q["account"], StringComparison.OrdinalIgnoreCase)
+                        || (a.UserID.Length >= 7 ? a.UserID.Substring(0, 7) : "") == q["account"]) account = true;
             int qty;
             if (!account) reason = "帳號不存在";
             else if (market.FindID((q["product_id"] ?? "").Trim()) == null) reason = "無此商品";
