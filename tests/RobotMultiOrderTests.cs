@@ -62,6 +62,9 @@ namespace Tests
                 {
                     Control box = RobotUi.Descendant<Jalnotec.Order.MutiOrderGrid>(m);
                     SourceGrid2.Grid grid = (SourceGrid2.Grid)m.Controls.Find("grid1", true).Single();
+                    // this company's rows come without an account, and the risk check (送單風控) needs one: picked as a user does
+                    foreach (int r in Enumerable.Range(2, grid.Rows.Count - 2))
+                        grid[r, 11].Value = Jalnotec.Client.ClientLogin.CurrentClientLogin.Actno + "-" + Jalnotec.Client.ClientLogin.CurrentClientLogin.xmlCOMPANY;
                     int row = Enumerable.Range(2, grid.Rows.Count - 2).Single(r => Convert.ToString(grid[r, 7].Value) == price2);
                     RobotUi.Call(box, "CellButton_Click", grid[row, 0], new SourceGrid2.PositionEventArgs(new SourceGrid2.Position(row, 0), grid[row, 0], grid));
                 });
