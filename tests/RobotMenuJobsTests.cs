@@ -268,6 +268,8 @@ namespace Tests
                 Assert.Equal(new[] { "panelQuotationBoard" }, RobotUi.Until(() => !form.Visible && RobotLayoutTests.Frames(robot).Contains("panelQuotationBoard") ? RobotLayoutTests.Frames(robot) : null));
                 Assert.True(RobotUi.Run(() => RobotWindowsTests.Hosts(RobotUi.Find<Panel>(robot, "panelQuotationBoard"), "Jalnotec.UI.QuotationBoardList")));
                 Assert.True(File.Exists(@"Data/LastChooseLayout.bin"));
+                // the dialog gives the main window back: it takes input again
+                Assert.True(RobotUi.Run(() => robot.Enabled));
             }
             finally
             {

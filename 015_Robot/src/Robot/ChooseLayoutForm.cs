@@ -3718,13 +3718,14 @@ namespace Robot
         }
 
         /// <summary>
-        /// Hide does not raise Closing, so panelCenter stays set for the caller to read.
+        /// Setting DialogResult ends ShowDialog (and gives the owner back); CorrectClose is set by
+        /// then, so Closing leaves panelCenter set for the caller to read.
         /// </summary>
         private void buttonEnter_Click( object sender, System.EventArgs e )
         {
             if ( CheckSaveLayout() )
             {
-                this.Hide();
+                this.DialogResult = DialogResult.OK;
             }
         }
 
@@ -3789,7 +3790,7 @@ namespace Robot
             // From here on PanelLayout returns null.
             panelCenter = null;
             CorrectClose = true;
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private void ChooseLayoutForm_Closing( object sender, System.ComponentModel.CancelEventArgs e )
