@@ -46,8 +46,7 @@ namespace Tests
                 while (RobotUi.Run(() => Enumerable.Range(orders.Rows.Fixed, orders.Rows.Count - orders.Rows.Fixed)
                     .Any(r => Convert.ToString(orders[r, "ordprice"]).Trim() == price && Convert.ToString(orders[r, "Oordqty"]).Trim() == qty)));
                 // 設: 下單確認 on, 不刪前委託 (no cancel of the working orders before the sell)
-                RobotUi.Post(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(RobotUi.Field(fm, "button14"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) }));
+                RobotUi.Post(() => Flash5SetupTests.Click(RobotUi.Field(fm, "button14")));
                 frmSetup setup = (frmSetup)RobotUi.OpenForm(f => f is frmSetup && f.Visible);
                 RobotUi.Run(delegate
                 {

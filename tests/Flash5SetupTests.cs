@@ -15,11 +15,12 @@ namespace Tests
     [Collection("Session")]
     public class Flash5SetupTests
     {
-        private static void Click(object button)
+        internal static void Click(object button)
         {
-            // a real click: Flash5's button14 ignores a plain EventArgs
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(button, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+            // as the mouse clicks (the left button's down and up messages): Flash5's button14 ignores PerformClick
+            foreach (int msg in new[] { 0x201, 0x202 })
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(button, new object[] { Message.Create(((Control)button).Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)0x50005) });
         }
 
         private static CheckBox Box(frmSetup setup, string label)

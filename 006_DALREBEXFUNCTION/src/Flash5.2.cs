@@ -1072,7 +1072,7 @@ namespace DALREBEX.FUNCTION
             this.button36.TabIndex = 442;
             this.button36.Text = "鍵";
             this.button36.UseVisualStyleBackColor = false;
-            this.button36.Click += new EventHandler(this.button36_Click_1);
+            this.button36.MouseClick += new MouseEventHandler(this.button36_Click_1);
             this.button36.MouseEnter += new EventHandler(this.button36_MouseEnter);
             this.button36.PreviewKeyDown += new PreviewKeyDownEventHandler(this.textBox1_PreviewKeyDown);
             // 
@@ -1159,7 +1159,7 @@ namespace DALREBEX.FUNCTION
             this.button4.TabIndex = 411;
             this.button4.Text = "商";
             this.button4.UseVisualStyleBackColor = true;
-            this.button4.Click += new EventHandler(this.button4_Click_1);
+            this.button4.MouseClick += new MouseEventHandler(this.button4_Click_1);
             this.button4.MouseDown += new MouseEventHandler(this.button4_MouseDown);
             this.button4.MouseWheel += new MouseEventHandler(this._flex_MouseWheel);
             this.button4.PreviewKeyDown += new PreviewKeyDownEventHandler(this.textBox1_PreviewKeyDown);
@@ -1190,7 +1190,7 @@ namespace DALREBEX.FUNCTION
             this.button14.TabIndex = 417;
             this.button14.Text = "設";
             this.button14.UseVisualStyleBackColor = true;
-            this.button14.Click += new EventHandler(this.button14_Click);
+            this.button14.MouseClick += new MouseEventHandler(this.button14_Click);
             this.button14.MouseDown += new MouseEventHandler(this.button14_MouseDown);
             this.button14.PreviewKeyDown += new PreviewKeyDownEventHandler(this.textBox1_PreviewKeyDown);
             // 
@@ -1203,7 +1203,7 @@ namespace DALREBEX.FUNCTION
             this.button21.TabIndex = 413;
             this.button21.Text = "參";
             this.button21.UseVisualStyleBackColor = true;
-            this.button21.Click += new EventHandler(this.button21_Click_1);
+            this.button21.MouseClick += new MouseEventHandler(this.button21_Click_1);
             this.button21.MouseDown += new MouseEventHandler(this.button21_MouseDown);
             this.button21.MouseWheel += new MouseEventHandler(this._flex_MouseWheel);
             this.button21.PreviewKeyDown += new PreviewKeyDownEventHandler(this.textBox1_PreviewKeyDown);
