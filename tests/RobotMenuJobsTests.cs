@@ -360,7 +360,7 @@ namespace Tests
         {
             string exe = Path.GetFullPath("App/ErrorReport.exe");
             return Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(n => n.All(char.IsDigit)).Select(int.Parse)
-                .Where(p => CommandLine(p).Any(a => a == exe || a == "ErrorReport.exe" || a.EndsWith("/App/ErrorReport.exe"))).ToArray();
+                .Where(p => CommandLine(p).Any(a => a == exe)).ToArray();
         }
 
         // 建立未平倉Excel檔 (mItemTableOI_Click → WriteTableOI; its file dialog aside): the open

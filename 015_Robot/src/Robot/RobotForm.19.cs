@@ -78,7 +78,8 @@ namespace Robot
 				Process p = new Process();
 				p.StartInfo.WorkingDirectory = "App";
 				p.StartInfo.Arguments = Jalnotec.Client.ClientLogin.RealClientLogin.xmlUserID ;
-				p.StartInfo.FileName = errorReport_ProcessName;
+				// the program in App\ by its full path: Mono takes a bare name from the current folder, not WorkingDirectory
+				p.StartInfo.FileName = System.IO.Path.GetFullPath( System.IO.Path.Combine( p.StartInfo.WorkingDirectory, errorReport_ProcessName ) );
 
 				if ( is_find_process == false ) 
 				{
