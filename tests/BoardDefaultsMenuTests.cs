@@ -34,5 +34,22 @@ namespace Tests
                 RobotUi.Run(delegate { first.Close(); if (second != null) second.Close(); });
             }
         }
+
+        // A closed 行情表 saved its settings on closing (QuotationBoardlist.Close): the collector does
+        // not dispose its board again later, writing UserDefine.xml from its own thread while a new
+        // board reads it.
+        [Fact]
+        public void ClosedBoardIsNotSavedAgainByTheCollector()
+        {
+            byte[] kept = File.Exists("UserDefine.xml") ? File.ReadAllBytes("UserDefine.xml") : null;
+            Form window = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+            RobotUi.Run(() => window.Close());
+            window = null;
+            File.Delete("UserDefine.xml");
+            for (int i = 0; i < 3; i++) { System.GC.Collect(); System.GC.WaitForPendingFinalizers(); }
+            bool saved = File.Exists("UserDefine.xml");
+            if (kept == null) File.Delete("UserDefine.xml"); else File.WriteAllBytes("UserDefine.xml", kept);
+            Assert.False(saved);
+        }
     }
 }

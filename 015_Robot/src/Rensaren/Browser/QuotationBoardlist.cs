@@ -66,7 +66,8 @@ namespace Rensaren.Browser
 		public void Close()
 		{
 			UnRegedit(RobotForm.ArrayList_Common);
-			this.Dispose(true);
+			// Dispose() so the collector does not dispose it again later (its board saving its settings from that thread)
+			this.Dispose();
 		}
 		#endregion
 	}
