@@ -14,16 +14,18 @@ namespace Tests
     [Collection("Session")]
     public class RobotMultiOrderTests
     {
-        // 台期下單管道 set to OMS, the login's OMS link up; the OMS messages the window hands RobotForm.
+        // 台期下單管道 (shown for trader's API_OMS with ReMoveOmsLog) set to OMS, the login's OMS link up;
+        // the OMS messages the window hands RobotForm.
         private static ConcurrentQueue<string> Oms(Form multi)
         {
-            RobotUi.Post(() => RobotUi.Call(RobotSession.Main, "menuItem18_Click", null, EventArgs.Empty));
+            MenuItem item = RobotWindowsTests.Menu("台期下單管道");
+            Assert.True(RobotUi.Run(() => item.Visible));
+            RobotUi.Post(() => item.PerformClick());
             Form setup = RobotUi.OpenForm(f => f is Robot.TaiFexOrderChannel_SetupForm);
             RobotUi.Run(delegate
             {
                 RobotUi.Find<RadioButton>(setup, "radioButtonOMS").Checked = true;
                 RobotUi.Find<Button>(setup, "buttonOK").PerformClick();
-                RobotUi.Find<CheckBox>(multi, "checkBox1").Checked = false;   // no confirmation box
             });
             RobotUi.Until(() => Jalnotec.Order.SendOrderAPI.IsSpeedyConnected);
             ConcurrentQueue<string> sent = new ConcurrentQueue<string>();
@@ -58,19 +60,22 @@ namespace Tests
                 multi = RobotOrderBoxTests.Queue(window, price2, qty2);
                 ConcurrentQueue<string> sent = Oms(multi);
                 Form m = multi;
-                RobotUi.Run(delegate
+                RobotUi.Post(delegate
                 {
-                    Control box = RobotUi.Descendant<Jalnotec.Order.MutiOrderGrid>(m);
+                    // each row's 帳號 picked (for this company the boxes queue rows without one)
                     SourceGrid2.Grid grid = (SourceGrid2.Grid)m.Controls.Find("grid1", true).Single();
+                    for (int r = 2; r < grid.Rows.Count; r++) grid[r, 11].Value = "7654321-F021000";
                     int row = Enumerable.Range(2, grid.Rows.Count - 2).Single(r => Convert.ToString(grid[r, 7].Value) == price2);
-                    RobotUi.Call(box, "CellButton_Click", grid[row, 0], new SourceGrid2.PositionEventArgs(new SourceGrid2.Position(row, 0), grid[row, 0], grid));
+                    RobotUi.Call(RobotUi.Descendant<Jalnotec.Order.MutiOrderGrid>(m), "CellButton_Click", grid[row, 0], new SourceGrid2.PositionEventArgs(new SourceGrid2.Position(row, 0), grid[row, 0], grid));
                 });
+                Assert.Contains("是否送出此筆委託單", FlashLadderTests.Yes());
                 int reported = RobotOrderBoxTests.Row(report, "ordprice", price2, "Oordqty", qty2);
                 Assert.Equal("委託成功", RobotOrderBoxTests.Cell(report, reported, "status"));
                 Assert.Contains("|mFutures|tifFOK|", Message(sent, price2, qty2));
                 Assert.DoesNotContain(sent, s => s.Contains("|LMT|" + price1 + "|"));
 
-                RobotUi.Run(() => RobotUi.Find<Button>(m, "button3").PerformClick());
+                RobotUi.Post(() => RobotUi.Find<Button>(m, "button3").PerformClick());
+                Assert.Contains("是否送出委託單", FlashLadderTests.Yes());
                 Assert.Contains("|mFutures|tifIOC|", Message(sent, price1, qty1));
                 reported = RobotOrderBoxTests.Row(report, "ordprice", price1, "Oordqty", qty1);
                 Assert.Equal("委託成功", RobotOrderBoxTests.Cell(report, reported, "status"));

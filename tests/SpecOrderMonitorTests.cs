@@ -63,6 +63,51 @@ namespace Tests
             }
         }
 
+        // 小型下單匣's PSWL (radioButton1, shown for trader's MARKET_PRICE right): a buy stop-limit typed in,
+        // confirmed and sent (下單, fsButton3) goes to RobotForm as a stop-limit order; the first FITX trade at
+        // or above its trigger sends the limit order, which fills at the stand-in (完全成交 in 即時回報).
+        [Fact]
+        public void SmallBoxStopLimitOrderIsSentWhenATradeReachesItsTriggerAndFills()
+        {
+            Form report = RobotOrderBoxTests.ReportWindow();
+            Form window = RobotWindowsTests.Open("小型下單匣", "Jalnotec.Order.UCMandateRensaren_Small");
+            try
+            {
+                string price, qty;
+                lock (random)
+                {
+                    price = (18500 + 2 * random.Next(0, 300)).ToString();   // above the market: it fills
+                    qty = random.Next(2, 10).ToString();
+                }
+                RobotUi.Run(delegate
+                {
+                    RobotUi.Find<ComboBox>(window, "comboBoxTaiwanFutureName").Text = "FITX";
+                    RobotUi.Find<ComboBox>(window, "comboBoxTaiwanFutureMonth").Text = "202701";
+                    RobotUi.Find<TextBox>(window, "textBoxTaiwanFutureQuantity").Text = qty;
+                    RobotUi.Find<RadioButton>(window, "radioButtonBuy").Checked = true;
+                    RadioButton pswl = RobotUi.Find<RadioButton>(window, "radioButton1");
+                    Assert.True(pswl.Visible);
+                    pswl.PerformClick();
+                    RobotUi.Find<TextBox>(window, "FutureStopPrice").Text = "17000";   // below the market: the next trade reaches it
+                    RobotUi.Find<TextBox>(window, "textBoxTaiwanFuturePrice").Text = price;
+                    RobotUi.Find<CheckBox>(window, "FCHK").Checked = true;
+                    RobotUi.Find<Button>(window, "fsButton3").PerformClick();   // 下單
+                });
+                Form confirm = RobotUi.OpenForm(f => f is Jalnotec.Order.MsgForm);
+                string question = RobotUi.Run(() => RobotUi.Find<Label>(confirm, "labelMsg").Text);
+                Assert.Contains("委託別:PMF停損單PSWL", question);
+                Assert.Contains("停損價:17000", question);
+                confirm.BeginInvoke(new Action(() => RobotUi.Find<Button>(confirm, "buttonOK").PerformClick()));
+
+                int row = RobotOrderBoxTests.Row(report, "ordprice", price, "Oordqty", qty, "status", "完全成交");
+                Assert.Equal("B", RobotOrderBoxTests.Cell(report, row, "ps"));
+            }
+            finally
+            {
+                RobotUi.Run(() => window.Close());
+            }
+        }
+
         // 閃電下單2's auto-reverse order (Flash5.OrderSend with 啟動 checked hands RobotForm's
         // flash_FlashOrderEvent a Triggered order with its Condition_Spec001_Reverse points): the order
         // goes to the stand-in and is registered; when it fills there, the opposite order of the filled

@@ -186,7 +186,7 @@ namespace Broker
             s.UserID = id;
             Log.Write("login", id + " UK " + s.UK);
             x.Append("<RESULT>0</RESULT><MESSAGE>登入成功</MESSAGE>");
-            x.Append("<UK>" + s.UK + "</UK><USERID>" + X(a.UserID) + "</USERID><IDNO>" + X(a.IDNO) + "</IDNO>");
+            x.Append("<UK>" + s.UK + "</UK><USERID>" + X(id) + "</USERID><IDNO>" + X(a.IDNO) + "</IDNO>");
             x.Append("<USERNAME>" + X(a.UserName) + "</USERNAME><COMPANY>" + X(a.Company) + "</COMPANY><ACTNO>" + X(a.ActNo) + "</ACTNO><ACTRIGHT>" + X(a.ActRight) + "</ACTRIGHT>");
             x.Append("<USERTYPE>" + X(a.UserType) + "</USERTYPE><CUSTCLASS>" + X(a.CustClass) + "</CUSTCLASS><ERRTIMES>0</ERRTIMES>");
             x.Append("<SESSIONID>" + s.UK + "</SESSIONID><CASTATUS>" + X(a.CAStatus) + "</CASTATUS><CHECKCA>" + X(a.CheckCA) + "</CHECKCA>");
