@@ -60,6 +60,8 @@ namespace Tests
                 robot.Show();
             });
             RobotUi.Until(() => (bool)RobotUi.Field(robot, "isRobotFormLoad"), 60000);
+            // trader's orders start on the OMS channel (API_OMS), whose link comes up after the load
+            RobotUi.Until(() => Jalnotec.Order.SendOrderAPI.IsSpeedyConnected);
             // at the end of the run the window closes as on exit (reports, quotes, DDE stopped), so
             // the test domain can unload
             AppDomain.CurrentDomain.DomainUnload += delegate
