@@ -226,12 +226,17 @@ namespace Broker
             }
         }
 
+        // to every report link of the order's account (after a relogin the OMS link still books under the old session)
         private void Publish(string uk, byte[] record)
         {
             ReportLink[] all;
             lock (links) all = links.ToArray();
+            Session owner = Sessions.Find(uk);
             foreach (ReportLink r in all)
-                if (r.UK == uk) Queue(r, new List<byte[]> { record });
+            {
+                Session s = Sessions.Find(r.UK);
+                if (r.UK == uk || (owner != null && s != null && s.Account == owner.Account)) Queue(r, new List<byte[]> { record });
+            }
         }
 
         private static string Num(double v)
