@@ -94,42 +94,6 @@ namespace Tests
             }
         }
 
-        // 帳號維護作業 keeps a second account in Data\MultiAccount.bin (RobotMenuTests); at the next
-        // start processMultiLogin logs it in beside the main account. An account the server refuses
-        // is shown and left out.
-        [Fact]
-        public void AccountKeptByAccountMaintenanceLogsInBesideTheMainAccount()
-        {
-            RobotForm robot = RobotSession.Main;
-            File.Delete(@"Data/MultiAccount.bin");
-            try
-            {
-                RobotUi.Run(delegate
-                {
-                    DataTable accounts = (DataTable)RobotUi.Call(robot, "getMultiAccount", true);
-                    accounts.Rows.Add("demo", "demo1234", 2);
-                    accounts.Rows.Add("nosuchuser", "x", 3);
-                    RobotUi.Call(robot, "WriteMultiAccounFromFile_Encrypt", accounts, @"Data\MultiAccount.bin", RobotSession.Login.LoginName);
-                });
-                bool done = false;
-                RobotUi.Post(delegate { RobotUi.Call(robot, "processMultiLogin"); done = true; });
-                Assert.Contains("nosuchuser", RobotUi.CloseMessageBox());
-                RobotUi.Until(() => done);
-
-                ClientLogin demo = (ClientLogin)ClientLogin.ClientLoginList["demo"];
-                Assert.NotNull(demo);
-                Assert.Equal(12, demo.xmlUK.Length);
-                Assert.Equal("A123456789", demo.IDNO);
-                Assert.Equal("2", demo.Rank);
-                Assert.False(ClientLogin.ClientLoginList.ContainsKey("nosuchuser"));
-            }
-            finally
-            {
-                ClientLogin.ClientLoginList.Remove("demo");
-                File.Delete(@"Data/MultiAccount.bin");
-            }
-        }
-
         // 選擇權策略分析 (mItemPloyEastWest_Click → OptionCorps over 001 SimplePloyAnalyze): once the
         // near-month TXO quotes are in, 買進買權 lists the calls at or over the money with cost =
         // premium × 50 and break-even = strike + premium.

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using Jalnotec.Client;
 using Robot;
 using Xunit;
 
@@ -94,10 +95,11 @@ namespace Tests
             Assert.Equal("true", proxy["UseDefaultPrxoy"].InnerText);
         }
 
-        // 帳號維護作業 (menuItem4_Click → MultiAccountForm): the added account is kept encrypted in
-        // Data\MultiAccount.bin and read back for the next (multi-account) login.
+        // 帳號維護作業 (menuItem4_Click → MultiAccountForm, shown to trader by the strategy right 1119): the
+        // added accounts are kept encrypted in Data\MultiAccount.bin; at the next start processMultiLogin
+        // logs them in beside the main account, and an account the server refuses is shown and left out.
         [Fact]
-        public void AccountMaintenanceKeepsTheAddedAccountInMultiAccountBin()
+        public void AccountKeptByAccountMaintenanceLogsInBesideTheMainAccount()
         {
             RobotForm robot = RobotSession.Main;
             File.Delete(@"Data/MultiAccount.bin");
@@ -110,26 +112,35 @@ namespace Tests
                 {
                     RobotUi.Find<TextBox>(form, "textBoxUserID").Text = "demo";
                     RobotUi.Find<TextBox>(form, "textBoxPassword").Text = "demo1234";
+                    RobotUi.Find<NumericUpDown>(form, "numericUpDownRank").Value = 2;
+                    RobotUi.Find<Button>(form, "buttonSave").PerformClick();
+                    RobotUi.Find<TextBox>(form, "textBoxUserID").Text = "nosuchuser";
+                    RobotUi.Find<TextBox>(form, "textBoxPassword").Text = "x";
                     RobotUi.Find<Button>(form, "buttonSave").PerformClick();
                 });
                 RobotUi.Post(() => RobotUi.Find<Button>(form, "buttonOK").PerformClick());
                 // "saved, log in again?": Cancel keeps this window running
                 Assert.Contains("存檔完畢", RobotUi.CloseMessageBox());
-                Assert.True(File.Exists(@"Data/MultiAccount.bin"));
                 Assert.DoesNotContain("demo1234", File.ReadAllText(@"Data/MultiAccount.bin"));
 
-                DataTable read = RobotUi.Run(() => (DataTable)RobotUi.Call(robot, "getMultiAccount", true));
-                DataRow row = read.Rows.Cast<DataRow>().Single();
-                Assert.Equal("demo", row["UserID"]);
-                Assert.Equal("demo1234", row["Password"]);
+                bool done = false;
+                RobotUi.Post(delegate { RobotUi.Call(robot, "processMultiLogin"); done = true; });
+                Assert.Contains("nosuchuser", RobotUi.CloseMessageBox());
+                RobotUi.Until(() => done);
+                ClientLogin demo = (ClientLogin)ClientLogin.ClientLoginList["demo"];
+                Assert.NotNull(demo);
+                Assert.Equal(12, demo.xmlUK.Length);
+                Assert.Equal("A123456789", demo.IDNO);
+                Assert.Equal("2", demo.Rank);
+                Assert.False(ClientLogin.ClientLoginList.ContainsKey("nosuchuser"));
                 Assert.True(RobotUi.Run(() => robot.Visible));
             }
             finally
             {
+                ClientLogin.ClientLoginList.Remove("demo");
                 File.Delete(@"Data/MultiAccount.bin");
             }
         }
-    
 
         // 警示設定 (mItemAlarm_Click → SetupAlarmCollectForm): a world market lists its contracts; a
         // rule added for an index of the 加權指數 market is written to Data\AlarmRules.xml on OK.
