@@ -62,6 +62,9 @@ namespace Tests
             RobotUi.Until(() => (bool)RobotUi.Field(robot, "isRobotFormLoad"), 60000);
             // trader's orders start on the OMS channel (API_OMS), whose link comes up after the load
             RobotUi.Until(() => Jalnotec.Order.SendOrderAPI.IsSpeedyConnected);
+            // the load's position thread (GetUserPosition_thread) walks ClientLoginList, which other tests change
+            System.Threading.Thread position = RobotUi.Run(() => ((System.Collections.ArrayList)RobotUi.Field(robot, "list_thread")).Cast<System.Threading.Thread>().FirstOrDefault(t => t.Name == "tGetUserPosition"));
+            if (position != null) position.Join(60000);
             // at the end of the run the window closes as on exit (reports, quotes, DDE stopped), so
             // the test domain can unload
             AppDomain.CurrentDomain.DomainUnload += delegate
