@@ -93,13 +93,9 @@ namespace Tests
                 Func<DataRow> row = () => net.Select("comno = 'FITX' AND comym = '202702'").FirstOrDefault();
                 int bought = RobotUi.Run(() => row() == null ? 0 : (int)row()["BuyQty"]);
 
-                TaiwanFutureOrder o = new TaiwanFutureOrder();
-                o.sendURL = Broker.Config("OrderSendURL") + "/GLProject/processTIMOrderAll.aspx?&vip=" + login.UserIP + "&UK=" + login.xmlUK + "&ap=N&app=MyOption";
-                o.actno = login.Actno; o.actname = login.xmlUserName; o.command = "0";
-                o.ordtype = "1"; o.utprice = "0"; o.comno = "FITX"; o.comym = "202702"; o.stkprice = ""; o.offset = "";
-                o.qty = "3"; o.ps = "B"; o.orddt = DateTime.Now.ToString("yyyy/MM/dd");
-                o.company = login.xmlCOMPANY; o.actip = "0"; o.login = "bos"; o.Operator = "bos";
-                o.T1 = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); o.neworder = "Y"; o.dtover = "N"; o.spread = "N"; o.opens = "1";
+                // the report test's limit order, made a market order (price 0, FOK) of its own month
+                TaiwanFutureOrder o = OrderReportTests.Order(login, "3");
+                o.ordtype = "1"; o.utprice = "0"; o.comym = "202702"; o.opens = "1";
                 o.SendMessage();
                 Assert.Equal("1", o.rtn);
 

@@ -36,7 +36,7 @@ namespace Tests
 
         // The order as the order box builds it (UCMandateRensaren.4.cs): TaiwanFutureOrder posted to
         // the order endpoint; the report client logged in with the same key gets it back.
-        private static TaiwanFutureOrder Order(ClientLogin login, string qty)
+        internal static TaiwanFutureOrder Order(ClientLogin login, string qty)
         {
             TaiwanFutureOrder o = new TaiwanFutureOrder();
             o.sendURL = Broker.Config("OrderSendURL") + "/GLProject/processTIMOrderAll.aspx?&vip=" + login.UserIP + "&UK=" + login.xmlUK + "&ap=N&app=MyOption";
