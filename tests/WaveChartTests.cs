@@ -104,12 +104,12 @@ namespace Tests
             Assert.Equal(24, ((int[])RobotUi.Field(chart, "nSellQtyBest"))[4]);
         }
 
-        // 走勢圖 and 走勢圖-2 on a future of the stand-in's open session: the header's last price (成交, from which
-        // 漲跌 and 漲跌幅 follow) goes on with the deals after the window opened.
+        // 走勢圖 and 走勢圖-2 on a future and a stock of the stand-in's open session (at any hour of the day): the
+        // header's last price (成交, from which 漲跌 and 漲跌幅 follow) goes on with the deals after the window opened.
         [Theory]
-        [InlineData("走勢圖")]
-        [InlineData("走勢圖-2")]
-        public void ChartOfAnOpenSessionTakesEachNewDealAsItsLastPrice(string menu)
+        [InlineData("走勢圖", "TIM", "FITX", "7", "1")]
+        [InlineData("走勢圖-2", "     ", "2330", "0", "0")]
+        public void ChartOfAnOpenSessionTakesEachNewDealAsItsLastPrice(string menu, string exchange, string id, string year, string month)
         {
             Form window = RobotWindowsTests.Open(menu, "WaveControl.WaveChartBase");
             try
@@ -118,12 +118,12 @@ namespace Tests
                 RobotUi.Run(delegate
                 {
                     QuotationBoard qb = new QuotationBoard();
-                    qb.AddFutureKey("TIM", "FITX", "N", "7", "1", "0");
-                    qb.Name = "臺股期貨";
+                    qb.AddFutureKey(exchange, id, "N", year, month, "0");
+                    qb.Name = id;
                     RobotUi.Call(RobotSession.Main, "quotationBoardControl_LabelChooseEvent", qb, "labFutureName");
                 });
                 Func<int> newest = () => { ArrayList d = (ArrayList)RobotUi.Field(chart, "alDealList"); return d.Count == 0 ? 0 : ((DEAL_NODE)d[d.Count - 1]).nPrice; };
-                RobotUi.Until(() => !(bool)RobotUi.Field(chart, "bChangingFuture") && ((string)RobotUi.Field(chart, "szCommodityID")).Trim() == "FITX" && newest() > 0, 60000);
+                RobotUi.Until(() => !(bool)RobotUi.Field(chart, "bChangingFuture") && ((string)RobotUi.Field(chart, "szCommodityID")).Trim() == id && newest() > 0, 60000);
                 int opened = RobotUi.Run(() => (int)RobotUi.Field(chart, "nLastDeal"));
                 // a deal at another price than the opening one, and the last price with it
                 RobotUi.Until(() => newest() != opened && (int)RobotUi.Field(chart, "nLastDeal") == newest(), 60000);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Jalnotec.Client;
 using Jalnotec.Stocks;
 using Robot;
 using Xunit;
@@ -86,6 +87,43 @@ namespace Tests
             finally
             {
                 RobotUi.Run(() => window.Close());
+            }
+        }
+
+        // expert's wave pane of a layout (right 1118: AddPanelLayout's panelWave builds the multi-condition
+        // QUOTEWAVEControl) follows the board in the same way, and stays while its link box is checked
+        [Fact]
+        public void MultiConditionWavePaneOfTheLayoutFollowsTheBoard()
+        {
+            RobotForm robot = RobotSession.Main;
+            ClientLogin expert = new ClientLogin(Broker.LoginServerURI, "expert", "expert2468", "F021000");
+            Assert.True(expert.Login());
+            Panel pane = new Panel();
+            try
+            {
+                RobotUi.Run(delegate
+                {
+                    ClientLogin.RealClientLogin = expert;
+                    pane.Name = "panelWave";
+                    Robot.FrameLayout layout = new Robot.FrameLayout("panelWave", 400, 300, 0, 0, "panelCenter");
+                    layout.key = Board("FITX", "臺股期貨", "1");
+                    RobotUi.Call(robot, "AddPanelLayout", pane, layout, null);
+                });
+                WaveControl.WaveChartBase chart = RobotUi.Run(() => (WaveControl.WaveChartBase)pane.Controls[0]);
+                Assert.IsType<Rensaren.Browser.QUOTEWAVEControl>(chart);
+                Choose(robot, Board("FITE", "電子期貨", "1"));
+                RobotUi.Until(() => Shows(chart, "FITE", 2), 60000);
+
+                RobotUi.Run(delegate
+                {
+                    chart.CheckBox_Link.Checked = true;
+                    RobotUi.Call(robot, "quotationBoardControl_LabelChooseEvent", Board("FIMTX", "小型臺指", "1"), "labFutureName");
+                });
+                Assert.Equal("FITE", RobotUi.Run(() => chart.qbMain.fKey.StringCommodityID));
+            }
+            finally
+            {
+                RobotUi.Run(delegate { ClientLogin.RealClientLogin = RobotSession.Login; pane.Dispose(); });
             }
         }
     }

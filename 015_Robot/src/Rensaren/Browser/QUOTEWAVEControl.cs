@@ -17,7 +17,7 @@ namespace Rensaren.Browser
     /// All three constructors fill the parent, hook the best-five click and join
     /// RobotForm.ArrayList_Common.
     /// </summary>
-    public class QUOTEWAVEControl : QuoteWave.QuoteWave, CommonUIRule, Order.CommonRule
+    public class QUOTEWAVEControl : QuoteWave.QuoteWave, CommonUIRule, CommonRule, Order.CommonRule
     {
         public event Rensaren.Order.OrderEventHandler OrderEvent;
 
