@@ -114,11 +114,8 @@ namespace Tests
                 Choose(robot, Board("FITE", "電子期貨", "1"));
                 RobotUi.Until(() => Shows(chart, "FITE", 2), 60000);
 
-                RobotUi.Run(delegate
-                {
-                    chart.CheckBox_Link.Checked = true;
-                    RobotUi.Call(robot, "quotationBoardControl_LabelChooseEvent", Board("FIMTX", "小型臺指", "1"), "labFutureName");
-                });
+                RobotUi.Run(() => chart.CheckBox_Link.Checked = true);
+                Choose(robot, Board("FIMTX", "小型臺指", "1"));
                 Assert.Equal("FITE", RobotUi.Run(() => chart.qbMain.fKey.StringCommodityID));
             }
             finally
