@@ -47,5 +47,16 @@ namespace Tests
             Assert.True(expected > 0.01);
             Assert.Equal(expected, hv, 1e-9);
         }
+
+        [Fact]
+        public void ACodeWithoutHistoryLeavesTheVolatilityUnloaded()
+        {
+            // SimplePloyAnalyze asks by the IndexCode of its product; the service has no closes for
+            // a code it does not know (an empty table)
+            RobotUi.KeepSettings();
+            HistoricalVolatility hv = new HistoricalVolatility("NOSUCH");
+            RobotUi.KeepSettings();
+            Assert.True(hv.UpdateGate);
+        }
     }
 }

@@ -62,6 +62,7 @@ namespace Jalnotec.Analyze
 
             int count = 0;
             count = ds.Tables[0].Rows.Count;
+            if (count == 0) return;
 
             if (count > 30 )
             {
@@ -110,6 +111,9 @@ namespace Jalnotec.Analyze
             try
             {
                 hPrice = new HistoryPrice.HistoryPrice();
+                string url = ConfigurationSettings.AppSettings["Robot.TradeList"];
+                url += "\\HistoryPrice.asmx";
+                if (url != null && url != "") hPrice.Url = url;
                 string pno = "," + code + ",,,,";
                 ds = hPrice.getFutureAverageList(pno);
             }
@@ -127,6 +131,7 @@ namespace Jalnotec.Analyze
 
             int count = 0;
             count = ds.Tables[0].Rows.Count;
+            if (count == 0) return;
 
             // Caps at 60 prices, but the next check resizes the arrays to that count.
             if (count > 60)
