@@ -81,9 +81,8 @@ namespace Jalnotec.Analyze
 				? tmp.AddDays(((int)DayOfWeek.Wednesday - dayofweek)) 
 				: tmp.AddDays((-(dayofweek - (int)DayOfWeek.Wednesday) + 7));
 
-			// Adding 22 days gives the Thursday after the third Wednesday, not the third Wednesday
-			// itself.
-			DateTime thirdWednesday = firstWednesday.AddDays(22);
+			// Adding 14 days to the first Wednesday gives the third Wednesday.
+			DateTime thirdWednesday = firstWednesday.AddDays(14);
 			TimeSpan ts = thirdWednesday - DateTime.Now;
 			if(ts.Days <= 0)
 				return 1;
