@@ -32,11 +32,12 @@ namespace Jalnotec.Analyze
 
             try
             {
-                // The url built here is never assigned to ws.Url, so the client keeps its default
+                // The url built here is assigned to ws.Url so the client uses the configured
                 // endpoint.
                 string url = ConfigurationSettings.AppSettings["Robot.TradeList"];
                 url += "\\FutureDetail.asmx";
                 FutureDetail.FutureDetail ws = new FutureDetail.FutureDetail();
+                ws.Url = url;
                 if (Network.proxy!=null) ws.Proxy= Network.proxy;
                 ws.Timeout = 60 * 1000;
                 AsyncCallback callback = new AsyncCallback(callbackGetFutureOpenInterestYesterday);
