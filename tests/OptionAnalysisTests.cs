@@ -46,6 +46,17 @@ namespace Tests
         }
 
         [Fact]
+        public void ImpliedVolatilityAboveTheFirstGuessIsFoundToo()
+        {
+            // the search starts at 0.5: a price dearer than that volatility gives must still be solved
+            OptionAnalyzePoints priced = new OptionAnalyzePoints(Month().Year, Month().Month, 0.8);
+            priced.Process(17500f, 18000f);
+            OptionAnalyzePoints guess = new OptionAnalyzePoints(Month().Year, Month().Month, 0.1);
+            double iv = guess.GetImpv(17500f, 18000f, (float)priced.CallTheoryPrice, OptionAnalyzePoints.CallOrPut.Call);
+            Assert.InRange(iv, 0.7995, 0.8005);
+        }
+
+        [Fact]
         public void DaysLeftComeFromTheFileAndAMonthNotListedGivesNone()
         {
             LastTradeDate ltd = new LastTradeDate();

@@ -282,7 +282,7 @@ namespace Jalnotec.Analyze
 
             // This is a Newton iteration on IV, capped at 20 steps. It starts from 0.5, and the
             // result is 0 when the slope vanishes or the next guess turns negative.
-            while (Diff > accuracy && iteration < 20)
+            while (Math.Abs(Diff) > accuracy && iteration < 20)
             {
                 factor = IV * sqrtsysdate;
                 d1 = (Math.Log(nowPrice / excercisePrice) + rfrate * sysdate) / factor + 0.5 * factor;
