@@ -1457,6 +1457,7 @@ namespace BestFive
 			// changes stay on Qb_FlashOrder, since Pqb is the same reference.
 			Pqb.BailBuyPrice = 0;
 			Pqb.BailSellPrice = 0;
+			Pqb.dOrderPrice = (float)this.numericUpDown_price.Value;
 			Pqb.OrderPrice = this.numericUpDown_price.Value.ToString();
 			if( bFlashOrder)
 			{
@@ -1496,6 +1497,7 @@ namespace BestFive
 			GetOrderParameter();
 			Pqb.BailBuyPrice = 0;
 			Pqb.BailSellPrice = 0;
+			Pqb.dOrderPrice = (float)this.numericUpDown_price.Value;
 			Pqb.OrderPrice = this.numericUpDown_price.Value.ToString();
 
 			if( bFlashOrder)
