@@ -116,7 +116,41 @@ namespace Tests
             string zip = Path.Combine(root, "LogFile.zip");
             string mark = "ErrorReport-" + Guid.NewGuid().ToString("N");
 
-            // what Form_SendMail_Load reads from ErrorReport.exe.config, with this machine's SMTP stand-in as the only server
+            Assert.Equal("錯誤回報已經送出!", SendErrorReport(logs, zip, mark));
+
+            // the zip as the mail carries it (base64 after the attachment's headers)
+            string eml = SavedMail(mark);
+            int at = eml.IndexOf("\r\n\r\n", eml.IndexOf("filename=LogFile.zip")) + 4;
+            string mailed = Path.Combine(root, "mailed.zip");
+            File.WriteAllBytes(mailed, Convert.FromBase64String(eml.Substring(at, eml.IndexOf("\r\n\r\n", at) - at)));
+            using (C1.C1Zip.C1ZipFile z = new C1.C1Zip.C1ZipFile(mailed, false))
+            {
+                string[] names = z.Entries.Cast<C1.C1Zip.C1ZipEntry>().Select(e => e.FileName).OrderBy(n => n).ToArray();
+                Assert.Equal(new[] { "Logs/13.txt", "Order/13.log" }, names);
+            }
+            Directory.Delete(root, true);
+        }
+
+        [Fact]
+        public void ErrorReportMailsTheLogsOneByOneWhenItCannotMakeTheZip()
+        {
+            string root = NewFolder();
+            string logs = Directory.CreateDirectory(Path.Combine(root, "Logs")).FullName;
+            File.WriteAllText(Path.Combine(logs, "13.txt"), "today");
+            // a folder holds the zip's name, so no zip can be made there
+            string zip = Directory.CreateDirectory(Path.Combine(root, "LogFile.zip")).FullName;
+            string mark = "ErrorReport-" + Guid.NewGuid().ToString("N");
+
+            Assert.Equal("錯誤回報已經送出!", SendErrorReport(logs, zip, mark));
+            Assert.Contains("13.txt", SavedMail(mark));
+            Directory.Delete(root, true);
+        }
+
+        // Form_SendMail's send button as Form_SendMail_Load sets it up from ErrorReport.exe.config, with this
+        // machine's SMTP stand-in as the only server; gives the text of the form's own message box (Mono's
+        // MessageBoxForm, owned by the form), not one another test left open
+        private static string SendErrorReport(string logs, string zip, string mark)
+        {
             SendMail.Form_SendMail f = RobotUi.Run(delegate
             {
                 SendMail.Form_SendMail form = new SendMail.Form_SendMail();
@@ -130,21 +164,8 @@ namespace Tests
                 RobotUi.Call(form, "button_Send_Click", form, EventArgs.Empty);
                 return form;
             });
-            // its own message box (Mono's MessageBoxForm, owned by the form), not one another test left open
             Form box = RobotUi.OpenForm(b => b.GetType().Name == "MessageBoxForm" && b.Owner == f, 60000);
-            Assert.Equal("錯誤回報已經送出!", RobotUi.Run(delegate { string text = (string)RobotUi.Field(box, "msgbox_text"); box.Close(); return text; }));
-
-            // the zip as the mail carries it (base64 after the attachment's headers)
-            string eml = SavedMail(mark);
-            int at = eml.IndexOf("\r\n\r\n", eml.IndexOf("filename=LogFile.zip")) + 4;
-            string mailed = Path.Combine(root, "mailed.zip");
-            File.WriteAllBytes(mailed, Convert.FromBase64String(eml.Substring(at, eml.IndexOf("\r\n\r\n", at) - at)));
-            using (C1.C1Zip.C1ZipFile z = new C1.C1Zip.C1ZipFile(mailed, false))
-            {
-                string[] names = z.Entries.Cast<C1.C1Zip.C1ZipEntry>().Select(e => e.FileName).OrderBy(n => n).ToArray();
-                Assert.Equal(new[] { "Logs/13.txt", "Order/13.log" }, names);
-            }
-            Directory.Delete(root, true);
+            return RobotUi.Run(delegate { string text = (string)RobotUi.Field(box, "msgbox_text"); box.Close(); return text; });
         }
 
         private static string[] Send(string server, string subject)

@@ -721,6 +721,12 @@ namespace SendMail
 			FileSystemInfo fInfo;
 			try 
 			{
+				// timer1 is created here rather than in InitializeComponent, and SendReportByMail
+				// starts it; it is created before the archive is opened so it exists even when that fails.
+				this.timer1 = new System.Timers.Timer();
+				this.timer1.Enabled = false;
+				this.timer1.Interval = 100;
+				this.timer1.Elapsed += new System.Timers.ElapsedEventHandler(this.timer1_Elapsed);
 				czip = new C1ZipFile( zipfilename, true);
 				czip.CompressionLevel = CompressionLevelEnum.BestCompression;
 			}
@@ -729,12 +735,7 @@ namespace SendMail
 				Debug.WriteLine("genAttachmentByZIP() 無法建立壓縮檔 Exception : " + Err.ToString());
 				return false;
 			}
-			// timer1 is created here rather than in InitializeComponent, and SendReportByMail
-			// starts it, so it exists only once a zip archive has been opened.
-			this.timer1 = new System.Timers.Timer();
-			this.timer1.Enabled = false;
-			this.timer1.Interval = 100;
-			this.timer1.Elapsed += new System.Timers.ElapsedEventHandler(this.timer1_Elapsed);
+
 			this.textBox_Body.Focus(); 
 			for( int i = 0 ; i < logList.Count && iCount < 100 ; i++ )
 			{
