@@ -125,16 +125,15 @@ namespace Jalnotec.Common
                       _file.Close();
                       int arrayindex = 0;
                       Byte[] context;
-                      do
+                      while (arrayindex + 15 <= tmp.Length)
                       {
-                          // Each record is 15 bytes. Copying a full 15 bytes from a file whose
-                          // length is not a multiple of 15 throws, and the catch below then ends
-                          // the whole restore.
+                          // Each record is 15 bytes. Only whole records are read; trailing
+                          // bytes shorter than a record are skipped.
                           context = new Byte[15];
                           Array.Copy(tmp, arrayindex, context, 0, context.Length);
                           Decode(context);
                           arrayindex = arrayindex + 15;
-                      } while (arrayindex < tmp.Length);
+                      }
                       // The output number is the file's position in the GetFiles result, not the
                       // number in its stream name.
                       String _filename = "restorelog" + index + ".txt";
