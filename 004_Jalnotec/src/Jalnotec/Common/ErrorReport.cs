@@ -30,11 +30,12 @@ namespace Jalnotec.Common
 		/// <param name="message">錯誤的訊息</param>
 		public void SendReport(string UserID, string message)
 		{
+			MailMessage email = null;
 			try
 			{
 				subject = "GALDELOR2.0 回報 : " + UserID;
 				SmtpClient client = new SmtpClient("203.0.113.25");
-				MailMessage email = new MailMessage();
+				email = new MailMessage();
 				email.From = new MailAddress("訊息通知<notify@mail.example>");
 				email.Priority = MailPriority.Low;
 				receiver = "errorreport@mail.example";
@@ -95,6 +96,11 @@ namespace Jalnotec.Common
 				// Any failure, in building the mail or in sending it, is shown to the user instead
 				// of being thrown.
 				MessageBox.Show(Exc.Message);
+			}
+			finally
+			{
+				if (email != null)
+					email.Dispose();
 			}
 		}
 
