@@ -39,7 +39,10 @@ namespace Jalnotec.Common
 
 			// Sending runs on a new thread so the caller never waits on the mail server. The
 			// subject and body are read from fields, so they must be set before Start.
-			Thread aThread = new Thread(new ThreadStart (AsyncSendMail));
+			EventMail aMail = new EventMail(MailTo , MailFrom , MailServer);
+			aMail.Subject = subject;
+			aMail.Body = body;
+			Thread aThread = new Thread(new ThreadStart (aMail.AsyncSendMail));
 			aThread.Start();				
 		}
 
