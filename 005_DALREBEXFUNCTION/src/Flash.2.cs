@@ -249,7 +249,12 @@ namespace DALREBEX.FUNCTION
                 }
                 else
                 {
-                    if (cp != "C" || cp != "P")
+                    if (cp == "C" || cp == "P")
+                    {
+                        trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='" + comno + "' AND comym = '" + comYM + comMM
+                                        + "' AND stkprice = '" + String.Format("{0:0}", Convert.ToDouble(stkprice.ToString())) + "' AND cp = '" + cp + "' ");
+                    }
+                    else
                     {//期貨
                         trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='" + comno + "' AND comym = '" + comYM + comMM + "'");
                     }
@@ -282,7 +287,12 @@ namespace DALREBEX.FUNCTION
                 }
                 else
                 {
-                    if (cp != "C" || cp != "P")
+                    if (cp == "C" || cp == "P")
+                    {
+                        trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N' AND ps = 'B' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='" + comno + "' AND comym = '" + comYM + comMM
+                                        + "' AND stkprice = '" + String.Format("{0:0}", Convert.ToDouble(stkprice.ToString())) + "' AND cp = '" + cp + "' ");
+                    }
+                    else
                     {//期貨
                         trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N' AND ps = 'B' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='" + comno + "' AND comym = '" + comYM + comMM + "'");
                     }
@@ -311,7 +321,12 @@ namespace DALREBEX.FUNCTION
                 }
                 else
                 {
-                    if (cp != "C" || cp != "P")
+                    if (cp == "C" || cp == "P")
+                    {
+                        trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N'  AND ps = 'S' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='" + comno + "' AND comym = '" + comYM + comMM
+                                        + "' AND stkprice = '" + String.Format("{0:0}", Convert.ToDouble(stkprice.ToString())) + "' AND cp = '" + cp + "' ");
+                    }
+                    else
                     {//期貨
                         trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N'  AND ps = 'S' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='" + comno + "' AND comym = '" + comYM + comMM + "'");
                     }
@@ -416,8 +431,8 @@ namespace DALREBEX.FUNCTION
             int tabindex = 0;
 
             // tabindex counts empty tables wherever they appear in the list, not just the leading
-            // ones. If every table is empty, tabindex equals Tables.Count and the next loop
-            // throws.
+            // ones. If every table is empty, tabindex equals Tables.Count and the method
+            // returns.
             for (int i = 0; i < UserChooseList.Tables.Count; i++)
             {
                 if (UserChooseList.Tables[tabindex].Rows.Count == 0)
@@ -425,6 +440,7 @@ namespace DALREBEX.FUNCTION
                     tabindex++;
                 }
             }
+            if (tabindex >= UserChooseList.Tables.Count) { return; }
 
             for(int i = 0; i < UserChooseList.Tables[tabindex].Rows.Count; i++)
             {
