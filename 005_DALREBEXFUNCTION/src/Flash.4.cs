@@ -111,9 +111,8 @@ namespace DALREBEX.FUNCTION{
                         for (int i = 1 + Convert.ToInt16(TickCnt); i <= Convert.ToInt16(TickCnt) + Convert.ToInt16(TickCnt); i++)//up
                         {
                             // An upbound of zero means no limit is known, so every up row is
-                            // filled. Above a non-zero limit an existing row keeps its old values,
-                            // and a new row gets an empty price text but keeps the numeric price
-                            // column for sorting.
+                            // filled. Above a non-zero limit a row gets an empty price text but
+                            // keeps the numeric price column for sorting.
                             if (Convert.ToDouble((dealprice + FUTTick * Math.Abs(i - Convert.ToInt16(TickCnt))).ToString("0." .PadRight((int)sDeator + 2,'0'))) > upbound && upbound != 0)
                             {
                                 PrcfoundRow = PrcDT.Rows.Find("P" + i);
@@ -122,6 +121,11 @@ namespace DALREBEX.FUNCTION{
                                     PrcDT.Rows.Add(new object[] {"","","","", "",
                                 "","","","","P" + i,
 			((ListItem) comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString(), i,(dealprice + FUTTick * Math.Abs(i - Convert.ToInt16(TickCnt))).ToString("0." .PadRight((int)sDeator + 2,'0'))});
+                                }
+                                else
+                                {
+                                    PrcfoundRow[4] = "";
+                                    PrcfoundRow[12] = (dealprice + FUTTick * Math.Abs(i - Convert.ToInt16(TickCnt))).ToString("0." .PadRight((int)sDeator + 2,'0'));
                                 }
                             }
                             else 
@@ -251,9 +255,9 @@ namespace DALREBEX.FUNCTION{
                     selltot = Convert.ToDouble(Best5nowdata.BestSellQuantity5) + Convert.ToDouble(Best5nowdata.BestSellQuantity4) + Convert.ToDouble(Best5nowdata.BestSellQuantity3) + Convert.ToDouble(Best5nowdata.BestSellQuantity2) + Convert.ToDouble(Best5nowdata.BestSellQuantity1) + Convert.ToDouble(Best5nowdata.DerivedSellQuantity);
                     buytot = Convert.ToDouble(Best5nowdata.BestBuyQuantity5) + Convert.ToDouble(Best5nowdata.BestBuyQuantity4) + Convert.ToDouble(Best5nowdata.BestBuyQuantity3) + Convert.ToDouble(Best5nowdata.BestBuyQuantity2) + Convert.ToDouble(Best5nowdata.BestBuyQuantity1) + Convert.ToDouble(Best5nowdata.DerivedBuyQuantity);
                 
-                    // The subtotal row is rewritten only when both totals changed, or when pricht
+                    // The subtotal row is rewritten only when either total changed, or when pricht
                     // is false.
-                    if (selltot != selltot_bef && buytot != buytot_bef||!pricht)
+                    if (selltot != selltot_bef || buytot != buytot_bef||!pricht)
                     {
                         DataRow[] foundRow = PrcDT.Select("商品價格 like '%小計%'");
                         if (foundRow.Length > 0)
@@ -472,10 +476,10 @@ namespace DALREBEX.FUNCTION{
                     lock (apLock)
                     {
                         DataRowView bound = (DataRowView)itemRow;
-                        // A comparison is made only when column 4 is non-empty, so blanked
-                        // out-of-limit rows and the summary rows are never highlighted. A
-                        // non-numeric price text throws here.
-                        if (bound != null && Convert.ToString(bound[4]).Trim() != "" && Convert.ToDouble(Convert.ToString(bound[4]).Trim()) == Convert.ToDouble(dealprice.ToString().Trim())
+                        // A comparison is made only when column 4 holds a number, so blanked
+                        // out-of-limit rows and the summary rows are never highlighted.
+                        double cellPrice;
+                        if (bound != null && Convert.ToString(bound[4]).Trim() != "" && double.TryParse(Convert.ToString(bound[4]).Trim(), out cellPrice) && cellPrice == Convert.ToDouble(dealprice.ToString().Trim())
                                 && (Convert.ToString(bound[2]).Trim() != "" && Convert.ToString(bound[6]).Trim() == ""))
                             return true;
                         else
@@ -510,7 +514,8 @@ namespace DALREBEX.FUNCTION{
                 lock (apLock)
                 {
                     DataRowView bound = (DataRowView)itemRow;
-                    if (bound != null && Convert.ToString(bound[4]).Trim() != "" && Convert.ToDouble(Convert.ToString(bound[4]).Trim()) == Convert.ToDouble(dealprice.ToString().Trim())
+                    double cellPrice;
+                    if (bound != null && Convert.ToString(bound[4]).Trim() != "" && double.TryParse(Convert.ToString(bound[4]).Trim(), out cellPrice) && cellPrice == Convert.ToDouble(dealprice.ToString().Trim())
                             && (Convert.ToString(bound[2]).Trim() == "" && Convert.ToString(bound[6]).Trim() != ""))
                         return true;
                     else
@@ -545,7 +550,8 @@ namespace DALREBEX.FUNCTION{
                 lock (apLock)
                 {
                     DataRowView bound = (DataRowView)itemRow;
-                    if (bound != null && Convert.ToString(bound[4]).Trim() != "" && Convert.ToDouble(Convert.ToString(bound[4]).Trim()) == Convert.ToDouble(dealprice.ToString().Trim())
+                    double cellPrice;
+                    if (bound != null && Convert.ToString(bound[4]).Trim() != "" && double.TryParse(Convert.ToString(bound[4]).Trim(), out cellPrice) && cellPrice == Convert.ToDouble(dealprice.ToString().Trim())
                             && (Convert.ToString(bound[2]).Trim() == "" && Convert.ToString(bound[6]).Trim() == ""))
                         return true;
                     else
