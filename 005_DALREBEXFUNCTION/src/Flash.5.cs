@@ -293,6 +293,10 @@ namespace DALREBEX.FUNCTION
             catch (Exception e5)
             {
                 EventLogs.WriteLine("[Flash]買全刪 Exception : " + e5.Message);
+                button4.Enabled = true;
+                button6.Enabled = true;
+                button7.Enabled = true;
+                button8.Enabled = true;
             }
         }
         private void button5_Click_2(object sender, System.EventArgs e)//刪除委託賣出
@@ -374,6 +378,10 @@ namespace DALREBEX.FUNCTION
             catch (Exception e5)
             {
                 EventLogs.WriteLine("[Flash]賣全刪 Exception : " + e5.Message);
+                button5.Enabled = true;
+                button6.Enabled = true;
+                button7.Enabled = true;
+                button8.Enabled = true;
             }
         }
         private void EventTimer_Tick(object sender, System.EventArgs e)
@@ -553,6 +561,8 @@ namespace DALREBEX.FUNCTION
             sordFrm.label8.ForeColor = Color.Red;
             sordFrm.label1.ForeColor = Color.Red;
             DialogResult result;
+            if (comboBox3.SelectedIndex < 0)
+                return;
             ListItem item = (ListItem)comboBox3.Items[comboBox3.SelectedIndex];
             string pCFM_ACNT = item.ID.ToString();
             // The selected item's ID packs seven comma-separated fields: account, client, trust,
@@ -645,6 +655,8 @@ namespace DALREBEX.FUNCTION
             sordFrm.label8.ForeColor = Color.Green;
             sordFrm.label1.ForeColor = Color.Green;
             DialogResult result;
+            if (comboBox3.SelectedIndex < 0)
+                return;
             ListItem item = (ListItem)comboBox3.Items[comboBox3.SelectedIndex];
             string pCFM_ACNT = item.ID.ToString();
             string[] pCFM_ACNT2 = pCFM_ACNT.Split(',');
