@@ -365,6 +365,93 @@ namespace Tests
             }
         }
 
+        // With 下單確認 off, the user's double click on a price (click, then double click) sends one
+        // order: the click sends it and the double click adds none.
+        [Fact]
+        public void FlashDoubleClickOnAPriceWithoutConfirmationOrdersOnce()
+        {
+            Sent sent = new Sent();
+            using (ReportLink link = new ReportLink())
+            {
+                FlashOrder3_Form fm = OpenFlash(link, sent, Jalnotec.Order.MsgProcess_All.mTempDtReports);
+                try
+                {
+                    Feed(link);
+                    SourceGrid.DataGrid grid = (SourceGrid.DataGrid)RobotUi.Field(fm, "dataGrid2");
+                    RobotUi.Until(() => Row(grid, "17498") > 0);
+                    RobotUi.Post(() => ((CheckBox)RobotUi.Field(fm, "checkBox2")).Checked = false);
+                    Yes();   // 不使用檢核視窗
+                    RobotUi.Run(delegate
+                    {
+                        Rectangle cell = grid.CellRectangle(new SourceGrid.Position(Row(grid, "17498"), 2));
+                        foreach (string what in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp", "OnMouseClick", "OnMouseDown", "OnMouseDoubleClick", "OnMouseUp" })
+                            Mouse(grid, what, cell);
+                    });
+                    string qty = RobotUi.Run(() => ((NumericUpDown)RobotUi.Field(fm, "numericUpDown1")).Value.ToString());
+                    Assert.Equal(new[] { "B 17498 x" + qty }, sent.Orders.ToArray());
+                }
+                finally
+                {
+                    Close(fm);
+                }
+            }
+        }
+
+        // A fill is counted under 買成 at the price of the order it fills (Cal_Deal finds that order by
+        // the fill's order number), not at the fill's own price.
+        [Fact]
+        public void FlashShowsABuyFillAtItsOrdersPrice()
+        {
+            DataTable first = ((DataSet)RobotUi.Field(RobotSession.Main, "dsUserChooseGood")).Tables[0];
+            string comym = first.Rows[0][4].ToString().PadLeft(2, '0') + first.Rows[0][5].ToString().PadLeft(2, '0');
+            DataTable reports = Working(comym, "A0001 B 17498 3");
+            reports.Rows.Add("F021000", "A000101", "FITX", comym, "N", "0", "17497", "2", "成交", "0", "Y", "B");
+            using (ReportLink link = new ReportLink())
+            {
+                FlashOrder3_Form fm = OpenFlash(link, new Sent(), reports);
+                try
+                {
+                    Feed(link);
+                    SourceGrid.DataGrid grid = (SourceGrid.DataGrid)RobotUi.Field(fm, "dataGrid2");
+                    RobotUi.Until(() => Row(grid, "17498") > 0);
+                    RobotUi.Run(() => fm.ReportEvent());
+                    Func<string, int, string> cell = (price, col) => ((DataRowView)grid.Rows.IndexToDataSourceRow(Row(grid, price)))[col].ToString();
+                    RobotUi.Until(() => cell("17498", 1) == "3");
+                    RobotUi.Until(() => cell("17498", 0) == "2");   // 買成
+                    Assert.Equal("", RobotUi.Run(() => cell("17497", 0)));
+                }
+                finally
+                {
+                    Close(fm);
+                }
+            }
+        }
+
+        // With every watch list empty the ladder opens with no product selected: TabInit finds no
+        // table to load and Load goes on, instead of stopping there with the order boxes unfilled.
+        [Fact]
+        public void FlashOpensWithEveryWatchListEmpty()
+        {
+            DataSet empty = ((DataSet)RobotUi.Field(RobotSession.Main, "dsUserChooseGood")).Clone();
+            FlashOrder3_Form fm = RobotUi.Run(delegate
+            {
+                FlashOrder3_Form f = new FlashOrder3_Form(0, empty, Jalnotec.Order.MsgProcess_All.mTempDtReports);
+                f.SetupColor();
+                f.Show();
+                return f;
+            });
+            try
+            {
+                Assert.Equal(-1, RobotUi.Run(() => ((ComboBox)RobotUi.Field(fm, "comboBox3")).SelectedIndex));
+                // the rest of Load ran: the new/close boxes are filled
+                Assert.Equal(0, RobotUi.Run(() => ((ComboBox)RobotUi.Field(fm, "comboBox4")).SelectedIndex));
+            }
+            finally
+            {
+                RobotUi.Run(() => fm.Mainform.Close());
+            }
+        }
+
         // 閃電下單1's 市價賣 (button15) and 價格賣 (button20) as RobotForm creates the ladder
         // (FlashOrder3_Form over the main window's watch list): confirmed in the order dialog (ordFrm),
         // each raises a sell with the sell side's 新倉/平倉 (comboBox5, as a click on a sell price does),

@@ -473,6 +473,9 @@ namespace DALREBEX.FUNCTION
             //有滑鼠按下動作
             public override void OnDoubleClick(SourceGrid.CellContext sender, System.EventArgs e)
             {
+                // A single click already sends the order when no confirmation is asked.
+                if (!checkBox.Checked)
+                    return;
                 // The lock is held for the whole handler, including the modal dialog. Other code
                 // that locks the same object waits until the dialog closes.
                 lock (aplock)
@@ -726,6 +729,9 @@ namespace DALREBEX.FUNCTION
             //有滑鼠按下動作
             public override void OnDoubleClick(SourceGrid.CellContext sender, System.EventArgs e)
             {
+                // A single click already sends the order when no confirmation is asked.
+                if (!checkBox.Checked)
+                    return;
                 // The lock is held across the confirmation dialog here as well.
                 lock (aplock)
                 {
