@@ -171,15 +171,14 @@ namespace DALREBEX.FUNCTION
 			public override void OnMouseEnter(CellContext sender, System.EventArgs e)
 			{
 				SourceGrid.DataGrid DG1=(SourceGrid.DataGrid)sender.Grid;
-				// The selection is reset before SelectedDataRows is read. So the row used is
-				// whatever the grid reports after the reset, and the method returns when none is
-				// selected.
+				// The selection is reset, and the row under the pointer is read from its
+				// position. The method returns when no data row is there.
 				DG1.Selection.ResetSelection(false);
-				if(DG1.SelectedDataRows.Length==0)
+				DataRowView dr1=(DataRowView)DG1.Rows.IndexToDataSourceRow(sender.Position.Row);
+				if(dr1==null)
 				{
 					return;
 				}
-				DataRowView dr1=(DataRowView)DG1.SelectedDataRows[0];
 				
 				// Column 10 holds a comma-separated tag whose parts 1 to 3 are the product and two
 				// further fields. A tag without a comma yields one part, and the method returns. A
@@ -299,9 +298,18 @@ namespace DALREBEX.FUNCTION
 					return;
 				}
 				
-				// This loop runs without apLock, unlike OnMouseEnter. It matches Buy orders by
-				// price alone, with no product or field3/field4 filter, so orders at this price
-				// for any product are collected.
+				string[] getsender=dr1[10].ToString().Split(new Char[] { ',' });
+				if(getsender.Length<4)
+				{
+					return;
+				}
+				string tag_pn=getsender[1].ToString();
+				string tag_ym=getsender[2].ToString();
+				string tag_col=getsender[3].ToString();
+				// This loop holds apLock, as OnMouseEnter does. It matches Buy orders by
+				// product, field3/field4 and price.
+				lock (apLock)
+				{
 				foreach(DictionaryEntry de in DetalhHT)
 				{
 					string q=de.Key.ToString();
@@ -322,6 +330,10 @@ namespace DALREBEX.FUNCTION
 					Price1=getarray[5].ToString();
 					string brok=getarray[6].ToString();
 					string ordno=getarray[7].ToString();
+					if(getarray[2].ToString()!=tag_pn||(aaa+bbb)!=(tag_ym+tag_col))
+					{
+						continue;
+					}
 					if(dr1[4].ToString()=="")
 					{
 						continue;
@@ -335,6 +347,7 @@ namespace DALREBEX.FUNCTION
 					Amount1=dr1[4].ToString().Trim();
 					Amount=dr1[1].ToString();
 					NumStr+=ordno+",";
+				}
 				}
 				// A comma is put in front and the last character is dropped, so "A,B," becomes
 				// ",A,B". With no match, "," becomes "", and the method returns before cancelling.
@@ -412,11 +425,11 @@ namespace DALREBEX.FUNCTION
 			{
 				SourceGrid.DataGrid DG1=(SourceGrid.DataGrid)sender.Grid;
 				DG1.Selection.ResetSelection(false);
-				if(DG1.SelectedDataRows.Length==0)
+				DataRowView dr1=(DataRowView)DG1.Rows.IndexToDataSourceRow(sender.Position.Row);
+				if(dr1==null)
 				{
 					return;
 				}
-				DataRowView dr1=(DataRowView)DG1.SelectedDataRows[0];
 				
 				string sendertag=dr1[10].ToString();
 				string[] getsender;
@@ -514,8 +527,18 @@ namespace DALREBEX.FUNCTION
 					return;
 				}
 				
-				// This is the same unlocked, price-only scan as the Buy handler, but for Sell
-				// orders.
+				string[] getsender=dr1[10].ToString().Split(new Char[] { ',' });
+				if(getsender.Length<4)
+				{
+					return;
+				}
+				string tag_pn=getsender[1].ToString();
+				string tag_ym=getsender[2].ToString();
+				string tag_col=getsender[3].ToString();
+				// This scan holds apLock and matches Sell orders by product, field3/field4 and
+				// price.
+				lock (apLock)
+				{
 				foreach(DictionaryEntry de in DetalhHT)
 				{
 					string q=de.Key.ToString();
@@ -536,6 +559,10 @@ namespace DALREBEX.FUNCTION
 					Price1=getarray[5].ToString();
 					string brok=getarray[6].ToString();
 					string ordno=getarray[7].ToString();
+					if(getarray[2].ToString()!=tag_pn||(aaa+bbb)!=(tag_ym+tag_col))
+					{
+						continue;
+					}
 					Amount1=dr1[4].ToString().Trim();
 					if(Amount1=="")
 					{
@@ -548,6 +575,7 @@ namespace DALREBEX.FUNCTION
 					// For the Sell side, the lot count in the dialog comes from column 7.
 					Amount=dr1[7].ToString();
 					NumStr+=ordno+",";
+				}
 				}
 				NumStr=","+NumStr;  // 加上 ,號
 				NumStr=NumStr.Substring(0,NumStr.Length-1);
