@@ -360,7 +360,14 @@ namespace DALREBEX.FUNCTION
 							+ EscapeFilterValue(comno) + "' AND comym = '" + EscapeFilterValue(comYM + comMM) + "'");
 					}
 				}
-				else if (cp != "C" || cp != "P")
+				else if (cp == "C" || cp == "P")
+				{
+					trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='"
+						+ EscapeFilterValue(comno) + "' AND comym = '" + EscapeFilterValue(comYM + comMM)
+						+ "' AND stkprice = '" + string.Format("{0:0}", Convert.ToDouble(stkprice.ToString()))
+						+ "' AND cp = '" + EscapeFilterValue(cp) + "' ");
+				}
+				else
 				{
 					trddr = AllReport.Select("len(ordno) = 6 and closeTRD = 'N' AND status NOT LIKE '%已結案%' AND command <>'5' AND comno='"
 						+ EscapeFilterValue(comno) + "' AND comym = '" + EscapeFilterValue(comYM + comMM) + "'");
@@ -431,7 +438,14 @@ namespace DALREBEX.FUNCTION
 									+ EscapeFilterValue(comno) + "' AND comym = '" + EscapeFilterValue(comYM + comMM) + "'");
 							}
 						}
-						else if (cp != "C" || cp != "P")
+						else if (cp == "C" || cp == "P")
+						{
+							trddr = AllReport.Select("len(ordno) > 6 AND closeTRD = 'Y' AND comno='"
+								+ EscapeFilterValue(comno) + "' AND comym = '" + EscapeFilterValue(comYM + comMM)
+								+ "' AND stkprice = '" + string.Format("{0:0}", Convert.ToDouble(stkprice.ToString()))
+								+ "' AND cp = '" + EscapeFilterValue(cp) + "' ");
+						}
+						else
 						{
 							trddr = AllReport.Select("len(ordno) > 6 AND closeTRD = 'Y' AND comno='"
 								+ EscapeFilterValue(comno) + "' AND comym = '" + EscapeFilterValue(comYM + comMM) + "'");
@@ -469,10 +483,10 @@ namespace DALREBEX.FUNCTION
 									if (ordno.Trim() == trddr[i][1].ToString().Substring(0, 5) && ordno.Length == 5)
 									{
 										sDeator = qb.Denominator;
-										// The value is taken from the fill row, not the matched
-										// order row, so the "order price" is the fill's own price
-										// after formatting.
-										orderPrc = Convert.ToDouble(trddr[i][6]).ToString("0.".PadRight((int)sDeator + 2, '0'));
+										// The value is taken from the matched order row, so the
+										// "order price" is that order's own price after
+										// formatting.
+										orderPrc = Convert.ToDouble(AllReport.Rows[j][6]).ToString("0.".PadRight((int)sDeator + 2, '0'));
 										break;
 									}
 									// Set to "0" after each miss; when no row matches, the fill is
@@ -492,7 +506,7 @@ namespace DALREBEX.FUNCTION
 								if (ordno.Trim() == trddr[i][1].ToString().Substring(0, 6) && ordno.Length == 6)
 								{
 									sDeator = qb.Denominator;
-									orderPrc = sFunctions.Rep2Price(comno, trddr[i][6].ToString());
+									orderPrc = sFunctions.Rep2Price(comno, AllReport.Rows[j][6].ToString());
 									orderPrc = Convert.ToDouble(orderPrc).ToString("0.".PadRight((int)sDeator + 2, '0'));
 									break;
 								}
