@@ -904,11 +904,14 @@ namespace DALREBEX.FUNCTION
 
                     for (int i = Convert.ToInt16(Convert.ToInt16(TickCnt) + Convert.ToInt16(TickCnt) - 1); i >= 1; i--)
                     {
-                        // Unlike the upward loop this one does not skip missing slots. A gap here
-                        // throws, and the exception is only logged.
+                        // Like the upward loop, missing slots are skipped so a gap does not stop
+                        // the renaming.
                         PrcfoundRow = PrcDT.Rows.Find("P" + i);
-                        PrcfoundRow[9] = "P" + (i + 1);
-                        PrcDT.AcceptChanges();
+                        if (PrcfoundRow != null)
+                        {
+                            PrcfoundRow[9] = "P" + (i + 1);
+                            PrcDT.AcceptChanges();
+                        }
                     }
 
 
