@@ -275,6 +275,7 @@ namespace DALREBEX.FUNCTION
         /// <param name="e"></param>
         protected override void OnMouseEnter(EventArgs e)
         {
+            base.OnMouseEnter(e);
             // mouseEvent values are 0 normal, 1 hover and 2 pushed; OnPaint uses them to pick the
             // drop-down image.
             mouseEvent = 1;
@@ -287,6 +288,7 @@ namespace DALREBEX.FUNCTION
         }
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
             mouseEvent = 2;
             this.Invalidate();
         }
@@ -297,6 +299,7 @@ namespace DALREBEX.FUNCTION
         }
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
             mouseEvent = 1;
             this.Invalidate();
         }

@@ -267,11 +267,12 @@ namespace DALREBEX.FUNCTION
         }
 
         /// <summary>
-        /// Base handlers are not called in the mouse and focus overrides, so MouseEnter, MouseDown
-        /// and the other events are not raised to subscribers.
+        /// Base handlers are not called in the mouse-leave and focus overrides, so MouseLeave and
+        /// LostFocus are not raised to subscribers.
         /// </summary>
         protected override void OnMouseEnter(System.EventArgs e)
         {
+            base.OnMouseEnter(e);
             mouseEvent = 1;
             this.Invalidate();
         }
@@ -284,6 +285,7 @@ namespace DALREBEX.FUNCTION
 
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
         {
+            base.OnMouseDown(e);
             mouseEvent = 2;
             this.Invalidate();
         }
@@ -296,6 +298,7 @@ namespace DALREBEX.FUNCTION
 
         protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
         {
+            base.OnMouseUp(e);
             mouseEvent = 1;
             this.Invalidate();
         }

@@ -277,6 +277,7 @@ namespace DALREBEX.FUNCTION
 
          protected override void OnMouseEnter(EventArgs e)
          {
+             base.OnMouseEnter(e);
              // mouseEvent picks the drop-down arrow image: 0 normal, 1 hover, 2 pressed.
              this.mouseEvent = 1;
              this.Invalidate();
@@ -290,6 +291,7 @@ namespace DALREBEX.FUNCTION
 
          protected override void OnMouseDown(MouseEventArgs e)
          {
+             base.OnMouseDown(e);
              this.mouseEvent = 2;
              this.Invalidate();
          }
@@ -302,6 +304,7 @@ namespace DALREBEX.FUNCTION
 
          protected override void OnMouseUp(MouseEventArgs e)
          {
+             base.OnMouseUp(e);
              this.mouseEvent = 1;
              this.Invalidate();
          }
