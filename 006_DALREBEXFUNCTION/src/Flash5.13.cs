@@ -415,8 +415,14 @@ namespace DALREBEX.FUNCTION
 
         private void button13_Click(object sender, EventArgs e)
         {
-            // This button always writes textBox1, whatever InputFlag is set to.
-            textBox1.Text = button13.Text;
+            if (InputFlag == true)
+            {
+                textBox1.Text = button13.Text;
+            }
+            else
+            {
+                numericUpDown1.Value = Convert.ToDecimal(button13.Text);
+            }
             panel3.Visible = false;
             _flex.Focus();
         }
@@ -644,7 +650,7 @@ namespace DALREBEX.FUNCTION
 
                 combo3Value = wfProdGroup;
 
-                bPrdname = this.Parent.Text;
+                bPrdname = (this.Parent != null) ? this.Parent.Text : wfProdGroup + "-" + comboBox9.Text;
 
                 int iBeforeC3_NSID = 0;
                 // An existing entry for the same product is removed first, so re-selecting a
