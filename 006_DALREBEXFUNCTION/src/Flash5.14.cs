@@ -332,11 +332,11 @@ namespace DALREBEX.FUNCTION
                                         // The record is read before it is removed so the log can
                                         // show what was deleted. The cell is only cleared when
                                         // Remove reports success.
-                                        sGrid_MITData = MIT_B_SortDic[dClick_Tick];
+                                        MIT_B_SortDic.TryGetValue(dClick_Tick, out sGrid_MITData);
                                         remove_OK = MIT_B_SortDic.Remove(dClick_Tick);
                                         break;
                                     case 15:
-                                        sGrid_MITData = MIT_S_SortDic[dClick_Tick];
+                                        MIT_S_SortDic.TryGetValue(dClick_Tick, out sGrid_MITData);
                                         remove_OK = MIT_S_SortDic.Remove(dClick_Tick);
                                         break;
                                 }
