@@ -629,6 +629,7 @@ namespace DALREBEX.FUNCTION
                                 this.oCancelListOrderEvent.Invoke(ordkey, mcomboBox9.Text.ToString());
                                 EventLogs.WriteLine("[Flash5]Delete Leave." + ordkey);
                             }
+                            else return;
                         }
                         else
                         {
@@ -754,6 +755,7 @@ namespace DALREBEX.FUNCTION
                                 this.oCancelListOrderEvent.Invoke(ordkey, mcomboBox9.Text.ToString());
                                 EventLogs.WriteLine("[Flash5]Delete Leave." + ordkey);
                             }
+                            else return;
                         }
                         else
                         {
