@@ -266,8 +266,9 @@ namespace DALREBEX.FUNCTION
 
             string tempQty = textBox1.Text.ToString();
             // Quantity must be a positive Int16; text that is not an integer, or is above 32767,
-            // throws instead of showing this message.
-            if (tempQty == "0" || (System.Convert.ToInt16(tempQty) <= 0))
+            // shows this message too.
+            short nQtyChk;
+            if (tempQty == "0" || !short.TryParse(tempQty, out nQtyChk) || nQtyChk <= 0)
             {
                 System.Windows.Forms.MessageBox.Show("下單口數不正確，請確認！", "輸入錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -433,7 +434,8 @@ namespace DALREBEX.FUNCTION
             else
                 Beter = System.Convert.ToString(System.Convert.ToDouble(BBeter.ToString().Trim()));
             string tempQty = textBox1.Text.ToString();
-            if (tempQty == "0" || (System.Convert.ToInt16(tempQty) <= 0))
+            short nQtyChk;
+            if (tempQty == "0" || !short.TryParse(tempQty, out nQtyChk) || nQtyChk <= 0)
             {
                 System.Windows.Forms.MessageBox.Show("下單口數不正確，請確認！", "輸入錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;

@@ -268,9 +268,10 @@ namespace DALREBEX.FUNCTION
 					
 					qty = ordcnt.ToString(); 
 				}
-                // Convert.ToInt16 requires a whole number in Int16 range. Zero or negative
+                // The quantity must be a whole number in Int16 range. Zero or negative
                 // quantities are rejected.
-                if (qty == "0" || Convert.ToInt16(qty) <= 0)
+                short qtyNum;
+                if (qty == "0" || !short.TryParse(qty, out qtyNum) || qtyNum <= 0)
 				{
 					System.Windows.Forms.MessageBox.Show("下單口數不正確，請確認！", "輸入錯誤", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
