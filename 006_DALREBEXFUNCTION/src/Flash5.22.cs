@@ -129,10 +129,10 @@ namespace DALREBEX.FUNCTION
                     sQty = ordcnt.ToString();
                 }
 
-                // Convert.ToInt16 throws for values above 32767 or that isNumeric accepts but
-                // Int16 parsing rejects, such as decimals. Zero and negative quantities are
-                // rejected here.
-                if (sQty == "0" || Convert.ToInt16(sQty) <= 0)
+                // Values above 32767 or that isNumeric accepts but Int16 parsing rejects, such as
+                // decimals, fail to parse. They, zero and negative quantities are rejected here.
+                short nQtyChk;
+                if (sQty == "0" || !short.TryParse(sQty, out nQtyChk) || nQtyChk <= 0)
                 {
                     MessageBox.Show("下單口數不正確，請確認！", "輸入錯誤", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     return;
@@ -370,10 +370,14 @@ namespace DALREBEX.FUNCTION
                         if (dr == System.Windows.Forms.DialogResult.Yes)
                         {
                             // oCancelListOrderEvent's bool result is ignored. The reservation
-                            // columns are cleared below whether the cancel succeeded or not, and
-                            // whether the user confirmed or declined.
+                            // columns are cleared below whether the cancel succeeded or not,
+                            // unless the user declined.
                             oCancelListOrderEvent(strOrder, this.mcomboBox9.Text.ToString());
                             EventLogs.WriteLine("[Flash5]OrdTotCancel Leave." + strOrder);
+                        }
+                        else
+                        {
+                            return;
                         }
                     }
                     else
