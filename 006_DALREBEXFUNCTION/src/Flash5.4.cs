@@ -397,9 +397,9 @@ namespace DALREBEX.FUNCTION{
 			string[] logCon=srow.Split(new Char[]{','});
 			string fKey1=logCon[0].ToString();
 			string comno=logCon[1].ToString();
-			string ym1=logCon[2].ToString();
-			string ym2=logCon[3].ToString();
-			string cp=logCon[4].ToString();			
+			string ym1=logCon[3].ToString();
+			string ym2=logCon[4].ToString();
+			string cp=logCon[2].ToString();			
 			string server_nm=logCon[5].ToString();
 			string cpval="";	  
 			cpval=sFunctions.getCP(cp);//20091013
@@ -506,7 +506,7 @@ namespace DALREBEX.FUNCTION{
 							}
 							// The ladder row is the price's index plus 2. The value 2 appears to
 							// be an offset for the header rows.
-							srow  =  Convert.ToInt16(htPrcing[price])+2;
+							srow  =  htPrcing[price]==null ? -1 : Convert.ToInt16(htPrcing[price])+2;
 							if(srow >=2 ){
 								//20090923
 								double dchk1=Convert.ToDouble(price);
