@@ -57,7 +57,7 @@ namespace DALREBEX.FUNCTION
                 // stack duplicate markers in the parent caption.
                 this.Parent.Text = this.Parent.Text.Replace("連線中斷!!", "");
 
-                label2.Text = "";
+                label2.Text = "連線中斷!!";
                 this.Parent.Text = this.Parent.Text + label2.Text;
                 // Clearing the prices, the MIT, smart order and OCO queues and the cached quote
                 // data returns the control to its empty state; SetFivePRice returns early while
@@ -283,8 +283,8 @@ namespace DALREBEX.FUNCTION
                     bool bChk = false;
 
                     //刪除重複顯示5檔掛單數量的欄位
-                    iTopRow = _flex.TopRow;
-                    iBottomRow = _flex.BottomRow;
+                    iTopRow = _flex.Rows.Fixed;
+                    iBottomRow = _flex.Rows.Count - 1;
                     if (iTopRow >= 0 && iBottomRow >= 0 && iBottomRow < _flex.Rows.Count)
                     {
                         bChk = true;
@@ -487,9 +487,9 @@ namespace DALREBEX.FUNCTION
                         if (srow >= 0 && Best5nowdata.DerivedBuyPrice > 0)
                         {
                             srow = srow + 2;
-                            // An empty cell is first set to "0" so the sum below can parse it. A
-                            // cell that already carries the "*" prefix will not parse, and the
-                            // exception ends the update before the totals are written.
+                            // An empty cell is first set to "0" so the sum below can parse it. No
+                            // cell carries an earlier "*" prefix here, since every row was cleared
+                            // above.
                             if (_flex[srow, 8].ToString().Trim() == "")
                             {
                                 _flex[srow, 8] = "0";

@@ -49,6 +49,10 @@ namespace DALREBEX.FUNCTION
                 }
                 
                 sheaddata = headdata;
+                // A head arrives after each (re)connect, so the disconnect marker is taken off
+                // the caption.
+                if (this.Parent != null && this.Parent.Text.IndexOf("連線中斷!!") >= 0)
+                    this.Parent.Text = this.Parent.Text.Replace("連線中斷!!", "");
                 // dpGet is raised only while the grid is not locked, so a head arriving during a
                 // lock does not set it.
                 if (GridLock == false)
