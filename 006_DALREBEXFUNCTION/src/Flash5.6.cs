@@ -19,13 +19,12 @@ namespace DALREBEX.FUNCTION
                 if (this.lab_TimePrice.Visible)
                 {
                     string timeText = nowdata.Time.ToString();
-                    // The time is read as HHmmssff digits. A 7-digit value before 10:00 gets a
-                    // leading zero; for example, 9053012 becomes "09053012" and shows as
-                    // 09:05:30.12. Any other length either breaks the Substring calls, which go to
-                    // the catch, or misplaces the fields.
-                    if (timeText.Length == 7)
+                    // The time is read as HHmmssff digits. A value before 10:00 is padded with
+                    // leading zeros to 8 digits; for example, 9053012 becomes "09053012" and shows
+                    // as 09:05:30.12. A longer value misplaces the fields.
+                    if (timeText.Length < 8)
                     {
-                        timeText = "0" + timeText;
+                        timeText = timeText.PadLeft(8, '0');
                     }
                     // The displayed price is the converted dealprice, so it follows the board's
                     // display scaling.
