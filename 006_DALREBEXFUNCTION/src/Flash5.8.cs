@@ -40,6 +40,11 @@ namespace DALREBEX.FUNCTION
                 return;
             }
 
+            if (comboBox3.SelectedIndex < 0)
+            {
+                return;
+            }
+
             string s = ((ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
             string[] commodity = s.Split(',');
             try
@@ -92,11 +97,11 @@ namespace DALREBEX.FUNCTION
                 {
                     // The last character of refprice as text must be 0 or 5, otherwise it is
                     // replaced by 0, e.g. 52.37 becomes 52.30.
-                    string needPickPric = refprice.ToString().Substring(refprice.ToString().Length - 1, 1);
+                    string needPickPric = refprice.ToString("0.".PadRight((int)sDeator + 2, '0')).Substring(refprice.ToString("0.".PadRight((int)sDeator + 2, '0')).Length - 1, 1);
                     #region 小原油特殊處理
                     if (needPickPric != "0" && needPickPric != "5")
                     {
-                        refprice = Convert.ToDouble(refprice.ToString().Substring(0, refprice.ToString().Length - 1) + "0");
+                        refprice = Convert.ToDouble(refprice.ToString("0.".PadRight((int)sDeator + 2, '0')).Substring(0, refprice.ToString("0.".PadRight((int)sDeator + 2, '0')).Length - 1) + "0");
                         EventLogs.WriteLine("[Flash5]小原油特殊處理 : 更新 refprice = " + refprice.ToString());
                     }
                     #endregion
@@ -280,10 +285,10 @@ namespace DALREBEX.FUNCTION
                         _flex[iCnt + _flex.Rows.Fixed, 18] = "";
                         _flex[iCnt + _flex.Rows.Fixed, 19] = "";
                         _flex[iCnt + _flex.Rows.Fixed, 20] = "";
-                        _flex[iCnt + _flex.Rows.Fixed, 21] = "P" + Convert.ToString(Math.Abs(i - Convert.ToInt16(TickCnt)) + 1);
-                        _flex[iCnt + _flex.Rows.Fixed, 22] = ((ListItem)comboBox3.Items[comboBox3.SelectedIndex]).ID.ToString();
-                        _flex[iCnt + _flex.Rows.Fixed, 23] = Math.Abs(i - Convert.ToInt16(TickCnt)) + 1;
-                        _flex[iCnt + _flex.Rows.Fixed, 24] = wdTick.ToString("0.".PadRight((int)sDeator + 2, '0'));
+                        _flex[iCnt + _flex.Rows.Fixed, 21] = PriceTable.Rows[iCnt][21];
+                        _flex[iCnt + _flex.Rows.Fixed, 22] = PriceTable.Rows[iCnt][22];
+                        _flex[iCnt + _flex.Rows.Fixed, 23] = PriceTable.Rows[iCnt][23];
+                        _flex[iCnt + _flex.Rows.Fixed, 24] = PriceTable.Rows[iCnt][24];
                         _flex[iCnt + _flex.Rows.Fixed, 25] = "";
                         _flex[iCnt + _flex.Rows.Fixed, 26] = "";
                     }
@@ -324,14 +329,14 @@ namespace DALREBEX.FUNCTION
         }
 
         /// <summary>
-        /// This gives the cash price step by price band: below 10 it is 0.01, up to 50 it is 0.05,
+        /// This gives the cash price step by price band: up to 10 it is 0.01, up to 50 it is 0.05,
         /// up to 100 it is 0.1, up to 500 it is 0.5, up to 1000 it is 1, and above 1000 it is 5.
         /// </summary>
         private double CashFUTTick(double price)
         {
             double f = 1;
 
-            if (Convert.ToDouble(price) < 10)
+            if (Convert.ToDouble(price) <= 10)
             {
                 f = 0.01;
             }
