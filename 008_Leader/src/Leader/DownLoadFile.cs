@@ -93,9 +93,10 @@ namespace Leader
 			}
 			catch(Exception e)
 			{
-				// Any failure is only written to the console, so the object can come back partly
-				// filled, with later fields null or default.
+				// Any failure is written to the console and then passed on to the caller, so no
+				// partly filled object comes back.
 				Console.WriteLine("DownLoadFile() Exception : "+e.ToString());
+				throw;
 			}
 			
 		}
