@@ -133,8 +133,11 @@ namespace Normal.Environment
             }
             catch (Exception e)
             {
-                eventlogs.WriteLog("私有的建構子 : "+e.Message, EventLogs.LogType.Error);
-                eventlogs.WriteLog("私有的建構子 : " + e.ToString(), EventLogs.LogType.Develop);
+                if (eventlogs != null)
+                {
+                    eventlogs.WriteLog("私有的建構子 : "+e.Message, EventLogs.LogType.Error);
+                    eventlogs.WriteLog("私有的建構子 : " + e.ToString(), EventLogs.LogType.Develop);
+                }
             }
         }
         #endregion
