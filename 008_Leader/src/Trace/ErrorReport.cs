@@ -41,17 +41,16 @@ namespace Trace
                     // UTF-16 uses two bytes per character, so the date fits only up to 10
                     // characters, e.g. "2024/01/05" is exactly 20 bytes.
                     bytes = Encoding.Unicode.GetBytes(args.HappenedTime.ToShortDateString());
-                    Array.Copy(bytes, 0, destinationArray, destinationIndex, bytes.Length);
+                    Array.Copy(bytes, 0, destinationArray, destinationIndex, Math.Min(bytes.Length, 20));
                     destinationIndex += 20;
                     byte[] buffer2 = new byte[100];
                     buffer2 = Encoding.Unicode.GetBytes(args.Message);
-                    // A message over 50 characters exceeds its 100-byte slot and runs into the
-                    // next fields; the last record can overrun the array.
-                    Array.Copy(buffer2, 0, destinationArray, destinationIndex, buffer2.Length);
+                    // A message over 50 characters exceeds its 100-byte slot and is cut to fit.
+                    Array.Copy(buffer2, 0, destinationArray, destinationIndex, Math.Min(buffer2.Length, 100));
                     destinationIndex += 100;
                     byte[] buffer = new byte[10];
                     buffer = Encoding.Unicode.GetBytes(args.LogType.ToString());
-                    Array.Copy(buffer, 0, destinationArray, destinationIndex, buffer.Length);
+                    Array.Copy(buffer, 0, destinationArray, destinationIndex, Math.Min(buffer.Length, 10));
                     destinationIndex += 10;
                 }
             }
