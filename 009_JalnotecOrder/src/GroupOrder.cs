@@ -496,6 +496,11 @@ namespace Jalnotec.Order
 		// 將勾選帳號的委託組成 xml 字串、經憑證簽章後送出，並將回報寫入回報表
 		private void sendOrder()
 		{
+			if(this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(sendOrder));
+				return;
+			}
 			if(labelComName.Text =="")
 			{
 				MessageBox.Show("尚未選擇商品，請確認！","輸入錯誤",MessageBoxButtons.OK,MessageBoxIcon.Error);
@@ -555,7 +560,7 @@ namespace Jalnotec.Order
 							{
 								//125'20.0
 								prc1 = prc1split[0];
-								prc2 = Convert.ToString(Convert.ToDecimal(prc1split[1]) * 2);
+								prc2 = prc1split.Length > 1 ? Convert.ToString(Convert.ToDecimal(prc1split[1]) * 2) : "0";
 								prc3 = "64";
 								prc6 = "64";
 							}
@@ -563,7 +568,7 @@ namespace Jalnotec.Order
 							{
 								//109'140.0
 								prc1 = prc1split[0];
-								prc2 = Convert.ToString(Convert.ToDecimal(prc1split[1]) * 4);
+								prc2 = prc1split.Length > 1 ? Convert.ToString(Convert.ToDecimal(prc1split[1]) * 4) : "0";
 								prc3 = "128";
 								prc6 = "128";
 							}
@@ -571,7 +576,7 @@ namespace Jalnotec.Order
 							{
 								//5.5
 								string[] prc1split2;
-								prc1split2=tmp7.Split('.');
+								prc1split2=tmp7.IndexOf('.') < 0 ? new string[] { tmp7, "0" } : tmp7.Split('.');
 								prc1 = prc1split2[0];
 								if(prc1split2[1] =="25")
 									prc2="1";
@@ -727,6 +732,8 @@ namespace Jalnotec.Order
 					{
 						MessageBox.Show("憑證讀取失敗，請確認！","系統錯誤",MessageBoxButtons.OK,MessageBoxIcon.Error);
 					}
+					try
+					{
 					OrderXmlStrForOther+="<sign>"+ReturnString.ToString()+"</sign>";
 					OrderXmlStrForOther+="<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>"; 
 					OrderXmlStrForOther ="<?xml version='1.0' encoding='big5'?><root>" + OrderXmlStrForOther + "</root>"; 
@@ -740,8 +747,6 @@ namespace Jalnotec.Order
 					StreamWriter	swapi = new StreamWriter(request.GetRequestStream());
 					swapi.Write(OrderXmlStrForOther.ToString());
 					swapi.Close();
-					try
-					{
 						WebResponse response = request.GetResponse();
 						Stream stream = response.GetResponseStream();
 						Encoding encode = System.Text.Encoding.GetEncoding("utf-8");
@@ -871,6 +876,8 @@ namespace Jalnotec.Order
 					OrderXmlStrTIM = "<content><groupname>" + comboBox1.Text + "</groupname><batchno>1</batchno>" + OrderXmlStrTIM + "</content>";
 					// 下單前必須要先經過憑證確認，回傳 一段字串 => ReturnString
 					CA_CN=PRF_CA_SUBJECT+PRF_CA_CN;
+					try
+					{
 					String ReturnString = Psc.FSCAPISign(PRF_CA_CN, CA_CN, FS_FLAG_CERT_ATTACHALL | FSCAPI_FLAG_SELCERT_CHECKVALID | FSCAPI_FLAG_SELCERT_AUTO, 0);
 					OrderXmlStrTIM+="<sign>"+ReturnString.ToString()+"</sign>";
 					OrderXmlStrTIM+="<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>"; 
@@ -885,8 +892,6 @@ namespace Jalnotec.Order
 					StreamWriter	swapi = new StreamWriter(request.GetRequestStream());
 					swapi.Write(OrderXmlStrTIM.ToString());
 					swapi.Close();
-					try
-					{
 						WebResponse response = request.GetResponse();
 						Stream stream = response.GetResponseStream();
 						Encoding encode = System.Text.Encoding.GetEncoding("utf-8");
@@ -1018,6 +1023,8 @@ namespace Jalnotec.Order
 					OrderXmlStr = "<content><groupname>" + comboBox1.Text + "</groupname><batchno>1</batchno>" + OrderXmlStr + "</content>";
 					// 下單前必須要先經過憑證確認，回傳 一段字串 => ReturnString
 					CA_CN=PRF_CA_SUBJECT+PRF_CA_CN;
+					try
+					{
 					String ReturnString = Psc.FSCAPISign(PRF_CA_CN, CA_CN, FS_FLAG_CERT_ATTACHALL | FSCAPI_FLAG_SELCERT_CHECKVALID | FSCAPI_FLAG_SELCERT_AUTO, 0);
 					OrderXmlStr+="<sign>"+ReturnString.ToString()+"</sign>";
 					OrderXmlStr+="<CAErrorCode>0</CAErrorCode><CA_SUBJECT></CA_SUBJECT><CA_CN></CA_CN>"; 
@@ -1032,8 +1039,6 @@ namespace Jalnotec.Order
 					StreamWriter	swapi = new StreamWriter(request.GetRequestStream());
 					swapi.Write(OrderXmlStr.ToString());
 					swapi.Close();
-					try
-					{
 						WebResponse response = request.GetResponse();
 						Stream stream = response.GetResponseStream();
 						Encoding encode = System.Text.Encoding.GetEncoding("big5");
