@@ -347,7 +347,10 @@ namespace Jalnotec.Order
                 drOrder["DQTY"] = "0";
                 drOrder["RQTY"] = Convert.ToInt32(UserDataNodes.Item(i).SelectSingleNode("OIqty").InnerText).ToString();
                 drOrder["orddt"] = UserDataNodes.Item(i).SelectSingleNode("trddt").InnerText;
-                mTempDtReports.Rows.Add(drOrder);
+                lock (mDtReports)
+                {
+                  mTempDtReports.Rows.Add(drOrder);
+                }
               }
             }
           }
@@ -406,7 +409,10 @@ namespace Jalnotec.Order
               drOrder["DQTY"] = "0";
               drOrder["RQTY"] = Convert.ToInt32(UserDataNodes.Item(i).SelectSingleNode("qty").InnerText).ToString();
               drOrder["orddt"] = UserDataNodes.Item(i).SelectSingleNode("trddt").InnerText;
-              mTempDtReports.Rows.Add(drOrder);
+              lock (mDtReports)
+              {
+                mTempDtReports.Rows.Add(drOrder);
+              }
             }
           }
           #endregion
@@ -992,6 +998,7 @@ namespace Jalnotec.Order
           {
             // fillqty accumulates over fills, while ordqty keeps the quantity still open. For
             // example, ordqty 5 with a fill of 2 gives fillqty +2, ordqty 3 and status "部分成交".
+            string orddt = orderTime.Substring(0, 8);
             MidDataRow[0]["fillqty"] = Convert.ToString(Convert.ToInt32(MidDataRow[0]["fillqty"]) + Convert.ToInt32(qty));
             MidDataRow[0]["fillprice"] = StringToFlot(trdprc, comno);
             {
@@ -1055,7 +1062,7 @@ namespace Jalnotec.Order
               dr["ordtype"] = (ordtype);
               // orddt is the first eight characters of the report time, so orderTime must be at
               // least eight characters long.
-              dr["orddt"] = orderTime.Substring(0, 8);
+              dr["orddt"] = orddt;
               mTempDtReports.Rows.Add(dr);
 
               // The key is added only after the history row is stored. A fill that throws before
