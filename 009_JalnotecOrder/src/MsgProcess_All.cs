@@ -607,19 +607,22 @@ namespace Jalnotec.Order
                         {
                             // Lots are spread over matching rows in order of report time: each row
                             // takes at most its RQTY and the rest carries on. The else branch sets
-                            // RQTY from the first row's qty/DQTY, not from the row being handled.
+                            // RQTY from the qty/DQTY of the row being handled.
+                            int taken;
                             if (MAT_SEQNO_t > Convert.ToInt16(foundRow["RQTY"]))
                             {
-                                foundRow["DQTY"] = foundRow["RQTY"].ToString();
+                                taken = Convert.ToInt16(foundRow["RQTY"]);
+                                foundRow["DQTY"] = (Convert.ToInt16(foundRow["DQTY"].ToString()) + taken).ToString();
                                 foundRow["RQTY"] = "0";
                             }
                             else
                             {
-                                foundRow["DQTY"] = MAT_SEQNO_t.ToString();
-                                foundRow["RQTY"] = Convert.ToInt16(foundRows[0]["qty"].ToString()) - Convert.ToInt16(foundRows[0]["DQTY"].ToString());
+                                taken = MAT_SEQNO_t;
+                                foundRow["DQTY"] = (Convert.ToInt16(foundRow["DQTY"].ToString()) + taken).ToString();
+                                foundRow["RQTY"] = Convert.ToInt16(foundRow["qty"].ToString()) - Convert.ToInt16(foundRow["DQTY"].ToString());
                             }
 
-                            MAT_SEQNO_t = MAT_SEQNO_t - Convert.ToInt16(foundRow["DQTY"].ToString());
+                            MAT_SEQNO_t = MAT_SEQNO_t - taken;
                         }
                     }
                 }
