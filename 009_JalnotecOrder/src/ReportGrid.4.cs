@@ -307,7 +307,7 @@ namespace Jalnotec.Order
 
 		/// <summary>
 		/// Sends the orders in POrdnoList in three passes. Pass 1 batches TIM rows with cp "N" into
-		/// one request. Pass 2 batches non-TIM rows that have a Del mark and cp N, C or P into a
+		/// one request. Pass 2 batches non-TIM rows that have a Del mark and cp N into a
 		/// second request. Pass 3 sends each row whose cp is not "N" on its own as an option order.
 		/// If either batch reply reports a logout, the method returns before the later passes run.
 		/// </summary>
@@ -422,14 +422,14 @@ namespace Jalnotec.Order
 				strTemp = strLink +"/GLProject/ProcessTIMOrderAll.aspx?ap=N&UK="+ this.mUK +"&vip="+ ClientLogin.CurrentClientLogin.UserIP +"&T01="+ DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") +"&T02="+ DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") +"&T03="+ DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") +"&app=MyOption";
 				HttpWebRequest req = (HttpWebRequest) WebRequest.Create(strTemp);
 				req.Method="POST";								
-				// The request body is written outside the try below. An exception while writing is
-				// therefore not caught here.
-				req.ContentLength = this.GetStartStringByByte(xmlMessage);
-				StreamWriter sw = new StreamWriter(req.GetRequestStream());
-				sw.Write(xmlMessage.ToString());
-				sw.Close();	
+				// The request body is written inside the try below, so an exception while writing is
+				// caught there.
 				try
 				{
+					req.ContentLength = this.GetStartStringByByte(xmlMessage);
+					StreamWriter sw = new StreamWriter(req.GetRequestStream());
+					sw.Write(xmlMessage.ToString());
+					sw.Close();
 					WebResponse res = req.GetResponse();
 					System.IO.Stream responseStream = res.GetResponseStream();
 					System.Text.Encoding enc = Encoding.GetEncoding("utf-8");
@@ -474,13 +474,14 @@ namespace Jalnotec.Order
 				dr1 = mDtReports.Select("ordno = '"+ strlist[i] +"'","ordtime desc,ordno desc");
 				if (dr1.Length > 0)
 				{
-					if (dr1[0]["cp"].ToString() == "N" || dr1[0]["cp"].ToString() == "C" || dr1[0]["cp"].ToString() == "P")
+					if (dr1[0]["cp"].ToString() == "N")
 					{
 
 					
 						if (dr1[0]["exh"].ToString() != "TIM" && dr1[0]["Del"].ToString()!= "")
 						{
 							string minprc2 =FuturecomymChk.Getminprc2( dr1[0]["symbol"].ToString());
+							acnt= dr1[0]["actno"].ToString();
 							string sUtprice;
 							string sTprice;
 							   
@@ -630,9 +631,9 @@ namespace Jalnotec.Order
 			{
 				if (ClientLogin.CurrentClientLogin.UserType != "O" )
 				{
-					// dr1 here is whatever the last Select in the loop returned. Its account is
+					// acnt holds the account of the last batched row. Its account is
 					// used for the signing check and the UK of the whole batch.
-					this.CA_Check_Even2t(dr1[0]["actno"].ToString());
+					this.CA_Check_Even2t(acnt);
 				}
 				xmlMessage = "<content>"+ xmlMessage +"</content>";
 					
@@ -648,7 +649,7 @@ namespace Jalnotec.Order
 				string sendURL = this.msendURL;
 				if (ClientLogin.CurrentClientLogin.UserType != "O" )
 				{
-					ClientLogin CL  = (ClientLogin)ClientLogin.ClientLoginList[dr1[0]["actno"].ToString()];
+					ClientLogin CL  = (ClientLogin)ClientLogin.ClientLoginList[acnt];
 					mUK = CL.xmlUK;
 				}
 						
@@ -656,12 +657,12 @@ namespace Jalnotec.Order
 				strTemp = sendURL +"/GLProject/processGLOrderAll.aspx?ap=N&UK="+ this.mUK +"&vip="+ ClientLogin.CurrentClientLogin.UserIP +"&T01="+ DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") +"&T02="+ DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") +"&T03="+ DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")  +"&app=MyOption";
 				HttpWebRequest req = (HttpWebRequest) WebRequest.Create(strTemp);
 				req.Method="POST";								
-				req.ContentLength = this.GetStartStringByByte(xmlMessage);
-				StreamWriter sw = new StreamWriter(req.GetRequestStream());
-				sw.Write(xmlMessage.ToString());
-				sw.Close();	
 				try
 				{
+					req.ContentLength = this.GetStartStringByByte(xmlMessage);
+					StreamWriter sw = new StreamWriter(req.GetRequestStream());
+					sw.Write(xmlMessage.ToString());
+					sw.Close();
 					WebResponse res = req.GetResponse();
 					System.IO.Stream responseStream = res.GetResponseStream();
 					System.Text.Encoding enc = Encoding.GetEncoding("utf-8");
@@ -699,8 +700,7 @@ namespace Jalnotec.Order
 				dr1 = mDtReports.Select("ordno = '"+ strlist[i] +"'","ordtime desc,ordno desc");
 				if (dr1.Length > 0)
 				{
-					// Every row whose cp is not "N" is sent here as its own option order,
-					// including C and P rows that pass 2 may already have batched.
+					// Every row whose cp is not "N" is sent here as its own option order.
 					if (dr1[0]["cp"].ToString() != "N")
 					{
 						Jalnotec.Messages.TaiwanOptionCancelOrder objTFT = new Jalnotec.Messages.TaiwanOptionCancelOrder();
