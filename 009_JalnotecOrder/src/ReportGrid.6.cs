@@ -262,13 +262,13 @@ namespace Jalnotec.Order
                     catch (Exception exMsg)
                     {
                         // If the FontSizeValue node is missing, the small font is applied, and
-                        // then the exception is rethrown. Only FileNotFoundException is caught
-                        // below, so the rethrow leaves this method.
+                        // then the exception is logged. Loading carries on with the values read
+                        // so far.
                         FontSizeValue = "S";
                         button4.Text = "小字型";
                         button4_Click(null, null);
                         button4.Text = "大字型";
-                        throw exMsg;
+                        WriteLogFile(exMsg.Message);
                     }
                 }
                 WriteLogFile("存取預設刪單記錄成功:" + strFileName);
@@ -377,24 +377,23 @@ namespace Jalnotec.Order
                             {
                                 foreach (DataRow dr in rows2)
                                 {
+                                    int PrevDQTY = Convert.ToInt16(dr["DQTY"].ToString());
                                     if (TraceCancelVal > Convert.ToInt16(dr["RQTY"]))
                                     {
-                                        dr["DQTY"] = dr["RQTY"].ToString();
+                                        dr["DQTY"] = (PrevDQTY + Convert.ToInt16(dr["RQTY"].ToString())).ToString();
                                         dr["RQTY"] = "0";
                                     }
                                     else
                                     {
-                                        dr["DQTY"] = TraceCancelVal.ToString();
-                                        // RQTY is computed from the first matched row's qty and
-                                        // DQTY, not from dr. So rows after the first in this loop
-                                        // get the first row's figures.
-                                        dr["RQTY"] = Convert.ToInt16(rows2[0]["qty"].ToString()) - Convert.ToInt16(rows2[0]["DQTY"].ToString());
+                                        dr["DQTY"] = (PrevDQTY + TraceCancelVal).ToString();
+                                        // RQTY is computed from this row's own qty and DQTY.
+                                        dr["RQTY"] = Convert.ToInt16(dr["qty"].ToString()) - Convert.ToInt16(dr["DQTY"].ToString());
                                     }
 
                                     // Reduces the amount still to be applied by what this row
-                                    // took. Example: 5 to apply and a row with RQTY 3 gives that
-                                    // row DQTY 3, leaving 2 for the next row.
-                                    TraceCancelVal = TraceCancelVal - Convert.ToInt16(dr["DQTY"].ToString());
+                                    // took. Example: 5 to apply and a row with RQTY 3 adds 3 to
+                                    // that row's DQTY, leaving 2 for the next row.
+                                    TraceCancelVal = TraceCancelVal - (Convert.ToInt16(dr["DQTY"].ToString()) - PrevDQTY);
                                 }
                             }
 
