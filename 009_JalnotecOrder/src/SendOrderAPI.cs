@@ -445,7 +445,10 @@ namespace Jalnotec.Order
                         {
                             if (PacketOrderTCPQueue.Count > 0)
                             {
-                                DataTemp = (string)PacketOrderTCPQueue.Dequeue();
+                                lock (PacketOrderTCPQueue)
+                                {
+                                    DataTemp = (string)PacketOrderTCPQueue.Dequeue();
+                                }
                                 string Groupstr = DataTemp;
                                 string[] Msg = Groupstr.Split('|');
                                 if (Msg[0] == "11")
@@ -1630,7 +1633,7 @@ namespace Jalnotec.Order
             }
             if (optionorder != "") //開始批次送單
             {
-                if (ClientLogin.CurrentClientLogin.UserType != "O")
+                if (ClientLogin.CurrentClientLogin.UserType != "G")
                 {
                     CA_Check_Even2t(actnodt);
                 }
@@ -2379,11 +2382,11 @@ namespace Jalnotec.Order
                 }
                 else if (opensTemp == "1")
                 {
-                    OrderInfo += "tifIOC|";
+                    OrderInfo += "tifFOK|";
                 }
                 else if (opensTemp == "2")
                 {
-                    OrderInfo += "tifFOK|";
+                    OrderInfo += "tifIOC|";
                 }
                 if (dt == "Y")
                 {
@@ -2480,6 +2483,9 @@ namespace Jalnotec.Order
                 }
                 catch (Exception e)
                 {
+                    WriteLogFile("下單失敗:" + e.ToString());
+                    MessageBox.Show(string.Format("{0} <<{1}>>", "下單失敗，請確認！", e.Message),
+                       "下單失敗", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                 }
             }
         }
@@ -2725,7 +2731,7 @@ namespace Jalnotec.Order
                 OrderS.utprice = utprice;
                 OrderS.comno = comno;
                 OrderS.comym = comym;
-                OrderS.stkprice = System.Convert.ToString(qbTemp.fKey.StrikePrice / 10000);
+                OrderS.stkprice = System.Convert.ToString(System.Convert.ToDouble(qbTemp.fKey.StrikePrice) / 10000);
                 OrderS.opens = "0";
                 OrderS.cp = System.Convert.ToString((char)qbTemp.fKey.bOption);
                 OrderS.qty = OrderQty;
@@ -2751,6 +2757,9 @@ namespace Jalnotec.Order
                 }
                 catch (Exception e)
                 {
+                    WriteLogFile("下單失敗:" + e.ToString());
+                    MessageBox.Show(string.Format("{0} <<{1}>>", "下單失敗，請確認！", e.Message),
+                        "下單失敗", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                 }
             }
         }
@@ -2846,6 +2855,9 @@ namespace Jalnotec.Order
             }
             catch (Exception e)
             {
+                WriteLogFile("下單失敗:" + e.ToString());
+                MessageBox.Show(string.Format("{0} <<{1}>>", "下單失敗，請確認！", e.Message),
+                    "下單失敗", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
 
             }
         }
