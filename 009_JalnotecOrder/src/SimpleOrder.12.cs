@@ -429,7 +429,7 @@ namespace Jalnotec.Order
                         {
                             this.fsButton1_Click(sender, null);
                         }
-                        else if (drs[0]["ps"].ToString() == "S" && drs2[0]["ps"].ToString() == "S")
+                        else if (drs[0]["ps"].ToString() == "S" && drs2[0]["ps"].ToString() == "B")
                         {
                             this.fsButton2_Click(sender, null);
                         }
