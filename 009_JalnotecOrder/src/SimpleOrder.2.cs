@@ -224,11 +224,9 @@ namespace Jalnotec.Order
                                 }
                                 string strTemp = System.Convert.ToString((char)qb.fKey.bOption);
 
-                                // This division happens on the field's own type before conversion.
-                                // If that type is integral, the fractional part of the strike is
-                                // dropped, unlike the decimal division used on the local option
-                                // tab.
-                                this.GLOptStkprice.Text = System.Convert.ToString(qb.fKey.StrikePrice / 10000);
+                                // The strike is converted to decimal before the division, so its
+                                // fractional part is kept, as on the local option tab.
+                                this.GLOptStkprice.Text = (System.Convert.ToDecimal(qb.fKey.StrikePrice) / (decimal)10000).ToString("#0.####");
                                 if (strTemp == "C")
                                 {
                                     this.GLOptCall.Checked = true;
@@ -349,7 +347,7 @@ namespace Jalnotec.Order
                                 }
                                 this.GLOptUtprice.Text = qb.OrderPrice.ToString();
                                 string strTemp = System.Convert.ToString((char)qb.fKey.bOption);
-                                this.GLOptStkprice.Text = System.Convert.ToString(qb.fKey.StrikePrice / 10000);
+                                this.GLOptStkprice.Text = (System.Convert.ToDecimal(qb.fKey.StrikePrice) / (decimal)10000).ToString("#0.####");
                                 if (strTemp == "C")
                                 {
                                     this.GLOptCall.Checked = true;

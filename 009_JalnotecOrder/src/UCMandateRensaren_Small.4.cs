@@ -204,9 +204,9 @@ namespace Jalnotec.Order
                             this.GLOptQty.Text = Qty.ToString();
                         }
                         string callPut = Convert.ToString((char)qb.fKey.bOption);
-                        // Unlike the domestic option tab, this strike is not converted to decimal
-                        // first, so any fraction kept depends on the type of StrikePrice.
-                        this.GLOptStkprice.Text = Convert.ToString(qb.fKey.StrikePrice / 10000);
+                        // As on the domestic option tab, the strike is converted to decimal first,
+                        // so its fraction is kept.
+                        this.GLOptStkprice.Text = (Convert.ToDecimal(qb.fKey.StrikePrice) / 10000M).ToString("#0.####");
                         if (callPut == "C")
                         {
                             this.GLOptCall.Checked = true;
@@ -330,7 +330,7 @@ namespace Jalnotec.Order
                         }
                         this.GLOptUtprice.Text = qb.OrderPrice.ToString();
                         string callPut = Convert.ToString((char)qb.fKey.bOption);
-                        this.GLOptStkprice.Text = Convert.ToString(qb.fKey.StrikePrice / 10000);
+                        this.GLOptStkprice.Text = (Convert.ToDecimal(qb.fKey.StrikePrice) / 10000M).ToString("#0.####");
                         if (callPut == "C")
                         {
                             this.GLOptCall.Checked = true;
