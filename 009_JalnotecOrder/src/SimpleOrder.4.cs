@@ -281,10 +281,14 @@ namespace Jalnotec.Order
                             {
                                 // This is a duplicate guard. If a report row with this order
                                 // number already shows 委託成功, no pending row is added. The return
-                                // also skips the OrderSend notification and the button reset at
-                                // the end of the method.
+                                // also skips the OrderSend notification, so the buttons are reset
+                                // before it.
                                 if ((dtReports.Select("ordno = '" + TSO.ordno + "' and status = '委託成功'")).Length > 0)
                                 {
+                                    buttonOptionOrder.Text = "直接送出";
+                                    buttonOptionOrder.Enabled = true;
+                                    fsButton8.Text = "直接送出";
+                                    fsButton8.Enabled = true;
                                     return;
                                 }
                             }
@@ -294,6 +298,10 @@ namespace Jalnotec.Order
                                 // so the lookup has to include that suffix to match them.
                                 if ((dtReports.Select("ordno = '" + TSO.ordno + " 組' and status = '委託成功'")).Length > 0)
                                 {
+                                    buttonOptionOrder.Text = "直接送出";
+                                    buttonOptionOrder.Enabled = true;
+                                    fsButton8.Text = "直接送出";
+                                    fsButton8.Enabled = true;
                                     return;
                                 }
                             }
@@ -305,7 +313,7 @@ namespace Jalnotec.Order
                             drReports1["comno"] = TSO.comno1;
                             // Substring(2) drops the first two characters of the month. A
                             // six-character month keeps its last four characters. A value shorter
-                            // than two characters throws, and the catch below absorbs it, so no
+                            // than two characters throws, and the catch below reports it, so no
                             // row is added.
                             drReports1["comym"] = TSO.comym1.Substring(2);
                             string orderps1 = ""
@@ -563,8 +571,9 @@ namespace Jalnotec.Order
                         OrderSend();
                     }
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    MessageBox.Show("送單發生錯誤，請確認委託狀態！\n" + ex.Message, "下單錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else
@@ -643,7 +652,7 @@ namespace Jalnotec.Order
                 TO.login = "bos";
                 TO.Operator = "bos";
 
-                // Any exception from sending or from building rows is absorbed here. Execution
+                // Any exception from sending or from building rows is reported here. Execution
                 // then continues to the button reset below.
                 try
                 {
@@ -655,6 +664,10 @@ namespace Jalnotec.Order
                             //20090306 增加檢查ordno以及狀態，如果某一ordno已經有委託成功，就不顯示該筆送單的結果
                             if ((dtReports.Select("ordno = '" + TO.ordno + "' and status = '委託成功'")).Length > 0)
                             {
+                                buttonOptionOrder.Text = "直接送出";
+                                buttonOptionOrder.Enabled = true;
+                                fsButton8.Text = "直接送出";
+                                fsButton8.Enabled = true;
                                 return;
                             }
 
@@ -781,8 +794,9 @@ namespace Jalnotec.Order
                         OrderSend();
                     }
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    MessageBox.Show("送單發生錯誤，請確認委託狀態！\n" + ex.Message, "下單錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 //============
             }
