@@ -49,6 +49,11 @@ namespace Jalnotec.Order
 
         private void sendOrder()
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(sendOrder));
+                return;
+            }
             bool rtn;
             rtn = UserLvlCheck();
             if (!rtn)
@@ -286,6 +291,8 @@ namespace Jalnotec.Order
                     goo.dtover = "N";
                 }
 
+                try
+                {
                 string sComexg = "";
                 sComexg = this.FuturecomymChk.Getminprc2(this.comboBoxWorldFutureName.Text);
 
@@ -361,12 +368,14 @@ namespace Jalnotec.Order
                 goo.Operator = "bos";
                 
 
-                try
-                {
                     goo.SendMessage();
                     if (goo.rtn == "1")
                     {
 
+                    }
+                    else
+                    {
+                        MessageBox.Show("委託送出失敗，請確認！", "下單失敗", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
                 catch (Exception err)
@@ -376,6 +385,7 @@ namespace Jalnotec.Order
                     this.fsButton13.Text = "下單";
                     this.fsButton13.Enabled = true;
                     this.WriteLogFile(err.Message);
+                    MessageBox.Show("委託送出失敗，請確認！", "下單失敗", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
 
