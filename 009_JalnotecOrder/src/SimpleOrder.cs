@@ -33,9 +33,10 @@ namespace Jalnotec.Order
         private void InitializeControls()
         {
             XmlDocument xDocumentGLSystem = new XmlDocument();
-            // This load and the parsing below sit outside the try block, so a failed request or a
-            // missing Date or Time node ends the whole initialisation before any list or grid is
-            // set up.
+            // This load and the parsing below sit in their own try block, so a failed request or a
+            // missing Date or Time node is logged and the rest of the initialisation still runs.
+            try
+            {
             xDocumentGLSystem.Load(msendURL + "/FutureGLWeb/GLAdmin/getServerTime.aspx");
             
             XmlNode xNodeDate = xDocumentGLSystem.SelectSingleNode("//Date");
@@ -46,10 +47,18 @@ namespace Jalnotec.Order
             // The date text is read by fixed position: year from characters 0–3, month from 5–6
             // and day from 8–9, so the separators must sit at index 4 and 7. Time is read as hours
             // 0–1, minutes 3–4 and seconds 6–7. A shorter string or non-digits throws here, and
-            // nothing in this method catches it.
+            // the catch below logs it.
             gDT = new DateTime(System.Convert.ToInt16(forClass.Substring(0, 4)), System.Convert.ToInt16(forClass.Substring(5, 2)), System.Convert.ToInt16(forClass.Substring(8, 2)), System.Convert.ToInt16(forClass1.Substring(0, 2)), System.Convert.ToInt16(forClass1.Substring(3, 2)), System.Convert.ToInt16(forClass1.Substring(6, 2)));
 			// The timer is started only after gDT holds the server time.
 			timer2.Start();
+            }
+            catch (Exception exTime)
+            {
+                WriteLogFile("getServerTime: " + exTime.ToString());
+                // Orders are then stamped from the local clock rather than a zero date.
+                gDT = DateTime.Now;
+                timer2.Start();
+            }
             
             buttonWorldFutureOrder.Name = "sendOrderGL";
 			// The KENC object, the XSL files and the local futures and options lists are set up

@@ -122,8 +122,10 @@ namespace Jalnotec.Order
             System.Xml.XmlDocument tmpxml = new System.Xml.XmlDocument();
             System.Xml.XmlReaderSettings tmpSettings = new System.Xml.XmlReaderSettings();
             tmpSettings.DtdProcessing = System.Xml.DtdProcessing.Ignore;
-            // The server clock is read before anything else; if the request or the XML fails, the
-            // exception leaves this method, because the try block starts further down.
+            // The server clock is read before anything else, in its own try block, so a failed
+            // request or reply is logged and the rest of the initialisation still runs.
+            try
+            {
             using (System.Xml.XmlReader tmpReader = System.Xml.XmlReader.Create(this.msendURL + @"/FutureGLWeb/GLAdmin/getServerTime.aspx", tmpSettings))
             {
                 tmpxml.Load(tmpReader);
@@ -132,7 +134,8 @@ namespace Jalnotec.Order
             string gDT_Time = tmpxml.SelectSingleNode("//Time").InnerText.Trim();
 
             // Fixed character positions are assumed: Date as yyyy?MM?dd (year at 0–3, month at
-            // 5–6, day at 8–9) and Time as HH?mm?ss (0–1, 3–4, 6–7). A shorter string throws here.
+            // 5–6, day at 8–9) and Time as HH?mm?ss (0–1, 3–4, 6–7). A shorter string throws here,
+            // and the catch below logs it.
             gDT = new DateTime(Convert.ToInt16(gDT_Date.Substring(0, 4)),
                                      Convert.ToInt16(gDT_Date.Substring(5, 2)),
                                      Convert.ToInt16(gDT_Date.Substring(8, 2)),
@@ -144,6 +147,14 @@ namespace Jalnotec.Order
 
             // timer2 is started only after gDT holds the server time.
             this.timer2.Start();
+            }
+            catch (Exception exTime)
+            {
+                WriteLogFile("getServerTime: " + exTime.ToString());
+                // Orders are then stamped from the local clock rather than a zero date.
+                gDT = DateTime.Now;
+                timer2.Start();
+            }
 
 
 

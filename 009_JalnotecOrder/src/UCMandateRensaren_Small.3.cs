@@ -118,12 +118,14 @@ namespace Jalnotec.Order
             // Clearing the resolver keeps the load from fetching external entities or DTDs named
             // inside the server reply.
             GetServerTime.XmlResolver = null;
+            try
+            {
             GetServerTime.Load(msendURL + "/FutureGLWeb/GLAdmin/getServerTime.aspx");
             string TempDate = GetServerTime.SelectSingleNode("//Date").InnerText.Trim();
             string TempTime = GetServerTime.SelectSingleNode("//Time").InnerText.Trim();
             // The server reply must carry Date as "yyyy?MM?dd" and Time as "HH?mm?ss" with single
             // separators at fixed positions; a shorter or differently laid out string throws here,
-            // before any product list is loaded. For example Date "2024/03/15" gives year 2024,
+            // and the catch below logs it. For example Date "2024/03/15" gives year 2024,
             // month 03, day 15.
             gDT = new DateTime(System.Convert.ToInt16(TempDate.Substring(0, 4)),
                                 System.Convert.ToInt16(TempDate.Substring(5, 2)),
@@ -132,6 +134,14 @@ namespace Jalnotec.Order
                                 System.Convert.ToInt16(TempTime.Substring(3, 2)),
                                 System.Convert.ToInt16(TempTime.Substring(6, 2)));
             timer2.Start();
+            }
+            catch (Exception exTime)
+            {
+                WriteLogFile("getServerTime: " + exTime.ToString());
+                // Orders are then stamped from the local clock rather than a zero date.
+                gDT = DateTime.Now;
+                timer2.Start();
+            }
             #endregion
 
             buttonWorldFutureOrder.Name = "sendOrderGL";
