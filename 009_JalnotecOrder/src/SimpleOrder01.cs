@@ -160,9 +160,12 @@ namespace Jalnotec.Order {
         private void comboBoxTaiwanFutureMonth_SelectedValueChanged(object sender, System.EventArgs e) {
             XmlNode xmlNode1 = XmlFbmcob.DocumentElement;
             // The XPath is built from the raw combo texts. If no fbmcom node matches both name and
-            // month, Item(0) returns null and the next line throws.
+            // month, the handler returns and leaves the flag as it is.
             XmlNodeList xmlNodeList = xmlNode1.SelectNodes("//fbmcom[comno='" + comboBoxTaiwanFutureName.Text +
                 "' and comym='" + comboBoxTaiwanFutureMonth.Text + "']");
+            if (xmlNodeList.Item(0) == null) {
+                return;
+            }
             string sTimd = xmlNodeList.Item(0).SelectSingleNode("monthsn").InnerText;
             // Only monthsn "0" or "1" lets the user choose the flag, and checkBox4 decides the
             // side. Any other value locks the pair on N.
@@ -243,6 +246,9 @@ namespace Jalnotec.Order {
         /// 清除使用資源。
         /// </summary>
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                ReportGrid.ProcessSOrder_QTY_Fill_Event -= new ReportGrid.ProcessSOrder_QTY_Fill(this.QTY_Fill);
+            }
             // components is released only on an explicit Dispose, not from the finalizer path.
             if (disposing && (components != null)) {
                 components.Dispose();
