@@ -226,8 +226,8 @@ namespace Jalnotec.Order
 		{
 			GLOptButton1.Text = "送出中...";
 			GLOptButton1.Enabled = false;
-			// Sending runs on a worker thread so the form stays responsive; sendOrderGLOpt touches
-			// controls and shows dialogs from that thread.
+			// Sending starts on a worker thread; sendOrderGLOpt touches controls and shows dialogs,
+			// so it moves its work onto the UI thread.
 			thdTemp = new Thread(new ThreadStart(sendOrderGLOpt));
 			thdTemp.Start();
 			OrderTimer.Start();
@@ -238,6 +238,11 @@ namespace Jalnotec.Order
 		/// </summary>
 		private void sendOrderGLOpt()
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(sendOrderGLOpt));
+				return;
+			}
 			// Each early exit restores the button text and enabled state that GLOptButton1_Click
 			// changed before starting the thread.
 			bool mUserLvlCheck=UserLvlCheck();
@@ -422,8 +427,8 @@ namespace Jalnotec.Order
 			orderGL.stkprice = GLOptStkprice.Text;
 
 
-			// Any exception from sending or from filling the report row is swallowed, so the
-			// button below is still restored.
+			// Any exception from sending or from filling the report row is shown to the user, and
+			// the button below is still restored.
 			try
 			{
 				orderGL.SendMessage();
@@ -507,8 +512,8 @@ namespace Jalnotec.Order
 						dr["ordno"]="下單失敗";
 					}
 					dr["comno"]=orderGL.comno;
-					// Same two-character trim as the success row; a throw here ends in the empty
-					// catch, so the failure is not recorded.
+					// Same two-character trim as the success row; a throw here ends in the catch
+					// below, so the failure is shown but not recorded.
 					dr["comym"]=orderGL.comym.Substring(2,orderGL.comym.Length-2);
 					string psStr="";
 					string ordTypeStr="";
@@ -576,8 +581,9 @@ namespace Jalnotec.Order
 					}
 				}
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				MessageBox.Show(ex.Message, "下單錯誤", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 			}
 			// Re-enables the submit button on every path that reaches here; each early return
 			// above restores it itself.
