@@ -427,12 +427,17 @@ namespace Jalnotec.Order
 	        OrderTimer.Start();
         }
         /// <summary>
-        /// Runs on the worker thread started by GLOptButton1_Click, yet reads and writes the
-        /// panel's controls directly. Every early return puts the button back to "直接送出" and enables
+        /// Started on the worker thread by GLOptButton1_Click, it invokes itself onto the UI thread,
+        /// so it may read and write the panel's controls. Every early return puts the button back to "直接送出" and enables
         /// it, because the click handler disabled it.
         /// </summary>
         private void sendOrderGLOpt()
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(sendOrderGLOpt));
+                return;
+            }
             bool chkSend;
             chkSend = UserLvlCheck();
             if (!chkSend)
@@ -633,7 +638,7 @@ namespace Jalnotec.Order
                         row["ordno"] = m_GLFutOrder.ordno;
                         row["comno"] = m_GLFutOrder.comno;
                         // Drops the first two characters of the month text, so it throws if comym
-                        // is shorter than two. The empty catch below then swallows the error and
+                        // is shorter than two. The catch below then reports the error and
                         // no row is written.
                         row["comym"] = m_GLFutOrder.comym.Substring(2);
                         string sgPS, sgowspsname;
@@ -774,8 +779,9 @@ namespace Jalnotec.Order
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             GLOptButton1.Text="直接送出";
             GLOptButton1.Enabled=true;
