@@ -210,9 +210,8 @@ namespace Jalnotec.Order
 		}
 		private void SetDataToGrid() {
 		
-			// A string flag stops a second load while one is running. It is set here and not
-			// cleared in this method, so later calls do nothing until it is set to something other
-			// than "1".
+			// A string flag stops a second load while one is running. It is set here and cleared
+			// by the callback, or below when no market applies and no request is sent.
 			if (SetDataToGrid_DO_Flaq=="1")
 			{
 				return;
@@ -250,6 +249,10 @@ namespace Jalnotec.Order
 					request6 = (HttpWebRequest)WebRequest.Create(sendURL);
 					request6.BeginGetResponse(SetDataToGrid_myCallback2, null);
 				}
+			}
+			else
+			{
+				SetDataToGrid_DO_Flaq="0";
 			}
 		}
 		private void CellButton_Click2(object sender, SourceGrid2.PositionEventArgs e)
@@ -388,7 +391,7 @@ namespace Jalnotec.Order
 						{
 							fsButton1_Click(sender,null);
 						}
-						else if (DataRows[0]["ps"].ToString()=="S" & DataRows2[0]["ps"].ToString()=="S")
+						else if (DataRows[0]["ps"].ToString()=="S" & DataRows2[0]["ps"].ToString()=="B")
 						{
 							fsButton2_Click(sender,null);
 						}

@@ -544,7 +544,9 @@ namespace Jalnotec.Order
             {
                 SetDataToGrid_DO_Flaq = "0";
 
-                MessageBox.Show("平倉查詢失敗！"+ objException.Message, "系統錯誤", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                // A query that returns after the box was closed (or before it was shown) has no grid to fill.
+                if (this.IsHandleCreated)
+                    MessageBox.Show("平倉查詢失敗！"+ objException.Message, "系統錯誤", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
 
 
@@ -583,7 +585,9 @@ namespace Jalnotec.Order
             catch (Exception ee)
             {
                 SetDataToGrid_DO_Flaq = "0";
-                MessageBox.Show("平倉查詢失敗！"+ee.Message, "系統錯誤", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                // A query that returns after the box was closed (or before it was shown) has no grid to fill.
+                if (this.IsHandleCreated)
+                    MessageBox.Show("平倉查詢失敗！"+ee.Message, "系統錯誤", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
         }
     }
