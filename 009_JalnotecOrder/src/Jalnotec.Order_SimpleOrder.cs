@@ -413,9 +413,6 @@ namespace Jalnotec.Order
             {
                 this.tabOrder.Controls.Remove(this.tabPageGLOpt);
             }
-            // Removing a page that is no longer in the collection does nothing, so after this line
-            // the overseas options tab is never shown, whatever IsAsia returned above.
-            this.tabOrder.Controls.Remove(this.tabPageGLOpt);
             this.FCHK_Enter.Visible = true;
             this.OCHK_Enter.Visible = true;
             this.GLCHK_Enter.Visible = true;

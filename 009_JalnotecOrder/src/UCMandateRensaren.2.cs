@@ -18,7 +18,6 @@ namespace Jalnotec.Order
             {
                 this.tabOrder.Controls.Remove(this.tabPageGLOpt);
             }
-            this.tabOrder.Controls.Remove(this.tabPageGLOpt);
 
             this.FCHK_Enter.Visible = true;
             this.OCHK_Enter.Visible = true;
