@@ -193,7 +193,7 @@ namespace Jalnotec.Order
 
 							// The same 10000 scaling as the local option strike, written without a
 							// format string.
-							GLOptStkprice.Text = Convert.ToString(qb.fKey.StrikePrice / 10000);
+							GLOptStkprice.Text = Convert.ToString(Convert.ToDecimal(qb.fKey.StrikePrice) / 10000);
 
 							if(strPutCall == "C")
 								GLOptCall.Checked = true;
@@ -302,7 +302,7 @@ namespace Jalnotec.Order
 
 							GLOptUtprice.Text = qb.OrderPrice.ToString();
 							string strPutCall = Convert.ToString((char)qb.fKey.bOption);
-							GLOptStkprice.Text = Convert.ToString(qb.fKey.StrikePrice / 10000);
+							GLOptStkprice.Text = Convert.ToString(Convert.ToDecimal(qb.fKey.StrikePrice) / 10000);
 
 							if(strPutCall == "C")
 								GLOptCall.Checked = true;
