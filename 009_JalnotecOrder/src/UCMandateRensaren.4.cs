@@ -15,12 +15,17 @@ namespace Jalnotec.Order
     {
         #region 事件
         /// <summary>
-        /// Runs on the worker thread started by btnOrder_Click. Each exit, early or final, sets
+        /// Started on the worker thread by btnOrder_Click and marshalled onto the UI thread. Each exit, early or final, sets
         /// both buttons back to "直接送出" and enables them, so any new return added here must do the
         /// same.
         /// </summary>
         private void sendOrderTIM()
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(this.sendOrderTIM));
+                return;
+            }
             bool b1 = UserLvlCheck();
             if (b1 == false)
             {
@@ -457,8 +462,14 @@ namespace Jalnotec.Order
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                WriteLogFile("下單失敗 : " + ex.Message);
+                MessageBox.Show(string.Format("{0} <<{1}>>",
+                    "下單失敗，請確認！",
+                    ex.Message), "下單失敗",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Hand);
                 this.btnOrder.Text = "直接送出";
                 this.btnOrder.Enabled = true;
                 this.fsButton3.Text = "直接送出";
