@@ -8,11 +8,16 @@ namespace Jalnotec.Order
 	public partial class UCMandateRensaren : System.Windows.Forms.UserControl
 	{
 		/// <summary>
-		/// Runs on the worker thread started by buttonOptionOrder_Click. The click disabled both
+		/// Runs on the UI thread; started on a worker thread (buttonOptionOrder_Click and others), it invokes itself there. The click disabled both
 		/// send buttons, so every exit path here sets both back to "直接送出" and enabled.
 		/// </summary>
 		private void sendOrderOPT()
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(sendOrderOPT));
+				return;
+			}
 			bool b = UserLvlCheck();
 			if (b == false)
 			{
@@ -266,20 +271,20 @@ namespace Jalnotec.Order
                         // The first seven characters are the account. The next three are sent as
                         // ACTIP only when the number is longer than seven. A number shorter than
                         // seven characters, or with eight or nine, throws here. The catch below
-                        // takes that exception and only resets the buttons.
+                        // takes that exception, reports it and resets the buttons.
                         string ACTNO = mACTNO.Substring(0, 7);
                         string ACTIP = "";
                         if (mACTNO.Length > 7)
                         {
                             ACTIP = mACTNO.Substring(7, 3);
                         }
-                        string COMNO = aTaiwanOption.comno;
-                        string COMYM = aTaiwanOption.comym;
-                        string QTY = aTaiwanOption.qty;
-                        string UTPRICE = aTaiwanOption.utprice;
-                        string PS = aTaiwanOption.ps;
-                        string STKPRICE = aTaiwanOption.stkprice;
-                        string CP = aTaiwanOption.cp;
+                        string COMNO = aTaiwanOption.comno1;
+                        string COMYM = aTaiwanOption.comym1;
+                        string QTY = aTaiwanOption.qty1;
+                        string UTPRICE = aTaiwanOption.utprice1;
+                        string PS = aTaiwanOption.ps1;
+                        string STKPRICE = aTaiwanOption.stkprice1;
+                        string CP = aTaiwanOption.cp1;
                         string sMessage = "";
 
 
@@ -316,8 +321,10 @@ namespace Jalnotec.Order
 							MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
 					}
 				}
-				catch(Exception)
+				catch(Exception ex)
 				{
+					MessageBox.Show(string.Format("{0} <<{1}>>", "下單失敗，請確認！", ex.Message), "下單失敗");
+					WriteLogFile("下單失敗 " + ex.Message);
 					buttonOptionOrder.Text = "直接送出";
 					buttonOptionOrder.Enabled = true;
 					this.fsButton8.Text = "直接送出";
@@ -536,8 +543,10 @@ namespace Jalnotec.Order
 							MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
 					}
 				}
-				catch(Exception)
+				catch(Exception ex)
 				{
+					MessageBox.Show(string.Format("{0} <<{1}>>", "下單失敗，請確認！", ex.Message), "下單失敗");
+					WriteLogFile("下單失敗 " + ex.Message);
 					buttonOptionOrder.Text = "直接送出";
 					buttonOptionOrder.Enabled = true;
 					this.fsButton8.Text = "直接送出";
@@ -558,7 +567,7 @@ namespace Jalnotec.Order
 			this.buttonOptionOrder.Enabled = false;
 			this.fsButton8.Text = "送出中...";
 			this.fsButton8.Enabled = false;
-			// The order work runs off the UI thread so the form keeps responding while it sends.
+			// A worker thread hands the order work back to the UI thread, which owns the controls.
 			// OrderTimer starts at the same moment.
 			thdTemp = new System.Threading.Thread(new System.Threading.ThreadStart(sendOrderOPT));
 			thdTemp.Start();
