@@ -23,6 +23,13 @@ namespace Jalnotec.Order
         /// </summary>
         private void sendOrder()
         {
+            // Form controls and dialogs belong to the UI thread, so the work is handed to it.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(sendOrder));
+                return;
+            }
+
             bool sw = UserLvlCheck();
             if (!sw)
             {
@@ -289,6 +296,19 @@ namespace Jalnotec.Order
                     // For US, TY, FV and TU the fraction is passed through decimal (the "* 1"
                     // leaves the value unchanged), so "016" is sent as "16". Other contracts send
                     // the fraction only when minprc2 is not "1"; otherwise utprice2 stays "0".
+                    // A US, TY, FV or TU fraction that is not a number is rejected here.
+                    decimal dPrice2;
+                    if ((ss.comno == "US" || ss.comno == "TY" || ss.comno == "FV" || ss.comno == "TU")
+                        && !decimal.TryParse(textBoxWorldFuturePrice2.Text, out dPrice2))
+                    {
+                        MessageBox.Show("所填入下單資訊不正確，請確認！", "輸入錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        this.textBoxWorldFuturePrice2.Focus();
+                        buttonWorldFutureOrder.Text = "直接送出";
+                        buttonWorldFutureOrder.Enabled = true;
+                        fsButton13.Text = "直接送出";
+                        fsButton13.Enabled = true;
+                        return;
+                    }
                     if (ss.comno == "US" || ss.comno == "TY")
                     {
                         ss.utprice2 = Convert.ToString(Convert.ToDecimal(textBoxWorldFuturePrice2.Text) * 1);
@@ -358,8 +378,7 @@ namespace Jalnotec.Order
                 {
                     ss.SendMessage();
                     // Only rtn "1" counts as accepted. Any other value shows the server's status
-                    // text. DefaultDesktopOnly lets the box appear from this worker thread without
-                    // an owner form.
+                    // text. DefaultDesktopOnly lets the box appear without an owner form.
                     if (ss.rtn != "1")
                     {
                         MessageBox.Show(string.Format("{0} <<{1}>>", "下單失敗，請確認！", ss.status),
@@ -369,14 +388,16 @@ namespace Jalnotec.Order
                 }
                 catch (Exception ex)
                 {
-                    // A thrown exception is only written to the log file; the trader gets no
-                    // message box for it.
+                    // A thrown exception is written to the log file and shown to the trader,
+                    // since the order's state is then unknown.
                     buttonWorldFutureOrder.Text = "直接送出";
                     buttonWorldFutureOrder.Enabled = true;
                     fsButton13.Text = "直接送出";
                     fsButton13.Enabled = true;
 
                     WriteLogFile(ex.Message);
+                    MessageBox.Show(string.Format("{0} <<{1}>>", "下單發生錯誤，無法確認委託是否送出，請查詢委託狀態！", ex.Message),
+                        "下單錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
 
