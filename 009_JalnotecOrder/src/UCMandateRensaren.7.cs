@@ -352,8 +352,8 @@ namespace Jalnotec.Order
 
 			if(xmlnodelist.Count >0)
 			{
-				// The loop stops at Count-1, so the last fbmcob node is never added to the list.
-				for(int i =0;i <xmlnodelist.Count-1;i++)
+				// Every fbmcob node is added to the list.
+				for(int i =0;i <xmlnodelist.Count;i++)
 				{					
 					comboBoxTaiwanFutureName.Items.Add(xmlnodelist.Item(i).SelectSingleNode("comno").InnerText + " " + xmlnodelist.Item(i).SelectSingleNode("comname").InnerText);
 				}
