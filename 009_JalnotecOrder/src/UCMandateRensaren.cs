@@ -482,11 +482,20 @@ namespace Jalnotec.Order
         }
 
         /// <summary>
-        /// Only the components container is disposed here. Objects that were never added to it are
-        /// not disposed by this method.
+        /// The components container and timer3 are disposed here, and the static ReportGrid handler
+        /// is detached. Other objects that were never added to the container are not disposed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ReportGrid.ProcessSOrder_QTY_Fill_Event -= new ReportGrid.ProcessSOrder_QTY_Fill(QTY_Fill);
+                if (timer3 != null)
+                {
+                    timer3.Stop();
+                    timer3.Dispose();
+                }
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
