@@ -23,8 +23,9 @@ namespace Jalnotec.Order
             try
             {
                 //參數設定
-                HttpWebResponse response = (HttpWebResponse)request3.EndGetResponse(ar);
-                StreamReader sr = new System.IO.StreamReader(response.GetResponseStream());
+                using (HttpWebResponse response = (HttpWebResponse)request3.EndGetResponse(ar))
+                using (StreamReader sr = new System.IO.StreamReader(response.GetResponseStream()))
+                {
 
                 XmlTextReader reader = new XmlTextReader(sr);
                 // Setting the resolver to null stops the reader from fetching external DTDs or
@@ -52,6 +53,7 @@ namespace Jalnotec.Order
                 // callback must reset it, including the catch block. Otherwise the position grid
                 // would never refresh again.
                 SetDataToGrid2_DO_Flaq = "0";
+                }
             }
             catch (Exception objException)
             {
@@ -71,8 +73,9 @@ namespace Jalnotec.Order
             try
             {
                 //參數設定
-                HttpWebResponse response = (HttpWebResponse)request4.EndGetResponse(ar);
-                StreamReader sr = new System.IO.StreamReader(response.GetResponseStream());
+                using (HttpWebResponse response = (HttpWebResponse)request4.EndGetResponse(ar))
+                using (StreamReader sr = new System.IO.StreamReader(response.GetResponseStream()))
+                {
 
                 XmlTextReader reader = new XmlTextReader(sr);
                 reader.XmlResolver = null;
@@ -92,6 +95,7 @@ namespace Jalnotec.Order
                 UpdateControl3(this.grid2, nodeList, "F");
 
                 SetDataToGrid2_DO_Flaq = "0";
+                }
             }
             catch (Exception objException)
             {
@@ -506,7 +510,11 @@ namespace Jalnotec.Order
 
                 request4 = (HttpWebRequest)System.Net.WebRequest.Create(strSendUrl);
                 request4.BeginGetResponse(new AsyncCallback(SetDataToGrid2_myCallback2), null);
+                return;
             }
+
+            // No market applies, so no callback will reset the flag.
+            SetDataToGrid2_DO_Flaq = "0";
         }
 
         /// <summary>
@@ -518,8 +526,9 @@ namespace Jalnotec.Order
             try
             {
                 //參數設定
-                HttpWebResponse response = (HttpWebResponse)request5.EndGetResponse(ar);
-                StreamReader sr = new System.IO.StreamReader(response.GetResponseStream());
+                using (HttpWebResponse response = (HttpWebResponse)request5.EndGetResponse(ar))
+                using (StreamReader sr = new System.IO.StreamReader(response.GetResponseStream()))
+                {
 
                 XmlTextReader reader = new XmlTextReader(sr);
                 reader.XmlResolver = null;
@@ -539,6 +548,7 @@ namespace Jalnotec.Order
                 UpdateControl(this.grid1, nodeList, "G");
 
                 SetDataToGrid_DO_Flaq = "0";
+                }
             }
             catch (Exception objException)
             {
@@ -561,8 +571,9 @@ namespace Jalnotec.Order
             try
             {
                 //參數設定
-                HttpWebResponse response = (HttpWebResponse)request6.EndGetResponse(ar);
-                StreamReader sr = new System.IO.StreamReader(response.GetResponseStream());
+                using (HttpWebResponse response = (HttpWebResponse)request6.EndGetResponse(ar))
+                using (StreamReader sr = new System.IO.StreamReader(response.GetResponseStream()))
+                {
 
                 XmlTextReader reader = new XmlTextReader(sr);
                 reader.XmlResolver = null;
@@ -581,6 +592,7 @@ namespace Jalnotec.Order
                 // The flag is reset only after UpdateControl returns, so a new query cannot start
                 // while grid1 is still being filled.
                 SetDataToGrid_DO_Flaq = "0";
+                }
             }
             catch (Exception ee)
             {
