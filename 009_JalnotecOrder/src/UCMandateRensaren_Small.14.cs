@@ -21,6 +21,12 @@ namespace Jalnotec.Order
 	{
         private void sendOrderGLOpt()
         {
+            // Started on a worker thread; controls and dialogs belong to the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(sendOrderGLOpt));
+                return;
+            }
             // Every early return below resets the button text and enables it again. The caller is
             // expected to have disabled it, so any new exit path must do the same.
             bool UserLvlCheckOK = UserLvlCheck();
@@ -231,7 +237,7 @@ namespace Jalnotec.Order
                         dr["comno"] = msg.comno;
                         // Drops the first two characters of the contract month, so "202406"
                         // becomes "2406". A value shorter than two characters throws, the catch
-                        // below swallows it, and no report row is added.
+                        // below reports it, and no report row is added.
                         dr["comym"] = msg.comym.Substring(2);
                         string sBuySell = "";
                         string sLmtMkt = "";
@@ -367,7 +373,7 @@ namespace Jalnotec.Order
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
             GLOptButton1.Text = "下單";
             GLOptButton1.Enabled = true;
         }
