@@ -415,8 +415,9 @@ namespace Jalnotec.Order
     }
 
     /// <summary>
-    /// Enter upper-cases the option name and refreshes strike list 1 directly. The handler ignores
-    /// its arguments, so passing null for both is safe. Focus then moves on to the month combo.
+    /// Enter upper-cases the option name, checks it and refills its months, then refreshes strike
+    /// list 1 directly. The handlers ignore their arguments, so passing null for both is safe.
+    /// Focus then moves on to the month combo.
     /// </summary>
     private void comboBoxOptionName_KeyPress(object sender, KeyPressEventArgs e)
     {
@@ -425,6 +426,8 @@ namespace Jalnotec.Order
         if (comboBoxOptionName.Text != "")
         {
           this.comboBoxOptionName.Text = this.comboBoxOptionName.Text.ToUpper();
+          comboBoxOptionName_SelectedValueChanged(null, null);
+          if (comboBoxOptionName.Text == "") return;
           comboBoxOptionMonth1_SelectedValueChanged(null, null);
           comboBoxOptionMonth1.Focus();
           comboBoxOptionMonth1.Select();

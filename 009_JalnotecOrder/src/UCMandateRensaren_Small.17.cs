@@ -150,6 +150,8 @@ namespace Jalnotec.Order
 			if(comboBoxOptionName.Text != "")
 			{
 				comboBoxOptionName.Text = comboBoxOptionName.Text.ToUpper(); 
+				comboBoxOptionName_SelectedValueChanged(null, null);
+				if (comboBoxOptionName.Text == "") return;
 				// Enter rebuilds the strike list straight away, without waiting for a month
 				// change.
 				comboBoxOptionMonth1_SelectedValueChanged(null, null);
