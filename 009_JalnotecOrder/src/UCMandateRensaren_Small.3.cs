@@ -39,7 +39,6 @@ namespace Jalnotec.Order
             {
                 tabOrder.Controls.Remove(tabPageGLOpt);
             }
-            tabOrder.Controls.Remove(tabPageGLOpt);
             FCHK_Enter.Visible = true;
             OCHK_Enter.Visible = true;
             GLCHK_Enter.Visible = true;
