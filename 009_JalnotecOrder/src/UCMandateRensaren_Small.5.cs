@@ -26,6 +26,12 @@ namespace Jalnotec.Order
 
 		private void sendOrderTIM()
 		{
+			// Started on a worker thread; controls and dialogs belong to the UI thread.
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(sendOrderTIM));
+				return;
+			}
 			// Each rejected step below restores both buttons to "下單" and enabled before returning,
 			// since the click handler left them disabled.
 			bool UserLvlResult = UserLvlCheck();
@@ -98,6 +104,15 @@ namespace Jalnotec.Order
 					fsButton3.Text = "下單";
 					fsButton3.Enabled=true;
 					FutureStopPrice.Focus();
+					return;
+				}
+				if(textBoxTaiwanFuturePrice.Text=="")
+				{
+					MessageBox.Show("所填入下單資訊不正確，請確認！","輸入錯誤",MessageBoxButtons.OK,MessageBoxIcon.Error);
+					btnOrder.Text = "下單";
+					btnOrder.Enabled=true;
+					fsButton3.Text = "下單";
+					fsButton3.Enabled=true;
 					return;
 				}
 				if(radioButtonBuy.Checked)
@@ -280,7 +295,7 @@ namespace Jalnotec.Order
 				QuotationBoard code =new QuotationBoard("","台期");
 				// Assumes the month text is at least 6 characters: one character from index 3 and
 				// two from index 4 become the quote key, so a shorter month throws
-				// ArgumentOutOfRangeException on this worker thread.
+				// ArgumentOutOfRangeException here.
 				string TIMMonthQuote = comboBoxTaiwanFutureMonth.Text.Substring(3,1);
 				string TIMDayQuote =comboBoxTaiwanFutureMonth.Text.Substring(4,2);
 				code.AddFutureKey("TIM",comboBoxTaiwanFutureName.Text,"N",TIMMonthQuote,TIMDayQuote,"0");
@@ -499,14 +514,14 @@ namespace Jalnotec.Order
 					break;
 			}
 
-			// A send failure is swallowed; the buttons are reset either way and the user gets no
-			// message.
+			// A send failure is reported to the user; the buttons are reset either way.
 			try
 			{
 				TaiwanFutureOrder.SendMessage();
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				MessageBox.Show("委託送出失敗，請確認！\n" + ex.Message,"送單錯誤",MessageBoxButtons.OK,MessageBoxIcon.Error);
 				btnOrder.Text = "下單";
 				btnOrder.Enabled=true;
 				fsButton3.Text = "下單";
@@ -527,9 +542,9 @@ namespace Jalnotec.Order
 			btnOrder.Enabled=false;
 			fsButton3.Enabled=false;
 
-			// The order runs on a new thread, so sendOrderTIM reads and changes controls off the
-			// UI thread; every exit path must re-enable both buttons, because only it restores
-			// them after this handler disables them.
+			// The order starts on a new thread and sendOrderTIM invokes itself onto the UI thread;
+			// every exit path must re-enable both buttons, because only it restores them after this
+			// handler disables them.
 			thdTemp = new Thread(new ThreadStart(this.sendOrderTIM));		
 			thdTemp.Start();			
 			OrderTimer.Start();
