@@ -22,6 +22,12 @@ namespace Jalnotec.Order
         /// </summary>
         private void sendOrderOPT()
         {
+            // Started on a worker thread; controls and dialogs belong to the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(sendOrderOPT));
+                return;
+            }
             //送出之前檢查帳號等級是否為1B，如為1B則此帳號禁止使用下單功能
             bool bUserLvlCheck = UserLvlCheck();
             if (bUserLvlCheck == false)
@@ -301,13 +307,13 @@ namespace Jalnotec.Order
                         string strSubacno = "";//次帳號
                         if (this.mACTNO.Length > 7)
                             strSubacno = this.mACTNO.Substring(7, 3);
-                        string strCombNo = TOSO.comno;//商品代碼
-                        string strComYM = TOSO.comym;//到期月份
-                        string strQty = TOSO.qty;//送單數量
-                        string strPrice = TOSO.utprice;//單子價格
-                        string strBSType = TOSO.ps;//買賣方向
-                        string strStkPrice = TOSO.stkprice;//執行價格
-                        string strCPType = TOSO.cp; //CALL或PUT
+                        string strCombNo = TOSO.comno1;//商品代碼
+                        string strComYM = TOSO.comym1;//到期月份
+                        string strQty = TOSO.qty1;//送單數量
+                        string strPrice = TOSO.utprice1;//單子價格
+                        string strBSType = TOSO.ps1;//買賣方向
+                        string strStkPrice = TOSO.stkprice1;//執行價格
+                        string strCPType = TOSO.cp1; //CALL或PUT
                         string strResult = "";
 
                         bool bRetRMCheck = DALREBEX.GALDELOR.RM.RMCheck.CheckOrderRight_TISC001(strCutActno, strSubacno, strCombNo, strComYM, strQty, strPrice,
@@ -328,6 +334,8 @@ namespace Jalnotec.Order
                 }
                 catch (System.Exception ex)
                 {
+                    WriteLogFile("送單失敗 : " + ex.Message);
+                    MessageBox.Show("送單失敗 : " + ex.Message);
                     this.buttonOptionOrder.Text = "下單";
                     this.buttonOptionOrder.Enabled = true;
                     this.fsButton8.Text = "下單";
@@ -544,6 +552,8 @@ namespace Jalnotec.Order
                 }
                 catch (System.Exception ex)
                 {
+                    WriteLogFile("送單失敗 : " + ex.Message);
+                    MessageBox.Show("送單失敗 : " + ex.Message);
                     this.buttonOptionOrder.Text = "下單";
                     this.buttonOptionOrder.Enabled = true;
                     this.fsButton8.Text = "下單";
