@@ -17,6 +17,12 @@ namespace Jalnotec.Order
         // ----- 下單功能 ----- //
         private void sendOrder()
         {
+            // Started on a worker thread; controls and dialogs belong to the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(sendOrder));
+                return;
+            }
             //---使用者權限判斷---//
             bool rlt = UserLvlCheck();
             // The click handler set both order buttons to "傳送" and disabled them, so every early
@@ -270,7 +276,20 @@ namespace Jalnotec.Order
                     obj.utprice = textBoxWorldFuturePrice.Text;
                     obj.utprice2 = "0";
                     // For US, TY, FV and TU the fractional box is parsed as a decimal. Text that
-                    // is not a number throws here, before the try around SendMessage.
+                    // is not a number is rejected here and the buttons are restored.
+                    decimal dPrice2;
+                    if ((obj.comno == "US" || obj.comno == "TY" || obj.comno == "FV" || obj.comno == "TU")
+                        && !decimal.TryParse(textBoxWorldFuturePrice2.Text, out dPrice2))
+                    {
+                        MessageBox.Show("所填入下單資訊不正確，請確認！",
+                            "輸入錯誤", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        textBoxWorldFuturePrice2.Focus();
+                        buttonWorldFutureOrder.Text = "下單";
+                        buttonWorldFutureOrder.Enabled = true;
+                        fsButton13.Text = "下單";
+                        fsButton13.Enabled = true;
+                        return;
+                    }
                     if (obj.comno == "US" || obj.comno == "TY")
                     {
                         obj.utprice2 = Convert.ToString(Convert.ToDecimal(textBoxWorldFuturePrice2.Text) * 1);
@@ -377,8 +396,8 @@ namespace Jalnotec.Order
             buttonWorldFutureOrder.Enabled = false;
             fsButton13.Text = "傳送";
             fsButton13.Enabled = false;
-            // sendOrder runs on a new thread, so the click handler returns at once. OrderTimer
-            // starts alongside it.
+            // A new thread hands sendOrder to the UI thread, so the click handler returns at once.
+            // OrderTimer starts alongside it.
             thdTemp = new Thread(sendOrder);
             thdTemp.Start();
             OrderTimer.Start();
