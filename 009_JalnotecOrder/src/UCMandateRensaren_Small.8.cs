@@ -355,7 +355,7 @@ namespace Jalnotec.Order
             {
                 // The combo entries are "comno comname", which is why the lookup code later splits
                 // the text at the first space.
-                for (int i = 0; i < xnlfbmcob.Count - 1; i++)
+                for (int i = 0; i < xnlfbmcob.Count; i++)
                 {
                     comboBoxTaiwanFutureName.Items.Add(xnlfbmcob.Item(i).SelectSingleNode("comno").InnerText + " " + xnlfbmcob.Item(i).SelectSingleNode("comname").InnerText); //股票代號轉商品代號
                 }
