@@ -661,12 +661,12 @@ namespace Jalnotec.Order
                     string strMinprc2 = "";
                     strMinprc2 = FuturecomymChk.Getminprc2(this.comboBoxWorldFutureName.Text);
                     // The trigger price gets the same fractional part as the main price whenever
-                    // the divisor is not "1". TY and FV always show "/32".
-                    if (strMinprc2 != "1")
+                    // the divisor is not "1". TY, US and FV always show "/32".
+                    if (strMinprc2 != "1" || strComno[0] == "TY" || strComno[0] == "US" || strComno[0] == "FV")
                     {
                         this.textTriggerPrice2.Visible = true;
                         this.label17.Visible = true;
-                        if (strComno[0] == "TY" || strComno[0] == "FV")
+                        if (strComno[0] == "TY" || strComno[0] == "US" || strComno[0] == "FV")
                         {
                             this.label17.Text = "/32";
                         }

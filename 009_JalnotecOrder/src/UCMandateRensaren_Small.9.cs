@@ -647,14 +647,13 @@ namespace Jalnotec.Order
                     minprc = FuturecomymChk.Getminprc2(comboBoxWorldFutureName.Text);
 
                     // The trigger price uses the same fraction rule as the limit price, where "1"
-                    // means whole ticks and hides the fraction box. In this block only TY and FV
-                    // are forced to 32nds; every other root, US included, uses the Getminprc2
-                    // denominator.
-                    if (minprc != "1")
+                    // means whole ticks and hides the fraction box. TY, US and FV always take
+                    // their fraction in 32nds; every other root uses the Getminprc2 denominator.
+                    if (minprc != "1" || ss[0].ToString() == "TY" || ss[0].ToString() == "US" || ss[0].ToString() == "FV")
                     {
                         textTriggerPrice2.Visible = true;
                         label17.Visible = true;
-                        if (ss[0].ToString() == "TY" || ss[0].ToString() == "FV")
+                        if (ss[0].ToString() == "TY" || ss[0].ToString() == "US" || ss[0].ToString() == "FV")
                         {
                             label17.Text = "/32";
                         }
