@@ -428,6 +428,12 @@ namespace Jalnotec.Order
             // path.
             if (disposing)
             {
+                ReportGrid.ProcessSOrder_QTY_Fill_Event -= new Jalnotec.Order.ReportGrid.ProcessSOrder_QTY_Fill(QTY_Fill);
+                if (this.timer3 != null)
+                {
+                    this.timer3.Stop();
+                    this.timer3.Dispose();
+                }
                 if (components != null)
                 {
                     components.Dispose();
