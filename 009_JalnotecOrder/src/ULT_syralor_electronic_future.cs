@@ -188,6 +188,7 @@ namespace Jalnotec.Order
             if (nodes1.Count > 0)
             {
                 nodes2 = root2.SelectNodes("//fomexh[exh='" + nodes1.Item(0).SelectSingleNode("exh").InnerText + "']");
+                if (nodes2.Count > 0)
                 utprice = nodes2.Item(0).SelectSingleNode("trddt").InnerText 
                         + " " + nodes1.Item(0).SelectSingleNode("exh").InnerText + " "
                         + nodes1.Item(0).SelectSingleNode("currency").InnerText + " "
@@ -616,7 +617,12 @@ namespace Jalnotec.Order
 				if(i==2){
 					Byte[] header = rcvBuff;
 					rcvBuff = new byte[header[0]+header[1]*256-2];
-					i = s.Receive(rcvBuff,0,rcvBuff.Length,0);
+					i = 0;
+					while(i < rcvBuff.Length){
+						int n = s.Receive(rcvBuff,i,rcvBuff.Length-i,0);
+						if(n<=0) break;
+						i += n;
+					}
 					header.CopyTo(msg,0);
 					rcvBuff.CopyTo(msg,2);
 
