@@ -127,11 +127,12 @@ namespace Jalnotec.Order {
             XmlNodeList nodelist = root.SelectNodes("//fbmcob[comno='" + pferrors[0] + "']");
             if (nodelist.Count > 0) {
                 XmlNodeList nodelist1 = root1.SelectNodes("//fomexh[exh='" + nodelist.Item(0).SelectSingleNode("exh").InnerText + "']");
-                // Returns "trddt exh currency country" separated by spaces. nodelist1 is not
-                // checked for a match, so a product whose exh has no fomexh entry in initxmldoc1
-                // fails at Item(0).
-                strxml = nodelist1.Item(0).SelectSingleNode("trddt").InnerText + " " + nodelist.Item(0).SelectSingleNode("exh").InnerText + " " + nodelist.Item(0).SelectSingleNode("currency").InnerText
-                    + " " + nodelist.Item(0).SelectSingleNode("country").InnerText;
+                // Returns "trddt exh currency country" separated by spaces. A product whose exh
+                // has no fomexh entry in initxmldoc1 gives "".
+                if (nodelist1.Count > 0) {
+                    strxml = nodelist1.Item(0).SelectSingleNode("trddt").InnerText + " " + nodelist.Item(0).SelectSingleNode("exh").InnerText + " " + nodelist.Item(0).SelectSingleNode("currency").InnerText
+                        + " " + nodelist.Item(0).SelectSingleNode("country").InnerText;
+                }
             }
 
             return strxml;
