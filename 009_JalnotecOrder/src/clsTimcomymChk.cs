@@ -118,8 +118,8 @@ namespace Jalnotec.Order
 
                     case "FITE":
                         // Up to two decimal digits are allowed and their value must be a multiple
-                        // of 5: 12.35 passes (35 % 5 == 0), while 12.33 fails. 12.3 is read as 3
-                        // and fails, but 12.30 is read as 30 and passes.
+                        // of 5: 12.35 passes (35 % 5 == 0), while 12.33 fails. 12.3 is read as 30
+                        // and passes, like 12.30.
                         if (index >= 0)
                         {
                             if (str2.Substring(index + 1, (str2.Length - index) - 1).Length > 2)
@@ -127,7 +127,7 @@ namespace Jalnotec.Order
                                 str = "DecimalError,0.05";
                                 flag = false;
                             }
-                            else if ((Convert.ToInt16(str2.Substring(index + 1, (str2.Length - index) - 1)) % 5) != 0)
+                            else if ((Convert.ToInt16((str2.Substring(index + 1, (str2.Length - index) - 1) + "0").Substring(0, 2)) % 5) != 0)
                             {
                                 str = "DecimalError,0.05";
                                 flag = false;
@@ -176,7 +176,7 @@ namespace Jalnotec.Order
                         decimal num4 = 0M;
                         decimal num5 = 0M;
                         num4 = (((decimal) 1000M) * num3) / ((decimal) 5M);
-                        num5 = (((decimal) 1000M) * num3) / ((decimal) 5M);
+                        num5 = decimal.Truncate((((decimal) 1000M) * num3) / ((decimal) 5M));
                         if (num5 != num4)
                         {
                             return "FIGBorFICPError,0";
