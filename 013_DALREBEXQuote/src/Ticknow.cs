@@ -608,7 +608,7 @@ namespace DALREBEX.Quote
                 User_Req_Wave User_Req_Wave_data = null;
                 // Index boards, and "TIM" futures with a year and month of 0, are requested as
                 // spot. They use an empty exchange, option 'N' and zero settlement fields.
-                // bRequestSpot stays true from then on, because nothing shown resets it.
+                // Any other contract clears bRequestSpot.
                 if (Qb_FivePrice.CommodityType == QuotationBoard.enumCommodityType.StockIndex)
                 {
                     this.bRequestSpot = true;
@@ -621,6 +621,7 @@ namespace DALREBEX.Quote
                 }
                 else
                 {
+                    this.bRequestSpot = false;
                     User_Req_Wave_data = new User_Req_Wave(exchangeID, commodityID, settlementType, settlementYear, settlementMonth, strikePrice, this.bID, flag, this.bRequestSpot);
                 }
 
