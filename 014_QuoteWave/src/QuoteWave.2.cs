@@ -196,14 +196,20 @@ namespace QuoteWave
 
         protected void DrawMesh()
         {
-            // A zero-height range cannot be scaled. Two zero bounds become ±10000; otherwise the
-            // range is opened toward the reference price.
+            // A zero-height range cannot be scaled. Two zero bounds become ±10000, bounds equal to
+            // the reference price open ±10000 around it; otherwise the range is opened toward the
+            // reference price.
             if (nMeshUpBound == nMeshDownBound)
             {
                 if (nMeshUpBound == 0 && nMeshDownBound == 0)
                 {
                     nMeshUpBound = 10000;
                     nMeshDownBound = -10000;
+                }
+                else if (nMeshUpBound == nRefPrice)
+                {
+                    nMeshUpBound = nRefPrice + 10000;
+                    nMeshDownBound = nRefPrice - 10000;
                 }
                 else if (nMeshUpBound > nRefPrice)
                 {
