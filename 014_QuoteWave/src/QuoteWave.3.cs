@@ -853,7 +853,7 @@ namespace WaveControl
                                     {
                                         // The index view shows the unit scaled down by 100, with
                                         // the caption below giving the unit.
-                                        text2 = (num1 / 100f) + "." + ((num1 % 100f) / 10f);
+                                        text2 = (((int) num1) / 100) + "." + ((((int) num1) % 100) / 10);
                                     }
                                     this.gMirror.DrawString(text2, this.fontSmall_0, new SolidBrush(this.colorVolume), (float) (this.nBoxLeft - 2), (float) (y - (this.nSmallSize / 2)), this.sfRightAlignment);
                                     num1 = (50 * ((int) Math.Pow(2.0, (double) num16))) * j;
