@@ -104,6 +104,55 @@ namespace Tests
             Assert.Equal(24, ((int[])RobotUi.Field(chart, "nSellQtyBest"))[4]);
         }
 
+        // a minute bar (0xFD): open, high, low and close at one price, and the minute's quantity
+        private static byte[] Bar(byte id, int hh, int mm, int price, int qty)
+        {
+            byte[] f = new byte[28];
+            f[0] = 0xFD; f[1] = id; f[2] = (byte)hh; f[3] = (byte)mm;
+            foreach (int at in new[] { 4, 8, 12, 16 }) BitConverter.GetBytes(price).CopyTo(f, at);
+            BitConverter.GetBytes(qty).CopyTo(f, 24);
+            return f;
+        }
+
+        // 走勢圖-2's last price (the header, and the price a click on it orders at) and last volume
+        // follow the newest minute bar when the server sends that minute again with its later close
+        [Fact]
+        public void QuoteWaveTakesTheNewestMinuteBarSentAgainAsItsLastPrice()
+        {
+            RobotUi.Run(delegate
+            {
+                QuoteWave.QuoteWave chart = new QuoteWave.QuoteWave(Fitx());
+                Change(chart, Fitx());
+                byte id = (byte)RobotUi.Field(chart, "bRequestID");
+                chart.DispatchFrame(Head(id));
+                chart.DispatchFrame(Bar(id, 9, 1, 17510, 3));
+                chart.DispatchFrame(Bar(id, 9, 1, 17530, 5));
+                Assert.Equal(17530, (int)RobotUi.Field(chart, "nLastDeal"));
+                Assert.Equal(5, (int)RobotUi.Field(chart, "nLastSingleVol"));
+            });
+        }
+
+        // 走勢圖-2's 委買/委賣 totals from a best-five frame that carries the combined-order block
+        // after them
+        [Fact]
+        public void QuoteWaveTakesTheTotalsOfABestFiveFrameWithTheCombinedOrders()
+        {
+            RobotUi.Run(delegate
+            {
+                QuoteWave.QuoteWave chart = new QuoteWave.QuoteWave(Fitx());
+                Change(chart, Fitx());
+                byte id = (byte)RobotUi.Field(chart, "bRequestID");
+                chart.DispatchFrame(Head(id));
+                byte[] f = new byte[159];
+                BestFive(id).CopyTo(f, 0);
+                BitConverter.GetBytes(3456).CopyTo(f, 115);
+                BitConverter.GetBytes(4321).CopyTo(f, 119);
+                chart.DispatchFrame(f);
+                Assert.Equal(3456, (int)RobotUi.Field(chart, "nTotalBuyQuantity"));
+                Assert.Equal(4321, (int)RobotUi.Field(chart, "nTotalSellQuantity"));
+            });
+        }
+
         // 走勢圖 and 走勢圖-2 on a future and a stock of the stand-in's open session (at any hour of the day): the
         // header's last price (成交, from which 漲跌 and 漲跌幅 follow) goes on with the deals after the window opened.
         [Theory]

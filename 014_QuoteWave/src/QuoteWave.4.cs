@@ -1000,7 +1000,7 @@ namespace QuoteWave
 				}
 
 				// When an earlier bar was found, i+1 is the index of the new bar.
-				if ( ( i + 1 == alKLine2Holder.Count - 1 )  && ( dnTmp1.nPrice > CommodityNullValue ) )
+				if ( ( ( i + 1 == alKLine2Holder.Count - 1 ) || ( i == alKLine2Holder.Count - 1 ) )  && ( dnTmp1.nPrice > CommodityNullValue ) )
 				{	// 本筆有資料
 					if ( nClosePrice == CommodityNullValue || nClosePrice == 0 )
 					{
