@@ -522,7 +522,7 @@ namespace QuoteWave
                 this.nTQFixPoint = (sbyte)bMessageFrame[114];
 
                 //如果长度不够既不饱和v4请求
-                if ((bMessageFrame.Length > (int)115) && (bMessageFrame.Length <= (int)123))
+                if (bMessageFrame.Length > (int)115)
                 {
                     this.nTotalBuyQuantity = ((int)(bMessageFrame[118] & 0xFF) << 24 | (int)(bMessageFrame[117] & 0xFF) << 16 | (int)(bMessageFrame[116] & 0xFF) << 8 | (int)bMessageFrame[115] & 0xFF);
                     this.nTotalSellQuantity = ((int)(bMessageFrame[122] & 0xFF) << 24 | (int)(bMessageFrame[121] & 0xFF) << 16 | (int)(bMessageFrame[120] & 0xFF) << 8 | (int)bMessageFrame[119] & 0xFF);
