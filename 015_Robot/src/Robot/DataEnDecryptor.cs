@@ -53,7 +53,7 @@ namespace Robot
 			CryptoStream cs = null;
 
 			try{
-				inputs = Encoding.ASCII.GetBytes(data);
+				inputs = Encoding.UTF8.GetBytes(data);
 
 				myDES = new DESCryptoServiceProvider();
 				myDES.Key = Key;
