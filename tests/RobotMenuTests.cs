@@ -95,6 +95,24 @@ namespace Tests
             Assert.Equal("true", proxy["UseDefaultPrxoy"].InnerText);
         }
 
+        // A Proxy.xml without the UserID and Password elements (which the dialog reads as optional)
+        // still takes the user name entered.
+        [Fact]
+        public void ProxyUserIsSavedToAFileWithoutTheUserElements()
+        {
+            string kept = File.Exists(@"Data/Proxy.xml") ? File.ReadAllText(@"Data/Proxy.xml") : null;
+            try
+            {
+                File.WriteAllText(@"Data/Proxy.xml", "<?xml version='1.0' encoding='utf-8'?><Proxy><EnableProxy>false</EnableProxy><UseDefaultPrxoy>true</UseDefaultPrxoy><ServerIP></ServerIP><ServerPort></ServerPort></Proxy>");
+                XmlElement proxy = SaveProxy("127.0.0.1", "3128");
+                Assert.Equal("puser", proxy["UserID"].InnerText);
+            }
+            finally
+            {
+                if (kept == null) File.Delete(@"Data/Proxy.xml"); else File.WriteAllText(@"Data/Proxy.xml", kept);
+            }
+        }
+
         // 帳號維護作業 (menuItem4_Click → MultiAccountForm, shown to trader by the strategy right 1119): the
         // added accounts are kept encrypted in Data\MultiAccount.bin; at the next start processMultiLogin
         // logs them in beside the main account, and an account the server refuses is shown and left out.

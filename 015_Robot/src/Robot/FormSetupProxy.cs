@@ -350,15 +350,11 @@ namespace Robot
                 {
                     XmlDoc["Proxy"]["UseDefaultPrxoy"].InnerText = "false";
                 }
-                if (textBoxServerIP.Text != "")
-                    XmlDoc["Proxy"]["ServerIP"].InnerText = textBoxServerIP.Text;
-                if (textBoxServerPort.Text != "")
-                    XmlDoc["Proxy"]["ServerPort"].InnerText = textBoxServerPort.Text;
+                SetProxyValue("ServerIP", textBoxServerIP.Text);
+                SetProxyValue("ServerPort", textBoxServerPort.Text);
 
-                if (textBox_username.Text != "")
-                    XmlDoc["Proxy"]["UserID"].InnerText = textBox_username.Text;
-                if (textBox_password.Text != "")
-                    XmlDoc["Proxy"]["Password"].InnerText = textBox_password.Text;
+                SetProxyValue("UserID", textBox_username.Text);
+                SetProxyValue("Password", textBox_password.Text);
             }
             else
             {
@@ -369,6 +365,14 @@ namespace Robot
             try { XmlDoc.Save(@"Data\Proxy.xml"); }
             catch (Exception e) { Jalnotec.Common.EventLogs.WriteErrorLog("FormSetupProxy Save:" + e.ToString()); }
 
+        }
+
+        private void SetProxyValue(string name, string value)
+        {
+            XmlElement node = XmlDoc["Proxy"][name];
+            if (node == null)
+                node = (XmlElement)XmlDoc["Proxy"].AppendChild(XmlDoc.CreateElement(name));
+            node.InnerText = value;
         }
 
         private void textBoxServerPort_TextChanged(object sender, EventArgs e)
