@@ -606,8 +606,8 @@ namespace Robot
 			try
 			{
 
-				// Any text other than the literal 買權 selects puts.
-				if(comboBoxKinds.Text == "買權")
+				// Any text other than the localized 買權 selects puts.
+				if(comboBoxKinds.Text == LocalString.GetString("買權"))
 					this.Option = 'C';
 				else
 					this.Option = 'P';
@@ -677,17 +677,22 @@ namespace Robot
 				mClient.SendFutureKey();
 				// Quote handling is switched on only after UpTable, UpTableKey and both value
 				// arrays are rebuilt. The arrival handler indexes YValues through UpTableKey.
-				this.NetWorkUpdateFlag = true;
+				if(SelectedIndex1 == 10)
+					this.GetDeltaOI(CommodityID, UpYear, UpMonth, 0);
+				else
+					this.NetWorkUpdateFlag = true;
 			}
 			catch(System.Exception err)
 			{
 				EventLogs.WriteErrorLog("選擇權技術分析，換商品"+err.Message);
 				this.NetWorkUpdateFlag = true;
 			}
-
+			finally
+			{
 			UpdateTableFlag = true;
 			groupBox1.Enabled = true;
 			this.Cursor = Cursors.Default;
+			}
 
 		}
 
@@ -803,7 +808,7 @@ namespace Robot
 			try
 			{
 
-				if(this.comboBoxKinds2.Text == "買權")
+				if(this.comboBoxKinds2.Text == LocalString.GetString("買權"))
 					this.Option2 = 'C';
 				else
 					this.Option2 = 'P';
@@ -869,17 +874,22 @@ namespace Robot
 				}
 
 				mClient.SendFutureKey();
-				NetWorkUpdateFlag2 = true;
+				if(SelectedIndex2 == 10)
+					this.GetDeltaOI(CommodityID2, this.Year2, this.Month2, 1);
+				else
+					NetWorkUpdateFlag2 = true;
 			}
 			catch(System.Exception err)
 			{
 				EventLogs.WriteErrorLog("選擇權技術分析2，換商品"+err.Message);
 				NetWorkUpdateFlag2 = true;
 			}
-
+			finally
+			{
 			UpdateFlagNo2 = true;
 			groupBox2.Enabled = true;
 			this.Cursor = Cursors.Default;
+			}
 
 		}
 
