@@ -75,6 +75,39 @@ namespace Tests
             }
         }
 
+        // Two clients advise the same item; when one of them disconnects, the other still gets the
+        // item's new quotes.
+        [Fact]
+        public void AdviseGoesOnForAClientWhenAnotherOnTheSameItemDisconnects()
+        {
+            Robot.RobotForm robot = RobotSession.Main;
+            System.Windows.Forms.MenuItem item = RobotWindowsTests.Menu("啟用DDE");
+            if (!RobotUi.Run(() => item.Checked)) RobotUi.Run(() => item.PerformClick());
+
+            DdeClient first = new DdeClient("Robot", "Stock");
+            DdeClient second = new DdeClient("Robot", "Stock");
+            BlockingCollection<string> advised = new BlockingCollection<string>();
+            second.Advise += (s, e) => advised.Add(e.Text);
+            first.Connect();
+            second.Connect();
+            try
+            {
+                first.StartAdvise("2330.Price", 1, true, 1000);
+                second.StartAdvise("2330.Price", 1, true, 1000);
+                string price;
+                Assert.True(advised.TryTake(out price, 30000));
+                first.Disconnect();
+                while (advised.TryTake(out price)) { }
+                Assert.True(advised.TryTake(out price, 30000));
+            }
+            finally
+            {
+                if (first.IsConnected) first.Disconnect();
+                second.Disconnect();
+                RobotUi.Run(() => item.PerformClick());
+            }
+        }
+
         public class RestartRun : MarshalByRefObject
         {
             public bool ServesDdeAfterTheStart()

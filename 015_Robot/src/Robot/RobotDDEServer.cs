@@ -559,9 +559,9 @@ namespace Robot
 					try
 					{
 						item = (RequestDDEitem)ddeTable.GetByIndex(i);
-						// Conversations are matched by topic, so a disconnect also removes entries
-						// with the same topic that belong to other conversations.
-						if(item.Conversation.Topic == conversation.Topic)
+						// Conversations are matched by handle, so only entries registered by this
+						// conversation are released.
+						if(item.Conversation.Handle == conversation.Handle)
 						{
 							UnRegisterDDEclientRequest(item);
 						}
@@ -765,9 +765,11 @@ namespace Robot
 		}
 		private bool UnRegisterDDEclientRequest(RequestDDEitem requestItem)
 		{
-			// Whatever the count, the entry is removed from ddeTable below, so one stop or
-			// disconnect ends all advises on that topic|item.
+			// The entry is removed from ddeTable below only once its count reaches zero, so
+			// each advise on that topic|item needs its own stop or disconnect.
 			requestItem.Count --;
+			if(requestItem.Count > 0)
+				return false;
 			DDEitem delItem = (DDEitem)this.DataLinkTable[requestItem.ForeignKey];
 			if(delItem!=null)
 			{
