@@ -163,8 +163,8 @@ namespace Robot
         }
 
         /// <summary>
-        /// Unlike the overload that takes a size, this one builds a WAVEControl, casts it to
-        /// QUOTEWAVEControl and hooks no OrderEvent. Every exception is logged and turned into a
+        /// Unlike the overload that takes a size, this one builds a QUOTEWAVEControl without a size
+        /// and hooks no OrderEvent. Every exception is logged and turned into a
         /// null return.
         /// </summary>
         private Rensaren.Browser.QUOTEWAVEControl SetupQUOTEWAVEControl(Jalnotec.Stocks.QuotationBoard qb)
@@ -182,7 +182,7 @@ namespace Robot
                     qb2 = qb;
                 }
 
-                Rensaren.Common.CommonUIRule wv = new Rensaren.Browser.WAVEControl(qb2);
+                Rensaren.Common.CommonUIRule wv = new Rensaren.Browser.QUOTEWAVEControl(qb2);
 
                 return (Rensaren.Browser.QUOTEWAVEControl)wv;
             }
