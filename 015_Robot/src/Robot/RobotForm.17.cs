@@ -76,6 +76,8 @@ namespace Robot
                         catch (Exception ex)
                         {
                             EventLogs.WriteLine("RemoveControls() CommonUIRule : panel.Name=" + panel + "\n" + ex.ToString());
+                            if (control.Controls.Contains(c))
+                                control.Controls.Remove(c);
                         }
                         continue;
                     }
@@ -94,6 +96,8 @@ namespace Robot
                         catch (Exception ex)
                         {
                             EventLogs.WriteLine("RemoveControls() genernal object : .Name=" + panel + "\n" + ex.ToString());
+                            if (control.Controls.Contains(c))
+                                control.Controls.Remove(c);
                         }
                         continue;
                     }
