@@ -80,6 +80,7 @@ namespace Robot {
 			catch (Exception rex)
 			{
 				EventLogs.WriteLine("processMultiLogin() 多帳號連登入 Exception : " + rex.ToString());
+				return;
 			}
 
 
