@@ -541,9 +541,9 @@ namespace Robot
 				}
 			}
 
-			// Appends the file version of Robot.exe, read from the working directory, giving
+			// Appends the file version of Robot.exe, read from the loaded assembly's file, giving
 			// "title - version". this.Text is then set to this value.
-			AppicationTitile=AppicationTitile+" - "+System.Diagnostics.FileVersionInfo.GetVersionInfo("Robot.exe").FileVersion;
+			AppicationTitile=AppicationTitile+" - "+System.Diagnostics.FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
 
 			this.Text=AppicationTitile;
 
@@ -585,6 +585,15 @@ namespace Robot
 				catch(System.Exception e)
 				{
 					EventLogs.WriteErrorLog("更新"+ source +"時失敗，" + e.Message);
+					try
+					{
+						if(File.Exists(strBakFile) && !File.Exists(destination))
+							File.Move(strBakFile,destination);
+					}
+					catch(System.Exception restoreExcp)
+					{
+						EventLogs.WriteErrorLog("還原"+ destination +"時失敗，" + restoreExcp.Message);
+					}
 				}
 			}
 		}
