@@ -597,7 +597,7 @@ namespace Robot
 					fs_nowfut.Close();
 				}
 
-				if (fs_nowfut == null || CheckFileContent(bytes_tmpfut, bytes_nowfut) == false)
+				if (fs_tmpfut != null && (fs_nowfut == null || CheckFileContent(bytes_tmpfut, bytes_nowfut) == false))
 				{
 					System.IO.File.Copy("Temp\\TaiwanFutureList.xml", "TaiwanFutureList.xml", true);
 				}
@@ -629,7 +629,7 @@ namespace Robot
 					fs_nowfut.Close();
 				}
 
-				if (fs_nowfut == null || CheckFileContent(bytes_tmpfut, bytes_nowfut) == false)
+				if (fs_tmpfut != null && (fs_nowfut == null || CheckFileContent(bytes_tmpfut, bytes_nowfut) == false))
 				{
 					System.IO.File.Copy("Temp\\WorldFutureList.xml", "WorldFutureList.xml", true);
 				}
