@@ -419,9 +419,12 @@ namespace Robot
                         }
 
                         gp.Mainform.Location = new Point(left, top-120);
-                        // Unlike OpenSimpleOrderForm, the size is adjusted here even when width
-                        // and height are 0, giving -150 by 100.
-                        gp.Mainform.Size = new Size(width - 150, height + 100);
+                        // As in OpenSimpleOrderForm, the size is adjusted only when width and
+                        // height are positive.
+                        if (width > 0 && height > 0)
+                        {
+                            gp.Mainform.Size = new Size(width - 150, height + 100);
+                        }
 
                         gp.Mainform.WindowState = FormWindowState.Normal;
 
