@@ -787,12 +787,12 @@ namespace Robot
 					try
 					{
 						#region OpenNotifyMessage
+						if ( i >= alistPopMessages.Count )
+						{
+							return ;
+						}
 						try
 						{
-							if ( i >= alistPopMessages.Count )
-							{
-								return ;
-							}
 							Jalnotec.UI.EventMessageBoxMsg eventMessageBoxMessage = ( Jalnotec.UI.EventMessageBoxMsg ) alistPopMessages[ 0 ];
                             Jalnotec.UI.EventMessageBox msgForm = new Jalnotec.UI.EventMessageBox();
 							msgForm.Notify ( eventMessageBoxMessage.Title , eventMessageBoxMessage.Content , i ) ;
@@ -1014,8 +1014,8 @@ namespace Robot
 
         /// <summary>
         /// Strips '0' padding from a report string. The result starts at the first character that
-        /// is not '0' and stops before the last such character, for a length of tIndex - sIndex.
-        /// For example, "00120" gives sIndex 2 and tIndex 3, so it returns Substring(2, 1) = "1".
+        /// is not '0' and ends at the last such character, for a length of tIndex - sIndex + 1.
+        /// For example, "00120" gives sIndex 2 and tIndex 3, so it returns Substring(2, 2) = "12".
         /// If sIndex is not below tIndex, the rest of the string from sIndex is returned. An
         /// all-'0' string leaves both indexes at 0, so it comes back whole. An empty string returns
         /// "".
@@ -1055,7 +1055,7 @@ namespace Robot
 			// all-'0' input.
 			if ( sIndex < tIndex )
 			{
-				return msg.Substring ( sIndex , tIndex - sIndex ) ;
+				return msg.Substring ( sIndex , tIndex - sIndex + 1 ) ;
 			}
 			else
 			{
