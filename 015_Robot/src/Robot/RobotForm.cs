@@ -640,9 +640,10 @@ namespace Robot
 			}catch(Exception e)
 			{
 				Jalnotec.Common.EventLogs.WriteErrorLog("取得下單資訊：" + e.Message);
-				// If reading the setting or building the order tables throws, a fixed address is
-				// used so that OrderSendURL is never left null.
-				OrderSendURL = "https://etrade.broker.example";
+				// If the setting was not read before the exception, a fixed address is used so
+				// that OrderSendURL is never left null.
+				if (OrderSendURL == null)
+					OrderSendURL = "https://etrade.broker.example";
 			}
 		}
 
