@@ -60,8 +60,8 @@ namespace Robot
                 Rensaren.News.RensarenNews pn;
                 TechlineControl techline;
 
-                // A non-Panel child at any level marks that level as a leaf. The content switch
-                // for a leaf runs once for each non-Panel child it meets.
+                // A non-Panel child at any level marks that level as a leaf. The top-level content
+                // switch runs once for each non-Panel child it meets.
                 for (j = 0; j < panel.Controls[i].Controls.Count; j++)
                 {
                     if (panel.Controls[i].Controls[j] is Panel)
@@ -77,8 +77,8 @@ namespace Robot
 
 
                         // p2 copies the geometry of the same template child as pl2[j] but is
-                        // filled from that child's first control. Both pl2[j] and p2 end up in
-                        // pl[i].
+                        // filled from that child's first control. pl2[j] ends up in pl[i] when
+                        // that first control is a Panel, and p2 when it is not.
                         Panel p2 = new Panel();
                         p2.Width = panelCenter.Width * panel.Controls[i].Controls[j].Width / panel.Width;
                         p2.Height = panelCenter.Height * panel.Controls[i].Controls[j].Height / panel.Height;
@@ -228,7 +228,7 @@ namespace Robot
                                         pl2[j].Controls.Add(pl3[k]);
                                         pl[i].Controls.Add(pl2[j]);
                                     }
-                                    else
+                                    else if (panel.Controls[i].Controls[j].Controls[k].Controls[0] is Panel)
                                     {
                                         // On this branch the content is chosen from the first
                                         // child of the level-three template, not from the current
@@ -364,15 +364,17 @@ namespace Robot
                                 // The splitter goes into pl2[j] ahead of ap3, so reverse-order
                                 // docking places it on ap3's inner side.
                                 Splitter ap3s = new Splitter();
-                                if (ap3.Dock != DockStyle.Fill && ap3.Dock != DockStyle.None)
+                                bool ap3Used = !(panel.Controls[i].Controls[j].Controls[k].Controls[0] is Panel);
+                                if (ap3Used && ap3.Dock != DockStyle.Fill && ap3.Dock != DockStyle.None)
                                 {
                                     ap3s.Dock = ap3.Dock;
                                     pl2[j].Controls.Add(ap3s);
                                 }
-                                pl2[j].Controls.Add(ap3);
+                                if (ap3Used)
+                                    pl2[j].Controls.Add(ap3);
                                 pl[i].Controls.Add(pl2[j]);
                             }
-                            else
+                            else if (panel.Controls[i].Controls[j].Controls[0] is Panel)
                             {
                                 // On this branch the content comes from the first child of the
                                 // level-two template.
@@ -501,12 +503,14 @@ namespace Robot
                         Splitter sp2 = new Splitter();
                         // The test uses pl2[j].Dock, but the splitter takes p2.Dock. The two are
                         // copied from the same template child, so they match.
-                        if (pl2[j].Dock != DockStyle.Fill && pl2[j].Dock != DockStyle.None)
+                        bool p2Used = !(panel.Controls[i].Controls[j].Controls[0] is Panel);
+                        if (p2Used && pl2[j].Dock != DockStyle.Fill && pl2[j].Dock != DockStyle.None)
                         {
                             sp2.Dock = p2.Dock;
                             pl[i].Controls.Add(sp2);
                         }
-                        pl[i].Controls.Add(p2);
+                        if (p2Used)
+                            pl[i].Controls.Add(p2);
 
                     }
                     else
@@ -609,7 +613,7 @@ namespace Robot
             QuotationBoardControl qbc = (QuotationBoardControl)f.Controls[0];
             for (int i = 0; i < panelCenter.Controls.Count; i++)
             {
-                // Only Panel children of panelCenter are walked. A message box names the type of
+                // Only Panel children of panelCenter are walked. The debug output names the type of
                 // any other child, such as a Splitter.
                 if (panelCenter.Controls[i] is Panel)
                 {
@@ -617,7 +621,7 @@ namespace Robot
                 }
                 else
                 {
-                    MessageBox.Show(panelCenter.Controls[i].GetType().ToString());
+                    System.Diagnostics.Debug.WriteLine(panelCenter.Controls[i].GetType().ToString());
                 }
             }
             qbc.Dock = DockStyle.Fill;//qbc添加到pCenter后默认是none
@@ -630,7 +634,7 @@ namespace Robot
         //添加递归
         private void FindQbc(Control c, QuotationBoardControl qbc)
         {
-            // The walk recurses through nested panels and shows a message box naming the type of
+            // The walk recurses through nested panels and writes to the debug output the type of
             // each non-Panel control it finds. It does not change the tree, and the qbc argument
             // is only passed down.
             for (int i = 0; i < c.Controls.Count; i++)
@@ -643,7 +647,7 @@ namespace Robot
                 }
                 else
                 {
-                    MessageBox.Show(c.Controls[i].GetType().ToString());
+                    System.Diagnostics.Debug.WriteLine(c.Controls[i].GetType().ToString());
                 }
             }
         }
