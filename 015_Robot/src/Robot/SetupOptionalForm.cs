@@ -729,6 +729,7 @@ namespace Robot
 			switch(cb.Text)
 			{
 				case "TIM  股票期":
+					if (dsTaiwanFuture == null) break;
 					rows = dsTaiwanFuture.Tables[0].Select("CommType = 1", "rank");
 					listBoxCode.BeginUpdate();
 					for(int i=0;i<rows.Length;i++)
@@ -739,6 +740,7 @@ namespace Robot
 					break;
 
 				case "CBOT 芝加哥期貨交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='" +"12f' OR ExchangeID ='13' OR ExchangeID ='15b' OR ExchangeID ='17e' OR ExchangeID ='0Aw'","Spot_exh, Spot_code,ExchangeID,CommodityID,SettlementY,SettlementM,Options");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -747,6 +749,7 @@ namespace Robot
 					break;
    
 				case "CME  芝加哥商業交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='" +"10' OR ExchangeID ='0Bl' OR ExchangeID ='0Bf' OR ExchangeID ='0Av' OR ExchangeID ='0Az'","FutureName");
 
 					for(int i=0;i<rows.Length;i++)
@@ -755,6 +758,7 @@ namespace Robot
 					}
 					break;
 				case "SGX  新加坡交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='16s' OR ExchangeID = '16z'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -762,6 +766,7 @@ namespace Robot
 					}
 					break;
 				case "TOCOM東工交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='FFz'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -769,6 +774,7 @@ namespace Robot
 					}
 					break;
 				case "HKFE 香港交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='FFu' OR ExchangeID = 'FFt' OR ExchangeID = 'FFv'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -776,6 +782,7 @@ namespace Robot
 					}
 					break;
 				case "OSE  大阪交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='FFr' OR ExchangeID ='FFs'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -783,6 +790,7 @@ namespace Robot
 					}
 					break;
 				case "NYMEX紐約商業交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='FFa'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -790,6 +798,7 @@ namespace Robot
 					}
 					break;
 				case "NYBOT紐約期貨交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='FFy'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -797,6 +806,7 @@ namespace Robot
 					}
 					break;
 				case "LIFFE倫敦金融交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='FFb' OR ExchangeID ='FFd'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -804,6 +814,7 @@ namespace Robot
 					}
 					break;
 				case "Eurex歐洲期貨交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='FFc'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -811,6 +822,7 @@ namespace Robot
 					}
 					break;
 				case "LME  倫敦金屬期貨交易所":
+					if (dsWorldFuture == null) break;
 					rows = dsWorldFuture.Tables[0].Select("ExchangeID ='1Db'","FutureName");
 					for(int i=0;i<rows.Length;i++)
 					{
@@ -1132,6 +1144,11 @@ namespace Robot
 		private void tabChoose_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			TabControl ctrl = (TabControl)sender;
+			if (ctrl.SelectedIndex >= dsChooseList.Tables.Count)
+			{
+				listBoxChoose.DataSource = null;
+				return;
+			}
 		
 			listBoxChoose.DataSource = dsChooseList.Tables[ctrl.SelectedIndex];
 		}
