@@ -346,8 +346,10 @@ namespace TechLine
 					{
 						// Adding half of the last place before cutting off digits rounds to
 						// nearest. Example: 2 places, 1.235 becomes 1.24.
+						string strSign = (dFloat < 0) ? "-" : "";
+						dFloat = Math.Abs(dFloat);
 						dFloat = (float)(dFloat + Math.Pow(10, -bDenominator) * 0.5);
-						strRet = "" + (int)dFloat;
+						strRet = strSign + (int)dFloat;
 						dFloat -= (int)dFloat;
 						
 						strRet = strRet + ".";	
