@@ -105,9 +105,9 @@ namespace TechLine
                         LonStruct higtempDataFmt = new LonStruct();
                         //***********present dataformat************
                         //***年********************
-                        char tempUnConvertDate = reader.ReadChar();
-                        // ReadChar decodes text using the reader's encoding (UTF-8 by default), so
-                        // it may consume more than 2 bytes. The date is packed into 16 bits: 7
+                        ushort tempUnConvertDate = reader.ReadUInt16();
+                        // ReadUInt16 reads exactly 2 raw bytes with no text decoding.
+                        // The date is packed into 16 bits: 7
                         // bits of year offset, 4 of month and 5 of day. For example, 0x0A25 with
                         // base 2000 gives year 2005, month 1, day 5.
                         higtempDataFmt.Year = (short)(((tempUnConvertDate & 0xFE00) >> 9) + iBaseYear);
