@@ -74,7 +74,7 @@ namespace TechLine
                 if (p.Date > tmpSpeEndDate) break;
                 nIndex = -1;
                 tmpStart = -1;
-                UnitStruct uStru = PowPoint[m_nDataShowIndex - ShowDataRecord + 1];
+                UnitStruct uStru = PowPoint[m_nDataShowIndex - ShowDataRecord + 1 >= 0 ? m_nDataShowIndex - ShowDataRecord + 1 : 0];
                 // This searches the visible bars left to right for the first bar whose period
                 // contains the event. The loop stops as soon as nIndex is set, so tmpStart and
                 // uStru stay on the matched bar.
