@@ -332,10 +332,10 @@ namespace TechLine
 						}
 						else if(tlTechLine.Type == LPoint.LineTypes.GoldenArc)
 						{
-							// This is the segment's angle in degrees, with the sign flipped
+							// This is the segment's angle in degrees, measured clockwise
 							// because screen Y grows downward. Each arc sweeps 60 degrees, from
-							// alpha - 30 going backward, so it stays centred on that direction.
-							double alpha = -(Math.Atan((double)(endPosY - startPosY) / (endPosX - startPosX)) / Math.PI) * 180;
+							// alpha - 30 going forward, so it stays centred on that direction.
+							double alpha = (Math.Atan2((double)(endPosY - startPosY), (double)(endPosX - startPosX)) / Math.PI) * 180;
 							g.DrawEllipse(new Pen(tlTechLine.Color), startPosX - 1, startPosY - 1, 3, 3);
 							// d is a diameter equal to twice the segment length, so the arc at
 							// ratio 1 passes through the end anchor.
@@ -348,9 +348,9 @@ namespace TechLine
 								// Background arcs one pixel outside and one pixel inside are drawn
 								// before the coloured arc, matching the outline used for straight
 								// lines.
-								g.DrawArc(p, (int)(startPosX - d * dbLocation1[j] / 2) - 1, (int)(startPosY - d * dbLocation1[j] / 2) - 1, (int)(d * dbLocation1[j]) + 2, (int)(d * dbLocation1[j]) + 2, (int)alpha - 30, -60);
-								g.DrawArc(p, (int)(startPosX - d * dbLocation1[j] / 2) + 1, (int)(startPosY - d * dbLocation1[j] / 2) + 1, (int)(d * dbLocation1[j]) - 2, (int)(d * dbLocation1[j]) - 2, (int)alpha - 30, -60);
-								g.DrawArc(new Pen(tlTechLine.Color), (int)(startPosX - d * dbLocation1[j] / 2), (int)(startPosY - d * dbLocation1[j] / 2), (int)(d * dbLocation1[j]), (int)(d * dbLocation1[j]), (int)alpha - 30, -60);
+								g.DrawArc(p, (int)(startPosX - d * dbLocation1[j] / 2) - 1, (int)(startPosY - d * dbLocation1[j] / 2) - 1, (int)(d * dbLocation1[j]) + 2, (int)(d * dbLocation1[j]) + 2, (int)alpha - 30, 60);
+								g.DrawArc(p, (int)(startPosX - d * dbLocation1[j] / 2) + 1, (int)(startPosY - d * dbLocation1[j] / 2) + 1, (int)(d * dbLocation1[j]) - 2, (int)(d * dbLocation1[j]) - 2, (int)alpha - 30, 60);
+								g.DrawArc(new Pen(tlTechLine.Color), (int)(startPosX - d * dbLocation1[j] / 2), (int)(startPosY - d * dbLocation1[j] / 2), (int)(d * dbLocation1[j]), (int)(d * dbLocation1[j]), (int)alpha - 30, 60);
 							}
 						}
 					}
