@@ -622,7 +622,7 @@ namespace TechLine
 				{
 					if (PowPoint.is_didx == 1)
 					{
-                        szString = tmpSt.volumn.ToString() + Language.Translate("億");
+                        szString = UserDefine.FloatSeatToString(tmpSt.deal_money / 100f, 2) + Language.Translate("億");
 					}
 					else
 					{
