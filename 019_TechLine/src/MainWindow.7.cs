@@ -204,6 +204,9 @@ namespace TechLine
 								index = j;
 								if(index < 0 || index >= IchimokuKinkoData[i].Length)
 									continue;
+								if(IchimokuKinkoData[0] == null || IchimokuKinkoData[1] == null ||
+									j >= IchimokuKinkoData[0].Length || j >= IchimokuKinkoData[1].Length)
+									continue;
 								float max2 = IchimokuKinkoData[0][j];
 								float min2 = IchimokuKinkoData[1][j];
 								// A 0 in either source means that source had no full window yet,
@@ -341,10 +344,10 @@ namespace TechLine
 				float dif = 0;
 				float dif2 = 0;
 				float sum2 = 0;
-				// Unlike the other indicators, the update time is not checked here, so a changed
-				// bar with the same count only refreshes the last entry.
+				// Like the other indicators, a changed count or update time forces a full rebuild;
+				// otherwise only the last entry is refreshed.
 				if(BollingerBandsData == null || BollingerBandsData[0] == null ||
-					(BollingerBandsData[0].Length != PowPoint.Count) ||m_bCommodityChanged)
+					(BollingerBandsData[0].Length != PowPoint.Count) || BollingerBands_UpdateTime != PowPoint.UpdateTime || m_bCommodityChanged)
 				{
 					BollingerBandsData[0]=new float[PowPoint.Count];
 					BollingerBandsData[1]=new float[PowPoint.Count];
