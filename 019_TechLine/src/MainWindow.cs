@@ -551,9 +551,9 @@ namespace TechLine
             {
                 for (i = 0; i <= width; i++)
                 {
-                    // On light backgrounds the average is above 170, so 41 steps of -1 stay in
-                    // range for typical colors; FromArgb throws if any channel leaves 0..255.
-                    basecolor = Color.FromArgb(basecolor.R - 1, basecolor.G - 1, basecolor.B - 1);
+                    // On light backgrounds the average is above 170; each channel steps down by 1
+                    // and stops at 0.
+                    basecolor = Color.FromArgb(Math.Max(basecolor.R - 1, 0), Math.Max(basecolor.G - 1, 0), Math.Max(basecolor.B - 1, 0));
                     g.DrawString(title, TechLineControl.LogoFont, new SolidBrush(basecolor), start + i, m_rectWave.Y + m_rectWave.Height + this.ScoBar.Height - 2 - TechLineControl.LogoFont.GetHeight());
                 }
                 try
@@ -571,12 +571,12 @@ namespace TechLine
             {
                 for (i = 0; i <= width; i++)
                 {
-                    basecolor = Color.FromArgb(basecolor.R + 2, basecolor.G + 2, basecolor.B + 2);
+                    basecolor = Color.FromArgb(Math.Min(basecolor.R + 2, 255), Math.Min(basecolor.G + 2, 255), Math.Min(basecolor.B + 2, 255));
                     g.DrawString(title, TechLineControl.LogoFont, new SolidBrush(basecolor), start + i, m_rectWave.Y + m_rectWave.Height + this.ScoBar.Height - 2 - TechLineControl.LogoFont.GetHeight());
                 }
                 try
                 {
-                    // Same as above toward white; the loop's +2 steps are not guarded.
+                    // Same as above toward white.
                     basecolor = Color.FromArgb(basecolor.R + 50, basecolor.G + 50, basecolor.B + 50);
                 }
                 catch (Exception)
