@@ -68,5 +68,36 @@ namespace Tests
             pow.ComputeData();
             Assert.Null(Bar(pow, 900));
         }
+
+        // a day chart's live bar: the list head (0xF3) and list data (0xF6) of the quote link; the
+        // data's total volume is scaled by its fixed-point byte (-3: thousands)
+        [Fact]
+        public void DayBarTakesTheScaledVolumeOfTheListData()
+        {
+            FutureKey key = new FutureKey("TIM", "FITX", 'N', 2027, 1, 0, false);
+            PowClass pow = new PowClass(key, PowClass.TimeTypes.Day, "FITX");
+            // a day history file without bars
+            typeof(PowClass).GetField("m_dataListHistoryOrgDay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(pow, new System.Collections.ArrayList());
+            byte[] head = new byte[82];
+            head[0] = 0xF3;
+            key.ExportRequestList().CopyTo(head, 1);
+            BitConverter.GetBytes(17500).CopyTo(head, 44);
+            BitConverter.GetBytes(20270105).CopyTo(head, 76);
+            byte[] data = new byte[55];
+            data[0] = 0xF6;
+            key.ExportRequestList().CopyTo(data, 1);
+            data[23] = 9; data[24] = 1;
+            BitConverter.GetBytes(17530).CopyTo(data, 26);
+            BitConverter.GetBytes(12).CopyTo(data, 34);
+            data[54] = unchecked((byte)-3);
+            Assert.True(pow.ReceiveData(head));
+            Assert.True(pow.ReceiveData(data));
+            pow.ComputeData();
+
+            Assert.Equal(1, pow.Count);
+            Assert.Equal(17530, pow[0].close);
+            Assert.Equal(12000, pow[0].volumn);
+        }
     }
 }

@@ -39,6 +39,7 @@ using Jalnotec.Stocks;
                 // The handler is attached only here, so initial() must run before any TimeType or
                 // Interval change can load history.
                 backgroundWorker1.DoWork += new DoWorkEventHandler(backgroundWorker1_DoWork);
+                backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
 
                 // 歷史檔
 				LoadData(true);
@@ -131,6 +132,8 @@ using Jalnotec.Stocks;
         private ArrayList m_dataListHistoryOrgDay = null;
         private ArrayList m_dataListHistoryOrgWeek = null;
         private ArrayList m_dataListHistoryOrgMonth = null;
+        //處理完的歷史時間資料的同步物件
+        private readonly object m_HistoryLock = new object();
         //處理完的歷史時間資料
 		private ArrayList m_dataListHistoryHandled = null;
         //即時時間資料
@@ -171,6 +174,7 @@ using Jalnotec.Stocks;
         public delegate void DataRefresh();
         public delegate void DataInit();
         private bool LoadDataInit;
+        private bool m_bLoadPending = false;
 		#endregion
 
 		public FutureKey Key
@@ -434,6 +438,7 @@ using Jalnotec.Stocks;
 			// turns into a null result.
 			get
 			{
+				lock (m_HistoryLock)
 				try
 				{
 					// When both lists are empty, m_Count() - 1 is -1. No branch then matches, and
@@ -771,11 +776,11 @@ using Jalnotec.Stocks;
 						}
 						else
 						{
-							unitStruct.ref_open = DecodeFloat(binReader.ReadChar());
-							unitStruct.open = DecodeFloat(binReader.ReadChar());
-							unitStruct.high = DecodeFloat(binReader.ReadChar());
-							unitStruct.low = DecodeFloat(binReader.ReadChar());
-							unitStruct.close = DecodeFloat(binReader.ReadChar());
+							unitStruct.ref_open = DecodeFloat(UserDefine.GetCharFromStream(binReader));
+							unitStruct.open = DecodeFloat(UserDefine.GetCharFromStream(binReader));
+							unitStruct.high = DecodeFloat(UserDefine.GetCharFromStream(binReader));
+							unitStruct.low = DecodeFloat(UserDefine.GetCharFromStream(binReader));
+							unitStruct.close = DecodeFloat(UserDefine.GetCharFromStream(binReader));
 						}
 						// Index-type files (is_didx set, price type not 2) carry turnover. Price
 						// type 2 carries volume as a float. All others carry volume as an int.
@@ -897,14 +902,27 @@ using Jalnotec.Stocks;
 		/// </summary>
 		private void LoadData(bool init)
 		{
-            // While a load is running, a new request only updates LoadDataInit and is not queued.
-            // The worker reads m_TimeType when it runs.
+            // While a load is running, a new request updates LoadDataInit and is queued to run
+            // once the current load completes. The worker reads m_TimeType when it runs.
             this.LoadDataInit = init;
             if (!this.backgroundWorker1.IsBusy)
             {
                 this.backgroundWorker1.RunWorkerAsync();
             }
+            else
+            {
+                m_bLoadPending = true;
+            }
 		}
+
+        private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (m_bLoadPending)
+            {
+                m_bLoadPending = false;
+                this.backgroundWorker1.RunWorkerAsync();
+            }
+        }
 
         /// <summary>
         /// Synchronous load that skips types already loaded. It returns false when no download was
@@ -1116,6 +1134,7 @@ using Jalnotec.Stocks;
         private void ConvertHistoryInterval(int interval)
         {
             ArrayList dataList = GetCurrentDataList();
+            lock (m_HistoryLock)
             if (m_TimeType == TimeTypes.Day || m_TimeType == TimeTypes.Week || m_TimeType == TimeTypes.Month)
             {
                 //*************************
@@ -1240,6 +1259,7 @@ using Jalnotec.Stocks;
         {
             ArrayList newReList = new ArrayList();
 
+            lock (m_HistoryLock)
             if (m_TimeType == TimeTypes.Day || m_TimeType == TimeTypes.Week || m_TimeType == TimeTypes.Month)
             {
                 // 把 日最新資料和日線結合
@@ -1544,7 +1564,7 @@ using Jalnotec.Stocks;
 		
 		/// <summary>
 		/// Called when a new trading date arrives. It finishes the old day's live bars up to the
-		/// close, appends the handled list to the raw list for this type, then clears the grid and
+		/// close, appends the live handled list to the raw list for this type, then clears the grid and
 		/// rebuilds.
 		/// </summary>
 		private void RealTimeToHistory()
@@ -1560,18 +1580,18 @@ using Jalnotec.Stocks;
 					break;
 			}
 
-			if(m_dataListHistoryHandled != null && m_dataListHistoryHandled.Count > 0)
+			if(m_dataListRealtimeHandled != null && m_dataListRealtimeHandled.Count > 0)
 			{
                 if (GetCurrentDataList() != null)
                 {
-                    GetCurrentDataList().AddRange(m_dataListHistoryHandled);
+                    GetCurrentDataList().AddRange(m_dataListRealtimeHandled);
                 }
                 else
                 {
                     // A clone is stored so the later Clear of the handled list does not empty the
                     // raw list.
-                    this.SetCurrentDataList((ArrayList)this.m_dataListHistoryHandled.Clone());
-                    EventLogs.WriteLine("call SetCurrentDataList() : " + this.m_dataListHistoryHandled.Count);
+                    this.SetCurrentDataList((ArrayList)this.m_dataListRealtimeHandled.Clone());
+                    EventLogs.WriteLine("call SetCurrentDataList() : " + this.m_dataListRealtimeHandled.Count);
                 }
 
             }
@@ -1999,8 +2019,8 @@ using Jalnotec.Stocks;
                     //Total Volume of Trade
                     TRVOL = binData.ReadInt32();
                     binData.ReadBytes(16);
-                    int FixPointTot = (int)binData.ReadByte();
-                    TRVOL *= (long)Math.Pow(10, -FixPointTot);
+                    int FixPointTot = (sbyte)binData.ReadByte();
+                    TRVOL = (long)(TRVOL * Math.Pow(10, -FixPointTot));
                 }
                 catch (EndOfStreamException)
                 {
