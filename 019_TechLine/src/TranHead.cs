@@ -226,7 +226,7 @@ namespace TechLine
                 {
                     Name = PowPoint.Key.CommodityID + PowPoint.Key.Year.ToString() + PowPoint.Key.Month.ToString();
                 }
-                diff_time = reader.ReadByte();
+                diff_time = reader.ReadSByte();
                 ref_open = reader.ReadInt32();
                 up_bound = reader.ReadInt32();
                 down_bound = reader.ReadInt32();
