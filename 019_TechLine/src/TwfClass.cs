@@ -31,9 +31,10 @@ namespace TechLine
             {
                 Uri uri = new Uri(FileURL);
                 if (TechLineControl.DebugMode) if (history) Console.Out.WriteLine(TechLineControl.DebugHead + "插入外資(未平倉)" + uri); else Console.Out.WriteLine(TechLineControl.DebugHead + "載入外資(未平倉)" + uri);
-                // The list is cleared first, so even a history load replaces existing data instead
-                // of adding to it.
-                m_DataList.Clear();
+                // The list is cleared first unless this is a history load, which inserts older
+                // records before the existing data.
+                if (!history)
+                    m_DataList.Clear();
 
                 //***Create and open a reader via a stream from URL.********************
                 //***Web路徑都要使用URL的系統***********************
