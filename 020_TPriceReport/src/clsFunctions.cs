@@ -48,29 +48,28 @@ namespace TPriceReport
         // 依羅輯調整選擇權最小升降
         public double calOPtick(double opprice)
         {
-            // Each band is tested on the rounded price, and any price of 1000 or more falls into
-            // the last band, so a value that converts is never left at 0.
+            // Each band is tested on the actual price, and any price of 1000 or more falls into
+            // the last band, so a value other than NaN is never left at 0.
             double minTick = 0;
-            // Convert.ToInt16 rounds to the nearest whole number with ties to even, so 9.5 becomes
-            // 10 and gets a 0.50 tick while 9.4 gets 0.10; prices outside the Int16 range throw
-            // OverflowException.
-            if (Convert.ToInt16(opprice) < 10)
+            // The price is compared as given without rounding, so 9.6 gets a 0.10 tick and 10
+            // gets 0.50.
+            if (opprice < 10)
             {
                 minTick = 0.10;
             }
-            else if (Convert.ToInt16(opprice) >= 10 && Convert.ToInt16(opprice) < 50)
+            else if (opprice >= 10 && opprice < 50)
             {
                 minTick = 0.50;
             }
-            else if (Convert.ToInt16(opprice) >= 50 && Convert.ToInt16(opprice) < 500)
+            else if (opprice >= 50 && opprice < 500)
             {
                 minTick = 1;
             }
-            else if (Convert.ToInt16(opprice) >= 500 && Convert.ToInt16(opprice) < 1000)
+            else if (opprice >= 500 && opprice < 1000)
             {
                 minTick = 5;
             }
-            else if (Convert.ToInt16(opprice) >= 1000)
+            else if (opprice >= 1000)
             {
                 minTick = 10;
             }
