@@ -204,8 +204,8 @@ namespace WaveControl
 			if (nMeshUpBound == nMeshDownBound)
 			{
 				// A flat range would make every Y mapping below divide by zero. With no prices at
-				// all, it is widened to ±10000; otherwise it is stretched to reach nRefPrice. That
-				// still leaves zero when nRefPrice equals the flat bound.
+				// all, it is widened to ±10000; otherwise it is stretched to reach nRefPrice. When
+				// nRefPrice equals the flat bound, it is widened by 10000 on each side.
 				if (nMeshUpBound == 0 && nMeshDownBound == 0)
 				{
 					nMeshUpBound  =  10000;
@@ -213,8 +213,13 @@ namespace WaveControl
 				}
 				else if (nMeshUpBound > nRefPrice)
 					nMeshDownBound = nRefPrice;
-				else
+				else if (nMeshUpBound < nRefPrice)
 					nMeshUpBound = nRefPrice;
+				else
+				{
+					nMeshUpBound += 10000;
+					nMeshDownBound -= 10000;
+				}
 			}
 			// With no price area there is nothing to scale against, so no labels or grid are
 			// drawn. The bounds have still been widened above.
