@@ -46,6 +46,8 @@ namespace WaveControl
                 return;
 
             timerRunning = true;
+            try
+            {
             nTimerCount++;
 
             // AdjustControlSize touches controlParent.Text, which needs the main thread; resize
@@ -103,7 +105,11 @@ namespace WaveControl
                     DrawMessageAndPaint(gThis);
             }
             isPaint = false;
-            timerRunning = false;
+            }
+            finally
+            {
+                timerRunning = false;
+            }
         }
 
         private void WaveControl_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -535,7 +541,8 @@ namespace WaveControl
                 Jalnotec.Stocks.QuotationBoard qb = qbMain.Clone();
                 fPrice = (float)(nPrice / System.Math.Pow(10, (double)bFixPoint));
                 qb.OrderPrice = Jalnotec.Messages.Display.FixPointToStringPrice(fPrice, bFixPoint, bDenominator);
-                BestFiveUI1_OrderEvent(qb, szBS, 0);
+                if (nPrice != CommodityNullValue)
+                    BestFiveUI1_OrderEvent(qb, szBS, 0);
             }
 
                 // 開或關右側資訊鈕
