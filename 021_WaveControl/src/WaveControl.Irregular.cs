@@ -220,8 +220,6 @@ namespace WaveControl
                     alList.Insert(low, new_node);
                 else if (i < 0)
                     alList.Insert(alList.Count, new_node);
-                else
-                    alList.Insert(i + 1, new_node);
 
                 // An opening price sent by the exchange always takes precedence; the bar's own
                 // open is used only when this is the first bar in the list.
@@ -229,9 +227,8 @@ namespace WaveControl
                     nOpenPrice = nExgOpenPrice;
                 else if (alList.Count == 1 && new_node.nPrice > CommodityNullValue)  /*開盤價*/
                     nOpenPrice = nBarOpenPrice;
-                // i + 1 is the slot the search loop picked. It equals Count - 1 only when the new
-                // bar ended up last, which makes it the latest trade.
-                if (i + 1 == alList.Count - 1 && new_node.nPrice > CommodityNullValue)	/*最近成交價*/
+                // The new bar is the latest trade only when it ended up last in the list.
+                if (object.ReferenceEquals(alList[alList.Count - 1], new_node) && new_node.nPrice > CommodityNullValue)	/*最近成交價*/
                 {
                     // A close price from the session header takes priority over the live last-deal
                     // value, so a bar only updates nLastDeal while no close is known.
@@ -776,9 +773,8 @@ namespace WaveControl
                 if (bMessageFrame.Length <= 114)
                     return;
                 nTQFixPoint = (SByte)bMessageFrame[114];
-                // Totals are read only for lengths 116–123. Longer packets leave them at the zero
-                // set above.
-                if (bMessageFrame.Length > 115 && bMessageFrame.Length <= 123)
+                // Totals are read when the packet is longer than 115 bytes.
+                if (bMessageFrame.Length > 115)
                 {
                     nTotalBuyQuantity = ((bMessageFrame[118] & 0xff) << 24) | ((bMessageFrame[117] & 0xff) << 16) |
                         ((bMessageFrame[116] & 0xff) << 8) | (bMessageFrame[115] & 0xff);
