@@ -861,7 +861,7 @@ namespace WaveControl
 			    {
 				    if (nLastIndex >= 100000000)
 				    {
-					    temp_theory = temp_s.Substring(0, temp_theory.Length - 1);
+					    temp_theory = temp_theory.Substring(0, temp_theory.Length - 1);
 				    }
 			    }
 			    catch (Exception)
@@ -921,11 +921,15 @@ namespace WaveControl
 
 				    if (nLastIndex >= 100000000)
 				    {
-					    temp_theory = temp_s.Substring(0, temp_theory.Length - 1);
+					    temp_theory = temp_theory.Substring(0, temp_theory.Length - 1);
 				    }
 				
-				    if (szExchangeID.Equals("TIM"))
+				    if (szExchangeID.Equals("TIM") && !fPrice5Mode)
 				    {
+					    if (qbMain.CommodityType == Jalnotec.Stocks.QuotationBoard.enumCommodityType.TWFutureOption)
+					    {
+						    end_id++;
+					    }
 					    end_id++;
 						gMirror.DrawString(temp_theory, fontBold, new SolidBrush(temp_color), j - 1, fix_height2 * end_id + 5, sfRightAlignment);
 				    }
