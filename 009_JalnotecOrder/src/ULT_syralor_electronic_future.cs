@@ -614,6 +614,8 @@ namespace Jalnotec.Order
 
 			try {
 				i = s.Receive(rcvBuff,0,rcvBuff.Length,0);
+				if(i==1)
+					i += s.Receive(rcvBuff,1,1,0);
 				if(i==2){
 					Byte[] header = rcvBuff;
 					rcvBuff = new byte[header[0]+header[1]*256-2];
@@ -637,8 +639,14 @@ namespace Jalnotec.Order
 
         public bool Close() 
 		{
-			s.Shutdown(SocketShutdown.Both);
-			s.Close();
+			if(s!=null){
+				try{
+					s.Shutdown(SocketShutdown.Both);
+				}
+				catch(SocketException){
+				}
+				s.Close();
+			}
             return true;
         }
     }

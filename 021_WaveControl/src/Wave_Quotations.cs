@@ -138,6 +138,8 @@ namespace WaveControl
 			try 
 			{
 				bytesReceive = s.Receive(header, 0, header.Length, 0);
+				if (bytesReceive == 1)
+					bytesReceive += s.Receive(header, 1, 1, 0);
 				// If fewer than 2 header bytes arrive, that count (0 or 1) is returned as is and
 				// msg is not written.
 				if(bytesReceive == 2)
@@ -153,7 +155,15 @@ namespace WaveControl
 					// msg ends up holding the header at offsets 0 and 1 and the body from offset
 					// 2, and the return value counts only the body bytes read by the second call.
 					byte[] data = new Byte[length - 2];
-					bytesReceive = s.Receive(data, 0, data.Length, 0);
+					int got = 0;
+					while (got < data.Length)
+					{
+						int n = s.Receive(data, got, data.Length - got, 0);
+						if (n == 0)
+							break;
+						got += n;
+					}
+					bytesReceive = got;
 					header.CopyTo(msg, 0);
 					data.CopyTo(msg, 2);
 				}
@@ -168,8 +178,17 @@ namespace WaveControl
 		// close socket
 		public bool Close()
 		{
-			s.Shutdown(SocketShutdown.Both);
-			s.Close();
+			if (s != null)
+			{
+				try
+				{
+					s.Shutdown(SocketShutdown.Both);
+				}
+				catch (SocketException)
+				{
+				}
+				s.Close();
+			}
 			return true;
 		}
 	}
