@@ -337,7 +337,8 @@ namespace Jalnotec.Client
             if (qb.CommodityType == QuotationBoard.enumCommodityType.Stock)
             {
                 // Routing order: stock by commodity type, then local futures by the "TIM" exchange
-                // ID. Everything else, including world options, goes to WorldDataArrivalEvent.
+                // ID. World options go to WorldOptionDataArrivalEvent and everything else goes to
+                // WorldDataArrivalEvent.
                 // CommodityDataArrivalEvent is always raised afterwards for every packet.
                 if (StockDataArrivalEvent != null)
                     StockDataArrivalEvent(qb.ID, qb);
@@ -346,6 +347,11 @@ namespace Jalnotec.Client
             {
                 if (FutureDataArrivalEvent != null)
                     FutureDataArrivalEvent(type, qb);
+            }
+            else if (qb.fKey.bOption != (byte)Option.N)
+            {
+                if (WorldOptionDataArrivalEvent != null)
+                    WorldOptionDataArrivalEvent(type, qb);
             }
             else
             {
@@ -1074,16 +1080,19 @@ namespace Jalnotec.Client
             {
                 if (clientStock == null) return null;
             }
-            // The lookup and add here run without taking the table lock.
-            tmp = (QuotationBoard)htCommodityList[ID];
-            if (tmp == null)
+            // The lookup and add here run under the table lock.
+            lock (htCommodityList.SyncRoot)
             {
-                tmp = new QuotationBoard();
-                tmp.ID = ID;
-                htCommodityList.Add(tmp.ID, tmp);
-                // New IDs are only queued at this point. They reach the server on the next
-                // SendStockKey or SendCommodityKey.
-                mReSendStock = true;
+                tmp = (QuotationBoard)htCommodityList[ID];
+                if (tmp == null)
+                {
+                    tmp = new QuotationBoard();
+                    tmp.ID = ID;
+                    htCommodityList.Add(tmp.ID, tmp);
+                    // New IDs are only queued at this point. They reach the server on the next
+                    // SendStockKey or SendCommodityKey.
+                    mReSendStock = true;
+                }
             }
 
             return tmp;
@@ -1097,9 +1106,14 @@ namespace Jalnotec.Client
             try
             {
                 
-                // Replays stored boards to the handlers without taking the table lock. A failure
-                // for one board is logged and the loop goes on.
-                foreach (QuotationBoard info in htCommodityList.Values)
+                // Replays a snapshot of the stored boards to the handlers outside the table lock.
+                // A failure for one board is logged and the loop goes on.
+                ArrayList snapshot;
+                lock (htCommodityList.SyncRoot)
+                {
+                    snapshot = new ArrayList(htCommodityList.Values);
+                }
+                foreach (QuotationBoard info in snapshot)
                 {
                     if (info == null) continue;
                     if (info.ID == null) continue;
@@ -1145,13 +1159,16 @@ namespace Jalnotec.Client
             {
                 // Any exception in the lookup or add is swallowed, and the method returns whatever
                 // tmp holds at that moment, possibly null.
-                tmp = (QuotationBoard)htCommodityList[key.GetID()];
-                if (tmp == null)
+                lock (htCommodityList.SyncRoot)
                 {
-                    tmp = new QuotationBoard();
-                    tmp.AddFutureKey(key);
-                    htCommodityList.Add(key.GetID(), tmp);
-                    mReSendFuture = true;
+                    tmp = (QuotationBoard)htCommodityList[key.GetID()];
+                    if (tmp == null)
+                    {
+                        tmp = new QuotationBoard();
+                        tmp.AddFutureKey(key);
+                        htCommodityList.Add(key.GetID(), tmp);
+                        mReSendFuture = true;
+                    }
                 }
             }
             catch (Exception)
@@ -1168,7 +1185,12 @@ namespace Jalnotec.Client
                 return;
             try
             {
-                foreach (QuotationBoard info in htCommodityList.Values)
+                ArrayList snapshot;
+                lock (htCommodityList.SyncRoot)
+                {
+                    snapshot = new ArrayList(htCommodityList.Values);
+                }
+                foreach (QuotationBoard info in snapshot)
                 {
                     if (info == null) continue;
                     if (info.fKey.StringExchangeID != "TIM") continue;
@@ -1207,7 +1229,12 @@ namespace Jalnotec.Client
                 return;
             try
             {
-                foreach (QuotationBoard info in htCommodityList.Values)
+                ArrayList snapshot;
+                lock (htCommodityList.SyncRoot)
+                {
+                    snapshot = new ArrayList(htCommodityList.Values);
+                }
+                foreach (QuotationBoard info in snapshot)
                 {
                     try
                     {
@@ -1255,13 +1282,16 @@ namespace Jalnotec.Client
         {
             QuotationBoard tmp = null;
             if (clientWorld == null) return null;
-            tmp = (QuotationBoard)htCommodityList[key.GetID()];
-            if (tmp == null)
+            lock (htCommodityList.SyncRoot)
             {
-                tmp = new QuotationBoard();
-                tmp.AddFutureKey(key);
-                htCommodityList.Add(key.GetID(), tmp);
-                mReSendWorld = true;
+                tmp = (QuotationBoard)htCommodityList[key.GetID()];
+                if (tmp == null)
+                {
+                    tmp = new QuotationBoard();
+                    tmp.AddFutureKey(key);
+                    htCommodityList.Add(key.GetID(), tmp);
+                    mReSendWorld = true;
+                }
             }
             return tmp;
         }
@@ -1276,13 +1306,16 @@ namespace Jalnotec.Client
 
 
 
-            tmp = (QuotationBoard)htCommodityList[key.GetID()];
-            if (tmp == null)
+            lock (htCommodityList.SyncRoot)
             {
-                tmp = new QuotationBoard();
-                tmp.AddFutureKey(key);
-                htCommodityList.Add(key.GetID(), tmp);
-                mReSendWorldOption = true;
+                tmp = (QuotationBoard)htCommodityList[key.GetID()];
+                if (tmp == null)
+                {
+                    tmp = new QuotationBoard();
+                    tmp.AddFutureKey(key);
+                    htCommodityList.Add(key.GetID(), tmp);
+                    mReSendWorldOption = true;
+                }
             }
             return tmp;
         }
@@ -1294,7 +1327,12 @@ namespace Jalnotec.Client
                 return;
             try
             {
-                foreach (QuotationBoard info in htCommodityList.Values)
+                ArrayList snapshot;
+                lock (htCommodityList.SyncRoot)
+                {
+                    snapshot = new ArrayList(htCommodityList.Values);
+                }
+                foreach (QuotationBoard info in snapshot)
                 {
                     if (info == null)
                         continue;
