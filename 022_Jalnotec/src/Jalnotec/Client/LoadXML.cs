@@ -105,6 +105,10 @@ namespace Jalnotec.Client
 
 				return null;									
 			}
+			finally
+			{
+				instream.Close();
+			}
 			if(xmlResult==null)
 			{
 				EventLogs.WriteErrorLog("(xmlResult==null)\t\t"+sURL);				
