@@ -35,6 +35,29 @@ namespace Tests
             }
         }
 
+        // A UserDefine.xml that does not read back (a save cut short) leaves the next 行情表 on the
+        // plain board, as with no saved settings.
+        [Fact]
+        public void BoardOpensOnThePlainLayoutWhenTheSavedSettingsDoNotReadBack()
+        {
+            // the session first: it makes the run folder the working folder the board reads from
+            Assert.NotNull(RobotSession.Main);
+            byte[] kept = File.Exists("UserDefine.xml") ? File.ReadAllBytes("UserDefine.xml") : null;
+            File.WriteAllText("UserDefine.xml", "<SOAP-ENV:Envelope xmlns:SOAP-ENV=");
+            Form window = null;
+            try
+            {
+                window = RobotWindowsTests.Open("行情表", "Jalnotec.UI.QuotationBoardList");
+                QuotationBoardList board = RobotUi.Run(() => RobotUi.Descendant<QuotationBoardList>(window));
+                Assert.True(RobotUi.Until(() => board.qbc.LoadCompleted));
+            }
+            finally
+            {
+                if (window != null) RobotUi.Run(() => window.Close());
+                if (kept == null) File.Delete("UserDefine.xml"); else File.WriteAllBytes("UserDefine.xml", kept);
+            }
+        }
+
         // A closed 行情表 saved its settings on closing (QuotationBoardlist.Close): the collector does
         // not dispose its board again later, writing UserDefine.xml from its own thread while a new
         // board reads it.

@@ -165,7 +165,7 @@ namespace UserDefine
 		}
 
 		/// <summary>
-		/// Any read or format failure installs a fresh default settings object rather than leaving
+		/// Any read or format failure clears the stored settings, so defaults apply, rather than leaving
 		/// the old one.
 		/// </summary>
 		private void ReadfromFile()
@@ -195,19 +195,19 @@ namespace UserDefine
                 }
                 catch (ArgumentException exception)
                 {
-                    obj = new QuotationBoardControl_memory();
+                    obj = null;
                     componentmanaget.quotation = obj;
                     EventLogs.WriteErrorLog("從檔案反序列化 : " + exception.Message);
                 }
                 catch (System.Reflection.TargetInvocationException exception)
                 {
-                    obj = new QuotationBoardControl_memory();
+                    obj = null;
                     componentmanaget.quotation = obj;
                     EventLogs.WriteErrorLog("從檔案反序列化 : " + exception.ToString());
                 }
                 catch (Exception exception)
                 {
-                    obj = new QuotationBoardControl_memory();
+                    obj = null;
                     componentmanaget.quotation = obj;
                     EventLogs.WriteErrorLog("從檔案反序列化 : " + exception.ToString());
                 }
