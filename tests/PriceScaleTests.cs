@@ -14,5 +14,15 @@ namespace Tests
             Assert.Equal("0", OrderFunction.Price2Rep("ES", ""));
             Assert.Equal("1.25", OrderFunction.Price2Rep("es", "1.25"));
         }
+
+        // A fall (a negative change or price) as the quote boards show it through 023 Display
+        // (025 QuotationBoard.displayValue, OptionPriceBoard): two decimals of -1.50 stay -1.50.
+        [Fact]
+        public void NegativePriceKeepsItsLastDigit()
+        {
+            Assert.Equal("-1.50", Jalnotec.Messages.Display.FixPointToString(-1.5f, 2, 2));
+            Assert.Equal("1.50", Jalnotec.Messages.Display.FixPointToString(1.5f, 2, 2));
+            Assert.Equal("-1.50", Jalnotec.Messages.Display.FixPointToStringPrice(-1.5, 2, 2));
+        }
     }
 }

@@ -255,9 +255,9 @@ namespace Jalnotec.Messages
         public static string FixPointToStringPrice(double FixValue, int bFixPoint,
         int bDenominator)
         {
-            // Adding 0.1 before truncating makes up for binary rounding, so a value like 99.95
+            // Moving 0.1 away from zero before truncating makes up for binary rounding, so a value like 99.95
             // times 100 does not end up as 9994.
-            int nFixValue = (int)(((double)FixValue * Math.Pow(10, bFixPoint)) + 0.1);
+            int nFixValue = (int)(((double)FixValue * Math.Pow(10, bFixPoint)) + (FixValue < 0 ? -0.1 : 0.1));
 
             String sRet_Price = Display.FixPointToString(nFixValue, bFixPoint, bDenominator);
             // The int overload returns "0" for zero rather than "--"; this check maps any "--"
@@ -281,7 +281,7 @@ namespace Jalnotec.Messages
                 return "--";
             if (bFixPoint == 0 && bDenominator == 0)
                 return FixValue.ToString();            
-			int nFixValue =(int) (FixValue * Math.Pow(10, bFixPoint) + 0.1);
+			int nFixValue =(int) (FixValue * Math.Pow(10, bFixPoint) + (FixValue < 0 ? -0.1 : 0.1));
 			
 
 			bool bMinusValue = false;
