@@ -236,7 +236,7 @@ namespace Jalnotec.Messages
                 itemOption.value_B_M = 8000;
 
                 key = getKey(exh, comno, options, comym);
-                htMarginList[key] = itemOption;
+                lock (htMarginList.SyncRoot) { htMarginList[key] = itemOption; }
             }
             catch(Exception ex)
             {
@@ -261,7 +261,7 @@ namespace Jalnotec.Messages
                 itemOption.value_B_M = 6000;
 
                 key = getKey(exh, comno, options, comym);
-                htMarginList[key] = itemOption;
+                lock (htMarginList.SyncRoot) { htMarginList[key] = itemOption; }
 
 
             }
@@ -288,7 +288,7 @@ namespace Jalnotec.Messages
                 itemOption.value_B_M = 6000;
 
                 key = getKey(exh, comno, options, comym);
-                htMarginList[key] = itemOption;
+                lock (htMarginList.SyncRoot) { htMarginList[key] = itemOption; }
 
 
             }
@@ -315,7 +315,7 @@ namespace Jalnotec.Messages
                 itemOption.value_B_M = 110;
 
                 key = getKey(exh, comno, options, comym);
-                htMarginList[key] = itemOption;
+                lock (htMarginList.SyncRoot) { htMarginList[key] = itemOption; }
 
 
             }
@@ -342,7 +342,7 @@ namespace Jalnotec.Messages
                 itemOption.value_B_M = 5000;
 
                 key = getKey(exh, comno, options, comym);
-                htMarginList[key] = itemOption;
+                lock (htMarginList.SyncRoot) { htMarginList[key] = itemOption; }
 
 
             }
