@@ -110,9 +110,12 @@ namespace Jalnotec.Messages
 			}
 			catch (Exception e)
 			{
-				// Rethrowing resets the stack trace, and the reader is never closed on the error
-				// path.
+				// Rethrowing resets the stack trace.
 				throw e;
+			}
+			finally
+			{
+				reader.Close();
 			}
 			return dt;
 		}
