@@ -131,7 +131,7 @@ namespace Jalnotec.Messages
 				// For example, 123456 with 5 decimals pads to "123456", becomes "1.23456", and
 				// parses to 1.23456. A sign byte of 1 negates the result. Any parse failure
 				// returns 0 silently.
-				string tmp = ((long)(b1+b2*256+b3*65536+b4*16777216)).ToString().PadLeft(b6+1,'0');
+				string tmp = ((long)(b1+b2*256+b3*65536+(long)b4*16777216)).ToString().PadLeft(b6+1,'0');
 				tmp = tmp.Insert(tmp.Length - b6,".");
 				returnValue = float.Parse(tmp);
 				if(b5 == 1)
