@@ -261,7 +261,8 @@ namespace Jalnotec.Messages
 			ClientLogin login = (ClientLogin)ClientLogin.ClientLoginList[actno];
 			if(login.reportClient.ConnectionType == 4)
 			{
-				SendMessage_tcp();
+				if(SendMessage_tcp() == "-1")
+					throw new Exception("SendMessage_tcp() failed : "+actno);
 			}
 			else
 			{
