@@ -42,5 +42,22 @@ namespace Tests
                 client.Close();
             }
         }
+
+        // A 0xF6 tick with no unit quantity carries no fill (DeCodeMessage leaves FillPrice 0);
+        // InformationTableClient then links it to the stored head with RelationHead, and the day's
+        // low must stay what the trades made it.
+        [Fact]
+        public void TickWithoutAFillKeepsTheDaysLow()
+        {
+            QuotationBoard head = new QuotationBoard();
+            head.AddFutureKey("TIM", "FITX", "N", "2027", "01", "0");
+            head.ReferPrice = 17500; head.TodayMaxPrice = 17600; head.TodayMinPrice = 17400;
+            QuotationBoard tick = new QuotationBoard();
+            tick.AddFutureKey("TIM", "FITX", "N", "2027", "01", "0");
+            tick.FillPrice = 0;
+            new Jalnotec.Messages.TaiwanFutureData().RelationHead(head, tick);
+            Assert.Equal(17400f, head.TodayMinPrice);
+            Assert.Equal(17400f, tick.TodayMinPrice);
+        }
     }
 }

@@ -205,7 +205,7 @@ namespace Jalnotec.Messages
 			else
 				data.TodayMaxPrice = head.TodayMaxPrice;
 			
-			if(data.FillPrice<head.TodayMinPrice)
+			if((data.FillPrice>0)&&(data.FillPrice<head.TodayMinPrice))
 			{
 				head.TodayMinPrice = data.FillPrice;
 				data.TodayMinPrice = data.FillPrice;

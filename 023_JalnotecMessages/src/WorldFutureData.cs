@@ -193,7 +193,6 @@ namespace Jalnotec.Messages
 			else
 				data.RecallBuy = 0;
 
-			// A zero fill still lowers TodayMinPrice when the head's minimum is above zero.
 			if(data.FillPrice>head.TodayMaxPrice)
 			{
 				data.TodayMaxPrice = data.FillPrice;
@@ -202,7 +201,7 @@ namespace Jalnotec.Messages
 			else
 				data.TodayMaxPrice = head.TodayMaxPrice;
 			
-			if(data.FillPrice<head.TodayMinPrice)
+			if((data.FillPrice>0)&&(data.FillPrice<head.TodayMinPrice))
 			{
 				data.TodayMinPrice = data.FillPrice;
 				head.TodayMinPrice = data.FillPrice;
