@@ -552,6 +552,7 @@ namespace Jalnotec.Stocks
 				result.DerivedSellQuantity = this.DerivedSellQuantity;
 				result._CommodityType = this._CommodityType;
 				result._SpreadYMKey = this._SpreadYMKey;
+				result.CommodityNullValue = this.CommodityNullValue;
 			}
 			catch (Exception)
 			{
