@@ -97,7 +97,10 @@ namespace Jalnotec.UI
         {
             base.OnResize (e);
             // The new bitmap starts empty; the previous drawing is not carried over.
-            TempBmp = new System.Drawing.Bitmap (Width, Height, CreateGraphics());
+            if (Width > 0 && Height > 0)
+            {
+                TempBmp = new System.Drawing.Bitmap (Width, Height, CreateGraphics());
+            }
         }
 
         /// <summary>
@@ -240,6 +243,12 @@ namespace Jalnotec.UI
                 }
                 else
                 {
+                    // With no positives the zero line sits at the top, so the span runs from min
+                    // to zero.
+                    if (maxv < 0)
+                    {
+                        maxv = 0;
+                    }
                     GapValue = Math.Abs(maxv-minv);
                 }
                 float GapHeight;
