@@ -149,7 +149,7 @@ namespace Jalnotec.UI
 			DrawAreaWidth = Width - LeftRowHelpTextWidth;
 			DrawAreaTop = TopChartHelpTextHeight;
 			DrawAreaHeight = Height - TopChartHelpTextHeight - BottomColumnHelpTextHeight;
-			LastImage = new Bitmap (Width, Height);
+			LastImage = new Bitmap (Math.Max (1, Width), Math.Max (1, Height));
 		}
 		public float[] RowsData
 		{
@@ -206,11 +206,16 @@ namespace Jalnotec.UI
 			ArrayListLineText.Clear();
 			ArrayListPoint.Clear();
 			int CountOfLines = datas.Length;
+			int CountOfPoints = 0;
 			maxRowValue = float.MinValue;
 			minRowValue = float.MaxValue;
 			foreach (CurveChartData d in datas)
 			{
 				ArrayListLineText.Add (d.Name);
+				if (d.RowValues.Length > CountOfPoints)
+				{
+					CountOfPoints = d.RowValues.Length;
+				}
 				for (int i = 0; i < d.RowValues.Length; i++)
 				{
 					if (d.RowValues[i] > maxRowValue)
@@ -223,11 +228,11 @@ namespace Jalnotec.UI
 					}
 				}
 			}
-			// Slots are sized by the number of series plus one, not by the number of points. For
-			// example, DrawAreaWidth 400 with 3 series gives colGap 100, so the 4th point of any
-			// series lands at the right edge and later points fall outside the plot area. The
+			// Slots are sized by the largest number of points in any series plus one. For
+			// example, DrawAreaWidth 400 with 3 points gives colGap 100, so every point stays
+			// inside the plot area. The
 			// division is integer, done before the result is stored in the float.
-			colGap = DrawAreaWidth/(CountOfLines+1);
+			colGap = DrawAreaWidth/(CountOfPoints+1);
 			// Rounds the range out to step sizes that suit its size, so the grid labels land on
 			// round numbers.
 			maxRowValue = FindMaxValue (maxRowValue);
@@ -248,6 +253,7 @@ namespace Jalnotec.UI
 				}
 				ArrayListLines.Add (Points);
 			}
+			Random rnd = new Random();
 			PenLines = new Pen [datas.Length];
 			for (int i = 0; i < PenLines.Length; i++)
 			{
@@ -268,12 +274,10 @@ namespace Jalnotec.UI
 						PenLines[i] = new Pen (Color.Blue, 2);
 						break;
 					}
-					// Series after the third get a random colour. Random instances created one
-					// right after another can share a seed, so these series may end up with the
-					// same colour.
+					// Series after the third get a random colour, all drawn from one Random
+					// instance.
 					default:
 					{
-						Random rnd = new Random();
 						PenLines[i] = new Pen (Color.FromArgb(rnd.Next(255), rnd.Next(255), rnd.Next(255)), 2);
 						break;
 					}
