@@ -63,7 +63,10 @@ namespace Jalnotec.UI{
 
 			try {
 				// A null value throws here. The error is logged and the value is still returned.
-				comboBox.Text = ob.ToString();
+				if(!comboBox.Visible)
+				{
+					comboBox.Text = ob.ToString();
+				}
 			}
 			catch(System.Exception se)
 			{
