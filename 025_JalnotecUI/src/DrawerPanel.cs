@@ -117,6 +117,8 @@ namespace Jalnotec.UI
 
         private void DrawerPanel_Resize(object sender, EventArgs e)
         {
+            if(mInBoxButtons[0] == null)
+                return;
             for(int i = 0; i < mInBoxButtons.Length; i++)
             {
                 mInBoxButtons[i].Width = this.Width;
@@ -145,17 +147,17 @@ namespace Jalnotec.UI
                 }
                 
             }
-            mInBoxs[0].Top = mInBoxButtons[0].Top + mInBoxButtons[0].Height;
-            mInBoxs[0].Width = this.Width;
-            if(mInBoxs.Length > 1)
+            mInBoxs[CorrectIndex].Top = mInBoxButtons[CorrectIndex].Top + mInBoxButtons[CorrectIndex].Height;
+            mInBoxs[CorrectIndex].Width = this.Width;
+            if(CorrectIndex < mInBoxs.Length - 1)
             {
-                // The first panel fills the gap down to the second button, or to the bottom when
-                // there is only one section.
-                mInBoxs[0].Height = mInBoxButtons[1].Top - InBoxs[0].Top;
+                // The open panel fills the gap down to the next button, or to the bottom when
+                // it is the last section.
+                mInBoxs[CorrectIndex].Height = mInBoxButtons[CorrectIndex + 1].Top - InBoxs[CorrectIndex].Top;
             }
             else
             {
-                mInBoxs[0].Height = this.Height - InBoxs[0].Top;
+                mInBoxs[CorrectIndex].Height = this.Height - InBoxs[CorrectIndex].Top;
             }
         }
 
