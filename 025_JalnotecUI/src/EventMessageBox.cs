@@ -52,6 +52,7 @@ namespace Jalnotec.UI
             container.Add(this);
             InitializeComponent();
             InitializeVariable();
+            InitializeEvent();
         }
         public EventMessageBox():base()
         {
@@ -60,7 +61,7 @@ namespace Jalnotec.UI
             ///
             InitializeComponent();
             InitializeVariable();
-            // The Paint and Click handlers are wired only in this constructor.
+            // The Paint and Click handlers are wired here and in the container constructor.
             InitializeEvent();
         }
 
@@ -215,10 +216,14 @@ namespace Jalnotec.UI
             frm.TransparencyKey = Color.FromArgb(0);
             if (mSystemTaskDock == (int)TaskBarLocation.Bottom)
             {
-                // The form is positioned only when the taskbar is at the bottom. For a
+                // This is the position when the taskbar is at the bottom. For a
                 // working-area height of 1040, a form height of 75 and count 2, y = 1040 - 150 -
                 // 30 = 860.
                 frm.Location = new Point(mFormLeft, System.Windows.Forms.SystemInformation.WorkingArea.Height - (mFormHeight * count ) - 30);
+            }
+            else
+            {
+                frm.Location = new Point(System.Windows.Forms.SystemInformation.WorkingArea.Right - mFormWidth - 5, System.Windows.Forms.SystemInformation.WorkingArea.Bottom - (mFormHeight * count ) - 30);
             }
             // This must be set before the timer starts, because Elapsed passes it to Invoke.
             invokeEffect_Delegate = new invokeEffect_Handler(invokeEffect);
@@ -290,7 +295,7 @@ namespace Jalnotec.UI
             else
             {
                 e.Graphics.DrawString(mInFormTitle, inFont, drawBrush, x + 50, 30);
-                e.Graphics.DrawString(mInFormText, inFont, drawBrush, x + 50, 45);
+                e.Graphics.DrawString(string.Concat(mySplitText), inFont, drawBrush, x + 50, 45);
             }
             #endregion
         }
