@@ -142,15 +142,15 @@ namespace Jalnotec.UI
 					// flat list with one company and account number at the root.
 					if(cl.xmlCOMPANY=="F021009" || cl.xmlCOMPANY=="Evnevel")
 					{
-						bTWloaded = LoadTW_FenrenoPosition(cl);
+						bTWloaded |= LoadTW_FenrenoPosition(cl);
 					}
 					else
 					{
-						bTWloaded = LoadTWPosition(cl);
+						bTWloaded |= LoadTWPosition(cl);
 					}
 					// The GL load runs for every account that passes the company filter, whichever
 					// TW loader was used.
-					bGLloaded = LoadGLPosition(cl);
+					bGLloaded |= LoadGLPosition(cl);
 				}
 				catch (Exception ex)
 				{
@@ -159,7 +159,7 @@ namespace Jalnotec.UI
 			}
 
 			// The DataSet is returned whenever either flag is set, and null otherwise. Both flags
-			// are reassigned for each account.
+			// accumulate across accounts.
 			if(bTWloaded || bGLloaded)
 				return dsOI;
 			else
@@ -216,7 +216,7 @@ namespace Jalnotec.UI
 				try
 				{
 					XmlNode groupNode = groupNodes[j];
-					XmlNodeList tranNodes = groupNode.SelectNodes("//foi068");
+					XmlNodeList tranNodes = groupNode.SelectNodes(".//foi068");
 					if(tranNodes.Count <= 0)
 						continue;
 					// Company stays empty here because only actno is read from the group node.
@@ -558,7 +558,7 @@ namespace Jalnotec.UI
 				try
 				{
 					XmlNode groupNode = groupNodes[j];
-					XmlNodeList tranNodes = groupNode.SelectNodes("//foi068");
+					XmlNodeList tranNodes = groupNode.SelectNodes(".//foi068");
 					if(tranNodes.Count <= 0)
 						continue;
 					string xCOMPANY=groupNode.SelectSingleNode("company").InnerText;
