@@ -130,6 +130,7 @@ namespace Jalnotec.UI
 
 			buttonOk.Click += new System.EventHandler(this.buttonOk_Click);
 			buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+			InputString = null;
 			// Blocks here until a button handler closes the form.
 			frm.ShowDialog();
 			return InputString;
