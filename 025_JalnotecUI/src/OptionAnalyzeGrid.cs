@@ -361,8 +361,8 @@ namespace Jalnotec.UI
 			// Colours must be loaded before CreateQuotationTitle and SetupColors read them.
 			ChangeColor();
 
-			// CreateQuotationTitle needs dtOptions set and at least one TXO call row. It reads
-			// OptionsRows[0] with no length check.
+			// CreateQuotationTitle needs dtOptions set. It reads OptionsRows[0] only when at
+			// least one TXO call row exists.
 			Panel panelQuotationTitle= CreateQuotationTitle();
 			//Size于此加上BorderWidth 讓其與其它column相等
 			panelTitleDescribe=new Panel();
@@ -1420,9 +1420,12 @@ namespace Jalnotec.UI
 			// Months come from TXO calls only. The sort puts the first month by rank first, and
 			// that month becomes the default selection and sets the days to expiry.
 			DataRow[] OptionsRows =dtOptions.Select("CommodityID = 'TXO' and options = 'C'","rank,SettlementY,SettlementM");
-			optionAnalyze.SetSpareDays(Jalnotec.Stocks.FutureKey.SettlementADYear(OptionsRows[0]["SettlementY"]),Convert.ToInt32(OptionsRows[0]["SettlementM"]));
+			if(OptionsRows.Length>0)
+			{
+				optionAnalyze.SetSpareDays(Jalnotec.Stocks.FutureKey.SettlementADYear(OptionsRows[0]["SettlementY"]),Convert.ToInt32(OptionsRows[0]["SettlementM"]));
 
-			cbStrikeChoose.Text= Jalnotec.Stocks.FutureKey.SettlementADYear(OptionsRows[0]["SettlementY"]).ToString()+ OptionsRows[0]["SettlementM"].ToString().PadLeft(2,'0');
+				cbStrikeChoose.Text= Jalnotec.Stocks.FutureKey.SettlementADYear(OptionsRows[0]["SettlementY"]).ToString()+ OptionsRows[0]["SettlementM"].ToString().PadLeft(2,'0');
+			}
 			for(int i = 0;i<OptionsRows.Length;i++)
 			{
 				// The dedup key uses the raw SettlementY, but the displayed item uses the AD year.
