@@ -1700,8 +1700,11 @@ namespace Jalnotec.UI
         {
             this.ClearLabels();
             this.alistStrikePrice.Clear();
-            // Cleared without the lock that InfoClient_FutureDataArrivalEvent takes.
-            this.oldList.Clear();
+            // Cleared under the same lock that InfoClient_FutureDataArrivalEvent takes.
+            lock (this.oldList.SyncRoot)
+            {
+                this.oldList.Clear();
+            }
 
             DataRow[] drow = this.dtOptions.Select("Org_FutureName = '" + this.cbQuotationChoose.Text.Replace("'", "''") + "'", "SettlementY , SettlementM , StrikePrice");
             if (drow.Length < 1) { return; }
@@ -1780,7 +1783,10 @@ namespace Jalnotec.UI
         {
             this.ClearLabels();
             this.alistStrikePrice.Clear();
-            this.oldList.Clear();
+            lock (this.oldList.SyncRoot)
+            {
+                this.oldList.Clear();
+            }
             // Anything shorter than year plus two-digit month cannot be taken apart below, so a
             // message is shown instead.
             if (this.cbStrikeChoose.Text.Length < 6)
