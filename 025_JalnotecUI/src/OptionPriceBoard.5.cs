@@ -617,10 +617,13 @@ namespace Jalnotec.UI
 						break;
 				}
 
-				// With no matching rows the method returns from inside the try, so the enable,
-				// EndUpdate, ChangeGoods and flag reset after the catches are skipped.
+				// With no matching rows the method returns from inside the try, so ChangeGoods after
+				// the catches is skipped; the enable, EndUpdate and flag reset are done here first.
 				if(dr.Length <= 0)
 				{
+					cbStrikeChoose.Enabled = true;
+					cbStrikeChoose.EndUpdate();
+					isEvent_cbStrikeChoose = false;
 					return;
 				}
 
