@@ -268,7 +268,7 @@ namespace Jalnotec.UI
 #endif
             try
             {
-                int iHeight = (alistStrikePrice.Count + 3) * mRowHeight;
+                int iHeight = (alistStrikePrice.Count + 3) * (mRowHeight + BorderWidth);
                 this.panelSellFillAllAmount.Height = iHeight;
                 this.panelSellFillAmount.Height = iHeight;
                 this.panelSellUpDownPrice.Height = iHeight;
@@ -300,13 +300,16 @@ namespace Jalnotec.UI
         /// <returns></returns>
         private QuotationBoard AddNewFutureKey(Stocks.QuotationBoard qb)
         {
-            if (oldList.ContainsKey(qb.fKey.GetID()))
+            lock (oldList.SyncRoot)
             {
-                qb = (Stocks.QuotationBoard)oldList[qb.fKey.GetID()];
-            }
-            else
-            {
-                oldList.Add(qb.fKey.GetID(), qb);
+                if (oldList.ContainsKey(qb.fKey.GetID()))
+                {
+                    qb = (Stocks.QuotationBoard)oldList[qb.fKey.GetID()];
+                }
+                else
+                {
+                    oldList.Add(qb.fKey.GetID(), qb);
+                }
             }
 
             QuotationBoard orderedQb;
@@ -334,7 +337,10 @@ namespace Jalnotec.UI
             if (orderedQb != null)
             {
                 qb = orderedQb;
-                oldList[qb.fKey.GetID()] = qb;
+                lock (oldList.SyncRoot)
+                {
+                    oldList[qb.fKey.GetID()] = qb;
+                }
             }
 
             return qb;
@@ -439,7 +445,13 @@ namespace Jalnotec.UI
 
         private void reload()
         {
-            foreach (QuotationBoard qb in oldList.Values)
+            QuotationBoard[] boards;
+            lock (oldList.SyncRoot)
+            {
+                boards = new QuotationBoard[oldList.Count];
+                oldList.Values.CopyTo(boards, 0);
+            }
+            foreach (QuotationBoard qb in boards)
             {
                 SetInformation_WorldFuture(qb);
             }
@@ -462,7 +474,10 @@ namespace Jalnotec.UI
 
             ClearLabels();
             alistStrikePrice.Clear();
-            oldList.Clear();
+            lock (oldList.SyncRoot)
+            {
+                oldList.Clear();
+            }
             list_qbcall.Clear();
             list_qbput.Clear();
             UsrKeepList list = new UsrKeepList(1);
@@ -494,11 +509,14 @@ namespace Jalnotec.UI
                 month = myArgs.Month;
 
                 Jalnotec.Analyze.OpenInterest objOpenInterest = new Jalnotec.Analyze.OpenInterest(commodityID, year, month);
-                this.labAmount[1, 4].Text = objOpenInterest.BuyTotalOI.ToString();
-                this.labAmount[1, 5].Text = objOpenInterest.SellTotalOI.ToString();
-                this.labAmount[1, 6].Text = objOpenInterest.PCRatro.ToString("F4");
-                this.labAmount[2, 4].Text = objOpenInterest.BuyAvgOI.ToString("F2");
-                this.labAmount[2, 5].Text = objOpenInterest.SellAvgOI.ToString("F2");
+                this.BeginInvoke((MethodInvoker)delegate
+                {
+                    this.labAmount[1, 4].Text = objOpenInterest.BuyTotalOI.ToString();
+                    this.labAmount[1, 5].Text = objOpenInterest.SellTotalOI.ToString();
+                    this.labAmount[1, 6].Text = objOpenInterest.PCRatro.ToString("F4");
+                    this.labAmount[2, 4].Text = objOpenInterest.BuyAvgOI.ToString("F2");
+                    this.labAmount[2, 5].Text = objOpenInterest.SellAvgOI.ToString("F2");
+                });
             }
             catch (Exception ex)
             {
