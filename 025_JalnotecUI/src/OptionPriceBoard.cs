@@ -23,9 +23,9 @@ namespace Jalnotec.UI
             // Layout stays suspended until the final ResumeLayout, so the hundreds of controls
             // added below do not trigger a relayout one by one.
             this.SuspendLayout();
-            // Each column panel is tall enough for mUserDefineCount rows, e.g. 20 rows of 18 px
-            // give 360 px.
-            mColumnHeight = mUserDefineCount * mRowHeight;
+            // Each column panel is tall enough for mUserDefineCount rows, each taking the row
+            // height plus one border.
+            mColumnHeight = mUserDefineCount * (mRowHeight + BorderWidth);
 
             timerLabelEffect = new System.Timers.Timer();
             timerLabelEffect.Enabled = false;
