@@ -32,9 +32,9 @@ namespace Jalnotec.UI
             SND_RESOURCE = 0x00040004,        /* name is resource name or atom */
         }
 
-        [DllImport("winmm.dll", EntryPoint = "mciSendStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("winmm.dll", EntryPoint = "mciSendStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         public static extern int mciSendString(string lpstrCommand, byte[] lpstrReturnString, int uReturnLength, int hwndCallback);
-        [DllImport("winmm.dll", EntryPoint = "mciGetErrorStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("winmm.dll", EntryPoint = "mciGetErrorStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         public static extern bool mciGetErrorString(int fdwError, byte[] lpszErrorText, int cchErrorText);
 
         /// <summary>
