@@ -515,10 +515,9 @@ namespace Jalnotec.UI
 			HorizonalPriceStep = MaxPriceRange/(HorizonalCount-5);
 			if(HorizonalPriceStep >1000) HorizonalPriceStep = HorizonalPriceStep/500*500;
 			
-			// Integer division, so EachYPointPrice holds whole P&L units per pixel. When
-			// HorizonalPriceStep is smaller than HorizonalStep it becomes 0, and the division by
-			// it further down then gives infinities.
-			EachYPointPrice = HorizonalPriceStep/HorizonalStep ;
+			// Floating-point division, so EachYPointPrice keeps fractional P&L units per pixel
+			// when HorizonalPriceStep is smaller than HorizonalStep.
+			EachYPointPrice = (float)HorizonalPriceStep/HorizonalStep ;
 
 			HorizontalPoints = new  Point[HorizonalCount,2];
 			arrayOwnPrice = new int[HorizonalCount];
