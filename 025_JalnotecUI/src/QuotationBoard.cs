@@ -589,7 +589,10 @@ namespace Jalnotec.UI
 				string s = exp.Message;
 			}
 
-			e.Action = DragAction.Continue;
+			if ( e.Action != DragAction.Drop && e.Action != DragAction.Cancel )
+			{
+				e.Action = DragAction.Continue;
+			}
 
 		}
 		#endregion
