@@ -1168,7 +1168,8 @@ namespace Jalnotec.UI
 
             Cursor.Current = Cursors.Default;
 			
-			this.DragDropCursor.Dispose();
+			if (this.DragDropCursor != null)
+				this.DragDropCursor.Dispose();
 			this.DragDropCursor = null;
 
 			this.dragBoxFromMouseDown = Rectangle.Empty;
