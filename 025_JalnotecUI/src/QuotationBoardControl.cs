@@ -123,8 +123,7 @@ namespace Jalnotec.UI
             this.Size = size;
         }
         /// <summary>
-        /// MarketName is taken but not stored, so Market stays at its empty default until it is
-        /// set.
+        /// MarketName is stored as the Market of this board.
         /// </summary>
         public QuotationBoardControl(System.Data.DataTable layout, System.Drawing.Size size, string MarketName) : this()
         {
@@ -133,6 +132,7 @@ namespace Jalnotec.UI
                 this.inital_mDtPanelLayout_fromDatatable(layout);
             }
             this.Size = size;
+            this.Market = MarketName;
         }
         private void inital_mDtPanelLayout_fromDatatable(System.Data.DataTable layout)
         {            
