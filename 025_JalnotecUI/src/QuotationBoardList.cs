@@ -204,9 +204,8 @@ namespace Jalnotec.UI
 			{
 				if (dsUserChooseGood != null)
 				{
-					// Stops at Count - 1, so the last table in the data set is never listed; with
-					// one table only the fixed entry appears.
-					for (int i = 0; i < dsUserChooseGood.Tables.Count - 1; i++)
+					// Every table in the data set is listed after the fixed entry.
+					for (int i = 0; i < dsUserChooseGood.Tables.Count; i++)
 					{
 							cbQuotationChoose.Items.Add(dsUserChooseGood.Tables[i].TableName);
 					}
