@@ -13,10 +13,10 @@ namespace Jalnotec.UI
 	/// </summary>
 	public class Sound
 	{
-		[DllImport("winmm.dll", EntryPoint = "mciSendStringA", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
+		[DllImport("winmm.dll", EntryPoint = "mciSendStringA", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
 		public static extern int mciSendString(string lpstrCommand, [Out] byte[] lpstrReturnString, int uReturnLength, int hwndCallback);
 
-		[DllImport("winmm.dll", EntryPoint = "mciGetErrorStringA", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
+		[DllImport("winmm.dll", EntryPoint = "mciGetErrorStringA", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
 		public static extern bool mciGetErrorString(int fdwError, [Out] byte[] lpszErrorText, int cchErrorText);
 
 		private string SongName;
@@ -75,13 +75,13 @@ namespace Jalnotec.UI
 					int lastp = SongName.LastIndexOf(@"\");
 					string afterPath = SongName.Substring(lastp + 1);
 					// Example: C:\a\w1.mid with serial 7 gives alias w1.mid7.
-					SongDeviceName = afterPath + SongDeviceSerialNo;
+					SongDeviceName = afterPath.Replace(" ", "_") + SongDeviceSerialNo;
 				}//===============================
 				else
 				{//===============================
 					// SongName = 檔名
 					pFileName = "\"" + SongPath + "\\" + SongName + "\"";
-					SongDeviceName = SongName.Trim() + SongDeviceSerialNo;
+					SongDeviceName = SongName.Trim().Replace(" ", "_") + SongDeviceSerialNo;
 				}
 				pCommand = "open " + pFileName + " alias " + SongDeviceName;
 				flag = exec_mci_command(pCommand);
