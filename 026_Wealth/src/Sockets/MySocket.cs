@@ -272,10 +272,17 @@ namespace Wealth.Sockets
 				if ( SocketMode != SocketModeType.Server )
 				{
 					m_SocketStatus = SocketStatusType.Disconnecting;
-					m_so.Shutdown(SocketShutdown.Both);
+					try
+					{
+						m_so.Shutdown(SocketShutdown.Both);
+					}
+					catch( Exception e )
+					{
+						Debug.WriteLine("Socket Shutdown Exception " + e.ToString() );
+					} //catch
 				} //if
 
-				if ( m_so.Connected || SocketMode == SocketModeType.Server )
+				if ( m_so != null )
 					m_so.Close();
 
 				if ( SocketMode == SocketModeType.Server )
@@ -343,7 +350,23 @@ namespace Wealth.Sockets
 					Service.SocketExceptionEvent(Service, e, SocketExceptionType.Accept );
 			} //catch
 
-			Service.m_so.BeginAccept(new AsyncCallback(SocketAccept), Service);
+			try
+			{
+				Service.m_so.BeginAccept(new AsyncCallback(SocketAccept), Service);
+			}
+			catch( ObjectDisposedException )
+			{
+				// 通常是 Close() 引起的
+				Debug.WriteLine("ObjectDisposedException");
+			} //catch
+			catch( Exception e )
+			{
+				Debug.WriteLine("BeginAccept Exception " + e.ToString() );
+				Service.m_SocketStatus = SocketStatusType.Error;
+				Service.m_Error = e;
+				if ( Service.SocketExceptionEvent != null )
+					Service.SocketExceptionEvent(Service, e, SocketExceptionType.BeginAccept);
+			} //catch
         } //SocketAccept
 
 		//----------------------------------------------------------------------------------
