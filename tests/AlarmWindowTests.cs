@@ -41,7 +41,7 @@ namespace Tests
                 });
                 DataGrid grid = RobotUi.Run(() => RobotUi.Descendant<DataGrid>(alarms));
                 // each quote replaces the kept board and takes the rule over from the one before; the
-                // alarm timer starts 30 s after the window's load (RobotForm.4.cs startAlarm)
+                // alarm timer starts 30 s after the window's load (RobotForm.FormLoad.cs startAlarm)
                 string message = RobotUi.Until(delegate
                 {
                     QuotationBoard qb = fitx();

@@ -10,7 +10,7 @@ using System.Linq;
 namespace Tests
 {
     // 025 quote board and the 024 alarm rule, as RobotForm feeds them from InformationTableClient
-    // (RobotForm.2.2.cs: the board row, then qb.RelationAlarm(oldqb) into the alarm queue).
+    // (RobotForm.FlashOrder.cs: the board row, then qb.RelationAlarm(oldqb) into the alarm queue).
     [Collection("Session")]
     public class BoardTests
     {
@@ -39,7 +39,7 @@ namespace Tests
         [Fact]
         public void BoardRowShowsTheQuoteOfItsCommodityOnly()
         {
-            // the board is opened after login and after the start has read Data\Market.xml (RobotForm.2.cs)
+            // the board is opened after login and after the start has read Data\Market.xml (RobotForm.InitAndLogout.cs)
             Jalnotec.Client.ClientLogin login = new Jalnotec.Client.ClientLogin(Broker.LoginServerURI, "demo", "demo1234", "F021000");
             Assert.True(login.Login());
             Jalnotec.Client.ClientLogin.CurrentClientLogin = login;

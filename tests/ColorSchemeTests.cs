@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Tests
 {
-    // The view menu's display styles (顯示風格, RobotForm.11.cs): each item names a Data\Colors*.xml
-    // file that RenewColors (RobotForm.17.cs) reads into 025 Colors and pushes to the open quote
+    // The view menu's display styles (顯示風格, RobotForm.OpenWindows.cs): each item names a Data\Colors*.xml
+    // file that RenewColors (RobotForm.PanelsAndMenus.cs) reads into 025 Colors and pushes to the open quote
     // boards (SetupColor) and option boards (ChangeDisplayColors).
     [Collection("Session")]
     public class ColorSchemeTests

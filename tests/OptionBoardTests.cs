@@ -9,7 +9,7 @@ using System.Collections;
 
 namespace Tests
 {
-    // 025 OptionPriceBoard as the menu item 選擇權月份報價 opens it (RobotForm.7.cs OpenOptionQuotation:
+    // 025 OptionPriceBoard as the menu item 選擇權月份報價 opens it (RobotForm.InfoWindows.cs OpenOptionQuotation:
     // the board made with the main window's InformationTableClient and its commodity tables), filled
     // from the stand-in's TXO chain.
     [Collection("Session")]

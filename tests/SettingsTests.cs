@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    // The run folder's settings as RobotForm reads them at start (RobotForm.2.cs, .4.cs) and writes
-    // them from its option dialogs (RobotForm.14.cs).
+    // The run folder's settings as RobotForm reads them at start (RobotForm.InitAndLogout.cs, RobotForm.FormLoad.cs) and writes
+    // them from its option dialogs (RobotForm.LayoutAndClosing.cs).
     [Collection("Session")]
     public class SettingsTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // 觸價停損委託 (StopOrder, opened from RobotForm.21.cs): an armed stop sends its order once, when a
+    // 觸價停損委託 (StopOrder, opened from RobotForm.SpecialOrders.cs): an armed stop sends its order once, when a
     // trade reaches the trigger on its side (GlobalVInfo Condition_Spec002_StopLimit).
     [Collection("Session")]
     public class StopOrderTests

@@ -204,7 +204,7 @@ namespace QuoteWave
 		}
 
 		/// <summary>
-		/// The servers Robot sets in the statics (RobotForm.4.cs), else the login's network settings.
+		/// The servers Robot sets in the statics (RobotForm.FormLoad.cs), else the login's network settings.
 		/// </summary>
 		internal override void setNetwork(global::WaveControl.StockStyle style)
 		{

@@ -39,6 +39,6 @@ namespace Jalnotec.Messages
 
 namespace Jalnotec.Messages.Message
 {
-	// Jalnotec.Messages.Message is a namespace, as Jalnotec.Client.Message is (015 RobotForm.17.cs);
+	// Jalnotec.Messages.Message is a namespace, as Jalnotec.Client.Message is (015 RobotForm.PanelsAndMenus.cs);
 	// 006 Flash5.5.cs only names it in a using alias.
 }

@@ -549,7 +549,7 @@ namespace Broker
             // SettlementY is the year byte of the quote key (the last digit of the year; above 9 for spreads); CommType 0
             // an index or commodity contract, 1 a stock future (QuotationBoardList's market filters); fenreno_exh and
             // fenreno_code the exchange and commodity as the order pages name them; Org_FutureName the contract's name;
-            // rank the row's place as a number (the client sorts on it: its own rank column is Int32, RobotForm.6.cs)
+            // rank the row's place as a number (the client sorts on it: its own rank column is Int32, RobotForm.DataAndToolBar.cs)
             // the first seven by place as SetupOptionalForm and SetupAlarmCollectForm read them: ExchangeID, CommodityID,
             // Options, SettlementY, SettlementM, StrikePrice, name; eng_FutureName and FutureFullName the names the
             // watch-list and alarm dialogs' search reads
