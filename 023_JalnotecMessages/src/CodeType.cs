@@ -40,5 +40,5 @@ namespace Jalnotec.Messages
 namespace Jalnotec.Messages.Message
 {
 	// Jalnotec.Messages.Message is a namespace, as Jalnotec.Client.Message is (015 RobotForm.PanelsAndMenus.cs);
-	// 006 Flash5.5.cs only names it in a using alias.
+	// 006 Flash5.LadderQuotes.cs only names it in a using alias.
 }
