@@ -34,7 +34,7 @@ namespace Tests
             return login;
         }
 
-        // The order as the order box builds it (UCMandateRensaren.4.cs): TaiwanFutureOrder posted to
+        // The order as the order box builds it (UCMandateRensaren.TaiwanFutureOrder.cs): TaiwanFutureOrder posted to
         // the order endpoint; the report client logged in with the same key gets it back.
         internal static TaiwanFutureOrder Order(ClientLogin login, string qty)
         {

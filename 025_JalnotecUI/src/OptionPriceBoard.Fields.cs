@@ -9,7 +9,7 @@ using Jalnotec.Stocks;
 namespace Jalnotec.UI
 {
 	/// <summary>
-	/// 選擇權月份報價版：欄位、建構子與事件（其餘部分見 OptionPriceBoard.cs、.2 ~ .6 與 OptionPriceBoard.DragEvents.cs）。
+	/// 選擇權月份報價版：欄位、建構子與事件（其餘部分見 OptionPriceBoard.cs 與其他 OptionPriceBoard.*.cs）。
 	/// </summary>
 	public partial class OptionPriceBoard : System.Windows.Forms.UserControl, IGrid
 	{
