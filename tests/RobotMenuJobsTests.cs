@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests
 {
-    // The remaining menu jobs of RobotForm (issue 14), each through its handler or the dialog as
+    // The remaining menu jobs of RobotForm, each through its handler or the dialog as
     // RobotForm opens it, in the session logged in as trader, against the broker stand-in.
     [Collection("Session")]
     public class RobotMenuJobsTests
