@@ -78,17 +78,6 @@ namespace Tests
             RobotUi.Run(() => FeedAndCheck(new WaveControl.WaveControl(Fitx())));
         }
 
-        // a finished minute bar (0xFD): open, high, low and close at one price, then the volume
-        private static byte[] MinuteBar(byte id, int hh, int mm, int price, int qty)
-        {
-            MemoryStream m = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(m);
-            w.Write((byte)0xFD); w.Write(id);
-            w.Write((byte)hh); w.Write((byte)mm);
-            w.Write(price); w.Write(price); w.Write(price); w.Write(price); w.Write(0); w.Write(qty);
-            return m.ToArray();
-        }
-
         // each minute's bar once; a bar sent again for its minute replaces it
         [Fact]
         public void WaveControlKeepsEachMinuteBarOnce()
@@ -99,9 +88,9 @@ namespace Tests
                 Change(chart, Fitx());
                 byte id = (byte)RobotUi.Field(chart, "bRequestID");
                 chart.DispatchFrame(Head(id));
-                chart.DispatchFrame(MinuteBar(id, 9, 0, 17510, 3));
-                chart.DispatchFrame(MinuteBar(id, 9, 1, 17520, 5));
-                chart.DispatchFrame(MinuteBar(id, 9, 1, 17530, 7));
+                chart.DispatchFrame(Bar(id, 9, 0, 17510, 3));
+                chart.DispatchFrame(Bar(id, 9, 1, 17520, 5));
+                chart.DispatchFrame(Bar(id, 9, 1, 17530, 7));
 
                 ArrayList bars = (ArrayList)RobotUi.Field(chart, "alKLine2List");
                 Assert.Equal(2, bars.Count);
