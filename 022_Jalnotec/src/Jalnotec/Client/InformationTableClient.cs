@@ -1098,6 +1098,15 @@ namespace Jalnotec.Client
             return tmp;
         }
 
+        // The stored boards as they are now, taken under the table lock, for replaying outside it.
+        private ArrayList StoredBoards()
+        {
+            lock (htCommodityList.SyncRoot)
+            {
+                return new ArrayList(htCommodityList.Values);
+            }
+        }
+
         public void ReLoadStock()
         {
             if (clientStock == null) return;
@@ -1108,12 +1117,7 @@ namespace Jalnotec.Client
                 
                 // Replays a snapshot of the stored boards to the handlers outside the table lock.
                 // A failure for one board is logged and the loop goes on.
-                ArrayList snapshot;
-                lock (htCommodityList.SyncRoot)
-                {
-                    snapshot = new ArrayList(htCommodityList.Values);
-                }
-                foreach (QuotationBoard info in snapshot)
+                foreach (QuotationBoard info in StoredBoards())
                 {
                     if (info == null) continue;
                     if (info.ID == null) continue;
@@ -1185,12 +1189,7 @@ namespace Jalnotec.Client
                 return;
             try
             {
-                ArrayList snapshot;
-                lock (htCommodityList.SyncRoot)
-                {
-                    snapshot = new ArrayList(htCommodityList.Values);
-                }
-                foreach (QuotationBoard info in snapshot)
+                foreach (QuotationBoard info in StoredBoards())
                 {
                     if (info == null) continue;
                     if (info.fKey.StringExchangeID != "TIM") continue;
@@ -1229,12 +1228,7 @@ namespace Jalnotec.Client
                 return;
             try
             {
-                ArrayList snapshot;
-                lock (htCommodityList.SyncRoot)
-                {
-                    snapshot = new ArrayList(htCommodityList.Values);
-                }
-                foreach (QuotationBoard info in snapshot)
+                foreach (QuotationBoard info in StoredBoards())
                 {
                     try
                     {
@@ -1327,12 +1321,7 @@ namespace Jalnotec.Client
                 return;
             try
             {
-                ArrayList snapshot;
-                lock (htCommodityList.SyncRoot)
-                {
-                    snapshot = new ArrayList(htCommodityList.Values);
-                }
-                foreach (QuotationBoard info in snapshot)
+                foreach (QuotationBoard info in StoredBoards())
                 {
                     if (info == null)
                         continue;
