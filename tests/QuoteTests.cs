@@ -59,5 +59,16 @@ namespace Tests
             Assert.Equal(17400f, head.TodayMinPrice);
             Assert.Equal(17400f, tick.TodayMinPrice);
         }
+
+        // A 0xF6 frame a byte longer than the 55 of the book, without the 16 bytes of the derived
+        // quotes, decodes as the book alone.
+        [Fact]
+        public void TickFrameWithoutTheDerivedQuotesDecodes()
+        {
+            byte[] frame = new byte[56];
+            frame[0] = 0xF6; frame[26] = 100; frame[30] = 1;
+            Assert.Equal(100f, new Jalnotec.Messages.WorldFutureData().DeCodeMessage(frame).FillPrice);
+            Assert.Equal(100f, new Jalnotec.Messages.TaiwanFutureData().DeCodeMessage(frame).FillPrice);
+        }
     }
 }

@@ -33,7 +33,7 @@ namespace SendMail
 		private string userdefineSMTPServer = "";
 		private string defaultReceiver = "report.inbox@mail.example";
 		private string defaultReceiverUserID = "report.inbox";
-		private string defaultReceiverUserPassword = "YOUR_SMTP_PASSWORD";
+		private string defaultReceiverUserPassword = "";
 
 		private bool SendSuccess = false;
 
@@ -261,6 +261,8 @@ namespace SendMail
 
 			userdefineFrom = System.Configuration.ConfigurationSettings.AppSettings["From"];
 			if( userdefineFrom == null) userdefineFrom = "";
+
+			defaultReceiverUserPassword = System.Configuration.ConfigurationSettings.AppSettings["MailPassword"];
 
 			userdefineSMTPServer = System.Configuration.ConfigurationSettings.AppSettings["smtp"];
 			if( userdefineSMTPServer == null || userdefineSMTPServer == "" ) userdefineSMTPServer = "";

@@ -72,7 +72,7 @@ namespace Jalnotec.Messages
 			if(data.Length >= 55)
 				aQuotationBoard.TQFixPoint = data[54];
 			//merge
-			if(data.Length >= 56)
+			if(data.Length >= 71)
 			{
 				aQuotationBoard.DerivedBuyPrice = DWORDtoFloat(data[55],data[56],data[57],data[58]);
 				aQuotationBoard.DerivedBuyQuantity = DWORDtoFloat(data[59],data[60],data[61],data[62]);

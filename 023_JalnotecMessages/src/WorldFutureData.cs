@@ -68,9 +68,7 @@ namespace Jalnotec.Messages
             //80/03/18 newTotalQuantity fix point
             if (data.Length >= 55)
                 aQuotationBoard.TQFixPoint = data[54];
-			// The check is for at least 56 bytes, but the block reads up to index 70, so a buffer
-			// of 56 to 70 bytes throws IndexOutOfRangeException.
-			if(data.Length >= 56)
+			if(data.Length >= 71)
 			{
 				aQuotationBoard.DerivedBuyPrice = DWORDtoFloat(data[55],data[56],data[57],data[58]);
                 aQuotationBoard.DerivedBuyQuantity = DWORDtoFloat(data[59], data[60], data[61], data[62]);
