@@ -240,6 +240,32 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void VrPaneHalvesOnlyTheUnchangedBarsVolume()
+        {
+            // close against reference: up, down, unchanged, up, unchanged, down
+            int[][] b = {
+                new[] { 17500, 17520, 17490, 17510, 17500, 5 }, new[] { 17510, 17530, 17500, 17505, 17510, 3 },
+                new[] { 17505, 17530, 17500, 17505, 17505, 4 }, new[] { 17505, 17540, 17500, 17535, 17505, 2 },
+                new[] { 17535, 17545, 17520, 17535, 17535, 6 }, new[] { 17535, 17560, 17525, 17530, 17535, 1 } };
+            TechLineParameter p = new TechLineParameter();
+            p.VR = new short[] { 3 };
+            float[] vr = Pane(TechTypes.VR, p, b);
+            // VR(3) = (up volume + unchanged volume / 2) / (down volume + unchanged volume / 2) * 100
+            // over the last 3 bars
+            for (int j = 2; j < 6; j++)
+            {
+                double up = 0, down = 0;
+                for (int i = j - 2; i <= j; i++)
+                {
+                    if (b[i][3] > b[i][4]) up += b[i][5];
+                    else if (b[i][3] < b[i][4]) down += b[i][5];
+                    else { up += b[i][5] / 2.0; down += b[i][5] / 2.0; }
+                }
+                Assert.Equal(up / down * 100, vr[j], 0.01);
+            }
+        }
+
         // 019 TechLine: the price scale of a chart scrolled back into its bars covers the overlay lines it
         // draws (toolbar 一目均衡圖). The chart is a TechLineControl in a form, as TechlineControl_Form hosts
         // it, with bars from 0xFD K-line frames.

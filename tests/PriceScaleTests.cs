@@ -24,5 +24,14 @@ namespace Tests
             Assert.Equal("1.50", Jalnotec.Messages.Display.FixPointToString(1.5f, 2, 2));
             Assert.Equal("-1.50", Jalnotec.Messages.Display.FixPointToStringPrice(-1.5, 2, 2));
         }
+
+        // 019 TechLine's price labels (scale, crosshair, high/low marks) for code 23, whose tick
+        // MinJumpPrice gives as a quarter of a 32nd: 2 and 16.25/32 reads 2'16.25.
+        [Fact]
+        public void ChartPriceOfCode23IsAFraction()
+        {
+            System.Reflection.MethodInfo f = typeof(TechLine.PowClass).Assembly.GetType("TechLine.UserDefine").GetMethod("FloatSeatToString");
+            Assert.Equal("2'16.25", f.Invoke(null, new object[] { 2.5078125f, 23 }));
+        }
     }
 }

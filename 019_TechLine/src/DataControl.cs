@@ -324,6 +324,7 @@ namespace TechLine
 					strRet = MakeNumerator(32, 2, dFloat);;
 					break;
 				case 22:
+				case 23:
 					strRet = MakeNumerator(32, 4, dFloat);;
 					break;
 				case 25:

@@ -3182,7 +3182,8 @@ namespace TechLine
 										BuyPower += PowPoint[j].volumn;
 									else if(PowPoint[j].ref_open > PowPoint[j].close)
 										SellPower += PowPoint[j].volumn;
-									nonUpDown += PowPoint[j].volumn;
+									else
+										nonUpDown += PowPoint[j].volumn;
 									if(j>=dataParame[i]-1)
 									{
 										if(SellPower+nonUpDown!=0)
@@ -3191,7 +3192,8 @@ namespace TechLine
 											BuyPower -= PowPoint[j-dataParame[i]+1].volumn;
 										else if(PowPoint[j-dataParame[i]+1].ref_open > PowPoint[j-dataParame[i]+1].close)
 											SellPower -= PowPoint[j-dataParame[i]+1].volumn;
-										nonUpDown -= PowPoint[j-dataParame[i]+1].volumn;
+										else
+											nonUpDown -= PowPoint[j-dataParame[i]+1].volumn;
 									}
 								}
 							}
@@ -3203,7 +3205,8 @@ namespace TechLine
 										BuyPower += PowPoint[PowPoint.Count-1-j].volumn;
 									else if(PowPoint[PowPoint.Count-1-j].ref_open > PowPoint[PowPoint.Count-1-j].close)
 										SellPower += PowPoint[PowPoint.Count-1-j].volumn;
-									nonUpDown += PowPoint[PowPoint.Count-1-j].volumn;
+									else
+										nonUpDown += PowPoint[PowPoint.Count-1-j].volumn;
 								}
 								// The live value uses the same ratio, and a zero divisor gives 0.
 								if(SellPower+nonUpDown!=0)

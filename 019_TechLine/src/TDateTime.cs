@@ -104,11 +104,10 @@ namespace TechLine
 				}
 			}
     }
-    public short YYYYMM
+    public int YYYYMM
     {
-      // Packs as YYYYMM, e.g. 2024 and 3 give 202403, which exceeds the short range, so the cast
-      // wraps.
-      get { return (short) ((this.m_DateTime.Year * 100) +
+      // Packs as YYYYMM, e.g. 2024 and 3 give 202403.
+      get { return (int) ((this.m_DateTime.Year * 100) +
                                                    this.m_DateTime.Month); }
     }
     public short Year
