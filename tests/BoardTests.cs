@@ -70,6 +70,35 @@ namespace Tests
             Assert.Equal(new[] { "17520", "17520" }, shown);
         }
 
+        // The board's column drag (QuotationBoardControl.ColumnDrag.cs): a header dragged onto its left
+        // neighbour, back over itself and onto that neighbour again, then let go, moves before it.
+        [Fact]
+        public void ColumnDraggedOntoItsNeighbourAgainMovesBeforeIt()
+        {
+            Assert.NotNull(RobotSession.Main);
+            int[] lefts = RobotUi.Run(delegate
+            {
+                QuotationBoardList list = new QuotationBoardList();
+                using (Form window = new Form())
+                {
+                    window.Size = new System.Drawing.Size(800, 400);
+                    list.Dock = DockStyle.Fill;
+                    window.Controls.Add(list);
+                    window.Show();
+                    QuotationBoardControl qbc = list.qbc;
+                    Label head = ((Label[])RobotUi.Field(qbc, "labFillPrice"))[0];
+                    Control neighbour = qbc.Controls.OfType<Panel>().Single(p => p.Right == head.Parent.Left);
+                    int half = head.Parent.Width / 2;
+                    RobotUi.Call(qbc, "Title_MouseDown", head, new MouseEventArgs(MouseButtons.Left, 1, 10, 5, 0));
+                    foreach (int x in new[] { 10 - half, 8, 10 - half })
+                        RobotUi.Call(qbc, "Title_MouseMove", head, new MouseEventArgs(MouseButtons.Left, 0, x, 5, 0));
+                    RobotUi.Call(qbc, "Title_MouseUp", head, new MouseEventArgs(MouseButtons.Left, 1, 10 - half, 5, 0));
+                    return new[] { head.Parent.Left, neighbour.Left };
+                }
+            });
+            Assert.True(lefts[0] < lefts[1], "the dragged column stayed at " + lefts[0] + ", its neighbour at " + lefts[1]);
+        }
+
         [Fact]
         public void AlarmRuleFiresOnTheSideThePriceCrossed()
         {

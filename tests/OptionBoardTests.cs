@@ -59,6 +59,34 @@ namespace Tests
             }
         }
 
+        // 025 OptionPriceBoard's column rebuild (ColumnLayout.cs InitializeControl) with Put-總量 (menu item 17)
+        // unticked: the put 最高 and 最低 columns' panels sit and size under their own headers.
+        [Fact]
+        public void RebuiltBoardKeepsEachPutColumnUnderItsHeader()
+        {
+            Form window = RobotWindowsTests.Open("選擇權月份報價", "Jalnotec.UI.OptionPriceBoard");
+            try
+            {
+                OptionPriceBoard board = RobotUi.Run(() => RobotUi.Descendant<OptionPriceBoard>(window));
+                string[] placed = RobotUi.Run(delegate
+                {
+                    ((ContextMenu)RobotUi.Field(board, "contextMenuOptionPanel")).MenuItems[17].Checked = false;
+                    RobotUi.Call(board, "InitializeControl", 60);
+                    int origin = ((Panel)RobotUi.Field(board, "panelTitle")).Left;
+                    return new[] { "HighPrice", "LowPrice" }.Select(n =>
+                    {
+                        Control p = (Control)RobotUi.Field(board, "panelSell" + n), t = (Control)RobotUi.Field(board, "titleSell" + n);
+                        return (p.Left - origin) + "/" + p.Width + " " + t.Left + "/" + t.Width;
+                    }).ToArray();
+                });
+                Assert.All(placed, s => Assert.Equal(s.Split(' ')[1], s.Split(' ')[0]));
+            }
+            finally
+            {
+                RobotUi.Run(() => window.Close());
+            }
+        }
+
         // 025 OptionOIBoard (選擇權量能分析, a menu of the ALPHA setting) on TXO's nearest month: yesterday's open
         // interest (001 PowerOI, getFutureOpenInterestYesterday) fills the △OI and PowerOI of every strike's call and put.
         [Fact]

@@ -390,6 +390,22 @@ namespace Jalnotec.UI
                         tempLeft = tempLeft + panelSellFillAmount.Width;
                         if (this.contextMenuOptionPanel.MenuItems[17].Checked)
                         {
+                                this.panelSellFillAllAmount = new System.Windows.Forms.Panel();
+                                this.panelSellFillAllAmount.Name = "panelSellFillAllAmount";
+                                this.panelSellFillAllAmount.Width = tempWidth;
+                                this.panelSellFillAllAmount.Height = mColumnHeight;
+                                this.panelSellFillAllAmount.Top = mColumnTop;
+                                this.panelSellFillAllAmount.Left = tempLeft;
+                                this.panelSellFillAllAmount.Resize += new EventHandler(panel_Resize);
+                        }
+                        else
+                        {
+                                this.panelSellFillAllAmount.Width = 0;
+                                Controls.Remove(this.panelSellFillAllAmount);
+                        }
+                        tempLeft = tempLeft + panelSellFillAllAmount.Width;
+                        if (this.contextMenuOptionPanel.MenuItems[18].Checked)
+                        {
                                 this.panelSellHighPrice = new System.Windows.Forms.Panel();
                                 this.panelSellHighPrice.Name = "panelSellHighPrice";
                                 this.panelSellHighPrice.Width = tempWidth;
@@ -404,7 +420,7 @@ namespace Jalnotec.UI
                                 Controls.Remove(this.panelSellHighPrice);
                         }
                         tempLeft = tempLeft + panelSellHighPrice.Width;
-                        if (this.contextMenuOptionPanel.MenuItems[18].Checked)
+                        if (this.contextMenuOptionPanel.MenuItems[19].Checked)
                         {
                                 this.panelSellLowPrice = new System.Windows.Forms.Panel();
                                 this.panelSellLowPrice.Name = "panelSellLowPrice";
@@ -420,22 +436,6 @@ namespace Jalnotec.UI
                                 Controls.Remove(this.panelSellLowPrice);
                         }
                         tempLeft = tempLeft + panelSellLowPrice.Width;
-                        if (this.contextMenuOptionPanel.MenuItems[19].Checked)
-                        {
-                                this.panelSellFillAllAmount = new System.Windows.Forms.Panel();
-                                this.panelSellFillAllAmount.Name = "panelSellFillAllAmount";
-                                this.panelSellFillAllAmount.Width = tempWidth;
-                                this.panelSellFillAllAmount.Height = mColumnHeight;
-                                this.panelSellFillAllAmount.Top = mColumnTop;
-                                this.panelSellFillAllAmount.Left = tempLeft;
-                                this.panelSellFillAllAmount.Resize += new EventHandler(panel_Resize);
-                        }
-                        else
-                        {
-                                this.panelSellFillAllAmount.Width = 0;
-                                Controls.Remove(this.panelSellFillAllAmount);
-                        }
-                        tempLeft = tempLeft + panelSellFillAllAmount.Width;
                         if (this.contextMenuOptionPanel.MenuItems[20].Checked)
                         {
                                 this.panelSellProfitLossPoint = new System.Windows.Forms.Panel();

@@ -155,8 +155,8 @@ namespace Jalnotec.UI
                                         {
                                             Bitmap bitmap = (Bitmap)ScreenImage.GetScreenshot(this.Handle, this.Controls[i].Location, this.Controls[i].Size);
                                             picboxOver.Image = bitmap;
-                                            movedColumn = i;
                                         }
+                                        movedColumn = i;
                                         picboxOver.Location = this.Controls[i].Location;
                                         picboxOver.Size = this.Controls[i].Size;
                                         picboxOver.Visible = true;
@@ -181,8 +181,8 @@ namespace Jalnotec.UI
                                         {
                                             Bitmap bitmap = (Bitmap)ScreenImage.GetScreenshot(this.Handle, this.Controls[i].Location, this.Controls[i].Size);
                                             picboxOver.Image = bitmap;
-                                            movedColumn = i;
                                         }
+                                        movedColumn = i;
                                         picboxOver.Location = this.Controls[i].Location;
                                         picboxOver.Size = this.Controls[i].Size;
                                         picboxOver.Visible = true;
