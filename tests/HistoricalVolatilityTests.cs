@@ -58,5 +58,45 @@ namespace Tests
             RobotUi.KeepSettings();
             Assert.True(hv.UpdateGate);
         }
+
+        [Fact]
+        public void TheIndexVolatilityIsNotAProductsTakenBefore()
+        {
+            // SimplePloyAnalyze.ChangeGoods asks a stock option's volatility by its IndexCode; a TXO
+            // window opened after it asks the index's again
+            RobotUi.KeepSettings();
+            typeof(HistoricalVolatility).GetField("hValue", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0.0);
+            double index = new HistoricalVolatility().GetTaiwanFutureHistoryVolatility;
+            double stock = new HistoricalVolatility("2330").GetTaiwanFutureHistoryVolatility;
+            double again = new HistoricalVolatility().GetTaiwanFutureHistoryVolatility;
+            RobotUi.KeepSettings();
+            Assert.NotEqual(index, stock, 6);
+            Assert.Equal(index, again, 1e-9);
+        }
+
+        [Fact]
+        public void TheTaiwanStockClosesAskedAsyncAreReadFromTheCompletion()
+        {
+            // getTaiwanStockWeightedAverageListAsync from the UI thread, as a window asks it: its
+            // completion gives the same DataSet of closes as the plain call
+            RobotUi.KeepSettings();
+            object proxy = Activator.CreateInstance(typeof(OptionAnalyzePoints).Assembly.GetType("Jalnotec.Analyze.HistoryPrice.HistoryPrice"));
+            RobotUi.KeepSettings();
+            DataTable rows = ((DataSet)RobotUi.Call(proxy, "getTaiwanStockWeightedAverageList")).Tables[0];
+            object result = null;
+            System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+            Action<object, System.ComponentModel.AsyncCompletedEventArgs> completed = delegate (object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+            {
+                try { result = e.GetType().GetProperty("Result").GetValue(e); }
+                catch (TargetInvocationException x) { result = x.InnerException; }
+                done.Set();
+            };
+            EventInfo ev = proxy.GetType().GetEvent("getTaiwanStockWeightedAverageListCompleted");
+            ev.AddEventHandler(proxy, Delegate.CreateDelegate(ev.EventHandlerType, completed.Target, completed.Method));
+            RobotUi.Run(() => RobotUi.Call(proxy, "getTaiwanStockWeightedAverageListAsync"));
+            Assert.True(done.WaitOne(30000));
+            DataSet closes = Assert.IsAssignableFrom<DataSet>(result);
+            Assert.Equal(rows.Rows[0]["currindex"], closes.Tables[0].Rows[0]["currindex"]);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using Jalnotec.Analyze;
+using Jalnotec.Client;
 using Xunit;
 
 namespace Tests
@@ -79,6 +81,27 @@ namespace Tests
             a.Process(17500f, 10000f, 20f);
             Assert.Equal(0, a.PutTheoryPrice);
             Assert.Equal(0, a.PutLambda);
+        }
+
+        [Fact]
+        public void BuyStrangleIsBuiltWhenTheCallsStopBelowTheWindowTop()
+        {
+            // OptionCorps' analysis (SimplePloyAnalyze over the session's quotes) of a month whose list
+            // has its calls only up to 17500: the buy strangles are still built, up to the last listed call
+            DataSet ds = new DataSet();
+            ds.ReadXml("TaiwanFutureList.xml");
+            foreach (DataRow r in ds.Tables[0].Select("CommodityID = 'TXO' and Options = 'C' and Convert(StrikePrice, 'System.Int32') > 17500")) r.Delete();
+            InformationTableClient client = (InformationTableClient)RobotUi.Field(RobotSession.Main, "netClient");
+            SimplePloyAnalyze analyze = RobotUi.Run(() => new SimplePloyAnalyze(client, ds.Tables[0]));
+            RobotUi.KeepSettings();
+            try
+            {
+                Assert.NotNull(RobotUi.Run(() => analyze.GetPloyData(SimplePloyAnalyze.PloyKind.Buy_Strangle)));
+            }
+            finally
+            {
+                RobotUi.Run(() => analyze.Close());
+            }
         }
     }
 }

@@ -9,11 +9,12 @@ namespace Jalnotec.Analyze
 {
     /// <summary>
     /// State is static and shared by every instance; the parameterless constructor skips fetching
-    /// once a non-zero, non-NaN value exists.
+    /// once it has loaded a non-zero, non-NaN value itself (not after the code constructor).
     /// </summary>
     public class HistoricalVolatility
     {
         private static double hValue = 0;
+        private static bool indexValue = false;
         private static double[] historyPrice;
         private static double[] RateOfReturnTable;
         public bool UpdateGate = false;
@@ -25,9 +26,9 @@ namespace Jalnotec.Analyze
         /// </summary>
         public HistoricalVolatility()
         {
-            // When skipped, historyPrice comes from whichever instance ran last, possibly a 60-day
-            // series from the code constructor.
-            if (hValue != 0 && !double.IsNaN(hValue)) return;
+            // Skipped only while hValue and historyPrice are still this constructor's I1001 series;
+            // the code constructor clears indexValue.
+            if (indexValue && hValue != 0 && !double.IsNaN(hValue)) return;
             else UpdateGate = true;
 
             DataSet ds = null;
@@ -94,6 +95,7 @@ namespace Jalnotec.Analyze
             
             UpdateGate = false;
             ComputData();
+            indexValue = true;
 
             // Shifts the series up one slot after computing, so slot 0 duplicates slot 1 until a
             // spot price replaces it.
@@ -107,6 +109,7 @@ namespace Jalnotec.Analyze
         public HistoricalVolatility(string code)
         {
             UpdateGate = true;
+            indexValue = false;
             DataSet ds = null;
             try
             {

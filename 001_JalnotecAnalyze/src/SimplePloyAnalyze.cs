@@ -1558,6 +1558,7 @@ namespace Jalnotec.Analyze
 				for(float st2=st1+mStrikePirceGap;st2<=maxStrikePrice;st2+=mStrikePirceGap)
 				{
 					QuotationBoard st2QB=(QuotationBoard)mtmp[st2.ToString()+"C"];
+					if(st2QB==null) break;
 					//加入買進,賣出的DataRow
 					DataRow drPut=dtSourceSiftPloy.NewRow();
 					DataRow drCall=dtSourceSiftPloy.NewRow();
@@ -1857,6 +1858,7 @@ namespace Jalnotec.Analyze
 				for(float st2=st1+mStrikePirceGap;st2<=maxStrikePrice;st2+=mStrikePirceGap)
 				{
 					QuotationBoard st2QB=(QuotationBoard)mtmp[st2.ToString()+"C"];
+					if(st2QB==null) break;
 					//加入賣出的DataRow
 					DataRow drPut=dtSourceSiftPloy.NewRow();
 					DataRow drCall=dtSourceSiftPloy.NewRow();

@@ -46,10 +46,10 @@ namespace Jalnotec.Analyze.HistoryPrice {
             this.results = results;
         }
         
-        public decimal Result {
+        public System.Data.DataSet Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((decimal)(this.results[0]));
+                return ((System.Data.DataSet)(this.results[0]));
             }
         }
     }
@@ -70,10 +70,10 @@ namespace Jalnotec.Analyze.HistoryPrice {
             this.results = results;
         }
         
-        public double Result {
+        public System.Data.DataSet Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((double)(this.results[0]));
+                return ((System.Data.DataSet)(this.results[0]));
             }
         }
     }
@@ -94,10 +94,10 @@ namespace Jalnotec.Analyze.HistoryPrice {
             this.results = results;
         }
         
-        public double Result {
+        public System.Data.DataSet Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((double)(this.results[0]));
+                return ((System.Data.DataSet)(this.results[0]));
             }
         }
     }
