@@ -218,8 +218,8 @@ namespace Jalnotec.Order
                     if (textBoxTaiwanFuturePrice.Text.Length >= 2)
                         textBoxTaiwanFuturePrice.Select(this.textBoxTaiwanFuturePrice.Text.Length, 0);   // 移動到最後一位
 
-                    // The order is sent on a background thread so the UI stays responsive.
-                    // OrderTimer is started alongside it on the UI thread.
+                    // The order is started on a background thread, which invokes sendOrderTIM onto
+                    // the UI thread. OrderTimer is started alongside it on the UI thread.
                     thdTemp = new Thread(this.sendOrderTIM);
                     thdTemp.Start();		//讓執行緒開始工作(執行訊息的副程式)
 

@@ -17,10 +17,16 @@ namespace Jalnotec.Order
 		/// <summary>
 		/// Validates the order, optionally asks for confirmation, sends it, and records the result
 		/// at the top of dtReports. Every exit path puts both order buttons back to "直接送出" and
-		/// enabled, because btnOrder_Click disables them before starting this method.
+		/// enabled, because btnOrder_Click disables them before starting this method. Started on a
+		/// worker thread, it invokes itself onto the UI thread, which owns the controls and dtReports.
 		/// </summary>
 		private void sendOrderTIM()
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(sendOrderTIM));
+				return;
+			}
 			bool cBoolCheck = UserLvlCheck();
 			if (!cBoolCheck)
 			{
@@ -615,8 +621,7 @@ namespace Jalnotec.Order
 			this.fsButton3.Text = "送出中...";
 			this.btnOrder.Enabled = false;
 			this.fsButton3.Enabled = false;
-			// sendOrderTIM runs on its own thread, so the UI thread stays free while the order is
-			// sent.
+			// sendOrderTIM is started on its own thread and invokes itself onto the UI thread.
 			thdTemp = new System.Threading.Thread(new System.Threading.ThreadStart(sendOrderTIM));
 			thdTemp.Start();
 			OrderTimer.Start();

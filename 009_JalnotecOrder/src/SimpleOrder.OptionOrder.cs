@@ -16,10 +16,16 @@ namespace Jalnotec.Order
         /// Sends the option order on screen, either as one leg or, when checkBoxOptionMin is
         /// checked, as a two-leg spread. It validates the fields, optionally asks for confirmation,
         /// submits the order and records the outcome in dtReports. Every early exit puts both send
-        /// buttons back to "直接送出" and enabled, so the trader can try again.
+        /// buttons back to "直接送出" and enabled, so the trader can try again. Started on a worker
+        /// thread, it invokes itself onto the UI thread.
         /// </summary>
         private void sendOrderOPT()
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(sendOrderOPT));
+                return;
+            }
             bool Flag = UserLvlCheck();
             if (Flag == false)
             {

@@ -291,8 +291,8 @@ namespace Jalnotec.Order
         }
         /// <summary>
         /// The buttons are disabled and relabelled before the thread starts so the order cannot be
-        /// submitted twice while one is in flight. Sending runs on its own thread to keep the form
-        /// responsive; OrderTimer starts alongside it.
+        /// submitted twice while one is in flight. Sending is started on its own thread, which
+        /// invokes sendOrderTIM onto the UI thread; OrderTimer starts alongside it.
         /// </summary>
         private void fsButton3_Click(object sender, System.EventArgs e)
         {
