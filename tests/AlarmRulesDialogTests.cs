@@ -49,11 +49,12 @@ namespace Tests
         // Opens the dialog from the menu, lets setup fill it, clicks OK and gives the kept board of
         // the key that find names once the closing handler has run; then puts the rule files back
         // and takes the rules off that board again (a quote carries a board's rule on to the next).
-        private static void WithDialog(Action<Form> setup, Func<Hashtable, string> find, Action<QuotationBoard> check)
+        private static void WithDialog(Action<Form> setup, Func<Hashtable, string> find, Action<QuotationBoard> check, bool noLists = false)
         {
             RobotForm robot = RobotSession.Main;
             string rules = File.Exists(@"Data/AlarmRules.xml") ? File.ReadAllText(@"Data/AlarmRules.xml") : null;
             string lists = File.ReadAllText("UserChooseList.xml");
+            if (noLists) File.Delete("UserChooseList.xml");
             Hashtable kept = (Hashtable)RobotUi.Field(robot, "keepQuotationBoard");
             string key = null;
             try
@@ -103,6 +104,16 @@ namespace Tests
                 Assert.True(qb.UnderPriceEnable);
                 Assert.Equal(99998f, qb.UnderPrice);
             });
+        }
+
+        // with no UserChooseList.xml when the dialog opens, OK still saves the rule to a new watch
+        // list and it reaches its board
+        [Fact]
+        public void RuleSetWithNoWatchListFileReachesItsBoard()
+        {
+            WithDialog(form => RobotUi.Run(() => AddRule(form, "加權指數", null, "成交價", ">=", 11)),
+                kept => kept["I1001"] is QuotationBoard qb && qb.OverPriceEnable && qb.OverPrice == 11 ? "I1001" : null,
+                qb => Assert.True(File.Exists("UserChooseList.xml")), true);
         }
 
         // "單量 <=" (a rule of no alarm kind) before a price rule of another future does not keep

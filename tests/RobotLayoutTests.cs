@@ -39,5 +39,21 @@ namespace Tests
             Assert.Equal(frames, RobotUi.Run(() => Frames(robot)));
             RobotUi.Run(delegate { foreach (Form f in opened) f.Close(); });
         }
+
+        // a layout file that another program holds open for reading (a backup or a virus scan)
+        // still loads: the load only reads it
+        [Fact]
+        public void LayoutFileHeldOpenForReadingStillLoads()
+        {
+            RobotForm robot = RobotSession.Main;
+            string file = Path.GetFullPath(@"Layout/Layout05.lay");
+            Control center = RobotUi.Find<Panel>(robot, "panelCenter");
+            Control[] old = RobotUi.Run(() => center.Controls.Cast<Control>().ToArray());
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                RobotUi.Run(() => RobotUi.Call(robot, "LoadDefaultLayout", file));
+            Control[] frames = RobotUi.Run(() => center.Controls.OfType<Panel>().ToArray());
+            Assert.Equal(new[] { "panelDown", "panelTop" }, frames.Select(p => p.Name).OrderBy(n => n));
+            Assert.Empty(frames.Intersect(old));
+        }
     }
 }

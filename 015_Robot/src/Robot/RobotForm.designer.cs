@@ -61,7 +61,7 @@ namespace Robot {
                 BinaryFormatter bf = new BinaryFormatter();
                 FileStream fsread;
 
-                fsread = new FileStream(filename, FileMode.Open);
+                fsread = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 try {
                     //讀取版面設定檔
                     layoutState = (Robot.LayoutState) bf.Deserialize(fsread);
@@ -80,7 +80,7 @@ namespace Robot {
                 if (layoutState == null) {
                     EventLogs.WriteLine("讀取舊規格LayoutInput_previous ");
                     try {
-                        fsread = new FileStream(filename, FileMode.Open);
+                        fsread = new FileStream(filename, FileMode.Open, FileAccess.Read);
                         layoutPreState = (RobotForm.LayoutState)bf.Deserialize(fsread);
                     } catch (SerializationException e) {
                         EventLogs.WriteLine("LoadDefaultLayout() LayoutState_previous SerializationException : \t" + e.Message);

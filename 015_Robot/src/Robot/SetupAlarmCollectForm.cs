@@ -672,6 +672,7 @@ namespace Robot
 				UniqueConstraint uc =	new UniqueConstraint(keyColumn);
 				dtChooseList.Constraints.Add(uc);
 				dsChooseList.Tables.Add(dtChooseList);
+				AddColumns(dsChooseList.Tables.Add("AlarmRules"));
 
 			}
 			else
@@ -979,8 +980,8 @@ namespace Robot
 					// Attributes are compared for exact equality, so read-only is only cleared
 					// when no other attribute is set. Otherwise WriteXml may throw, which is
 					// logged, and the form still closes.
-					if( File.GetAttributes(@"UserChooseList.xml") == (FileAttributes.ReadOnly | FileAttributes.Archive)
-						|| File.GetAttributes(@"UserChooseList.xml") == FileAttributes.ReadOnly )
+					if( File.Exists(@"UserChooseList.xml") && (File.GetAttributes(@"UserChooseList.xml") == (FileAttributes.ReadOnly | FileAttributes.Archive)
+						|| File.GetAttributes(@"UserChooseList.xml") == FileAttributes.ReadOnly) )
 						File.SetAttributes(@"UserChooseList.xml", FileAttributes.Normal);
 					dsChooseList.WriteXml(@"UserChooseList.xml", XmlWriteMode.WriteSchema);
 				}
