@@ -46,7 +46,25 @@ namespace Tests
             FutureMarkets.ReadXml("Data\\Market.xml");
             // and after the start has made the watch lists the board reads
             Assert.NotNull(RobotSession.Main);
-            string[] shown = RobotUi.Run(delegate
+            string[] shown = OnBoard(delegate (QuotationBoardControl qbc)
+            {
+                Assert.True(qbc.LoadCompleted);
+                qbc.AddNewTaiwanFuture(Fitx(0));
+                qbc.SetQuotationBoardByTaiwanFutureData(Fitx(17520));
+                string first = Cell(qbc, "labFillPrice", 1);
+
+                QuotationBoard other = Fitx(17999);
+                other.AddFutureKey("TIM", "FITX", "N", "2027", "02", "0");
+                qbc.SetQuotationBoardByTaiwanFutureData(other);
+                return new[] { first, Cell(qbc, "labFillPrice", 1) };
+            });
+            Assert.Equal(new[] { "17520", "17520" }, shown);
+        }
+
+        // a board (QuotationBoardList) shown in a window of its own, used on the UI thread
+        private static T OnBoard<T>(Func<QuotationBoardControl, T> use)
+        {
+            return RobotUi.Run(delegate
             {
                 QuotationBoardList list = new QuotationBoardList();
                 using (Form window = new Form())
@@ -55,19 +73,9 @@ namespace Tests
                     list.Dock = DockStyle.Fill;
                     window.Controls.Add(list);
                     window.Show();
-                    QuotationBoardControl qbc = list.qbc;
-                    Assert.True(qbc.LoadCompleted);
-                    qbc.AddNewTaiwanFuture(Fitx(0));
-                    qbc.SetQuotationBoardByTaiwanFutureData(Fitx(17520));
-                    string first = Cell(qbc, "labFillPrice", 1);
-
-                    QuotationBoard other = Fitx(17999);
-                    other.AddFutureKey("TIM", "FITX", "N", "2027", "02", "0");
-                    qbc.SetQuotationBoardByTaiwanFutureData(other);
-                    return new[] { first, Cell(qbc, "labFillPrice", 1) };
+                    return use(list.qbc);
                 }
             });
-            Assert.Equal(new[] { "17520", "17520" }, shown);
         }
 
         // The board's column drag (QuotationBoardControl.ColumnDrag.cs): a header dragged onto its left
@@ -76,25 +84,16 @@ namespace Tests
         public void ColumnDraggedOntoItsNeighbourAgainMovesBeforeIt()
         {
             Assert.NotNull(RobotSession.Main);
-            int[] lefts = RobotUi.Run(delegate
+            int[] lefts = OnBoard(delegate (QuotationBoardControl qbc)
             {
-                QuotationBoardList list = new QuotationBoardList();
-                using (Form window = new Form())
-                {
-                    window.Size = new System.Drawing.Size(800, 400);
-                    list.Dock = DockStyle.Fill;
-                    window.Controls.Add(list);
-                    window.Show();
-                    QuotationBoardControl qbc = list.qbc;
-                    Label head = ((Label[])RobotUi.Field(qbc, "labFillPrice"))[0];
-                    Control neighbour = qbc.Controls.OfType<Panel>().Single(p => p.Right == head.Parent.Left);
-                    int half = head.Parent.Width / 2;
-                    RobotUi.Call(qbc, "Title_MouseDown", head, new MouseEventArgs(MouseButtons.Left, 1, 10, 5, 0));
-                    foreach (int x in new[] { 10 - half, 8, 10 - half })
-                        RobotUi.Call(qbc, "Title_MouseMove", head, new MouseEventArgs(MouseButtons.Left, 0, x, 5, 0));
-                    RobotUi.Call(qbc, "Title_MouseUp", head, new MouseEventArgs(MouseButtons.Left, 1, 10 - half, 5, 0));
-                    return new[] { head.Parent.Left, neighbour.Left };
-                }
+                Label head = ((Label[])RobotUi.Field(qbc, "labFillPrice"))[0];
+                Control neighbour = qbc.Controls.OfType<Panel>().Single(p => p.Right == head.Parent.Left);
+                int half = head.Parent.Width / 2;
+                RobotUi.Call(qbc, "Title_MouseDown", head, new MouseEventArgs(MouseButtons.Left, 1, 10, 5, 0));
+                foreach (int x in new[] { 10 - half, 8, 10 - half })
+                    RobotUi.Call(qbc, "Title_MouseMove", head, new MouseEventArgs(MouseButtons.Left, 0, x, 5, 0));
+                RobotUi.Call(qbc, "Title_MouseUp", head, new MouseEventArgs(MouseButtons.Left, 1, 10 - half, 5, 0));
+                return new[] { head.Parent.Left, neighbour.Left };
             });
             Assert.True(lefts[0] < lefts[1], "the dragged column stayed at " + lefts[0] + ", its neighbour at " + lefts[1]);
         }
