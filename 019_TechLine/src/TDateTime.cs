@@ -107,7 +107,7 @@ namespace TechLine
     public int YYYYMM
     {
       // Packs as YYYYMM, e.g. 2024 and 3 give 202403.
-      get { return (int) ((this.m_DateTime.Year * 100) +
+      get { return ((this.m_DateTime.Year * 100) +
                                                    this.m_DateTime.Month); }
     }
     public short Year
