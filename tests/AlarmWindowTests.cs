@@ -101,6 +101,8 @@ namespace Tests
                 RobotUi.Run(delegate
                 {
                     SetupAlarmControl setup = dialog.Controls.OfType<SetupAlarmControl>().Single();
+                    // the under price box emptied: the over price rule after it is still taken
+                    ((TextBox)RobotUi.Field(setup, "textBoxUnderPrice")).Text = "";
                     ((CheckBox)RobotUi.Field(setup, "cbOverPrice")).Checked = true;
                     ((TextBox)RobotUi.Field(setup, "textBoxOverPrice")).Text = "2";
                     dialog.Controls.OfType<Button>().First(b => b.Text == "確定").PerformClick();

@@ -411,14 +411,14 @@ namespace Jalnotec.UI
 			try
 			{
 				qb.UnderPriceEnable = cbUnderPrice.Checked;
-				// float.Parse uses the current culture and throws on empty text. When that
-				// happens, the catch skips every later field and the XML save, and qb comes back
-				// only partly updated.
-				qb.UnderPrice = float.Parse(textBoxUnderPrice.Text);
+				// A box that is empty or holds no number (in the current culture) keeps the value
+				// it had; the other fields and the XML save still go on.
+				float price;
+				if (float.TryParse(textBoxUnderPrice.Text, out price)) qb.UnderPrice = price;
 				qb.OverPriceEnable = cbOverPrice.Checked;
-				qb.OverPrice = float.Parse(textBoxOverPrice.Text);
+				if (float.TryParse(textBoxOverPrice.Text, out price)) qb.OverPrice = price;
 				qb.BigAmountEnable = cbAmount.Checked;
-				qb.BigAmount = float.Parse(textBoxAmount.Text);
+				if (float.TryParse(textBoxAmount.Text, out price)) qb.BigAmount = price;
 				qb.Name = labelAlarmName.Text;
 				qb.BigAmountLot =  (int)NUDBigAmountLot.Value;
 				qb.OverPriceLot = (int)NUDOverPriceLot.Value;
@@ -462,8 +462,7 @@ namespace Jalnotec.UI
 				{
 					qb.BigAmountOrderKind = 0;
 				}
-				// The file is written only if every field above parsed. SaveAlarn returns the same
-				// qb instance it was given, changed in place.
+				// SaveAlarn returns the same qb instance it was given, changed in place.
 				SaveArlarmXML(qb);
 			}
 			catch (Exception ex)
