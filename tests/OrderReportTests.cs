@@ -167,6 +167,10 @@ namespace Tests
                     Assert.Equal(MsgReport.okID, ok[0]);
                     Assert.Equal(MsgReport.trustID, ok[1]);
                     Assert.Equal("A0001,LMT,0000,N;A0002,LMT,0000,N", Encoding.ASCII.GetString(ok, 28, 100).Trim('\0', ' '));
+                    // the count as six digits, and the time of day on the 24-hour clock
+                    Assert.Equal("000002", Encoding.ASCII.GetString(ok, 22, 6));
+                    DateTime sent = DateTime.ParseExact(Encoding.ASCII.GetString(ok, 2, 20), "yyyyMMddHH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+                    Assert.InRange((DateTime.Now - sent).TotalMinutes, -1, 1);
 
                     // one record short: no FB; the next answer is the echo of an exist request
                     server.Send(Mark(MsgReport.beginID, MsgReport.strikeID, 2));

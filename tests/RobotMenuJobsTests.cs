@@ -407,6 +407,24 @@ namespace Tests
                         float[] k = legs.Select(r => ((QuotationBoard)r["QuotationBoard"]).StrikePrice).ToArray();
                         Assert.Equal(((k[1] - k[0]) + (k[3] - k[2])) * 50, Convert.ToInt32(legs.First()["Cost"]));
                     }
+                    // 多頭賣權價差's forecast buys the lower put it orders bought
+                    DataTable bullPut = pick(9);
+                    Assert.NotEmpty(bullPut.Rows);
+                    foreach (DataRow r in bullPut.Rows)
+                        if ((int)r["OrderKind"] == 0)
+                            Assert.Contains("2.買進" + ((QuotationBoard)r["QuotationBoard"]).StrikePrice.ToString("F0") + "賣權", ((Jalnotec.Analyze.PloyMessage)r["Memo"]).DescribeDivinationOptionMoney);
+                    // a put 蝴蝶價差 costs its two wings and the margin of its sold middle put
+                    int puts = 0;
+                    foreach (IGrouping<object, DataRow> legs in pick(12).Rows.Cast<DataRow>().GroupBy(r => r["NameList"]))
+                    {
+                        QuotationBoard[] q = legs.Select(r => (QuotationBoard)r["QuotationBoard"]).OrderBy(b => b.StrikePrice).ToArray();
+                        if (q[0].fKey.bOption != 'P') continue;
+                        puts++;
+                        float spot = ((Jalnotec.Analyze.PloyMessage)legs.First()["Memo"]).SpotPrice;
+                        double cost = (q[0].FillPrice + q[2].FillPrice) * 50 + new Jalnotec.Analyze.FutureMargin(Jalnotec.Analyze.FutureMargin.Code.TXO).GetSellPutMargin(spot, q[1].StrikePrice, q[1].FillPrice);
+                        Assert.InRange(Convert.ToInt32(legs.First()["Cost"]), cost - 1, cost + 1);
+                    }
+                    Assert.True(puts > 0);
                 });
             }
             finally

@@ -805,8 +805,8 @@ namespace Jalnotec.Analyze
 						TheoryFluctuation[0]=opAnalyzePointsSell.GetForecastPrice(SpotPrice,SpotPrice,qb.StrikePrice,qb.FillPrice,0,days,OptionAnalyzePoints.CallOrPut.Put);
 						TheoryFluctuation[1]=opAnalyzePointsBuy.GetForecastPrice(SpotPrice,SpotPrice,st1QB.StrikePrice,st1QB.FillPrice,0,days,OptionAnalyzePoints.CallOrPut.Put);
 						BuyOrSell[] bsarrys = new BuyOrSell[2];
-						bsarrys[0]=BuyOrSell.Buy;
-						bsarrys[1]=BuyOrSell.Sell;
+						bsarrys[0]=BuyOrSell.Sell;
+						bsarrys[1]=BuyOrSell.Buy;
 						QuotationBoard[] qba2=new QuotationBoard[2];
 						qba2[0]=qb;
 						qba2[1]=st1QB;
@@ -2207,7 +2207,7 @@ namespace Jalnotec.Analyze
 					dr["NameList"]=NameCount;
 					dr["Name"]=InputName(BuyOrSell.Buy,s1QB);
 					dr["TargetPrice"]=s2QB.StrikePrice.ToString("F0")+"點";
-					dr["Cost"]=s1QB.FillPrice*optionSetup.OptionMultiple+s3QB.FillPrice*optionSetup.OptionMultiple+margin.GetSellCallMargin(SpotPrice,s2QB.StrikePrice,s2QB.FillPrice);
+					dr["Cost"]=s1QB.FillPrice*optionSetup.OptionMultiple+s3QB.FillPrice*optionSetup.OptionMultiple+margin.GetSellPutMargin(SpotPrice,s2QB.StrikePrice,s2QB.FillPrice);
 					dr["Lot"]=1;
 					if(s1QB.FillPrice<= 0)
 					{
@@ -2279,7 +2279,7 @@ namespace Jalnotec.Analyze
 					msg.Royalty=(int)(s2QB.FillPrice*optionSetup.OptionMultiple*2-s1QB.FillPrice*optionSetup.OptionMultiple-s3QB.FillPrice*optionSetup.OptionMultiple);
 					msg.Royalty1=s1QB.FillPrice;
 					msg.Royalty2=s3QB.FillPrice;
-					msg.Margin=(int)margin.GetSellCallMargin(SpotPrice,s2QB.StrikePrice,s2QB.FillPrice);
+					msg.Margin=(int)margin.GetSellPutMargin(SpotPrice,s2QB.StrikePrice,s2QB.FillPrice);
 					msg.ProcedureFee=optionSetup.ProcedureFee*4;
 					msg.FutureTax=(int)(s3QB.FillPrice*optionSetup.OptionMultiple*optionSetup.Tax)+(int)(s1QB.FillPrice*optionSetup.OptionMultiple*optionSetup.Tax)+(int)(s2QB.FillPrice*optionSetup.OptionMultiple*optionSetup.Tax*2);
 					msg.ExcercisePrice1=s2QB.StrikePrice;
@@ -3361,6 +3361,7 @@ namespace Jalnotec.Analyze
 			
 			this.htInfo.Clear();
 			this.htInfoKeys.Clear();
+			mAvgStrikePrice=0;
 			// At least six characters are needed. Characters 2–3 give the year and 4–5 the month.
 			// This check runs after Close and Clear, so an early return leaves the instance empty
 			// and unsubscribed.
@@ -3377,8 +3378,11 @@ namespace Jalnotec.Analyze
 			// All strikes of the chosen month are taken, sorted by strike, and all of them are
 			// subscribed.
 			DataRow[] rows=dtFutures.Select("Org_FutureName = '"+filterName+"' and SettlementY = '"+rightStr+"' and SettlementM = '"+monthstr+"' and options<>'N' ","StrikePrice");
-			if(rows.Length<1) return;
+			if(rows.Length<3) return;
 			GetFutureKind(rows[0]["CommodityID"].ToString().Trim().ToUpper());
+			mStrikePirceGap=Convert.ToSingle(rows[2]["StrikePrice"])-Convert.ToSingle(rows[1]["StrikePrice"]);
+			mNearYear=int.Parse(rightStr);
+			mNearMonth=int.Parse(monthstr);
 			//台指現貨
 			FutureKey fKey=GlobalVInfo.MainApplication.TWCommodity_nearMonth;
 			if(fKey==null)

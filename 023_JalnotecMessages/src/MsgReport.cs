@@ -231,9 +231,9 @@ namespace Jalnotec.Messages
 			rByte[0] = MsgReport.okID;
 			rByte[1] = kind;
             //此為時間格式8+12=20個bytes
-            System.Text.Encoding.ASCII.GetBytes(System.DateTime.Now.ToString("yyyyMMddhh:mm:ss.fff"), 0, 20, rByte, 2);
+            System.Text.Encoding.ASCII.GetBytes(System.DateTime.Now.ToString("yyyyMMddHH:mm:ss.fff"), 0, 20, rByte, 2);
             //換掉超過六個字的output
-            System.Text.Encoding.ASCII.GetBytes(qty.ToString("N6"), 0, 6, rByte, 22);
+            System.Text.Encoding.ASCII.GetBytes(qty.ToString("D6"), 0, 6, rByte, 22);
             // ASCII encoding turns each non-ASCII character into '?', so the byte count always
             // equals textcount.
             System.Text.Encoding.ASCII.GetBytes(message, 0, textcount, rByte, 28);

@@ -146,6 +146,13 @@ namespace Broker
             s.Write(b, 0, b.Length);
         }
 
+        /// <summary>MAIL FROM:&lt;a&gt; and RCPT TO:&lt;a&gt; as the protocol writes them; a bare address is refused.</summary>
+        private static bool Bracketed(string line)
+        {
+            string arg = line.Substring(line.IndexOf(':') + 1).Trim();
+            return arg.StartsWith("<") && arg.IndexOf('>') > 0;
+        }
+
         private void Serve(TcpClient c)
         {
             string from = "";
@@ -162,6 +169,7 @@ namespace Broker
                         string cmd = line.Length >= 4 ? line.Substring(0, 4).ToUpperInvariant() : line.ToUpperInvariant();
                         if (cmd == "HELO") Say(s, "250 127.0.0.1");
                         else if (cmd == "EHLO") { Say(s, "250-127.0.0.1"); Say(s, "250 8BITMIME"); }
+                        else if ((cmd == "MAIL" || cmd == "RCPT") && !Bracketed(line)) Say(s, "501 Syntax: the address goes in <>");
                         else if (cmd == "MAIL") { from = line.Substring(line.IndexOf(':') + 1).Trim(); to.Clear(); Say(s, "250 OK"); }
                         else if (cmd == "RCPT") { to.Add(line.Substring(line.IndexOf(':') + 1).Trim()); Say(s, "250 OK"); }
                         else if (cmd == "DATA")

@@ -86,7 +86,7 @@ namespace Rensaren
         private void RcptTo()
         {
             string ro = null;
-            ro = "RCPT TO:" + StripLineBreaks(receiveremail) + "\r\n";
+            ro = "RCPT TO:<" + StripLineBreaks(receiveremail) + ">\r\n";
             SendCommand(ro);
         }
         #endregion
@@ -95,7 +95,7 @@ namespace Rensaren
         private void MailFrom()
         {
             string mf = null;
-            mf = "MAIL FROM:" + StripLineBreaks(senderemail) + "\r\n";
+            mf = "MAIL FROM:<" + StripLineBreaks(senderemail) + ">\r\n";
             SendCommand(mf);
         }
         #endregion
